@@ -1,0 +1,18 @@
+using Utils;
+using DataBaseLib;
+
+namespace GameLogic
+{
+    public class Puzzle4PuzzleStartSettings : PuzzleStartSettings
+    {
+        public readonly int Hole;
+        public readonly int Iteration;
+
+        public Puzzle4PuzzleStartSettings(int hole, int iteration, int row, int column, Index2<LevelSet> levelIndex) : base(row, column,
+            PuzzleType.Puzzle4, levelIndex)
+        {
+            Hole = hole;
+            Iteration = iteration;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace GameLogic
+{
+    public enum AnimationTriggerType
+    {
+        Click,
+        Show,
+        ShowInstantly,
+        Hide,
+        Over,
+        Selected,
+        IdleJimJim,
+        StopJimJim,
+        Visible
+    }
+}

@@ -1,0 +1,9 @@
+namespace GameLogic
+{
+    public interface IOverListener
+    {
+        void OnStartOver();
+
+        void OnEndOver();
+    }
+}

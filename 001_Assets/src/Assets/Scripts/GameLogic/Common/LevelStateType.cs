@@ -1,0 +1,10 @@
+namespace GameLogic
+{
+    public enum LevelStateType
+    {
+        Locked,
+        Unlocked,
+        Completed,
+        Skipped
+    }
+}

@@ -1,0 +1,10 @@
+namespace GameLogic
+{
+    public enum LockStatus
+    {
+        None,
+        LockedByLevel,
+        LockedByPurchase,
+        LockedTemporary
+    }
+}

@@ -1,0 +1,9 @@
+namespace GameLogic
+{
+	public enum MusicType  
+	{
+		None,
+		Menu,
+		Gameplay
+	}
+}

@@ -1,0 +1,9 @@
+namespace GameLogic
+{
+    public enum SteamStateType
+    {
+        Idle,
+        WaitRequestCurrentStats,
+        WaitStoreStats
+    }
+}

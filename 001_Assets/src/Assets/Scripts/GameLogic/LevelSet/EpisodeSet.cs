@@ -1,0 +1,10 @@
+namespace GameLogic
+{
+    public class EpisodeSet: SetInfo1<EpisodeSet>
+    {
+        public EpisodeSet()
+            : base(20, 1)
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace GameLogic
+{
+    public interface IFxObject
+    {
+        void Destroy();
+    }
+}

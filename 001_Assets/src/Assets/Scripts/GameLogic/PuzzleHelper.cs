@@ -1,0 +1,100 @@
+using Utils;
+using UnityEngine;
+using DataBaseLib;
+
+namespace GameLogic
+{
+    public static class PuzzleHelper
+    {
+        public const float LayerTileCollider = 0.0f;
+        public const float LayerTile = 0.5f;
+        public const float LayerTileSelection = 1f;
+        public const float LayerTileMove1 = 2f;
+        public const float LayerTileMove2 = 2.2f;
+        public const float LayerTileMirror = 3f;
+
+        public static Vector3 GetPositionLocal<T>(this Index2<T> coord, float z) where T : SetInfo2<T>
+        {
+            return new Vector3(GetXLocal(coord.Value2), GetYLocal(coord.Value1), -z);
+        }
+
+        public static float GetYLocal(float row)
+        {
+            return -row;
+        }
+
+        public static float GetXLocal(float column)
+        {
+            return column;
+        }
+
+        public static Index2<T> GetCoord<T>(this Vector3 position) where T : SetInfo2<T>
+        {
+            var row = (0.5f - position.y).SmartFloor();
+            var column = (0.5f + position.x).SmartFloor();
+            return new Index2<T>(row, column);
+        }
+
+        public static Vector3 GetCenterBackgrounPositionLocal<T>(this SetInfo2<T> setInfo, float z) where T : SetInfo2<T>
+        {
+            return new Vector3(GetXLocal((setInfo.ColumnCount - 1) / 2f), GetYLocal((setInfo.RowCount - 1) / 2f));
+        }
+
+        public static Vector3 GetCenterBackgroundScaleLocal<T>(this SetInfo2<T> setInfo) where T : SetInfo2<T>
+        {
+            return new Vector3(GetXLocal(setInfo.ColumnCount), Mathf.Abs(GetYLocal(setInfo.RowCount)), 1f);
+        }
+
+        public static PuzzleStartSettings GetPuzzleStartSetting(this DataBase dataBase, Index2<LevelSet> levelIndex)
+        {
+            return GetPuzzleStartSetting(DataBaseHelper.GetPuzzleTable(dataBase, levelIndex.GetEpisodeIndex()), levelIndex);
+        }
+
+        public static PuzzleStartSettings GetPuzzleStartSetting(PuzzleTable puzzleTable, Index2<LevelSet> levelIndex)
+        {
+            switch (puzzleTable.PuzzleType)
+            {
+                case PuzzleType.Puzzle1:
+                    return new Puzzle1PuzzleStartSettings(speed: 100, puzzleTable.Row, puzzleTable.Column, levelIndex);
+                
+                case PuzzleType.Puzzle2:
+                return new Puzzle2PuzzleStartSettings(puzzleTable.Puzzle2ImageCount, puzzleTable.Puzzle2MatchCount, puzzleTable.Row, puzzleTable.Column, levelIndex);
+                
+                case PuzzleType.Puzzle3:
+                    return new Puzzle3PuzzleStartSettings(puzzleTable.Row, puzzleTable.Column, levelIndex);
+                
+                case PuzzleType.Puzzle4:
+                    return new Puzzle4PuzzleStartSettings(holeCount: puzzleTable.Puzzle4HoleCount, speed: 100, puzzleTable.Row, puzzleTable.Column, levelIndex); 
+                
+                case PuzzleType.Puzzle5:
+                    return new Puzzle5PuzzleStartSettings(5, puzzleTable.Row, puzzleTable.Column, levelIndex); 
+                
+                case PuzzleType.Puzzle6:
+                    return new Puzzle6PuzzleStartSettings(puzzleTable.Row, puzzleTable.Column, levelIndex); 
+                
+                case PuzzleType.Puzzle7:
+                    return new Puzzle7StartSettings(puzzleTable.Row, puzzleTable.Column, levelIndex);
+
+                case PuzzleType.Puzzle8:
+                    return new Puzzle8StartSettings(30, puzzleTable.Row, puzzleTable.Column, levelIndex);
+
+                case PuzzleType.Puzzle9:
+                    return new Puzzle9StartSettings(30, puzzleTable.Row, puzzleTable.Column, levelIndex);
+
+                case PuzzleType.Puzzle10:
+                    return new Puzzle10StartSettings(30, puzzleTable.Row, puzzleTable.Column, levelIndex);
+
+                default:
+                    throw new ImpossibleCaseException();
+            }
+        }
+        public static string GetPuzzleBackgroundOrigTextureName(Index1<EpisodeSet> episodeIndex)
+        {
+            return $"puzzle_{Helper.Digit2(episodeIndex.Value)}_orig";
+        }
+        public static string GetPuzzleBackgroundSmallTextureName(Index1<EpisodeSet> episodeIndex)
+        {
+            return $"puzzle_{Helper.Digit2(episodeIndex.Value)}_small";
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace GameLogic
+{
+    public class FakeProfileSet: SetInfo1<FakeProfileSet>
+    {
+        public FakeProfileSet()
+            : base(5, 0)
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace GameLogic
+{
+    public class RestrictionSet: SetInfo1<RestrictionSet>
+    {
+        public RestrictionSet()
+            : base(5, 1)
+        {
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using DataBaseLib;
+using Utils;
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace GameLogic
+{
+	public class BlackZtmlPanelGui : ZtmlPanelGui
+	{
+		protected BlackZtmlPanelGui(GameObject gameObject)
+			:
+			base(gameObject)
+		{
+			this.VisibleValue.Set(true, MoveableProcessType.Moving);
+			this.VisibleValue.Set(false);
+			this.VisibleValue.SetSpeed(4f);
+		}
+
+		public static BlackZtmlPanelGui Find()
+		{
+			var gameObject = RenderHelper.Find(TransformName.BlackZtmPanelGui);
+			return new BlackZtmlPanelGui(gameObject);
+		}
+
+		public void Show()
+		{
+			this.SetVisible(true, MoveableProcessType.Synced);
+		}
+
+		public bool Showed()
+		{
+			return this.VisibleValue.IsOne();
+		}
+	}
+}

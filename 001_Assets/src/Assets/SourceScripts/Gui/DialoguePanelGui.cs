@@ -1,0 +1,76 @@
+using System;
+using DataBaseLib;
+using Utils;
+using UnityEngine;
+using UnityEngine.Events;
+
+namespace GameLogic
+{
+	public class DialoguePanelGui : WindowPanelGui
+	{
+		private readonly GameObjectGui MainPanel;
+		private readonly TooltipAnimButtonGui OkButton;
+		private readonly TooltipAnimButtonGui CancelButton;
+		private readonly TextGui Caption;
+
+		private Action OnOk;
+		private Action OnCancel;
+
+		private DialoguePanelGui(IStateMachineShowTooltipPanel stateMachine, GameObject gameObject)
+			:
+			base(gameObject)
+		{
+			this.MainPanel = new GameObjectGui(this.GetChild(TransformName.MainPanel));
+			this.OkButton = new TooltipAnimButtonGui(LocalizedTextType.UI_ButtonOk, stateMachine, this.MainPanel.GetChild(TransformName.OkButton));
+			this.CancelButton = new TooltipAnimButtonGui(LocalizedTextType.UI_ButtonCancel, stateMachine, this.MainPanel.GetChild(TransformName.CancelButton));
+			this.Caption = new TextGui(this.MainPanel.GetChild(TransformName.Caption));
+
+			this.OkButton.SetClickAction(new UnityAction(this.OnOkClick), SoundType.ButtonClick);
+			this.CancelButton.SetClickAction(new UnityAction(this.OnCancelClick), SoundType.ButtonClick);
+
+			this.SetVisible(true);
+			this.OnUpdate(0f);
+		}
+
+		public void SetText(string text)
+		{
+			this.Caption.SetText(text);
+		}
+
+		public void SetListener(Action onOk, Action onCancel)
+		{
+			this.OnOk = onOk;
+			this.OnCancel = onCancel;
+		}
+
+		private void OnOkClick()
+		{
+			this.SetVisible(false);
+			this.OnOk();
+		}
+
+		private void OnCancelClick()
+		{
+			this.SetVisible(false);
+			if (this.OnCancel != null)
+			{
+				this.OnCancel();
+			}
+		}
+
+		public static DialoguePanelGui Create(IStateMachineShowTooltipPanel stateMachine, GameObject canvas)
+		{
+			var gameObject = RenderHelper.CreateGameObject(Packages.DialoguePanelPref.Path);
+			var legendPanel = new DialoguePanelGui(stateMachine, gameObject);
+			legendPanel.SetParent(canvas);
+			return legendPanel;
+		}
+
+		public override void OnUpdate(float elpase)
+		{
+			base.OnUpdate(elpase);
+			this.OkButton.OnUpdate(elpase);
+			this.CancelButton.OnUpdate(elpase);
+		}
+	}
+}

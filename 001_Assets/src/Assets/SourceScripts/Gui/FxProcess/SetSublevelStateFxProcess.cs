@@ -1,0 +1,71 @@
+using Utils;
+
+namespace GameLogic
+{
+	public class SetSublevelStateFxProcess : FxProcess
+	{
+		public readonly Index2<LevelSet> LevelIndex;
+		public readonly LevelStateType StateType;
+		
+		public SetSublevelStateFxProcess(Index2<LevelSet> levelIndex, LevelStateType stateType) : base(GroupType.LevelMenu)
+		{
+			this.LevelIndex = levelIndex;
+			this.StateType = stateType;
+		}
+	}
+
+	public class SetSublevelStateFxProcessRender : LevelMenuFxProcessRender
+	{
+		public readonly SetSublevelStateFxProcess SetSublevelStateStateFxProcess;
+		
+		private IFxObject FxObject;
+
+		public SetSublevelStateFxProcessRender(
+			ILevelMenuFxController levelMenuFxController,
+			SetSublevelStateFxProcess stateFxProcess)
+			: base(levelMenuFxController, stateFxProcess)
+		{
+			this.SetSublevelStateStateFxProcess = stateFxProcess;
+		}
+
+		public override void OnStartProcess()
+		{
+			var episodeIndex = SetInfoHelper.GetEpisodeIndex(SetSublevelStateStateFxProcess.LevelIndex);
+			var sublevelIndex = SetInfoHelper.GetSublevelIndex(SetSublevelStateStateFxProcess.LevelIndex);
+			var n = this.LevelMenuFxController.LevelBoxContainerGui.ContainerList[episodeIndex].LevelBoxGuiArray[sublevelIndex];
+			n.SetStateType(SetSublevelStateStateFxProcess.LevelIndex, SetSublevelStateStateFxProcess.StateType, MoveableProcessType.Synced);
+
+			if (SetSublevelStateStateFxProcess.StateType == LevelStateType.Unlocked)
+			{
+				var position = n.GetWorldPosition().Vector3;
+				position.z -= 1f;
+				this.FxObject = F3DHelper.CreateStarScatter(0, transform: null, position: position);
+				SoundManager.Instance.Play(SoundType.LevelBoxUnlocked);
+			}
+			else
+			{
+				SoundManager.Instance.Play(SoundType.LevelBoxUnlocked);
+			}
+		}
+
+		public override void OnUpdateProcess(float elapse)
+		{
+			if (this.eu > 1f)
+			{
+				this.Finish();
+			}
+			if (this.eu > 2f)
+			{
+				this.SetNeedDestroy();
+			}
+		}
+
+		public override void OnDestroyProcess()
+		{
+			if (this.FxObject != null)
+			{
+				this.FxObject.Destroy();
+			}
+		}
+	}
+}

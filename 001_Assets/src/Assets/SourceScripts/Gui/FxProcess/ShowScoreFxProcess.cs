@@ -1,0 +1,66 @@
+using Utils;
+
+namespace GameLogic
+{
+	public class ShowScoreFxProcess : FxProcess
+	{
+		public readonly Index2<LevelSet> LevelIndex;
+		public readonly int Score;
+		
+		public ShowScoreFxProcess(Index2<LevelSet> levelIndex, int score) : base(GroupType.LevelMenu)
+		{
+			this.LevelIndex = levelIndex;
+			this.Score = score;
+		}
+	}
+
+	public class ShowScoreFxProcessRender : LevelMenuFxProcessRender
+	{
+		public readonly ShowScoreFxProcess ShowScoreFxProcess;
+		
+		private IFxObject FxObject;
+
+		public ShowScoreFxProcessRender(
+			ILevelMenuFxController levelMenuFxController,
+			ShowScoreFxProcess stateFxProcess)
+			: base(levelMenuFxController, stateFxProcess)
+		{
+			this.ShowScoreFxProcess = stateFxProcess;
+		}
+
+		public override void OnStartProcess()
+		{
+			var episodeIndex = SetInfoHelper.GetEpisodeIndex(this.ShowScoreFxProcess.LevelIndex);
+			var sublevelIndex = SetInfoHelper.GetSublevelIndex(this.ShowScoreFxProcess.LevelIndex);
+			var n = this.LevelMenuFxController.LevelBoxContainerGui.ContainerList[episodeIndex].LevelBoxGuiArray[sublevelIndex];
+			n.SetScore(this.ShowScoreFxProcess.Score);
+
+			{
+				var position = n.GetScorePanelWorldPosition();
+				position.z -= 1f;
+				this.FxObject = F3DHelper.CreateStarScatter(1, transform: null, position: position);
+				SoundManager.Instance.Play(SoundType.ScoreRead);
+			}
+		}
+
+		public override void OnUpdateProcess(float elapse)
+		{
+			if (this.eu > 1f)
+			{
+				this.Finish();
+			}
+			if (this.eu > 2f)
+			{
+				this.SetNeedDestroy();
+			}
+		}
+
+		public override void OnDestroyProcess()
+		{
+			if (this.FxObject != null)
+			{
+				this.FxObject.Destroy();
+			}
+		}
+	}
+}

@@ -1,0 +1,55 @@
+using Utils;
+
+namespace GameLogic
+{
+	public class UnlockRightArrowFxProcess : FxProcess
+	{
+		public UnlockRightArrowFxProcess() : base(GroupType.LevelMenu)
+		{
+		}
+	}
+
+	public class UnlockRightArrowFxProcessRender : LevelMenuFxProcessRender
+	{
+		public readonly UnlockRightArrowFxProcess UnlockRightArrowStateFxProcess;
+		
+		private IFxObject FxObject;
+
+		public UnlockRightArrowFxProcessRender(
+			ILevelMenuFxController levelMenuFxController,
+			UnlockRightArrowFxProcess stateFxProcess)
+			: base(levelMenuFxController, stateFxProcess)
+		{
+			this.UnlockRightArrowStateFxProcess = stateFxProcess;
+		}
+
+		public override void OnStartProcess()
+		{
+			this.LevelMenuFxController.LevelArrowPanelGui.UnlockRightArrow();
+			this.LevelMenuFxController.RefreshPageDot(MoveableProcessType.Synced);
+
+			var position = this.LevelMenuFxController.LevelArrowPanelGui.RightArrowButton.GetWorldPosition().Vector3;
+			position.z -= 1f;
+			this.FxObject = F3DHelper.CreateStarScatter(1, transform: null, position: position);
+			SoundManager.Instance.Play(SoundType.ArrowUnlocked);
+		}
+
+		public override void OnUpdateProcess(float elapse)
+		{
+			this.eu += elapse;
+			if (this.eu > 1f)
+			{
+				this.Finish();
+			}
+			if (this.eu > 2f)
+			{
+				this.SetNeedDestroy();
+			}
+		}
+
+		public override void OnDestroyProcess()
+		{
+			FxObject.Destroy();
+		}
+	}
+}

@@ -1,0 +1,90 @@
+using UnityEngine.Events;
+
+namespace GameLogic
+{
+    public class MainPanelGui : AnimGameObjectGui
+    {
+        #region Fields
+
+        private readonly IListener Listener;
+
+        private readonly TooltipAnimButtonGui ProfileButton;
+        private readonly TooltipAnimButtonGui StoreButton;
+        private readonly TooltipAnimButtonGui PlayButton;
+        private readonly TooltipAnimButtonGui LeaderboardButton;
+        private readonly TooltipAnimButtonGui SettingsButton;
+
+        private readonly ImageGui AttentionIcon;
+
+        #endregion
+
+        #region Operation
+
+        private MainPanelGui(IStateMachineShowTooltipPanel stateMachine, UnityEngine.GameObject gameObject)
+            : base(gameObject)
+        {
+            this.ProfileButton = new TooltipAnimButtonGui(DataBaseLib.LocalizedTextType.MainProfilePanelCaption, stateMachine, this.GetChild("ProfileButton"));
+            this.StoreButton = new TooltipAnimButtonGui(DataBaseLib.LocalizedTextType.StorePanelCaption, stateMachine, this.GetChild("StoreButton"));
+            this.PlayButton = new TooltipAnimButtonGui(DataBaseLib.LocalizedTextType.LevelMenuPanelCaption, stateMachine, this.GetChild("PlayButton"));
+            this.LeaderboardButton = new TooltipAnimButtonGui(DataBaseLib.LocalizedTextType.LeaderBoardPanelCaption, stateMachine, this.GetChild("LeaderboardButton"));
+            this.SettingsButton = new TooltipAnimButtonGui(DataBaseLib.LocalizedTextType.SettingsPanelCaption, stateMachine, this.GetChild("SettingsButton"));
+
+            this.AttentionIcon = new ImageGui(this.StoreButton.GetChild("AttentionIcon"));
+        }
+
+        public static MainPanelGui Find(IStateMachineShowTooltipPanel stateMachine)
+        {
+            var gameObject = RenderHelper.Find("MainPanelGui");
+            return new MainPanelGui(stateMachine, gameObject);
+        }
+
+        public void SetListener(IListener listener)
+        {
+            this.ProfileButton.SetClickAction(listener.OnProfileButtonClick, DataBaseLib.SoundType.UiClick);
+            this.StoreButton.SetClickAction(listener.OnStoreButtonClick, DataBaseLib.SoundType.UiClick);
+            this.PlayButton.SetClickAction(listener.OnPlayButtonClick, DataBaseLib.SoundType.UiClick);
+            this.LeaderboardButton.SetClickAction(listener.OnLeaderboardButtonClick, DataBaseLib.SoundType.UiClick);
+            this.SettingsButton.SetClickAction(listener.OnSettingsButtonClick, DataBaseLib.SoundType.UiClick);
+        }
+
+        public void OnUpdate(float elapse)
+        {
+            this.ProfileButton.OnUpdate(elapse);
+            this.StoreButton.OnUpdate(elapse);
+            this.PlayButton.OnUpdate(elapse);
+            this.LeaderboardButton.OnUpdate(elapse);
+            this.SettingsButton.OnUpdate(elapse);
+        }
+
+        public override void Show()
+        {
+            base.Show();
+
+            this.ProfileButton.ShowAnimation();
+            this.StoreButton.ShowAnimation();
+            this.PlayButton.ShowAnimation();
+            this.LeaderboardButton.ShowAnimation();
+            this.SettingsButton.ShowAnimation();
+        }
+
+        public void SetAttentionVisible(bool visible)
+        {
+            this.AttentionIcon.SetActive(visible);
+        }
+
+        #endregion
+
+        #region Classes, Structs & Interface
+
+        public interface IListener
+        {
+            void OnProfileButtonClick();
+            void OnStoreButtonClick();
+            void OnPlayButtonClick();
+            void OnLeaderboardButtonClick();
+            void OnSettingsButtonClick();
+        }
+
+        #endregion
+    }
+}

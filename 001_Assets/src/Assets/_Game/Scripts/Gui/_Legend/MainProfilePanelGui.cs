@@ -1,0 +1,124 @@
+using DataBaseLib;
+using UnityEngine;
+using UnityEngine.Events;
+using Utils;
+
+namespace GameLogic
+{
+    public class MainProfilePanelGui : WindowPanelGui
+    {
+        #region Fields
+
+        private readonly ILocalizer Localizer;
+
+        private readonly TextGui Caption;
+        private readonly GameObjectGui CaptionFrame;
+
+        private readonly TooltipAnimButtonGui OkButton;
+        private readonly AnimButtonGui CreateButton;
+        private readonly AnimButtonGui RemoveButton;
+
+        private readonly SpriteReferenceMono SpriteReferenceMono;
+        private readonly ColorListMono ColorListMono;
+
+        private readonly Array1<ProfileSet, ProfileButtonGui> ProfileButton;
+
+        #endregion
+
+        #region Operation
+
+        public MainProfilePanelGui(IStateMachineShowTooltipPanel stateMachine,
+            ILocalizer localizer,
+            GameObject gameObject) : base(gameObject)
+        {
+            this.Localizer = localizer;
+
+            this.CaptionFrame = new GameObjectGui(this.GetChild("CaptionFrame"));
+
+            this.Caption = new TextGui(this.CaptionFrame.GetChild("Caption"));
+
+            this.CreateButton = new AnimButtonGui(this.GetChild("CreateButton"));
+            this.RemoveButton = new AnimButtonGui(this.GetChild("RemoveButton"));
+
+            this.OkButton = new TooltipAnimButtonGui(LocalizedTextType.ProfileOkButton, stateMachine, this.GetChild("OkButton"));
+
+            this.SpriteReferenceMono = this.GameObject.GetComponent<SpriteReferenceMono>();
+            this.ColorListMono = this.GameObject.GetComponent<ColorListMono>();
+
+            this.ProfileButton = new Array1<ProfileSet, ProfileButtonGui>(SetInfoHelper.ProfileSet);
+            foreach (var i in this.ProfileButton.TraverseIndex())
+                this.ProfileButton[i] = new ProfileButtonGui(this.GetChild("ProfileButton_" + i));
+
+            this.SetVisible(false);
+        }
+
+        public void RefreshLocalization()
+        {
+            this.Caption.SetText(this.Localizer.GetLocalizedText(LocalizedTextType.ProfileProfilesCaption));
+            this.CreateButton.SetText(this.Localizer.GetLocalizedText(LocalizedTextType.ProfileCreateButton));
+            this.RemoveButton.SetText(this.Localizer.GetLocalizedText(LocalizedTextType.ProfileRemoveButton));
+        }
+
+        public override void OnUpdate(float elapse)
+        {
+            base.OnUpdate(elapse);
+
+            this.OkButton.OnUpdate(elapse);
+            this.CreateButton.OnUpdate(elapse);
+            this.RemoveButton.OnUpdate(elapse);
+
+            foreach (var p in this.ProfileButton)
+                p.OnUpdate(elapse);
+        }
+
+        public void SetListener(ProfilePanelGui.IListener listener1, IListener listener2)
+        {
+            this.OkButton.SetClickAction(listener1.OnProfileOkButtonClick, DataBaseLib.SoundType.UiClick);
+            this.CreateButton.SetClickAction(listener2.OnProfileCreateButtonClick, DataBaseLib.SoundType.UiClick);
+            this.RemoveButton.SetClickAction(listener1.OnProfileRemoveButtonClick, DataBaseLib.SoundType.UiClick);
+            foreach (var i in this.ProfileButton.TraverseIndex())
+            {
+                var indexLocal = i;
+                this.ProfileButton[indexLocal].SetClickAction(() => listener1.OnProfileProfileButtonClick(indexLocal), DataBaseLib.SoundType.UiClick);
+            }
+        }
+
+        public void SetProfile(Index1<ProfileSet> index, string name, bool selected)
+        {
+            var profileButton = this.ProfileButton[index];
+            profileButton.Set(name, selected);
+        }
+
+        public void SetEnableOk(bool interactable)
+        {
+            this.OkButton.SetInteractable(interactable);
+        }
+
+        public void SetEnableCreateButton(bool interactable)
+        {
+            if (interactable)
+            {
+                this.CreateButton.SetSprite(this.SpriteReferenceMono.GetSprite("09_008"));
+                this.CreateButton.SetTextColor(this.ColorListMono.GetColor((int)TextAnimButtonColor.Enabled));
+            }
+            else
+            {
+                this.CreateButton.SetSprite(this.SpriteReferenceMono.GetSprite("09_019"));
+                this.CreateButton.SetTextColor(this.ColorListMono.GetColor((int)TextAnimButtonColor.Disabled));
+            }
+            this.CreateButton.SetInteractable(interactable);
+            this.CreateButton.SetAvailable(interactable);
+        }
+
+        #endregion
+
+        #region Classes, Structs & Interface
+
+        public interface IListener
+        {
+            void OnProfileCreateButtonClick();
+        }
+
+        #endregion
+    }
+}

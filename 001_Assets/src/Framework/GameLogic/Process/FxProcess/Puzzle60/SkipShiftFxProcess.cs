@@ -1,0 +1,10 @@
+namespace GameLogic
+{
+    public class SkipShiftFxProcess: FxProcess
+    {
+        public SkipShiftFxProcess()
+            : base(GroupType.PuzzleSimple)
+        {
+        }
+    }
+}

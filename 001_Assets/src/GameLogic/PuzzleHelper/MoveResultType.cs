@@ -1,0 +1,9 @@
+namespace GameLogic
+{
+    public enum MoveResultType
+    {
+        Unable,
+        Ok,
+        Mistake
+    }
+}

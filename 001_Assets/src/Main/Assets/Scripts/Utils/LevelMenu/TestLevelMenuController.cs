@@ -1,0 +1,160 @@
+using System;
+using UnityEngine;
+using Utils;
+using DataBaseLib;
+
+namespace GameLogic
+{
+    public class TestLevelMenuController
+    {
+        private readonly IStateMachine StateMachine;
+
+        private ParamVariant SetHogMove = ParamVariant.Pair;
+        private SplitHogMode SplitHogMode = SplitHogMode.Normal;
+        private ColorHogMode ColorHogMode = ColorHogMode.Picked;
+        private ParamVariant ColorSameVariant = ParamVariant.Pair;
+        private SizeHogMode SizeHogMode = SizeHogMode.Normal;
+        private ParamVariant SizeSameVariant = ParamVariant.Pair;
+        private AlphaHogMode AlphaHogMode = AlphaHogMode.NoAlpha;
+        private RotationHogMode RotationHogMode = RotationHogMode.None;
+        private PositionHogMode PositionHogMode = PositionHogMode.Random;
+        private RestrictionHogMode RestrictionHogMode = RestrictionHogMode.No;
+        private ActionHogMode ActionHogMode = ActionHogMode.No;
+        private BlockerHogMode BlockerHogMode = BlockerHogMode.Normal;
+
+
+        public TestLevelMenuController(IStateMachine stateMachine)
+        {
+            this.StateMachine = stateMachine;
+        }
+        
+        public void OnUpdate(float elapse)
+        {
+        }
+
+        public void OnGui()
+        {
+            GUILayout.Label("Set");
+            GUILayout.BeginHorizontal();
+            {
+                Button("Pair", ref this.SetHogMove, ParamVariant.Pair);
+                Button("Triple", ref this.SetHogMove, ParamVariant.Triple);
+                Button("Quad", ref this.SetHogMove, ParamVariant.Quad);
+            }
+            GUILayout.EndHorizontal();
+
+            GUILayout.Label("Split");
+            GUILayout.BeginHorizontal();
+            {
+                Button("None", ref this.SplitHogMode, SplitHogMode.Normal);
+                Button("Horizontal", ref this.SplitHogMode, SplitHogMode.Horizontal);
+                Button("Vertical", ref this.SplitHogMode, SplitHogMode.Vertical);
+            }
+            GUILayout.EndHorizontal();
+            
+            GUILayout.Label("Color");
+            GUILayout.BeginHorizontal();
+            {
+                Button("None", ref this.ColorHogMode, ColorHogMode.Picked);
+                Button("Pick Different", ref this.ColorHogMode, ColorHogMode.Different);
+                Button("Pick Same", ref this.ColorHogMode, ColorHogMode.Same);
+                Button("Monochrome", ref this.ColorHogMode, ColorHogMode.Monochrome);
+
+                GUILayout.Space(30);
+                if (this.ColorHogMode == ColorHogMode.Same)
+                {
+                    Button("Pair", ref this.ColorSameVariant, ParamVariant.Pair);
+                    Button("Triple", ref this.ColorSameVariant, ParamVariant.Triple);
+                    Button("Quad", ref this.ColorSameVariant, ParamVariant.Quad);
+                }
+            }
+            GUILayout.EndHorizontal();
+
+            GUILayout.Label("Size");
+            GUILayout.BeginHorizontal();
+            {
+                Button("None", ref this.SizeHogMode, SizeHogMode.Normal);
+                Button("Pick Different", ref this.SizeHogMode, SizeHogMode.Different);
+                Button("Pick Same", ref this.SizeHogMode, SizeHogMode.Same);
+
+                GUILayout.Space(30);
+                if (this.SizeHogMode == SizeHogMode.Same)
+                {
+                    Button("Pair", ref this.SizeSameVariant, ParamVariant.Pair);
+                    Button("Triple", ref this.SizeSameVariant, ParamVariant.Triple);
+                    Button("Quad", ref this.SizeSameVariant, ParamVariant.Quad);
+                }
+            }
+            GUILayout.EndHorizontal();
+
+            GUILayout.Label("Alpha chanel");
+            GUILayout.BeginHorizontal();
+            {
+                Button("Opaque", ref this.AlphaHogMode, AlphaHogMode.NoAlpha);
+                Button("Transparent", ref this.AlphaHogMode, AlphaHogMode.HasAlpha);
+            }
+            GUILayout.EndHorizontal();
+
+            GUILayout.Label("Rotation");
+            GUILayout.BeginHorizontal();
+            {
+                Button("No", ref this.RotationHogMode, RotationHogMode.None);
+                Button("Exist", ref this.RotationHogMode, RotationHogMode.Exist);
+            }
+            GUILayout.EndHorizontal();
+        
+            GUILayout.Label("Start position");
+            GUILayout.BeginHorizontal();
+            {
+                Button("Random", ref this.PositionHogMode, PositionHogMode.Random);
+                Button("OneHeap", ref this.PositionHogMode, PositionHogMode.OneHeap);
+            }
+            GUILayout.EndHorizontal();
+
+            GUILayout.Label("Restriction");
+            GUILayout.BeginHorizontal();
+            {
+                Button("No", ref this.RestrictionHogMode, RestrictionHogMode.No);
+                Button("Color", ref this.RestrictionHogMode, RestrictionHogMode.Color);
+                Button("Shape", ref this.RestrictionHogMode, RestrictionHogMode.Shape);
+            }
+            GUILayout.EndHorizontal();
+
+            GUILayout.Label("Actions on click");
+            GUILayout.BeginHorizontal();
+            {
+                Button("None", ref this.ActionHogMode, ActionHogMode.No);
+                Button("RemoveWaste", ref this.ActionHogMode, ActionHogMode.RemoveWaste);
+                Button("AddWaste", ref this.ActionHogMode, ActionHogMode.AddWaste);
+                Button("AddNecessary", ref this.ActionHogMode, ActionHogMode.AddNecessary);
+            }
+            GUILayout.EndHorizontal();
+
+            GUILayout.Label("Blocker");
+            GUILayout.BeginHorizontal();
+            {
+                Button("None", ref this.BlockerHogMode, BlockerHogMode.Normal);
+                Button("Exist", ref this.BlockerHogMode, BlockerHogMode.Exist);
+                Button("RemoveAfterN", ref this.BlockerHogMode, BlockerHogMode.RemoveAfterN);
+                Button("RemoveAfterSpecific", ref this.BlockerHogMode, BlockerHogMode.RemoveAfterSpecific);
+            }
+            GUILayout.EndHorizontal();
+
+            GUILayout.Space(20);
+
+            if(GUILayout.Button("PLAY", GUILayout.Width(200), GUILayout.Height(50)))
+            {
+                throw new NotActualException();
+            }
+        }
+
+        private static void Button<T>(string name, ref T variable, T value)
+        {
+            string actualName = object.Equals(variable, value) ? $"[{name}]" : name;
+            if(GUILayout.Button(actualName, GUILayout.Height(30), GUILayout.Width(100)))
+            {
+                variable = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace GameLogic
+{
+	public class PuzzleHideInfoFxProcess : FxProcess
+	{
+		public PuzzleHideInfoFxProcess()
+			: base(GroupType.Fake)
+		{
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace GameLogic
+{
+    public enum ItemType
+    {
+        Main,
+        Waste,
+        Blocker,
+        Star
+    }
+}

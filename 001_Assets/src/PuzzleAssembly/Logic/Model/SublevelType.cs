@@ -1,0 +1,8 @@
+namespace GameLogic
+{
+    public enum SublevelType
+    {
+        Hog = 1,
+        Puzzle = 2
+    }
+}

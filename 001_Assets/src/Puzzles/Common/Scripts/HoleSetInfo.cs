@@ -1,0 +1,9 @@
+namespace GameLogic
+{
+    public class HoleSetInfo : SetInfo1<HoleSetInfo>
+    {
+        public HoleSetInfo(int holeCount) : base(holeCount, 0)
+        {
+        }
+    }
+}

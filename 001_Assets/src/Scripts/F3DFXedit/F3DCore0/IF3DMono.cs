@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public interface IF3DMono
+{
+	void OnSpawned();
+
+	void OnDespawned();
+}

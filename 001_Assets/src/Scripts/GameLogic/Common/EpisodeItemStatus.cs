@@ -1,0 +1,8 @@
+namespace GameLogic
+{
+	public enum EpisodeItemStatus
+	{
+		None = 0,
+		Unlocked = 1
+	}
+}

@@ -1,0 +1,9 @@
+namespace GameLogic
+{
+	public enum GameplayMode
+	{
+		Unsellected,
+		Easy,
+		Expert
+	}
+}

@@ -1,0 +1,423 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DataBaseLib;
+using UnityEngine;
+using Object = UnityEngine.Object;
+using Utils;
+namespace GameLogic
+{
+  public class MusicSourceInfo
+  {
+    private readonly MoveableBool Volume = new MoveableBool(false);
+    private readonly AudioSource AudioSource;
+    private IListener Listener;
+    private bool IsPlaying;
+    private bool NeedTrigger;
+    private float GlobalSoundVolume;
+
+    public MusicSourceInfo(AudioSource audioSource)
+    {
+      AudioSource = audioSource;
+      Volume.SetSpeed(0.3f);
+    }
+
+    public void SetListener(IListener listener)
+    {
+      Listener = listener;
+    }
+
+    public void OnUpdate(float elapse)
+    {
+      if (IsPlaying)
+      {
+        Volume.OnUpdate(elapse);
+        AudioSource.volume = GlobalSoundVolume * Volume.ValueFloat;
+
+        if (Volume.IsZero())
+        {
+          AudioSource.Stop();
+          IsPlaying = false;
+        }
+
+        if (!AudioSource.isPlaying && Application.isFocused && NeedTrigger)
+        {
+          NeedTrigger = false;
+          IsPlaying = false;
+          Volume.Set(false, MoveableProcessType.Jump);
+          Listener.OnMusicStop();
+        }
+      }
+    }
+
+    public void Play(AudioClip audioClip)
+    {
+      IsPlaying = true;
+      NeedTrigger = true;
+
+      Volume.Set(false, MoveableProcessType.Jump);
+      Volume.Set(true);
+      AudioSource.clip = audioClip;
+      AudioSource.loop = false;
+      AudioSource.volume = 0;
+      AudioSource.Play();
+    }
+
+    public void Stop()
+    {
+      NeedTrigger = false;
+      Volume.Set(false);
+    }
+
+    public void RefreshVolume(float soundVolume)
+    {
+      GlobalSoundVolume = soundVolume;
+    }
+
+    public interface IListener
+    {
+      void OnMusicStop();
+    }
+  }
+
+  public class SoundInfo
+  {
+    public readonly SoundType SoundType;
+    public readonly float SelfVolume;
+    public readonly bool Loop;
+    public readonly bool OneInstance;
+    public AudioClip[] AudioClipList;
+
+    public SoundInfo(
+      SoundType soundType,
+      float selfVolume,
+      bool loop,
+      bool oneInstance,
+      AudioClip[] audioClipList)
+    {
+      SoundType = soundType;
+      SelfVolume = selfVolume;
+      Loop = loop;
+      OneInstance = oneInstance;
+      AudioClipList = audioClipList;
+    }
+  }
+
+
+  public class SoundManager : MusicSourceInfo.IListener
+  {
+    private const int MaxGameplayTrackCount = 20;
+    private const string SoundManagerName = "SoundManager";
+    private const string SoundManagerPref = "SoundManagerPref";
+    private const string SoundSource2DPref = "SoundSource2DPref";
+    private const string SoundSource3DPref = "SoundSource3DPref";
+
+    private readonly System.Random Random = new System.Random();
+    private readonly Dictionary<MusicType, MusicGroup> MusicGroupDictionary = new Dictionary<MusicType, MusicGroup>();
+    private readonly Dictionary<SoundType, SoundInfo> SoundDictionary = new Dictionary<SoundType, SoundInfo>();
+    private readonly SettingsManager SettingsManager;
+    private GameObject SoundManagerGameObject;
+    private MusicController MusicController;
+    private readonly List<AudioSourceInfo> SoundSourceInfoList = new List<AudioSourceInfo>();
+    private readonly AssetBundleManager AssetBundleManager;
+    private int GameplayTrackCount;
+    private bool Inited;
+    private MusicType CurrentMusic;
+
+    public SoundManager(
+      SettingsManager settingsManager,
+      AssetBundleManager assetBundleManager)
+    {
+      SettingsManager = settingsManager;
+      AssetBundleManager = assetBundleManager;
+      Init();
+    }
+
+    public static SoundManager Instance => MainMono._stateMachine.StateMachineData.SoundManager;
+
+    public float SoundVolume
+    {
+      get { return SettingsManager.SoundVolume.Value; }
+      set
+      {
+        SettingsManager.SoundVolume.Value = value;
+        SetSoundVolume(value);
+      }
+    }
+
+    public float MusicVolume
+    {
+      get { return SettingsManager.MusicVolume.Value; }
+      set
+      {
+        SettingsManager.MusicVolume.Value = value;
+        SetMusicVolume(value);
+      }
+    }
+
+    public void Init()
+    {
+      if (Inited)
+      {
+        return;
+      }
+      Inited = true;
+      MusicGroupDictionary[MusicType.Menu] = new MusicGroup
+      {
+        AudioClipList = new List<AudioClip>
+        {
+          AssetBundleManager.Load<AudioClip>(AssetBundleManager.AssetType.Music, "music_track_start")
+        }
+      };
+      var musicGroup = new List<AudioClip>();
+      foreach (var i in MaxGameplayTrackCount.Traverse())
+      {
+        var text = string.Format("music_track_{0}", (i + 1).Digit2());
+        Maybe<AudioClip> audioClipOption = AssetBundleManager.LoadIfExist<AudioClip>(AssetBundleManager.AssetType.Music, text);
+        if (audioClipOption.IsJust)
+        {
+          musicGroup.Add(audioClipOption.Value);
+          GameplayTrackCount = i + 1;
+        }
+        else
+        {
+          break;
+        }
+      }
+      MusicGroupDictionary[MusicType.Gameplay] = new MusicGroup
+      {
+        AudioClipList = musicGroup
+      };
+
+
+      InitSound(SoundType.MapObjectsDisable, "00_menu_button_disabled", 1f, false, false);
+      InitSound(SoundType.MapObjectsFind1, "objects_find_01", 1f, false, false);
+      InitSound(SoundType.MapObjectsFind2, "objects_find_02", 1f, false, false);
+      InitSound(SoundType.MapObjectsFind3, "objects_find_03", 1f, false, false);
+      InitSound(SoundType.MapObjectsFind4, "objects_find_04", 1f, false, false);
+      InitSound(SoundType.MapObjectsFind5, "objects_find_05", 1f, false, false);
+      InitSound(SoundType.MapObjectsFind6, "objects_find_06", 1f, false, false);
+      InitSound(SoundType.MapObjectsFind7, "objects_find_07", 1f, false, false);
+      InitSound(SoundType.MapObjectsFind8, "objects_find_08", 1f, false, false);
+      InitSound(SoundType.MapObjectsFind9, "objects_find_09", 1f, false, false);
+      InitSound(SoundType.MapObjectsFind10, "objects_find_10", 1f, false, false);
+      InitSound(SoundType.MapObjectsStar, "00_hog_pick_star", 1f, false, false);
+      InitSound(SoundType.MapObjectsHide, "00_hog_hide_item", 1f, false, false);
+      InitSound(SoundType.LevelStart, "level_start", 1f, false, false);
+      InitSound(SoundType.LevelLongVisibility, "appear_05", 1f, false, false);
+      InitSound(SoundType.LevelLowTime, "00_hog_timer_pik", 1f, false, false);
+      InitSound(SoundType.EndLevelWin, "00_hog_win", 1f, false, false);
+      InitSound(SoundType.EndLevelDefeat, "game_over", 1f, false, false);
+      InitSound(SoundType.MapObjectTipArrowRepetition, "help_loop", 1f, true, true);
+      InitSound(SoundType.MapObjectTipArrow, "help_appear", 1f, false, false);
+      InitSound(SoundType.MapObjectTipArrowClick, "help_click", 1f, false, false);
+      InitSound(SoundType.EndLevelWinStars, "win_flyall", 1f, false, false);
+      InitSound(SoundType.EndLevelWinConfetti, "win_firework", 1f, false, false);
+      InitSound(SoundType.LevelWrongClick, "wrong_click_01", 1f, false, false);
+      InitSound(SoundType.MapObjectSet, "object_drop", 1f, false, false);
+      InitSound(SoundType.MapObjectsCreatePreview, "object_put_01", 1f, false, false);
+      InitSound(SoundType.LifeTimerBeep, "ui_menu_button_beep_12", 1f, false, false);
+      InitSound(SoundType.LifeTimerBeepRepetition12, "ui_menu_button_beep_25", 1f, false, true);
+      InitSound(SoundType.LifeTimerStop, "dlg_appear_04", 1f, false, false);
+
+
+      InitSound(SoundType.UiClick, "00_menu_button_click", 1f, false, false);
+      InitSound(SoundType.UiShowWindow, "00_menu_show_window", 1f, false, false);
+      InitSound(SoundType.UiHideWindow, "00_menu_hide_window", 1f, false, false);
+      InitSound(SoundType.MapObjectAppear, "appear_02", 1f, false, false);
+      InitSound(SoundType.MenuCoin, "00_menu_coin", 1f, false, false);
+      InitSound(SoundType.MenuShowStarWin, "00_menu_show_star", 1f, false, false);
+      InitSound(SoundType.MenuShowNewLevel, "00_menu_unlock_level", 1f, false, false);
+      InitSound(SoundType.MenuShowNewEpisode, "00_menu_unlock_episode", 1f, false, false);
+      InitSound(SoundType.MenuShowNewItem, "new_item", 1f, false, false);
+      InitSound(SoundType.MenuSettingsRepetition, "00_menu_settings_loop", 1f, true, false);
+
+
+      InitSound(SoundType.GameUiClick, "00_menu_button_click", 1f, false, false);
+      InitSound(SoundType.GameSwipe, "00_puzzle1_swap", 1f, false, false);
+      InitSound(SoundType.GamePopupAppear, "00_puzzle2_open", 1f, false, false);
+      InitSound(SoundType.GamePopupHide, "00_puzzle2_close", 1f, false, false);
+      InitSound(SoundType.GamePopupHideButton, "00_puzzle2_hide", 1f, false, false);
+      InitSound(SoundType.GamePuzzleRotate, "00_puzzle3_rotate", 1f, false, false);
+      InitSound(SoundType.GameTimerRepetition, "00_puzzle1_swap", 1f, false, true);
+      InitSound(SoundType.GameTimerTimeOver, "00_puzzle1_swap", 1f, false, false);
+      InitSound(SoundType.GameTimerClick, "00_menu_button_click", 1f, false, false);
+
+      CreateGameObject();
+    }
+
+    private void InitSound(
+      SoundType soundType,
+      string path,
+      float volume,
+      bool loop,
+      bool oneInstance)
+    {
+      SoundDictionary[soundType] = new SoundInfo(soundType, volume, loop, oneInstance, new[] { RenderHelper.LoadAucioClip("Sound/" + path) });
+    }
+
+    private void CreateGameObject()
+    {
+      SoundManagerGameObject = GameObject.Find(SoundManagerName);
+      if (SoundManagerGameObject == null)
+      {
+        SoundManagerGameObject = RenderHelper.CreateGameObject("Sound/SoundManagerPref");
+        SoundManagerGameObject.name = SoundManagerName;
+        Object.DontDestroyOnLoad(SoundManagerGameObject);
+      }
+      MusicController = new MusicController(SoundManagerGameObject);
+      MusicController.SetListener(this);
+    }
+
+    public void PlayMusic(MusicType type)
+    {
+      if (CurrentMusic != type)
+      {
+        CurrentMusic = type;
+        PlayNextMusicInGroup();
+      }
+    }
+
+    private void PlayNextMusicInGroup()
+    {
+      var audioClip = GetMusicGroupNextAudioClip(CurrentMusic);
+      MusicController.PlayMusic(audioClip, MusicVolume);
+    }
+
+    private AudioClip GetMusicGroupNextAudioClip(MusicType musicType)
+    {
+      switch (musicType)
+      {
+        case MusicType.Menu:
+          return MusicGroupDictionary[musicType].AudioClipList.First();
+        case MusicType.Gameplay:
+          SettingsManager.GameplayTrack.Value += 1;
+          if (SettingsManager.GameplayTrack.Value >= GameplayTrackCount)
+          {
+            SettingsManager.GameplayTrack.Value = 0;
+          }
+          return MusicGroupDictionary[musicType].AudioClipList[SettingsManager.GameplayTrack.Value];
+        case MusicType.None:
+          return null;
+        default:
+          throw new ImpossibleCaseException();
+      }
+    }
+
+    public AudioSourceInfo Play(SoundType type)
+    {
+      return Play(type, SoundManagerGameObject.transform);
+    }
+
+    private AudioSourceInfo Play(SoundType type, Transform transform)
+    {
+      var soundInfo = SoundDictionary[type];
+      var audioClip = soundInfo.AudioClipList.First();
+      var oneInstance = soundInfo.OneInstance;
+      var loop = 1;
+      if (oneInstance)
+      {
+        if (IsPlaying(type))
+        {
+          Restart(type);
+          return null;
+        }
+      }
+
+      var gameObject = RenderHelper.CreateGameObject("Sound/SoundSource2DPref");
+      gameObject.name = "SoundSource_" + audioClip.name;
+      gameObject.transform.parent = transform;
+      gameObject.transform.localPosition = Vector3.zero;
+      var component = gameObject.GetComponent<AudioSource>();
+
+      var audioSourceInfo = new AudioSourceInfo(loop, soundInfo, component, audioClip, transform);
+      audioSourceInfo.RefreshVolume(SoundVolume);
+      SoundSourceInfoList.Add(audioSourceInfo);
+      return audioSourceInfo;
+    }
+
+    public void StopAndDespawn(SoundType type)
+    {
+      var sourceInfos = SoundSourceInfoList.Where(sourceInfo => sourceInfo.SoundInfo.SoundType == type).ToList();
+      foreach (var sourceInfo in sourceInfos)
+      {
+        StopAndDespawn(sourceInfo);
+      }
+    }
+
+    public void StopAndDespawn(AudioSourceInfo sourceInfo)
+    {
+      if (sourceInfo != null)
+      {
+        SoundSourceInfoList.Remove(sourceInfo);
+        RenderHelper.DestroyGameObject(sourceInfo.AudioSource.gameObject);
+      }
+    }
+
+    public void StopAll()
+    {
+      var tempList = new List<AudioSourceInfo>(SoundSourceInfoList);
+
+      foreach (var audioSourceInfo in tempList)
+      {
+        StopAndDespawn(audioSourceInfo);
+      }
+    }
+
+    public void OnUpdate(float elapse)
+    {
+      MusicController.OnUpdate(elapse);
+      SoundSourceInfoList.RemoveAll(audioSourceInfo =>
+      {
+        if (audioSourceInfo.AudioSource == null)
+        {
+          return true;
+        }
+
+        if (!audioSourceInfo.AudioSource.isPlaying)
+        {
+          audioSourceInfo.Destroy();
+          return true;
+        }
+
+        return false;
+      });
+    }
+
+    private void Restart(SoundType soundType)
+    {
+      var audioSourceInfo =
+        SoundSourceInfoList.First(s => s.SoundInfo.SoundType == soundType);
+      audioSourceInfo.AudioSource.Stop();
+      audioSourceInfo.AudioSource.Play();
+    }
+
+    private bool IsPlaying(SoundType soundType)
+    {
+      return SoundSourceInfoList.Any(s => s.SoundInfo.SoundType == soundType);
+    }
+
+    public void SetSoundVolume(float volume)
+    {
+      foreach (var audioSourceInfo in SoundSourceInfoList)
+      {
+        audioSourceInfo.RefreshVolume(volume);
+      }
+    }
+
+    public void SetMusicVolume(float volume)
+    {
+      MusicController.SetMusicVolume(volume);
+    }
+
+    public void OnMusicStop()
+    {
+      PlayNextMusicInGroup();
+    }
+
+    private class MusicGroup
+    {
+      public List<AudioClip> AudioClipList;
+    }
+  }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace GameLogic
+{
+    public interface IListOperation<in TI, TS>
+    {
+        IEnumerable<TS> Traverse(TI i);
+    }
+}

@@ -1,0 +1,9 @@
+namespace GameLogic
+{
+    public interface IStream<T>
+    {
+        bool Ended { get; }
+
+        T Get();
+    }
+}

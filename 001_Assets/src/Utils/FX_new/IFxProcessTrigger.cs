@@ -1,0 +1,7 @@
+namespace GameLogic
+{
+    public interface IFxProcessTrigger
+    {
+        void OnTrigger();
+    }
+}

@@ -1,0 +1,9 @@
+namespace GameLogic
+{
+    public interface IDragListener
+    {
+        void OnStartDrag();
+
+        void OnEndDrag();
+    }
+}

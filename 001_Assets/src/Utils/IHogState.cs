@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace GameLogic
+{
+    public interface IHogState
+    {
+        void SyncScore();
+    }
+}

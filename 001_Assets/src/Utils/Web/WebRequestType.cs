@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace GameLogic
+{
+    public enum WebRequestType
+    {
+        Get,
+        Post
+    }
+}

@@ -1,0 +1,65 @@
+using DataBaseLib;
+using UnityEngine;
+using Utils;
+
+namespace GameLogic
+{
+    public class LoseWindowPanelGui : WindowPanelGui
+    {
+        readonly IListener Listener;
+        readonly ILocalizer Localizer;
+
+        readonly TextGui MessageText;
+        readonly AnimButtonGui OkButton;
+
+        private LoseWindowPanelGui(ILocalizer localizer, GameObject gameObject) : base(gameObject)
+        {
+            Localizer = localizer;
+
+            OkButton = new AnimButtonGui(GetChild("OkButton"));
+
+            MessageText = new TextGui(GetChild("MessageText"));
+
+            SetActive(false);
+        }
+
+        public void RefreshLocalization()
+        {
+            MessageText.SetText(Localizer.GetLocalizedText(LocalizedTextType.OutOfMovesText));
+        }
+
+        public static LoseWindowPanelGui Find(ILocalizer localizer)
+        {
+            GameObject gameObject = RenderHelper.Find("LoseWindowPanelGui");
+            var wid = new LoseWindowPanelGui (localizer, gameObject);
+            return wid;
+        }
+
+        public interface IListener
+        {
+            void OnLosePanelOkButtonClick ();
+        }
+
+        public void SetListener (IListener listener)
+        {
+            OkButton.SetClickAction(listener.OnLosePanelOkButtonClick, SoundType.ButtonClick);
+        }
+
+        public override void OnUpdate(float elapse)
+        {
+            base.OnUpdate(elapse);
+
+            OkButton.OnUpdate(elapse);
+        }
+
+        public void Show()
+        {
+            SetVisible(true);
+        }
+
+        public void Hide()
+        {
+            SetVisible(false);
+        }
+    }
+}

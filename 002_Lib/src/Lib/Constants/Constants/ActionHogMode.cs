@@ -1,0 +1,10 @@
+namespace DataBaseLib
+{
+    public enum ActionHogMode
+    {
+        None = 1,
+        RemoveWaste,
+        AddWaste,
+        AddNecessary
+    }
+}

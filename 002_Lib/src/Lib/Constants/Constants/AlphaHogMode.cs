@@ -1,0 +1,8 @@
+namespace DataBaseLib
+{
+    public enum AlphaHogMode
+    {
+        Opaque = 1,
+        Transparent
+    }
+}

@@ -1,0 +1,10 @@
+namespace DataBaseLib
+{
+    public enum BlockerHogMode
+    {
+        No = 1,
+        Exist,
+        ExistRemoveAfterN,
+        ExistRemoveAfterSpecific
+    }
+}

@@ -1,0 +1,8 @@
+namespace DataBaseLib
+{
+    public enum BonusHogMode
+    {
+        No = 1,
+        TimeBonus
+    }
+}

@@ -1,0 +1,8 @@
+namespace DataBaseLib
+{
+    public enum BubbleHogMode
+    {
+        No = 1,
+        Exist
+    }
+}

@@ -1,0 +1,11 @@
+namespace DataBaseLib
+{
+    public enum ColorHogMode
+    {
+        Single = 1,
+        HuePickSame,
+        HuePickDifferent,
+        Monochrome,
+        ColorMonochromePair
+    }
+}

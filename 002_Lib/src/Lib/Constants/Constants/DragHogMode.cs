@@ -1,0 +1,9 @@
+namespace DataBaseLib
+{
+    public enum DragHogMode
+    {
+        Draggable = 1,
+        Snake,
+        Undraggable
+    }
+}

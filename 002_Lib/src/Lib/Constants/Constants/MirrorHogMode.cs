@@ -1,0 +1,9 @@
+namespace DataBaseLib
+{
+    public enum MirrorHogMode
+    {
+        Single = 1,
+        PickSame,
+        PickDifferent
+    }
+}

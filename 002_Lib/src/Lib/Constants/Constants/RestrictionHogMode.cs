@@ -1,0 +1,9 @@
+namespace DataBaseLib
+{
+    public enum RestrictionHogMode
+    {
+        No = 1,
+        ColorRestriction,
+        ShapeRestriction
+    }
+}

@@ -1,0 +1,8 @@
+namespace DataBaseLib
+{
+    public enum RotationHogMode
+    {
+        NoRotation = 1,
+        ExistRotation
+    }
+}

@@ -1,0 +1,9 @@
+namespace DataBaseLib
+{
+    public enum SizeHogMode
+    {
+        Single = 1,
+        PickSame,
+        PickDifferent
+    }
+}

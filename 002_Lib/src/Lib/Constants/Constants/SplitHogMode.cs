@@ -1,0 +1,10 @@
+namespace DataBaseLib
+{
+    public enum SplitHogMode
+    {
+        Single = 1,
+        SplitHorizontalPickDifferent,
+        SplitVerticalPickDifferent,
+        SplitCrossPickDifferent
+    }
+}

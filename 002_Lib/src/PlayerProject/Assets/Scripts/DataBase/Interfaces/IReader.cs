@@ -1,0 +1,7 @@
+namespace DataBaseLib
+{
+	public interface IReader
+	{
+		void Read(XmlNodeResult xmlNodeResult);
+	}
+}

@@ -1,0 +1,7 @@
+namespace DataBaseLib
+{
+	public interface IXmlReaderWriter : IReader
+	{
+		XmlNodeResult Write();
+	}
+}

@@ -1,0 +1,9 @@
+namespace DataBaseLib
+{
+    public enum DialogDirectionType
+    {
+        Left = 1,
+        Right,
+        LeftTop
+    }
+}

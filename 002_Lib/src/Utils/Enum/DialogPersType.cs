@@ -1,0 +1,13 @@
+namespace DataBaseLib
+{
+    public enum DialogPersType
+    {
+        Panther = 1,
+        Sloth,
+        Squirrel,
+        Hare,
+        Sheep,
+        Turkey,
+        Rat
+    }
+}

@@ -1,0 +1,10 @@
+namespace DataBaseLib
+{
+    public enum ItemType
+    {
+        Cheap = 1,
+        Ordinary,
+        Expensive,
+        Deluxe
+    }
+}

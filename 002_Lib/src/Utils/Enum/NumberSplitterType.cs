@@ -1,0 +1,9 @@
+namespace DataBaseLib
+{
+    public enum NumberSplitterType
+    {
+        None,
+        Dot,
+        Space
+    }
+}
