@@ -57,7 +57,7 @@ namespace GameLogic
             BlueBackground = new ImageGui(HogFrame2.GetChild("BlueBackground"));
 
             CloseButton = new TooltipAnimButtonGui(LocalizedTextType.Close, stateMachine, HogFrame.GetChild("CloseButton"));
-            InstructionButton = new TooltipAnimButtonGui(LocalizedTextType.Instruction, stateMachine, HogFrame.GetChild("InstructionButton"));
+            InstructionButton = new TooltipAnimButtonGui(LocalizedTextType.TooltipHogInstruction, stateMachine, HogFrame.GetChild("InstructionButton"));
 
             ScorePanelGui = ScorePanelGui.Find(localizer);
             CounterPanelGui = CounterPanelGui.Find();
@@ -72,8 +72,8 @@ namespace GameLogic
             foreach (var index in RestrictionRenderArray.TraverseIndex())
             {
                 var box = boxContainer.GetChild("Box" + index);
-                RestrictionRenderArray[index] = new RestrictionProgressRender(progress.RestrictionArray[index], box, Progress.StartSettings.RestrictionHogMode == RestrictionHogMode.AllOn, this);
-                RestrictionRenderArray[index].SetVisible(Progress.StartSettings.RestrictionHogMode != RestrictionHogMode.AllOff);
+                RestrictionRenderArray[index] = new RestrictionProgressRender(progress.RestrictionArray[index], box, Progress.StartSettings.RestrictionHogMode == RestrictionHogMode.ShapeRestriction, this);
+                RestrictionRenderArray[index].SetVisible(Progress.StartSettings.RestrictionHogMode != RestrictionHogMode.No);
             }
 
             SetLevelBackground();
@@ -97,8 +97,8 @@ namespace GameLogic
         public void SetListener(IListener listener)
         {
             HintButtonGui.SetListener(listener);
-            CloseButton.SetClickAction(listener.OnCloseButtonClick, SoundType.ButtonClick);
-            InstructionButton.SetClickAction(listener.OnInstructionButtonClick, SoundType.ButtonClick);
+            CloseButton.SetClickAction(listener.OnCloseButtonClick, SoundType.UiClick);
+            InstructionButton.SetClickAction(listener.OnInstructionButtonClick, SoundType.UiClick);
         }
 
         public void Init()
@@ -106,8 +106,8 @@ namespace GameLogic
             Inited = true;
             SnakeTotalShift = 0f;
 
-            HintButtonGui.Refresh(MoveableProcessType.Movement);
-            ScorePanelGui.Set(Progress.Score, MoveableProcessType.Movement);
+            HintButtonGui.Refresh(MoveableProcessType.Skip);
+            ScorePanelGui.Set(Progress.Score, MoveableProcessType.Skip);
             CounterPanelGui.Set(Progress.MatchCount);
 
             foreach (var itemProgressRender in ItemProgressRenderList)
@@ -122,7 +122,7 @@ namespace GameLogic
                 ItemProgressRenderList.Add(new ItemProgressRender(SceneHierarchy, itemProgress, this, Progress.StartSettings, BubbleTextureMaybe, GlobalSettings.BubbleScale));
             }
 
-            if (Progress.StartSettings.RestrictionHogMode != RestrictionHogMode.AllOff)
+            if (Progress.StartSettings.RestrictionHogMode != RestrictionHogMode.No)
             {
                 foreach (var restriction in RestrictionRenderArray)
                 {
@@ -132,7 +132,7 @@ namespace GameLogic
 
             foreach (var itemProgressRender in ItemProgressRenderList)
             {
-                itemProgressRender.SetVisible(false, 2f, MoveableProcessType.Movement);
+                itemProgressRender.SetVisible(false, 2f, MoveableProcessType.Skip);
             }
         }
 
@@ -143,7 +143,7 @@ namespace GameLogic
             foreach (var itemProgressRender in ItemProgressRenderList)
             {
                 itemProgressRender.StopPipelineAnimation();
-                itemProgressRender.SetVisible(false, 2f, MoveableProcessType.Visual);
+                itemProgressRender.SetVisible(false, 2f, MoveableProcessType.Process);
             }
         }
 
@@ -161,7 +161,7 @@ namespace GameLogic
             itemProgressRender.Position = position;
             itemProgressRender.MoveTo(position2, 4f, Helper.Square);
             itemProgressRender.BurstBubble();
-            itemProgressRender.SetVisible(false, 2f, MoveableProcessType.Visual);
+            itemProgressRender.SetVisible(false, 2f, MoveableProcessType.Process);
         }
 
         public void ShowAtStart(int index)
@@ -175,7 +175,7 @@ namespace GameLogic
             itemProgressRender.MoveTo(position, 4f, Helper.Slow);
             if (itemProgressRender.ItemProgress.Visible)
             {
-                itemProgressRender.SetVisible(true, 4f, MoveableProcessType.Visual);
+                itemProgressRender.SetVisible(true, 4f, MoveableProcessType.Process);
             }
         }
 
@@ -189,7 +189,7 @@ namespace GameLogic
 
         public void OnUpdate(float elapse)
         {
-            if (Progress.State == HogState.Active)
+            if (Progress.State == HogProgress.StateType.Gameplay)
             {
                 SnakeTotalShift += elapse;
             }

@@ -53,16 +53,16 @@ namespace GameLogic
         {
             switch (splitHogMode)
             {
-                case SplitHogMode.None:
+                case SplitHogMode.Single:
                     GetMaterialTextureCoordSingle(mirrorValue, out coner1, out coner2);
                     break;
-                case SplitHogMode.Short:
+                case SplitHogMode.SplitHorizontalPickDifferent:
                     GetMaterialTextureCoordSplit(paramValueVariant, splitHogMode, out coner1, out coner2);
                     break;
-                case SplitHogMode.Long:
+                case SplitHogMode.SplitVerticalPickDifferent:
                     GetMaterialTextureCoordSplit(paramValueVariant, splitHogMode, out coner1, out coner2);
                     break;
-                case SplitHogMode.Cross:
+                case SplitHogMode.SplitCrossPickDifferent:
                     GetMaterialTextureCoordSplitCross(paramValueVariant, out coner1, out coner2);
                     break;
                 default:
@@ -73,7 +73,7 @@ namespace GameLogic
         public static float GetScaleFactor(ParamValueVariant paramValueVariant, int sizeHogModeVariant, SplitHogMode splitHogMode, bool pickable)
         {
             var sizeMultiplier = sizeHogModeVariant == 1 ? 1 : 2;
-            var pickableMultiplier = pickable && splitHogMode == SplitHogMode.Cross ? 1.5f : 1f;
+            var pickableMultiplier = pickable && splitHogMode == SplitHogMode.SplitCrossPickDifferent ? 1.5f : 1f;
 
             switch (paramValueVariant)
             {
@@ -124,7 +124,7 @@ namespace GameLogic
             {
                 case PositionHogMode.Random:
                     return TransformPosition(new Vector2((float)random.NextDouble(), (float)random.NextDouble()), restrictionHogMode);
-                case PositionHogMode.Spiral:
+                case PositionHogMode.OneHeap:
                     return new Vector3(
                         ((float)random.NextDouble()).Interpolate(-200f, 200f),
                         ((float)random.NextDouble()).Interpolate(-200f, 200f),
@@ -136,16 +136,16 @@ namespace GameLogic
                                  col.Interpolate(9, 0f, 1f),
                                  row.Interpolate(4, 0.05f, 0.9f)),
                         restrictionHogMode);
-                case PositionHogMode.Heap:
+                case PositionHogMode.SeveralHeap:
                     return TransformPosition(GetHeapPosition(random, setParam), restrictionHogMode);
-                case PositionHogMode.Figure1:
-                case PositionHogMode.Figure2:
-                case PositionHogMode.Figure3:
-                case PositionHogMode.Figure4:
-                case PositionHogMode.Figure5:
-                case PositionHogMode.Figure6:
-                case PositionHogMode.Figure7:
-                case PositionHogMode.Figure8:
+                case PositionHogMode.FigureRound:
+                case PositionHogMode.FigureSquare:
+                case PositionHogMode.FigureTriangle:
+                case PositionHogMode.FigureCross:
+                case PositionHogMode.FigureLines:
+                case PositionHogMode.FigureSpiral:
+                case PositionHogMode.FigureH:
+                case PositionHogMode.FigureHeart:
                     return TransformPosition(figure.GetRandomPosition(random), restrictionHogMode);
 
                 default:
@@ -230,9 +230,9 @@ namespace GameLogic
         {
             switch (splitHogMode)
             {
-                case SplitHogMode.Short:
+                case SplitHogMode.SplitHorizontalPickDifferent:
                     return new Vector2(ortogonalDirection, splitDirection);
-                case SplitHogMode.Long:
+                case SplitHogMode.SplitVerticalPickDifferent:
                     return new Vector2(splitDirection, ortogonalDirection);
                 default:
                     throw new ImpossibleCaseException();
@@ -258,7 +258,7 @@ namespace GameLogic
 
         public static IEnumerable<T> GetFirst<T>(this IEnumerable<T> list, int n)
         {
-            foreach (var pair in list.Zip(Helper.TraverseInteger(0)))
+            foreach (var pair in Helper.Zip(list, Helper.TraverseInteger(0)))
             {
                 if (pair.Second >= n)
                 {
@@ -302,7 +302,7 @@ namespace GameLogic
 
         public static float GetHogRight(RestrictionHogMode restrictionHogMode)
         {
-            return restrictionHogMode == RestrictionHogMode.AllOff ? HogRightNoRestriction : HogRightRestriction;
+            return restrictionHogMode == RestrictionHogMode.No ? HogRightNoRestriction : HogRightRestriction;
         }
 
         public static Vector3 GetBubbleSpeed(Vector3 position)

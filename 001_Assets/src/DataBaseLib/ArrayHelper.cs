@@ -74,12 +74,12 @@ namespace GameLogic {
 		/// <summary>
 		/// Возвращает True если одна позиция расположена near другой
 		/// </summary>
-		public static bool IsNear<T>(Index2<T> position1, Index2<T> position2) where T : SetInfo2<T> { return TraverseNear(position1).Any(p => CompareHelper.IsEqual(p, position2)); }
+		public static bool IsNear<T>(this Index2<T> position1, Index2<T> position2) where T : SetInfo2<T> { return TraverseNear(position1).Any(p => CompareHelper.IsEqual(p, position2)); }
 
 		/// <summary>
 		/// Возвращает True если одна позиция расположена nearDiagonal другой
 		/// </summary>
-		public static bool IsNearDiagonal<T>(Index2<T> position1, Index2<T> position2) where T : SetInfo2<T> { return TraverseNearDiagonal(position1).Any(p => CompareHelper.IsEqual(p, position2)); }
+		public static bool IsNearDiagonal<T>(this Index2<T> position1, Index2<T> position2) where T : SetInfo2<T> { return TraverseNearDiagonal(position1).Any(p => CompareHelper.IsEqual(p, position2)); }
 
 		/// <summary>
 		/// Прибавляет к индексу value. При выходе за границу, выполняет перенос.
@@ -171,7 +171,7 @@ namespace GameLogic {
 		public static void Shuffle<TIndex, TValue>(this IArray<TIndex, TValue> array, Random random, IEnumerable<TIndex> arrayIndexList) {
 			var list = arrayIndexList.Select(array.Get).ToList();
 			list.Shuffle(random);
-			foreach(var pair in arrayIndexList.Zip(list)) array.Set(pair.First, pair.Second);
+			foreach(var pair in Helper.Zip(arrayIndexList, list)) array.Set(pair.First, pair.Second);
 		}
 	}
 }

@@ -25,6 +25,8 @@ namespace GameLogic {
 
 		public int Count2 { get { return Info2.Count; } }
 
+		public int Count { get { return Count1 * Count2; } }
+
 		public int StartIndex1 { get { return Info1.StartIndex; } }
 
 		public int StartIndex2 { get { return Info2.StartIndex; } }

@@ -92,7 +92,7 @@ namespace GameLogic
                         var playerName = profileRecord.Profile.PlayerName;
                         if (ProfileManager.CurrentProfileRecord == profileRecord)
                         {
-                            playerName = profileRecord.Profile.PlayerName + Localizer.GetLocalizedText(DataBaseLib.LocalizedTextType.PlayerOne);
+                            playerName = profileRecord.Profile.PlayerName + Localizer.GetLocalizedText(DataBaseLib.LocalizedTextType.LeaderboardYou);
                         }
 
                         yield return new LeaderboardRecord(playerName, scoreMaybe.Value, profileRecord.Profile);

@@ -59,8 +59,8 @@ namespace GameLogic
 
         public void RefreshLocalization()
         {
-            Caption.SetText(Localizer.GetLocalizedText(DataBaseLib.LocalizedTextType.Leaderboard));
-            TotalButton.SetText(Localizer.GetLocalizedText(DataBaseLib.LocalizedTextType.TotalProgress));
+            Caption.SetText(Localizer.GetLocalizedText(DataBaseLib.LocalizedTextType.LeaderboardCaption));
+            TotalButton.SetText(Localizer.GetLocalizedText(DataBaseLib.LocalizedTextType.LeaderboardTotal));
             RefreshText();
         }
 
@@ -146,13 +146,13 @@ namespace GameLogic
         {
             if (ProfileManager.CurrentProfileRecord.IsDef())
             {
-                var button1Text = string.Format("{0} {1}", Localizer.GetLocalizedText(DataBaseLib.LocalizedTextType.CurrentProgress), GameplayHelper.GetSublevelTotalNumber(ProfileManager.CurrentProfile.LeaderboardLevelIndex));
+                var button1Text = string.Format("{0} {1}", Localizer.GetLocalizedText(DataBaseLib.LocalizedTextType.LeaderboardLevel), GameplayHelper.GetSublevelTotalNumber(ProfileManager.CurrentProfile.LeaderboardLevelIndex));
                 LocalButton.SetText(button1Text);
 
                 switch (State)
                 {
                     case StateType.Total:
-                        HeaderText.SetText(Localizer.GetLocalizedText(DataBaseLib.LocalizedTextType.TotalProgress));
+                        HeaderText.SetText(Localizer.GetLocalizedText(DataBaseLib.LocalizedTextType.LeaderboardTotal));
                         break;
                     case StateType.Local:
                         HeaderText.SetText(button1Text);

@@ -351,51 +351,51 @@ namespace GameLogic
 		{
 			if (modeStruct.ExistMode(Mode.BananaMode))
 			{
-				return SplitHogMode.SplitSingle;
+				return SplitHogMode.Single;
 			}
 			else if (modeStruct.ExistMode(Mode.SplitHorizontal))
 			{
-				return SplitHogMode.SplitPairHor;
+				return SplitHogMode.SplitHorizontalPickDifferent;
 			}
 			else if (modeStruct.ExistMode(Mode.SplitVertical))
 			{
-				return SplitHogMode.SplitPairVert;
+				return SplitHogMode.SplitVerticalPickDifferent;
 			}
 			else if (modeStruct.ExistMode(Mode.SplitCross))
 			{
 				return SplitHogMode.SplitCrossPickDifferent;
 			}
-			else return SplitHogMode.SplitSingle;
+			else return SplitHogMode.Single;
 		}
 
 		private static ColorHogMode GetColorHogMode(ModeStruct modeStruct)
 		{
 			if (modeStruct.ExistMode(Mode.BananaMode))
 			{
-				return ColorHogMode.ColorSingle;
+				return ColorHogMode.Single;
 			}
 			else if (modeStruct.ExistMode(Mode.ColorPickSame))
 			{
-				return ColorHogMode.ColorPickSame;
+				return ColorHogMode.HuePickSame;
 			}
 			else if (modeStruct.ExistMode(Mode.ColorPickDifferent))
 			{
-				return ColorHogMode.ColorPickDifferent;
+				return ColorHogMode.HuePickDifferent;
 			}
 			else if (modeStruct.ExistMode(Mode.ColorMonochrome))
 			{
-				return ColorHogMode.ColorMonochrome;
+				return ColorHogMode.Monochrome;
 			}
 			else if (modeStruct.ExistMode(Mode.ColorMonochromePair) && !modeStruct.ExistMode(Mode.SplitCross))
 			{
 				return ColorHogMode.ColorMonochromePair;
 			}
-			else return ColorHogMode.ColorSingle;
+			else return ColorHogMode.Single;
 		}
 
 		private static Maybe<ParamVariant> GetSameColorRepeat(ColorHogMode colorHogMode, ModeStruct modeStruct)
 		{
-			if (colorHogMode == ColorHogMode.ColorPickSame)
+			if (colorHogMode == ColorHogMode.HuePickSame)
 			{
 				if (modeStruct.Alternative())
 				{
@@ -417,48 +417,48 @@ namespace GameLogic
 		{
 			if (modeStruct.ExistMode(Mode.DragSnake))
 			{
-				return DragHogMode.DragSnake;
+				return DragHogMode.Snake;
 			}
 			else if (modeStruct.ExistMode(Mode.DragUndraggable))
 			{
-				return DragHogMode.DragUndraggable;
+				return DragHogMode.Undraggable;
 			}
-			else return DragHogMode.DragDraggable;
+			else return DragHogMode.Draggable;
 		}
 
 		private static MirrorHogMode GetMirrorHogMode(ModeStruct modeStruct)
 		{
 			if (modeStruct.ExistMode(Mode.MirrorPickSame))
 			{
-				return MirrorHogMode.MirrorPickSame;
+				return MirrorHogMode.PickSame;
 			}
 			else if (modeStruct.ExistMode(Mode.MirrorPickDifferent))
 			{
-				return MirrorHogMode.MirrorPickDifferent;
+				return MirrorHogMode.PickDifferent;
 			}
-			else return MirrorHogMode.MirrorSingle;
+			else return MirrorHogMode.Single;
 		}
 
 		private static SizeHogMode GetSizeHogMode(ModeStruct modeStruct)
 		{
 			if (modeStruct.ExistMode(Mode.BananaMode))
 			{
-				return SizeHogMode.SizeSingle;
+				return SizeHogMode.Single;
 			}
 			else if (modeStruct.ExistMode(Mode.SizePickSame1) || modeStruct.ExistMode(Mode.SizePickSame2))
 			{
-				return SizeHogMode.SizePickSame;
+				return SizeHogMode.PickSame;
 			}
 			else if (modeStruct.ExistMode(Mode.SizePickDifferent1) || modeStruct.ExistMode(Mode.SizePickDifferent2))
 			{
-				return SizeHogMode.SizePickDifferent;
+				return SizeHogMode.PickDifferent;
 			}
-			else return SizeHogMode.SizeSingle;
+			else return SizeHogMode.Single;
 		}
 
 		private static Maybe<ParamVariant> GetSameSizeRepeat(SizeHogMode sizeHogMode, ModeStruct modeStruct)
 		{
-			if (sizeHogMode == SizeHogMode.SizePickSame)
+			if (sizeHogMode == SizeHogMode.PickSame)
 			{
 				if (modeStruct.Alternative())
 				{
@@ -488,11 +488,11 @@ namespace GameLogic
 		{
 			if (modeStruct.Alternative())
 			{
-				return RotationHogMode.RotateStop;
+				return RotationHogMode.NoRotation;
 			}
 			else
 			{
-				return RotationHogMode.RotateMove;
+				return RotationHogMode.ExistRotation;
 			}
 		}
 
@@ -500,97 +500,97 @@ namespace GameLogic
 		{
 			if (modeStruct.ExistMode(Mode.PositionRound))
 			{
-				return PositionHogMode.PositionCircle;
+				return PositionHogMode.FigureRound;
 			}
 			else if (modeStruct.ExistMode(Mode.PositionSquare))
 			{
-				return PositionHogMode.PositionSquare;
+				return PositionHogMode.FigureSquare;
 			}
 			else if (modeStruct.ExistMode(Mode.PositionTriangle))
 			{
-				return PositionHogMode.PositionTriangle;
+				return PositionHogMode.FigureTriangle;
 			}
 			else if (modeStruct.ExistMode(Mode.PositionCross))
 			{
-				return PositionHogMode.PositionCross;
+				return PositionHogMode.FigureCross;
 			} 
 			else if (modeStruct.ExistMode(Mode.PositionLines))
 			{
-				return PositionHogMode.PositionLines;
+				return PositionHogMode.FigureLines;
 			}
 			else if (modeStruct.ExistMode(Mode.PositionSpiral))
 			{
-				return PositionHogMode.PositionSpiral;
+				return PositionHogMode.FigureSpiral;
 			}
 			else if (modeStruct.ExistMode(Mode.PositionH))
 			{
-				return PositionHogMode.PositionH;
+				return PositionHogMode.FigureH;
 			}
 			else if (modeStruct.ExistMode(Mode.PositionGrid))
 			{
-				return PositionHogMode.PositionGrid;
+				return PositionHogMode.Grid;
 			}
 			else if (modeStruct.ExistMode(Mode.BananaMode))
 			{
-				return PositionHogMode.PositionSingle;
+				return PositionHogMode.Random;
 			}
 			else if (modeStruct.ExistMode(Mode.PositionOneHeap))
 			{
-				return PositionHogMode.PositionHeap;
+				return PositionHogMode.OneHeap;
 			}
 			else if (modeStruct.ExistMode(Mode.SeveralHeap))
 			{
-				return PositionHogMode.PositionRepeatHeap;
+				return PositionHogMode.SeveralHeap;
 			}
-			else return PositionHogMode.PositionSingle;
+			else return PositionHogMode.Random;
 		}
 
 		private static RestrictionHogMode GetRestrictionHogMode(ModeStruct modeStruct)
 		{
 			if (modeStruct.ExistMode(Mode.RestrictionShape))
 			{
-				return RestrictionHogMode.RestrictionShape;
+				return RestrictionHogMode.ShapeRestriction;
 			}
 			else if (modeStruct.ExistMode(Mode.RestrictionColor))
 			{
-				return RestrictionHogMode.RestrictionColor;
+				return RestrictionHogMode.ColorRestriction;
 			}
-			else return RestrictionHogMode.RestrictionSingle;
+			else return RestrictionHogMode.No;
 		}
 
 		private static ActionHogMode GetActionHogMode(ModeStruct modeStruct)
 		{
 			if (modeStruct.ExistMode(Mode.ActionRemoveWaste1) || modeStruct.ExistMode(Mode.ActionRemoveWaste2))
 			{
-				return ActionHogMode.ActionRemoveWaste;
+				return ActionHogMode.RemoveWaste;
 			}
 			else if (modeStruct.ExistMode(Mode.ActionAddWaste1) || modeStruct.ExistMode(Mode.ActionAddWaste2))
 			{
-				return ActionHogMode.ActionAddWaste;
+				return ActionHogMode.AddWaste;
 			}
 			else if (modeStruct.ExistMode(Mode.ActionAddNessesary))
 			{
-				return ActionHogMode.ActionAddNessesary;
+				return ActionHogMode.AddNecessary;
 			}
-			return ActionHogMode.ActionSingle;
+			return ActionHogMode.None;
 		}
 
 		private static BlockerHogMode GetBlockerHogMode(ModeStruct modeStruct)
 		{
 			if (modeStruct.ExistMode(Mode.Blocker))
 			{
-				return BlockerHogMode.BlockerPair;
+				return BlockerHogMode.Exist;
 			}
-			else return BlockerHogMode.BlockerSingle;
+			else return BlockerHogMode.No;
 		}
 
 		private static ShuffleHogMode GetShuffleHogMode(ModeStruct modeStruct)
 		{
 			if (modeStruct.ExistMode(Mode.Shuffle))
 			{
-				return ShuffleHogMode.ShuffleOnTrigger;
+				return ShuffleHogMode.Shuffle;
 			}
-			else return ShuffleHogMode.ShuffleSingle;
+			else return ShuffleHogMode.No;
 		}
 
 		private static BonusHogMode GetBonusHogMode(ModeStruct modeStruct)
@@ -599,16 +599,16 @@ namespace GameLogic
 			{
 				return BonusHogMode.TimeBonus;
 			}
-			else return BonusHogMode.BonusSingle;
+			else return BonusHogMode.No;
 		}
 
 		private static BubbleHogMode GetBubbleHogMode(ModeStruct modeStruct)
 		{
 			if (modeStruct.ExistMode(Mode.Bubble1) || modeStruct.ExistMode(Mode.Bubble2))
 			{
-				return BubbleHogMode.BubbleOn;
+				return BubbleHogMode.Exist;
 			}
-			else return BubbleHogMode.BubbleOff;
+			else return BubbleHogMode.No;
 		}
 
 		private static int GetTotalRepeat(ModeStruct modeStruct)

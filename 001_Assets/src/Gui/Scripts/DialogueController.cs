@@ -10,9 +10,9 @@ namespace GameLogic
         public readonly DialogTextPanelGui DialogTextPanelGui;
         public readonly GameObject DialogFrameGameObject;
 
-        public DialogueController(AssetBundleManager assetBundleManager, bool existCharacter)
+        public DialogueController(AssetBundleManager assetBundleManager, bool overCanvas)
         {
-            DialogPersPanelGui = existCharacter ? GameLogic.DialogPersPanelGui.Find(assetBundleManager) : null;
+            DialogPersPanelGui = overCanvas ? GameLogic.DialogPersPanelGui.Find(assetBundleManager) : null;
             DialogTextPanelGui = GameLogic.DialogTextPanelGui.Find();
             DialogFrameGameObject = RenderHelper.Find("DialogFrame");
         }
@@ -34,7 +34,7 @@ namespace GameLogic
                 case DialogDirectionType.Right:
                     DialogFrameGameObject.transform.localScale = new Vector3(-1, 1, 1);
                     break;
-                case DialogDirectionType.Top:
+                case DialogDirectionType.LeftTop:
                     DialogFrameGameObject.transform.localScale = new Vector3(1, -1, 1);
                     break;
                 default:

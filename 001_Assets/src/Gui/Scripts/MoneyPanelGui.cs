@@ -54,7 +54,7 @@ namespace GameLogic
             MoveTo(moneyEnd);
             ShowSpecular();
             if (moneyEnd != moneyStart)
-                SoundManager.Instance.Play(SoundType.MoneyReward);
+                SoundManager.Instance.Play(SoundType.MenuCoin);
         }
 
         public void AnimateChest()

@@ -18,7 +18,7 @@ namespace GameLogic
         private PuzzleTopLeftPanelGui(IStateMachineShowTooltipPanel stateMachine, GameObject gameObject) : base(gameObject)
         {
             InfoButton = new TooltipAnimButtonGui(
-                LocalizedTextType.PuzzleTooltipInfoButton, 
+                LocalizedTextType.TooltipPuzzleInstruction, 
                 stateMachine, 
                 GetChild("InfoButton"));
         }
@@ -42,7 +42,7 @@ namespace GameLogic
 
         public void SetListener(IListener listener)
         {
-            InfoButton.SetClickAction(listener.OnInfoButtonClick, SoundType.ButtonSound);
+            InfoButton.SetClickAction(listener.OnInfoButtonClick, SoundType.UiClick);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace GameLogic
         private PuzzleTopRightPanelGui(IStateMachineShowTooltipPanel stateMachine, GameObject gameObject) : base(gameObject)
         {
             CloseButton = new TooltipAnimButtonGui(
-                LocalizedTextType.PuzzleTooltipCloseButton, 
+                LocalizedTextType.TooltipPuzzleClose, 
                 stateMachine, 
                 GetChild("CloseButton"));
         }
@@ -42,7 +42,7 @@ namespace GameLogic
 
         public void SetListener(IListener listener)
         {
-            CloseButton.SetClickAction(listener.OnCloseButtonClick, SoundType.ButtonSound);
+            CloseButton.SetClickAction(listener.OnCloseButtonClick, SoundType.UiClick);
         }
     }
 }

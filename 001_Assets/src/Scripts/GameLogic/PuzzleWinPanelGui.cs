@@ -27,7 +27,7 @@ namespace GameLogic
 
         public void RefreshLocalization()
         {
-            Description.SetText(Localizer.GetLocalizedText(LocalizedTextType.PuzzleWinDescription));
+            Description.SetText(Localizer.GetLocalizedText(LocalizedTextType.PuzzleWinMessage));
         }
 
         public void Show()
@@ -49,7 +49,7 @@ namespace GameLogic
 
         public void SetListener(IListener listener)
         {
-            OkButton.SetClickAction(listener.OnPuzzleWinOkButtonClick, SoundType.ButtonSound);
+            OkButton.SetClickAction(listener.OnPuzzleWinOkButtonClick, SoundType.UiClick);
         }
     }
 }

@@ -44,7 +44,7 @@ namespace GameLogic
         {
           NeedTrigger = false;
           IsPlaying = false;
-          Volume.Set(false, MoveableProcessType.Jump);
+          Volume.Set(false, MoveableProcessType.Skip);
           Listener.OnMusicStop();
         }
       }
@@ -55,7 +55,7 @@ namespace GameLogic
       IsPlaying = true;
       NeedTrigger = true;
 
-      Volume.Set(false, MoveableProcessType.Jump);
+      Volume.Set(false, MoveableProcessType.Skip);
       Volume.Set(true);
       AudioSource.clip = audioClip;
       AudioSource.loop = false;
@@ -208,7 +208,7 @@ namespace GameLogic
       InitSound(SoundType.LevelLowTime, "00_hog_timer_pik", 1f, false, false);
       InitSound(SoundType.EndLevelWin, "00_hog_win", 1f, false, false);
       InitSound(SoundType.EndLevelDefeat, "game_over", 1f, false, false);
-      InitSound(SoundType.MapObjectTipArrowRepetition, "help_loop", 1f, true, true);
+      InitSound(SoundType.HogHintFlash, "help_loop", 1f, true, true);
       InitSound(SoundType.MapObjectTipArrow, "help_appear", 1f, false, false);
       InitSound(SoundType.MapObjectTipArrowClick, "help_click", 1f, false, false);
       InitSound(SoundType.EndLevelWinStars, "win_flyall", 1f, false, false);
@@ -222,8 +222,8 @@ namespace GameLogic
 
 
       InitSound(SoundType.UiClick, "00_menu_button_click", 1f, false, false);
-      InitSound(SoundType.UiShowWindow, "00_menu_show_window", 1f, false, false);
-      InitSound(SoundType.UiHideWindow, "00_menu_hide_window", 1f, false, false);
+      InitSound(SoundType.ShowWindow, "00_menu_show_window", 1f, false, false);
+      InitSound(SoundType.HideWindow, "00_menu_hide_window", 1f, false, false);
       InitSound(SoundType.MapObjectAppear, "appear_02", 1f, false, false);
       InitSound(SoundType.MenuCoin, "00_menu_coin", 1f, false, false);
       InitSound(SoundType.MenuShowStarWin, "00_menu_show_star", 1f, false, false);

@@ -8,6 +8,12 @@ namespace DataBaseLib
         Hare,
         Sheep,
         Turkey,
-        Rat
+        Rat,
+        GreenHog,
+        YellowHog,
+        Seal,
+        Polar,
+        Fox,
+        Raccoon
     }
 }

@@ -4,6 +4,7 @@ namespace DataBaseLib
     {
         None,
         Dot,
-        Space
+        Space,
+        Comma
     }
 }

@@ -26,7 +26,7 @@ namespace GameLogic {
 						StateMachineData.InitData();
 						LoadingIcon.SetActive(false);
 						StateMachine.ShowMessagePanel(
-							StateMachineData.GetLocalizedText(DataBaseLib.LocalizedTextType.VkAuthErrorText),
+							StateMachineData.GetLocalizedText(DataBaseLib.LocalizedTextType.MessagePanelVkError),
 							MessagePanelGui.PanelSize.Small,
 							() => UnityEngine.Application.Quit()
 						);
@@ -35,7 +35,7 @@ namespace GameLogic {
 						Wait = false;
 						StateMachineData.InitData();
 						LoadingIcon.SetActive(false);
-						var text = StateMachineData.GetLocalizedText(DataBaseLib.LocalizedTextType.VkAuthNotPaidText);
+						var text = StateMachineData.GetLocalizedText(DataBaseLib.LocalizedTextType.MessagePanelVkPurchaseError);
 						text = text.Replace("[br]", "\n");
 						text = text.Replace("{id}", VkPlatformController.UserId.ToString());
 						StateMachine.ShowMessagePanel(

@@ -199,12 +199,12 @@ namespace GameLogic
 
         public bool CanDragAndClick(ItemProgressRender itemProgressRender)
         {
-            return itemProgressRender.ItemProgress.ItemType != ItemType.Blocker && Progress.StartSettings.DragHogMode != DragHogMode.ClickOnly && Progress.StartSettings.DragHogMode != DragHogMode.ClickSwap;
+            return itemProgressRender.ItemProgress.ItemType != ItemType.Blocker && Progress.StartSettings.DragHogMode != DragHogMode.Undraggable && Progress.StartSettings.DragHogMode != DragHogMode.ClickSwap;
         }
 
         public bool OnlyClick(ItemProgressRender itemProgressRender)
         {
-            return itemProgressRender.ItemProgress.ItemType == ItemType.Star || itemProgressRender.ItemProgress.Bubble || Progress.StartSettings.DragHogMode == DragHogMode.ClickOnly || Progress.StartSettings.DragHogMode == DragHogMode.ClickSwap;
+            return itemProgressRender.ItemProgress.ItemType == ItemType.Star || itemProgressRender.ItemProgress.Bubble || Progress.StartSettings.DragHogMode == DragHogMode.Undraggable || Progress.StartSettings.DragHogMode == DragHogMode.ClickSwap;
         }
 
         public bool EnableDrag()
@@ -251,7 +251,7 @@ namespace GameLogic
         {
             Progress.ShowSettings();
             
-            ZtmlPanelGui.SetVisible(true, MoveableProcessType.Fly);
+            ZtmlPanelGui.SetVisible(true, MoveableProcessType.Skip);
             SettingsPanelGui.SetVisible(true);
         }
 
@@ -321,7 +321,7 @@ namespace GameLogic
             FxManager.ClearQueue();
             FxManager.Execute(moveResult);
 
-            ZtmlPanelGui.SetVisible(false, MoveableProcessType.Fly);
+            ZtmlPanelGui.SetVisible(false, MoveableProcessType.Skip);
             SettingsPanelGui.SetVisible(false);
         }
         
@@ -346,7 +346,7 @@ namespace GameLogic
         {
             Progress.HideSettings();
             
-            ZtmlPanelGui.SetVisible(false, MoveableProcessType.Fly);
+            ZtmlPanelGui.SetVisible(false, MoveableProcessType.Skip);
             SettingsPanelGui.SetVisible(false);
         }
     }

@@ -101,9 +101,9 @@ namespace GameLogic {
             this.SelectedItemList.Clear();
             this.ItemQueue.Clear();
             this.ItemProgressList.Clear();
-            RestrictionEnable = StartSettings.RestrictionHogMode != RestrictionHogMode.NoRestriction;
-            ShuffleTimerEnable = StartSettings.ShuffleHogMode != ShuffleHogMode.NoShuffle;
-            BubbleTimerEnable = StartSettings.BubbleHogMode == BubbleHogMode.OneBubble;
+            RestrictionEnable = StartSettings.RestrictionHogMode != RestrictionHogMode.No;
+            ShuffleTimerEnable = StartSettings.ShuffleHogMode != ShuffleHogMode.No;
+            BubbleTimerEnable = StartSettings.BubbleHogMode == BubbleHogMode.Exist;
 
 
             this.HintItemList.Clear();
@@ -132,21 +132,21 @@ namespace GameLogic {
 
         private Figure GetFigure() {
             switch (this.StartSettings.PositionHogMode) {
-                case PositionHogMode.Cross:
+                case PositionHogMode.FigureCross:
                     return FigureHelper.FigureCross;
-                case PositionHogMode.Round:
+                case PositionHogMode.FigureRound:
                     return FigureHelper.FigureRound;
-                case PositionHogMode.Square:
+                case PositionHogMode.FigureSquare:
                     return FigureHelper.FigureSquare;
-                case PositionHogMode.Triangle:
+                case PositionHogMode.FigureTriangle:
                     return FigureHelper.FigureTriangle;
-                case PositionHogMode.Lines:
+                case PositionHogMode.FigureLines:
                     return FigureHelper.FigureLines;
-                case PositionHogMode.Spiral:
+                case PositionHogMode.FigureSpiral:
                     return FigureHelper.FigureSpiral;
-                case PositionHogMode.H:
+                case PositionHogMode.FigureH:
                     return FigureHelper.FigureH;
-                case PositionHogMode.Heart:
+                case PositionHogMode.FigureHeart:
                     return FigureHelper.FigureHeart;
                 default:
                     return null;
@@ -155,8 +155,8 @@ namespace GameLogic {
 
         private void GenerateMainObject(ItemTemplateCollection collection, Dictionary<ItemTemplate, List<ItemProgress>> dict, ItemColorInfoGenerator itemColorInfoGenerator, ItemDatabase itemDatabase)
         {
-            var bananaMode = StartSettings.SetHogMode == ParamVariant.Singles;
-            var splitCrossMode = StartSettings.SplitHogMode == SplitHogMode.PlusCrossesBigger;
+            var bananaMode = StartSettings.SetHogMode == ParamVariant.Single;
+            var splitCrossMode = StartSettings.SplitHogMode == SplitHogMode.SplitCrossPickDifferent;
 
 
             if (bananaMode)
@@ -190,7 +190,7 @@ namespace GameLogic {
         }
 
         private void ShuffleSnakeIndex() {
-            if (StartSettings.DragHogMode != DragHogMode.SnakeOrder) {
+            if (StartSettings.DragHogMode != DragHogMode.Snake) {
                 return;
             }
             foreach (var _ in Helper.Traverse(100)) {
@@ -247,7 +247,7 @@ namespace GameLogic {
         }
 
         private void GenerateStartBubble() {
-            if (StartSettings.BubbleHogMode != BubbleHogMode.OneBubble) {
+            if (StartSettings.BubbleHogMode != BubbleHogMode.Exist) {
                 return;
             }
             var pairList = Helper.Zip(Helper.Traverse(5), ItemProgressList.TraverceBack().Where(CanBeBubbled));
@@ -257,7 +257,7 @@ namespace GameLogic {
         }
 
         private void GenerateBlocker(ItemTemplateCollection itemTemplateCollection, Dictionary<ItemTemplate, List<ItemProgress>> dict, ItemColorInfoGenerator itemColorInfoGenerator) {
-            if (StartSettings.BlockerHogMode == BlockerHogMode.NoBlocker) {
+            if (StartSettings.BlockerHogMode == BlockerHogMode.No) {
                 return;
             }
             var unblockedList = dict.Select(pair => new Cortege2<ItemTemplate, List<ItemProgress>>(pair.Key, pair.Value)).Where(p => p.Second.All(i => i.Visible)).ToList();
@@ -331,7 +331,7 @@ namespace GameLogic {
         }
 
         private void HideNecessaryItem(Dictionary<ItemTemplate, List<ItemProgress>> dict) {
-            if (StartSettings.ActionHogMode != ActionHogMode.HideNecessary) {
+            if (StartSettings.ActionHogMode != ActionHogMode.AddNecessary) {
                 return;
             }
             var itemProgressList = dict.Select(pair => pair.Value).ToList();
@@ -348,7 +348,7 @@ namespace GameLogic {
 
                 itemProgress.Visible = false;
                 itemProgress.ShowAfterItemPicked = itemProgressList[bIndex];
-                if (StartSettings.BubbleHogMode != BubbleHogMode.NoBubble) {
+                if (StartSettings.BubbleHogMode != BubbleHogMode.No) {
                     itemProgress.Bubble = true;
                 }
             }
@@ -378,7 +378,7 @@ namespace GameLogic {
                 Rotation = GetRandomRotation(Random, StartSettings.RotationHogMode),
                 Visible = true,
                 Layer = snakePosition,
-                Snake = StartSettings.DragHogMode == DragHogMode.SnakeOrder,
+                Snake = StartSettings.DragHogMode == DragHogMode.Snake,
                 SnakeIndex = snakeIndex,
             };
             return result;
@@ -414,19 +414,19 @@ namespace GameLogic {
             dict[itemTemplate] = itemProgreeList;
 
             this.GenerateMainObject(itemTemplate, itemProgreeList, itemColorInfoGenerator);
-            if (this.StartSettings.ActionHogMode == ActionHogMode.Decoy || this.StartSettings.ActionHogMode == ActionHogMode.DecoyBlock) {
+            if (this.StartSettings.ActionHogMode == ActionHogMode.AddWaste || this.StartSettings.ActionHogMode == ActionHogMode.RemoveWaste) {
 
                 var visible = false;
                 var showAfterPick = false;
                 List<ItemProgress> hideAfterItemPicked = null;
 
-                if (this.StartSettings.ActionHogMode == ActionHogMode.Decoy) {
+                if (this.StartSettings.ActionHogMode == ActionHogMode.AddWaste) {
                     visible = false;
                     showAfterPick = true;
                     hideAfterItemPicked = null;
                 }
 
-                if (this.StartSettings.ActionHogMode == ActionHogMode.DecoyBlock) {
+                if (this.StartSettings.ActionHogMode == ActionHogMode.RemoveWaste) {
                     visible = true;
                     showAfterPick = false;
                     hideAfterItemPicked = itemProgreeList;
@@ -460,7 +460,7 @@ namespace GameLogic {
                         Scale = this.GetItemScale().FloatToScale(),
                         Rotation = GetRandomRotation(Random, StartSettings.RotationHogMode),
                         Visible = true,
-                        Snake = StartSettings.DragHogMode == DragHogMode.SnakeOrder,
+                        Snake = StartSettings.DragHogMode == DragHogMode.Snake,
                         SnakeIndex = snakePosition,
                         Layer = snakePosition,
                     };
@@ -482,18 +482,18 @@ namespace GameLogic {
 
                 var itemTemplate = itemTemplateCollection.GetSimpleItemTemplate();
                 var set = GetRandom(StartSettings.SetHogMode, true);
-                var size = GetRandom(StartSettings.SetHogMode, StartSettings.SizeHogMode == SizeHogMode.ManySizes || StartSettings.SizeHogMode == SizeHogMode.TwoSizes);
-                var color = GetRandom(StartSettings.SetHogMode, StartSettings.ColorHogMode == ColorHogMode.ManyColors || StartSettings.ColorHogMode == ColorHogMode.TwoColors || StartSettings.ColorHogMode == ColorHogMode.MonochromeMany);
-                var split = GetRandom(StartSettings.SetHogMode, StartSettings.SplitHogMode == SplitHogMode.OnlyCrosses || StartSettings.SplitHogMode == SplitHogMode.PlusCrossesSmaller);
-                var mirror = GetRandom(StartSettings.SetHogMode, StartSettings.MirrorHogMode != MirrorHogMode.NonMirror);
+                var size = GetRandom(StartSettings.SetHogMode, StartSettings.SizeHogMode == SizeHogMode.PickDifferent || StartSettings.SizeHogMode == SizeHogMode.PickSame);
+                var color = GetRandom(StartSettings.SetHogMode, StartSettings.ColorHogMode == ColorHogMode.HuePickDifferent || StartSettings.ColorHogMode == ColorHogMode.HuePickSame || StartSettings.ColorHogMode == ColorHogMode.ColorMonochromePair);
+                var split = GetRandom(StartSettings.SetHogMode, StartSettings.SplitHogMode == SplitHogMode.SplitHorizontalPickDifferent || StartSettings.SplitHogMode == SplitHogMode.SplitVerticalPickDifferent);
+                var mirror = GetRandom(StartSettings.SetHogMode, StartSettings.MirrorHogMode != MirrorHogMode.Single);
 
                 var itemInfo = new ItemInfo(itemTemplate, set, size, color, split, mirror, itemColorInfoGenerator.Get(color), false);
                 var itemProgress = new ItemProgress(itemInfo, ItemType.Waste, snakePosition, this) {
                     Position = HogHelper.GetRandomPosition(Random, StartSettings.PositionHogMode, StartSettings.RestrictionHogMode, set, snakePosition, CurrentFigure),
                     Scale = GetItemScale().FloatToScale(),
                     Rotation = GetRandomRotation(Random, StartSettings.RotationHogMode),
-                    Bubble = StartSettings.BubbleHogMode == BubbleHogMode.OneBubble && !visible,
-                    Snake = StartSettings.DragHogMode == DragHogMode.SnakeOrder,
+                    Bubble = StartSettings.BubbleHogMode == BubbleHogMode.Exist && !visible,
+                    Snake = StartSettings.DragHogMode == DragHogMode.Snake,
                     SnakeIndex = snakePosition,
                 };
                 this.ItemProgressList.Add(itemProgress);
@@ -508,13 +508,13 @@ namespace GameLogic {
                 return ParamValueVariant.SinglePosition1;
             }
             switch (paramVariant) {
-                case ParamVariant.Singles:
+                case ParamVariant.Single:
                     return ParamValueVariant.SinglePosition1;
-                case ParamVariant.Pairs:
+                case ParamVariant.Pair:
                     return (ParamValueVariant)Random.Next(2, 4);
-                case ParamVariant.Triples:
+                case ParamVariant.Triple:
                     return (ParamValueVariant)Random.Next(4, 7);
-                case ParamVariant.Bananas:
+                case ParamVariant.Quad:
                     return (ParamValueVariant)Random.Next(7, 11);
                 default:
                     throw new ImpossibleCaseException();
@@ -699,16 +699,16 @@ namespace GameLogic {
 
         private bool IsStackableColor(ItemProgress newItemProgress, ItemProgress selectedItemProgress) {
             switch (this.StartSettings.ColorHogMode) {
-                case ColorHogMode.OneColor:
+                case ColorHogMode.Single:
                     return true;
-                case ColorHogMode.TwoColors:
+                case ColorHogMode.HuePickSame:
                     return newItemProgress.ItemInfo.ColorValue == selectedItemProgress.ItemInfo.ColorValue;
-                case ColorHogMode.ManyColors:
+                case ColorHogMode.HuePickDifferent:
                     return newItemProgress.ItemInfo.ColorValue != selectedItemProgress.ItemInfo.ColorValue;
                 case ColorHogMode.Monochrome:
                     var itemColorInfo = newItemProgress.ItemInfo.ItemColorInfo;
                     return itemColorInfo.MonochromeColorIndex == selectedItemProgress.ItemInfo.ItemColorInfo.MonochromeColorIndex;
-                case ColorHogMode.MonochromeMany:
+                case ColorHogMode.ColorMonochromePair:
                     return newItemProgress.ItemInfo.ColorValue != selectedItemProgress.ItemInfo.ColorValue;
                 default:
                     throw new ImpossibleCaseException();
@@ -717,11 +717,11 @@ namespace GameLogic {
 
         private bool IsStackableSize(ItemProgress newItemProgress, ItemProgress selectedItemProgress) {
             switch (this.StartSettings.SizeHogMode) {
-                case SizeHogMode.OneSize:
+                case SizeHogMode.Single:
                     return true;
-                case SizeHogMode.TwoSizes:
+                case SizeHogMode.PickSame:
                     return newItemProgress.ItemInfo.SizeValue == selectedItemProgress.ItemInfo.SizeValue;
-                case SizeHogMode.ManySizes:
+                case SizeHogMode.PickDifferent:
                     return newItemProgress.ItemInfo.SizeValue != selectedItemProgress.ItemInfo.SizeValue;
                 default:
                     throw new ImpossibleCaseException();
@@ -730,11 +730,11 @@ namespace GameLogic {
 
         private bool IsStackableMirror(ItemProgress newItemProgress, ItemProgress selectedItemProgress) {
             switch (this.StartSettings.MirrorHogMode) {
-                case MirrorHogMode.NonMirror:
+                case MirrorHogMode.Single:
                     return true;
-                case MirrorHogMode.Mirror:
+                case MirrorHogMode.PickSame:
                     return newItemProgress.ItemInfo.MirrorValue == selectedItemProgress.ItemInfo.MirrorValue;
-                case MirrorHogMode.MirrorreflectionMirror:
+                case MirrorHogMode.PickDifferent:
                     return newItemProgress.ItemInfo.MirrorValue != selectedItemProgress.ItemInfo.MirrorValue;
                 default:
                     throw new ImpossibleCaseException();
@@ -743,11 +743,11 @@ namespace GameLogic {
 
         private bool IsStackableSplit(ItemProgress newItemProgress, ItemProgress selectedItemProgress) {
             switch (this.StartSettings.SplitHogMode) {
-                case SplitHogMode.NoCrosses:
+                case SplitHogMode.Single:
                     return true;
-                case SplitHogMode.OnlyCrosses:
-                case SplitHogMode.PlusCrossesSmaller:
-                case SplitHogMode.PlusCrossesBigger:
+                case SplitHogMode.SplitHorizontalPickDifferent:
+                case SplitHogMode.SplitVerticalPickDifferent:
+                case SplitHogMode.SplitCrossPickDifferent:
                     return newItemProgress.ItemInfo.SplitValue != selectedItemProgress.ItemInfo.SplitValue;
                 default:
                     throw new ImpossibleCaseException();
@@ -760,13 +760,13 @@ namespace GameLogic {
 
         private static int GetCount(ParamVariant paramVariant) {
             switch (paramVariant) {
-                case ParamVariant.Singles:
+                case ParamVariant.Single:
                     return 1;
-                case ParamVariant.Pairs:
+                case ParamVariant.Pair:
                     return 2;
-                case ParamVariant.Triples:
+                case ParamVariant.Triple:
                     return 3;
-                case ParamVariant.Bananas:
+                case ParamVariant.Quad:
                     return 4;
                 default:
                     throw new ImpossibleCaseException();
@@ -799,7 +799,7 @@ namespace GameLogic {
                 this.SelectRestricted(moveResult, itemProgress);
             } else if (this.SelectedItemList.Contains(itemProgress)) {
                 this.SelectSame();
-            } else if (this.StartSettings.SetHogMode == ParamVariant.Singles && !this.IsPickableMain(itemProgress)) {
+            } else if (this.StartSettings.SetHogMode == ParamVariant.Single && !this.IsPickableMain(itemProgress)) {
                 this.SelectRestricted(moveResult, itemProgress);
             } else {
                 if (this.IsStackable(SelectedItemList, itemProgress)) {
@@ -865,7 +865,7 @@ namespace GameLogic {
             var bonus = GetScoreOnPick(bonusLevel);
 
             this.Score += bonus;
-            int timeBonus = this.StartSettings.BonusHogMode == BonusHogMode.Expanded && this.GameplayMode == GameplayMode.Expert ? 5 : 0;
+            int timeBonus = this.StartSettings.BonusHogMode == BonusHogMode.TimeBonus && this.GameplayMode == GameplayMode.Expert ? 5 : 0;
             this.MatchTimeLeft += timeBonus;
 
             foreach (var selectedItem in this.SelectedItemList) {
@@ -922,7 +922,7 @@ namespace GameLogic {
         }
 
         private void CheckWasteItem(MoveResult moveResult) {
-            if (StartSettings.ActionHogMode == ActionHogMode.NoActionHogMode && StartSettings.BlockerHogMode == BlockerHogMode.NoBlocker) {
+            if (StartSettings.ActionHogMode == ActionHogMode.None && StartSettings.BlockerHogMode == BlockerHogMode.No) {
                 return;
             }
             foreach (var itemProgress in ItemProgressList) {

@@ -102,6 +102,43 @@ namespace GameLogic
 
         protected bool Enable => Progress.State == PuzzleStateType.Gameplay;
 
+        public virtual void OnUpdate(float elapse)
+        {
+            Progress.OnUpdate(elapse);
+            GridManager.OnUpdate(elapse);
+            FxController.OnUpdate(elapse);
+            PuzzleTopRightPanelGui.OnUpdate(elapse);
+            PuzzleTopLeftPanelGui.OnUpdate(elapse);
+            PuzzleHelpPanelGui.OnUpdate(elapse);
+            PuzzleCompletedPanelGui.OnUpdate(elapse);
+            PuzzleWinPanelGui.OnUpdate(elapse);
+            SettingsPanelGui.OnUpdate(elapse);
+            AchievementPanelGui.OnUpdate(elapse);
+            ZtmlPanelGui.OnUpdate(elapse);
+            DialogueController.OnUpdate(elapse);
+
+            if (FxController.InProcess())
+                return;
+
+            switch (Progress.State)
+            {
+                case PuzzleStateType.GameplayCompleted:
+                    OnWin();
+                    FxController.Execute(Progress.OnPuzzleComplete());
+                    break;
+
+                case PuzzleStateType.ShowWin:
+                    if (Input.GetMouseButtonDown(0))
+                        FxController.Execute(Progress.OnWinClick(StateMachineData.DataBase));
+                    break;
+
+                case PuzzleStateType.ShowDialog:
+                    if (Input.GetMouseButtonDown(0))
+                        FxController.Execute(Progress.ShowNextDialog());
+                    break;
+            }
+        }
+
         public void RefreshLocalization()
         {
             LevelNumberText.SetText(GameplayHelper.GetSublevelTotalNumber(PuzzleStartSettings.LevelIndex));
@@ -114,7 +151,7 @@ namespace GameLogic
         public void OnCloseButtonClick()
         {
             SettingsPanelGui.SetVisible(true);
-            ZtmlPanelGui.SetVisible(true, MoveableProcessType.Static);
+            ZtmlPanelGui.SetVisible(true, MoveableProcessType.Skip);
             Progress.ShowSettings();
         }
 
@@ -193,7 +230,7 @@ namespace GameLogic
             var fxProcess = Progress.Restart();
             FxController.Execute(fxProcess);
             
-            ZtmlPanelGui.SetVisible(false, MoveableProcessType.Static);
+            ZtmlPanelGui.SetVisible(false, MoveableProcessType.Skip);
             SettingsPanelGui.SetVisible(false);
         }
 
@@ -202,7 +239,7 @@ namespace GameLogic
             var fxProcess = Progress.Skip();
             FxController.Execute(fxProcess);
             
-            ZtmlPanelGui.SetVisible(false, MoveableProcessType.Static);
+            ZtmlPanelGui.SetVisible(false, MoveableProcessType.Skip);
             SettingsPanelGui.SetVisible(false);
         }
 
@@ -218,7 +255,7 @@ namespace GameLogic
 
         public void OnSettingsBackButtonClick()
         {
-            ZtmlPanelGui.SetVisible(false, MoveableProcessType.Static);
+            ZtmlPanelGui.SetVisible(false, MoveableProcessType.Skip);
             SettingsPanelGui.SetVisible(false);
             Progress.HideSettings();
         }

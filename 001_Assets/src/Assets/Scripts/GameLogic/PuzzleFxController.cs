@@ -111,13 +111,13 @@ namespace GameLogic
 
         public void ShowInfo(string description)
         {
-            PuzzleGuiPack.ZtmlPanelGui.SetVisible(true, MoveableProcessType.Static);
+            PuzzleGuiPack.ZtmlPanelGui.SetVisible(true, MoveableProcessType.Skip);
             PuzzleGuiPack.PuzzleHelpPanelGui.Show(description);
         }
 
         public void HideInfo()
         {
-            PuzzleGuiPack.ZtmlPanelGui.SetVisible(false, MoveableProcessType.Static);
+            PuzzleGuiPack.ZtmlPanelGui.SetVisible(false, MoveableProcessType.Skip);
             PuzzleGuiPack.PuzzleHelpPanelGui.Hide();
         }
 
@@ -128,14 +128,14 @@ namespace GameLogic
 
         public void ShowAchievement(Index1<EpisodeSet> episodeIndex)
         {
-            PuzzleGuiPack.ZtmlPanelGui.SetVisible(true, MoveableProcessType.Static);
+            PuzzleGuiPack.ZtmlPanelGui.SetVisible(true, MoveableProcessType.Skip);
             PuzzleGuiPack.AchievementPanelGui.Show(episodeIndex);
             PuzzleGuiPack.PlatformController.StoreStats();
         }
 
         public void HideAchievement()
         {
-            PuzzleGuiPack.ZtmlPanelGui.SetVisible(false, MoveableProcessType.Static);
+            PuzzleGuiPack.ZtmlPanelGui.SetVisible(false, MoveableProcessType.Skip);
             PuzzleGuiPack.AchievementPanelGui.Hide();
         }
 
@@ -152,7 +152,7 @@ namespace GameLogic
 
         public void ShowDialogCloud(DialogDirectionType dialogDirectionType)
         {
-            SoundManager.Instance.Play(SoundType.Sound_Message);
+            SoundManager.Instance.Play(SoundType.DialogShow);
             PuzzleGuiPack.DialogueController.ShowCloud(dialogDirectionType);
         }
 

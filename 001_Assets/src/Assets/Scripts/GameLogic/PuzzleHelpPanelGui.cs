@@ -46,7 +46,7 @@ namespace GameLogic
 
         public void SetListener(IListener listener)
         {
-            OkButton.SetClickAction(listener.OnPuzzleHelpOkButtonClick, SoundType.Sound_Click);
+            OkButton.SetClickAction(listener.OnPuzzleHelpOkButtonClick, SoundType.UiClick);
         }
 
         public interface IListener

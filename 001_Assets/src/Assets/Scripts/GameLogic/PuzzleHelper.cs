@@ -13,7 +13,7 @@ namespace GameLogic
         public const float LayerTileMove2 = 2.2f;
         public const float LayerTileMirror = 3f;
 
-        public static Vector3 GetPositionLocal<T>(this Index2<T> coord, float z) where T : SetInfo2<T>
+        public static Vector3 GetPositionLocal<T>(this Index2<T> coord, float z = LayerTile) where T : SetInfo2<T>
         {
             return new Vector3(GetXLocal(coord.Value2), GetYLocal(coord.Value1), -z);
         }
@@ -54,34 +54,34 @@ namespace GameLogic
         {
             switch (puzzleTable.PuzzleType)
             {
-                case PuzzleType.Puzzle1:
+                case PuzzleType.Puzzle1Swap:
                     return new Puzzle1PuzzleStartSettings(speed: 100, puzzleTable.Row, puzzleTable.Column, levelIndex);
                 
-                case PuzzleType.Puzzle2:
+                case PuzzleType.Puzzle2Memory:
                 return new Puzzle2PuzzleStartSettings(puzzleTable.Puzzle2ImageCount, puzzleTable.Puzzle2MatchCount, puzzleTable.Row, puzzleTable.Column, levelIndex);
                 
-                case PuzzleType.Puzzle3:
+                case PuzzleType.Puzzle3Rotate:
                     return new Puzzle3PuzzleStartSettings(puzzleTable.Row, puzzleTable.Column, levelIndex);
                 
-                case PuzzleType.Puzzle4:
+                case PuzzleType.Puzzle4Fiftteen:
                     return new Puzzle4PuzzleStartSettings(holeCount: puzzleTable.Puzzle4HoleCount, speed: 100, puzzleTable.Row, puzzleTable.Column, levelIndex); 
                 
-                case PuzzleType.Puzzle5:
+                case PuzzleType.Puzzle5Shift:
                     return new Puzzle5PuzzleStartSettings(5, puzzleTable.Row, puzzleTable.Column, levelIndex); 
                 
-                case PuzzleType.Puzzle6:
+                case PuzzleType.Puzzle6SwapRowColumn:
                     return new Puzzle6PuzzleStartSettings(puzzleTable.Row, puzzleTable.Column, levelIndex); 
                 
-                case PuzzleType.Puzzle7:
+                case PuzzleType.Puzzle7SwapNearMirror:
                     return new Puzzle7StartSettings(puzzleTable.Row, puzzleTable.Column, levelIndex);
 
-                case PuzzleType.Puzzle8:
+                case PuzzleType.Puzzle8SwapVerticalHorizontal:
                     return new Puzzle8StartSettings(30, puzzleTable.Row, puzzleTable.Column, levelIndex);
 
-                case PuzzleType.Puzzle9:
+                case PuzzleType.Puzzle9SwapNearDiagonal:
                     return new Puzzle9StartSettings(30, puzzleTable.Row, puzzleTable.Column, levelIndex);
 
-                case PuzzleType.Puzzle10:
+                case PuzzleType.Puzzle10SwapCenterToTop:
                     return new Puzzle10StartSettings(30, puzzleTable.Row, puzzleTable.Column, levelIndex);
 
                 default:

@@ -39,7 +39,7 @@ namespace GameLogic
             this.TextGui.SetText(text);
         }
 
-        public virtual void SetClickAction(UnityAction action, SoundType positiveSoundType)
+        public virtual void SetClickAction(UnityAction action, SoundType positiveSoundType = SoundType.None)
         {
             this.AddListener(delegate { this.OnClick(positiveSoundType); action(); });
         }

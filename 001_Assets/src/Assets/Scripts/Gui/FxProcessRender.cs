@@ -12,6 +12,8 @@ namespace GameLogic
 
         protected float eu;
 
+        protected float ElapsedTotal => this.eu;
+
         protected FxProcessRender(FxProcess stateFxProcess)
         {
             this.StateFxProcess = stateFxProcess;

@@ -72,8 +72,8 @@ namespace GameLogic
             SetClickAction(
                 () => listener.OnLevelButtonClick(LevelIndex),
                 () => listener.OnLevelButtonClickInactive(LevelIndex),
-                SoundType.Default1,
-                SoundType.Default37);
+                SoundType.UiClick,
+                SoundType.MapObjectsDisable);
         }
 
         static XVector2<VirtualScreenSpace> GetPosition(Index1<SublevelSet> index)
@@ -100,7 +100,7 @@ namespace GameLogic
             ScoreMoveable.Set(scoreCount);
             ScorePanel.SetActive(stateType == LevelStateType.Completed && !(SublevelType == GameLogic.SublevelType.Puzzle));
 
-            SetStateType(levelIndex, stateType, MoveableProcessType.TimeProportional);
+            SetStateType(levelIndex, stateType, MoveableProcessType.Skip);
 
             var s = Localizer.GetLocalizedText(LocalizedTextType.EpisodeLevelDescription);
             s = s.Replace("{level_number}", levelNumberText);
@@ -158,7 +158,7 @@ namespace GameLogic
         public void SetScore(int score)
         {
             ScorePanel.SetActive(true);
-            ScoreMoveable.MoveToWithConstTime(score, 1F, Helper.Slow, MoveableProcessType.Default2);
+            ScoreMoveable.MoveToWithConstTime(score, 1F, Helper.Slow, MoveableProcessType.Process);
         }
 
         public Vector3 GetScorePanelWorldPosition()

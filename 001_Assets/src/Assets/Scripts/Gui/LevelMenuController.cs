@@ -1,5 +1,6 @@
 using DataBaseLib;
 using UnityEngine;
+using Utils;
 
 namespace GameLogic
 {
@@ -38,7 +39,7 @@ namespace GameLogic
             FxController = fxController;
 
             FxController.InitLevelBox();
-            FxController.RefreshAll(MoveableProcessType.TimeProportional);
+            FxController.RefreshAll(MoveableProcessType.Skip);
 
             var moveResult = new MoveResult();
             Sync(moveResult);
@@ -152,7 +153,7 @@ namespace GameLogic
 
         public void OnRightArrowButtonClickInactive()
         {
-            StateMachine.ShowMessagePanel(StateMachineData.GetLocalizedText(LocalizedTextType.LevelMenuMessage1), MessagePanelGui.PanelSize.Small);
+            StateMachine.ShowMessagePanel(StateMachineData.GetLocalizedText(LocalizedTextType.MessagePanelLockedArrow), MessagePanelGui.PanelSize.Small);
         }
 
         public void OnDotClick(Index1<EpisodeSet> episodeIndex)
@@ -179,7 +180,7 @@ namespace GameLogic
 
         public void OnLevelButtonClickInactive(Index2<LevelSet> levelIndex)
         {
-            StateMachine.ShowMessagePanel(StateMachineData.GetLocalizedText(LocalizedTextType.LevelMenuMessage2), MessagePanelGui.PanelSize.Small);
+            StateMachine.ShowMessagePanel(StateMachineData.GetLocalizedText(LocalizedTextType.MessagePanelLockedLevel), MessagePanelGui.PanelSize.Small);
         }
 
         public bool OnCheatGui()

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Utils;
 
 namespace GameLogic
 {
@@ -42,6 +43,11 @@ namespace GameLogic
             if (fxProcess is SetSublevelStateFxProcess) return new SetSublevelStateFxProcessRender(this, fxProcess as SetSublevelStateFxProcess);
             if (fxProcess is SetCurrentEpisodeFxProcess) return new SetCurrentEpisodeFxProcessRender(this, fxProcess as SetCurrentEpisodeFxProcess);
             if (fxProcess is UnlockRightArrowFxProcess) return new UnlockRightArrowFxProcessRender(this, fxProcess as UnlockRightArrowFxProcess);
+            throw new System.Exception();
+        }
+
+        public override void Execute(FxProcess fxProcess)
+        {
             throw new System.Exception();
         }
 

@@ -15,7 +15,7 @@ namespace GameLogic
 			:
 			base(gameObject)
 		{
-			this.CloseButton = new TooltipAnimButtonGui(LocalizedTextType.UI_ButtonClose, stateMachine, this.GetChild(TransformName.CloseButton));
+			this.CloseButton = new TooltipAnimButtonGui(LocalizedTextType.TooltipLevelMenuClose, stateMachine, this.GetChild(TransformName.CloseButton));
 		}
 
 		public static LevelTopRightPanelGui Find(IStateMachineShowTooltipPanel stateMachine)
@@ -39,7 +39,7 @@ namespace GameLogic
 		{
 			this.CloseButton.SetClickAction(
 				new UnityAction(listener.OnCloseButtonClick),
-				SoundType.ButtonClick);
+				SoundType.UiClick);
 		}
 
 		public interface IListener

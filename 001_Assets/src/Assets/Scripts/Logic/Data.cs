@@ -69,7 +69,7 @@ namespace GameLogic
 				case "fr":
 					return DataBaseLib.NumberSplitterType.Space;
 				default:
-					return DataBaseLib.NumberSplitterType.Point;
+					return DataBaseLib.NumberSplitterType.Dot;
 			}
 		}
 		void LoadLanguage(string languageId)
@@ -77,9 +77,9 @@ namespace GameLogic
 			DataBaseLib.XmlHelper.LoadFromXml<DataBaseLib.LocalizedTextTable>(DataBase.LocalizedTextTable, AssetBundleManager.LoadFromFile(AssetBundleManager.AssetType.LocalizationBase, languageId));
 			DataBaseLib.XmlHelper.LoadFromXml<DataBaseLib.DialogTable>(DataBase.DialogTable, AssetBundleManager.LoadFromFile(AssetBundleManager.AssetType.LocalizationSequelDialog, languageId));
 
-			foreach (var i in Helper.Traverse((int)AssetBundleManager.AssetType.LocalizationIntroDialogEnd - (int)AssetBundleManager.AssetType.LocalizationIntroDialogStart + 1))
+			foreach (var i in Helper.Traverse((int)AssetBundleManager.AssetType.LocalizationAddon4 - (int)AssetBundleManager.AssetType.LocalizationAddon1 + 1))
 			{
-				DataBaseLib.XmlHelper.LoadFromXml<DataBaseLib.LocalizedTextTable>(DataBase.LocalizedTextTable, AssetBundleManager.LoadFromFile((AssetBundleManager.AssetType)AssetBundleManager.AssetType.LocalizationIntroDialogStart + i, languageId));
+				DataBaseLib.XmlHelper.LoadFromXml<DataBaseLib.LocalizedTextTable>(DataBase.LocalizedTextTable, AssetBundleManager.LoadFromFile((AssetBundleManager.AssetType)AssetBundleManager.AssetType.LocalizationAddon1 + i, languageId));
 			}
 		}
 		

@@ -11,7 +11,7 @@ namespace GameLogic
 			:
 			base(gameObject)
 		{
-			this.VisibleValue.Set(true, MoveableProcessType.Moving);
+			this.VisibleValue.Set(true, MoveableProcessType.Skip);
 			this.VisibleValue.Set(false);
 			this.VisibleValue.SetSpeed(4f);
 		}
@@ -24,7 +24,7 @@ namespace GameLogic
 
 		public void Show()
 		{
-			this.SetVisible(true, MoveableProcessType.Synced);
+			this.SetVisible(true, MoveableProcessType.Process);
 		}
 
 		public bool Showed()

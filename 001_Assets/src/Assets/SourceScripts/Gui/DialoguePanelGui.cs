@@ -21,12 +21,12 @@ namespace GameLogic
 			base(gameObject)
 		{
 			this.MainPanel = new GameObjectGui(this.GetChild(TransformName.MainPanel));
-			this.OkButton = new TooltipAnimButtonGui(LocalizedTextType.UI_ButtonOk, stateMachine, this.MainPanel.GetChild(TransformName.OkButton));
-			this.CancelButton = new TooltipAnimButtonGui(LocalizedTextType.UI_ButtonCancel, stateMachine, this.MainPanel.GetChild(TransformName.CancelButton));
+			this.OkButton = new TooltipAnimButtonGui(LocalizedTextType.TooltipDialogYes, stateMachine, this.MainPanel.GetChild(TransformName.OkButton));
+			this.CancelButton = new TooltipAnimButtonGui(LocalizedTextType.TooltipDialogNo, stateMachine, this.MainPanel.GetChild(TransformName.CancelButton));
 			this.Caption = new TextGui(this.MainPanel.GetChild(TransformName.Caption));
 
-			this.OkButton.SetClickAction(new UnityAction(this.OnOkClick), SoundType.ButtonClick);
-			this.CancelButton.SetClickAction(new UnityAction(this.OnCancelClick), SoundType.ButtonClick);
+			this.OkButton.SetClickAction(new UnityAction(this.OnOkClick), SoundType.UiClick);
+			this.CancelButton.SetClickAction(new UnityAction(this.OnCancelClick), SoundType.UiClick);
 
 			this.SetVisible(true);
 			this.OnUpdate(0f);

@@ -30,8 +30,8 @@ namespace GameLogic
 			this.Localizer = localizer;
 			this.CaptionFrame = new GameObjectGui(this.GetChild(TransformName.CaptionFrame));
 			this.Caption = new TextGui(this.CaptionFrame.GetChild(TransformName.Caption));
-			this.EasyButton = new RadioButtonGui(this.GetChild(TransformName.EasyButton), localizer, LocalizedTextType.LevelMenu_ButtonEasyMode);
-			this.ExpertButton = new RadioButtonGui(this.GetChild(TransformName.ExpertButton), localizer, LocalizedTextType.LevelMenu_ButtonExpertMode);
+			this.EasyButton = new RadioButtonGui(this.GetChild(TransformName.EasyButton), localizer, LocalizedTextType.DifficultyEasyButton);
+			this.ExpertButton = new RadioButtonGui(this.GetChild(TransformName.ExpertButton), localizer, LocalizedTextType.DifficultyExpertButton);
 			this.EasyDescription = new TextGui(this.GetChild(TransformName.EasyDescription));
 			this.ExpertDescription = new TextGui(this.GetChild(TransformName.ExpertDescription));
 			this.OkButton = new TooltipAnimButtonGui(LocalizedTextType.UI_ButtonDone, stateMachine, this.GetChild(TransformName.OkButton));
@@ -48,18 +48,18 @@ namespace GameLogic
 		public void SetListener(IListener listener)
 		{
 			this.Listener = listener;
-			this.EasyButton.SetClickAction(new UnityAction(() => this.OnClick(GameplayMode.Easy)), SoundType.ButtonClick);
-			this.ExpertButton.SetClickAction(new UnityAction(() => this.OnClick(GameplayMode.Expert)), SoundType.ButtonClick);
-			this.OkButton.SetClickAction(new UnityAction(() => this.Listener.OnDifficultyWindowClose(this.GameplayMode)), SoundType.ButtonClick);
+			this.EasyButton.SetClickAction(new UnityAction(() => this.OnClick(GameplayMode.Easy)), SoundType.UiClick);
+			this.ExpertButton.SetClickAction(new UnityAction(() => this.OnClick(GameplayMode.Expert)), SoundType.UiClick);
+			this.OkButton.SetClickAction(new UnityAction(() => this.Listener.OnDifficultyWindowClose(this.GameplayMode)), SoundType.UiClick);
 		}
 
 		public void RefreshLocalization()
 		{
-			this.Caption.SetText(this.Localizer.GetLocalizedText(LocalizedTextType.LevelMenu_ButtonsGameplayType));
+			this.Caption.SetText(this.Localizer.GetLocalizedText(LocalizedTextType.DifficultyCaption));
 			this.EasyButton.RefreshLocalization();
 			this.ExpertButton.RefreshLocalization();
-			RenderHelper.SetTextFit(this.EasyDescription, this.Localizer.GetLocalizedText(LocalizedTextType.LevelMenu_ButtonEasyModeDescription), 50);
-			RenderHelper.SetTextFit(this.ExpertDescription, this.Localizer.GetLocalizedText(LocalizedTextType.LevelMenu_ButtonExpertModeDescription), 50);
+			RenderHelper.SetTextFit(this.EasyDescription, this.Localizer.GetLocalizedText(LocalizedTextType.DifficultyEasyDescription), 50);
+			RenderHelper.SetTextFit(this.ExpertDescription, this.Localizer.GetLocalizedText(LocalizedTextType.DifficultyExpertDescription), 50);
 		}
 
 		private void OnClick(GameplayMode gameplayMode)

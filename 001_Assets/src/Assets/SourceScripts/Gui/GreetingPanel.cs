@@ -67,7 +67,7 @@ namespace GameLogic
 			if (this.NameMaybe.IsJust)
 			{
 				this.GreetingText.SetActive(true);
-				var text = this.Localizer.GetLocalizedText(LocalizedTextType.General_GreetingText).Replace("{name}", this.NameMaybe.Value);
+				var text = this.Localizer.GetLocalizedText(LocalizedTextType.MainMenuGreeting).Replace("{name}", this.NameMaybe.Value);
 				this.GreetingText.SetText(text);
 				var preferredWidth = this.GreetingText.GetPreferredWidth();
 				var size = new XVectorDelta2<VirtualScreenSpace>(preferredWidth + 400f, this.Size.Y);

@@ -66,20 +66,20 @@ namespace GameLogic
 		public void SetListener(IListener listener)
 		{
 			this.Listener = listener;
-			this.LeftButton.SetClickAction(new UnityAction(this.OnLeftClick), SoundType.ButtonClick);
-			this.RightButton.SetClickAction(new UnityAction(this.OnRightClick), SoundType.ButtonClick);
-			this.OkButton.SetClickAction(new UnityAction(this.OnOkClick), SoundType.ButtonClick);
+			this.LeftButton.SetClickAction(new UnityAction(this.OnLeftClick), SoundType.UiClick);
+			this.RightButton.SetClickAction(new UnityAction(this.OnRightClick), SoundType.UiClick);
+			this.OkButton.SetClickAction(new UnityAction(this.OnOkClick), SoundType.UiClick);
 			foreach (var languageButtonGui in this.LanguageButtonGuiList)
 			{
 				var languageButtonGuiLocal = languageButtonGui;
-				languageButtonGui.SetClickAction(new UnityAction(() => this.OnLanguageClick(languageButtonGuiLocal)), SoundType.ButtonClick);
+				languageButtonGui.SetClickAction(new UnityAction(() => this.OnLanguageClick(languageButtonGuiLocal)), SoundType.UiClick);
 			}
 		}
 
 		public void RefreshLocalization()
 		{
-			this.Caption.SetText(this.Localizer.GetLocalizedText(LocalizedTextType.LanguageSelection_Caption));
-			this.OkButton.SetText(this.Localizer.GetLocalizedText(LocalizedTextType.LanguageSelection_Ok));
+			this.Caption.SetText(this.Localizer.GetLocalizedText(LocalizedTextType.SettingsSelectLanguage));
+			this.OkButton.SetText(this.Localizer.GetLocalizedText(LocalizedTextType.SettingsLanguageOk));
 		}
 
 		public void RefreshSelectedLanguage()

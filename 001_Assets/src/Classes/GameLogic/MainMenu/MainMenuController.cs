@@ -204,7 +204,7 @@ namespace GameLogic {
 			throw new ImpossibleHappenException();
 		}
 		IEnumerable<string> DefaultPlayerName() {
-			var defaultPlayerName = StateMachineData.GetLocalizedText(LocalizedTextType.Player);
+			var defaultPlayerName = StateMachineData.GetLocalizedText(LocalizedTextType.ProfilePlayer);
 			yield return defaultPlayerName;
 			foreach (var index in Helper.TraverseInteger(1)) {
 				yield return defaultPlayerName + Helper.Digit2(index);
@@ -217,9 +217,9 @@ namespace GameLogic {
 			GreetingPanel.SetVisible(false);
 			MainPanelGui.Hide();
 			MainTopRightPanelGui.Hide();
-			ZtmlPanelGui.SetVisible(true, MoveableProcessType.Insta);
+			ZtmlPanelGui.SetVisible(true, MoveableProcessType.Skip);
 			ProfilePanelGui.SetVisible(true);
-			UiMenuLayoutGui.SetVisible(false, MoveableProcessType.Insta);
+			UiMenuLayoutGui.SetVisible(false, MoveableProcessType.Skip);
 			State = StateType.Profile;
 		}
 
@@ -232,15 +232,15 @@ namespace GameLogic {
 		}
 
 		public void PlayPhase1() {
-			if (StateMachineData.ProfileManager.CurrentProfile.GameplayMode == GameplayMode.Newbie) {
-				ZtmlPanelGui.SetVisible(true, MoveableProcessType.Insta);
+			if (StateMachineData.ProfileManager.CurrentProfile.GameplayMode == GameplayMode.Unsellected) {
+				ZtmlPanelGui.SetVisible(true, MoveableProcessType.Skip);
 				DifficultyPanelGui.Show(StateMachineData.ProfileManager.CurrentProfile.GameplayMode);
 				
 				OpenDifficultyFromSettings = false;
 				MainPanelGui.Hide();
 				GreetingPanel.SetVisible(false);
 				MainTopRightPanelGui.Hide();
-				UiMenuLayoutGui.SetVisible(false, MoveableProcessType.Insta);
+				UiMenuLayoutGui.SetVisible(false, MoveableProcessType.Skip);
 			} else {
 				PlayPhase2();
 			}
@@ -249,7 +249,7 @@ namespace GameLogic {
 		public void PlayPhase2() {
 			if (StateMachineData.ProfileManager.NeedShowFirstStartDialog()) {
 				State = StateType.ShowDialog;
-				DialogTable = StateMachineData.DataBase.GetDialog(DialogType.Start);
+				DialogTable = StateMachineData.DataBase.GetDialog(DialogType.Intro);
 				DialogPhraseIndex = 0;
 				var moveResult = new MoveResult();
 				moveResult.Add(new DialogStartFxProcess());
@@ -268,8 +268,8 @@ namespace GameLogic {
 		public void OnLeaderboardButtonClick() {
 			LogoPersPanelGui.SetVisible(false);
 			GreetingPanel.SetVisible(false);
-			ZtmlPanelGui.SetVisible(true, MoveableProcessType.Insta);
-			UiMenuLayoutGui.SetVisible(false, MoveableProcessType.Insta);
+			ZtmlPanelGui.SetVisible(true, MoveableProcessType.Skip);
+			UiMenuLayoutGui.SetVisible(false, MoveableProcessType.Skip);
 			OpenHelpFromSettings = false;
 			LeaderboardWindowPanelGui.Show();
 			MainPanelGui.Hide();
@@ -280,9 +280,9 @@ namespace GameLogic {
 		public void OnSettingsButtonClick() {
 			LogoPersPanelGui.SetVisible(false);
 			GreetingPanel.SetVisible(false);
-			ZtmlPanelGui.SetVisible(true, MoveableProcessType.Insta);
+			ZtmlPanelGui.SetVisible(true, MoveableProcessType.Skip);
 			SettingsPanelGui.SetVisible(true);
-			UiMenuLayoutGui.SetVisible(false, MoveableProcessType.Insta);
+			UiMenuLayoutGui.SetVisible(false, MoveableProcessType.Skip);
 			MainPanelGui.Hide();
 			MainTopRightPanelGui.Hide();
 			State = StateType.Settings;
@@ -290,7 +290,7 @@ namespace GameLogic {
 
 		public void OnCloseButtonClick() {
 			StateMachine.ShowDialoguePanel(
-				StateMachineData.GetLocalizedText(LocalizedTextType.ExitMessage),
+				StateMachineData.GetLocalizedText(LocalizedTextType.DialoguePanelQuitApplication),
 				Application.Quit
 			);
 			
@@ -299,10 +299,10 @@ namespace GameLogic {
 		public void OnSettingsOkButtonClick() {
 			LogoPersPanelGui.SetVisible(true);
 			GreetingPanel.SetVisible(true);
-			ZtmlPanelGui.SetVisible(false, MoveableProcessType.Insta);
+			ZtmlPanelGui.SetVisible(false, MoveableProcessType.Skip);
 			SettingsPanelGui.SetVisible(false);
 			MainPanelGui.Show();
-			UiMenuLayoutGui.SetVisible(true, MoveableProcessType.Insta);
+			UiMenuLayoutGui.SetVisible(true, MoveableProcessType.Skip);
 			if (NeedClosePanel) {
 				MainTopRightPanelGui.Show();
 			}
@@ -359,14 +359,14 @@ namespace GameLogic {
 				MainTopRightPanelGui.Show();
 			}
 			ProfilePanelGui.SetVisible(false);
-			ZtmlPanelGui.SetVisible(false, MoveableProcessType.Insta);
-			UiMenuLayoutGui.SetVisible(true, MoveableProcessType.Insta);
+			ZtmlPanelGui.SetVisible(false, MoveableProcessType.Skip);
+			UiMenuLayoutGui.SetVisible(true, MoveableProcessType.Skip);
 			State = StateType.Main;
 		}
 
 		public void OnProfileRemoveButtonClick() {
 			StateMachine.ShowDialoguePanel(
-					StateMachineData.GetLocalizedText(LocalizedTextType.RemoveProfileMessage),
+					StateMachineData.GetLocalizedText(LocalizedTextType.DialoguePanelRemoveProfile),
 					OnProfileRemoveConfirm
 				);
 		}
@@ -383,9 +383,9 @@ namespace GameLogic {
 		}
 
 		void ProfilePanelGui.IListener.OnProfileCreateButtonClick(String playerName) {
-			ZtmlPanelGui.SetVisible(false, MoveableProcessType.Insta);
+			ZtmlPanelGui.SetVisible(false, MoveableProcessType.Skip);
 			StateMachineData.ProfileManager.Create(playerName);
-			UiMenuLayoutGui.SetVisible(true, MoveableProcessType.Insta);
+			UiMenuLayoutGui.SetVisible(true, MoveableProcessType.Skip);
 			RefreshProfile();
 			OnEnter(NeedClosePanel ? AnimationTriggerType.ShowInstantly : AnimationTriggerType.Show, AnimationTriggerType.Hide, AnimationTriggerType.Hide);
 		}
@@ -399,12 +399,12 @@ namespace GameLogic {
 		public void OnLeaderboardOkClick() {
 			LogoPersPanelGui.SetVisible(true);
 			GreetingPanel.SetVisible(true);
-			UiMenuLayoutGui.SetVisible(true, MoveableProcessType.Insta);
+			UiMenuLayoutGui.SetVisible(true, MoveableProcessType.Skip);
 			MainPanelGui.Show();
 			if (NeedClosePanel) {
 				MainTopRightPanelGui.Show();
 			}
-			ZtmlPanelGui.SetVisible(false, MoveableProcessType.Insta);
+			ZtmlPanelGui.SetVisible(false, MoveableProcessType.Skip);
 			LeaderboardWindowPanelGui.Hide();
 			State = StateType.Main;
 		}
@@ -439,7 +439,7 @@ namespace GameLogic {
 		}
 
 		public void OnMoreGamesClick() {
-			UiMoreGamesGui.SetVisible(true, MoveableProcessType.Insta);
+			UiMoreGamesGui.SetVisible(true, MoveableProcessType.Skip);
 		}
 
 		public void OnMoreGamesButtonClick(string url) {
@@ -447,7 +447,7 @@ namespace GameLogic {
 		}
 
 		public void OnMoreGamesHideClick() {
-			UiMoreGamesGui.SetVisible(false, MoveableProcessType.Insta);
+			UiMoreGamesGui.SetVisible(false, MoveableProcessType.Skip);
 		}
 
 		public void OnDifficultyWindowClose(GameplayMode gameplayMode) {
@@ -457,7 +457,7 @@ namespace GameLogic {
 				SettingsPanelGui.SetVisible(true);
 			}
 			else {
-				ZtmlPanelGui.SetVisible(false, MoveableProcessType.Insta);
+				ZtmlPanelGui.SetVisible(false, MoveableProcessType.Skip);
 				PlayPhase2();
 			}
 		}

@@ -56,11 +56,11 @@ namespace GameLogic {
 			MainPanelGui.Hide();
 			MainTopRightPanelGui.Hide();
 			LogoPersPanelGui.HideLogo();
-			UiMenuLayoutGui.SetVisible(false, MoveableProcessType.Insta);
+			UiMenuLayoutGui.SetVisible(false, MoveableProcessType.Skip);
 		}
 
 		public void ShowDialogCloud(DialogDirectionType dialogDirectionType) {
-			SoundManager.Instance.Play(SoundType.PersSound);
+			SoundManager.Instance.Play(SoundType.DialogShow);
 			PuzzleCompletedPanelGui.Show();
 			DialogueController.ShowCloud(dialogDirectionType);
 		}

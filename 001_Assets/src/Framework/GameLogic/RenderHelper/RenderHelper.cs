@@ -37,17 +37,9 @@ namespace GameLogic
 
         public static Maybe<GameObject> GetChildMaybe(this GameObject go, string name)
         {
-            foreach (int i in Enumerable.Range(0, go.transform.childCount))
-            {
-                Transform transform = go.transform.GetChild(i);
+            Transform transform = go.transform.Find(name);
 
-                if (transform.name == name)
-                {
-                    return transform.gameObject.ToJust();
-                }
-            }
-
-            return Maybe<GameObject>.Nothing();
+            return transform == null ? Maybe<GameObject>.Nothing() : transform.gameObject.ToJust();
         }
 
         public static void DestroyGameObject(GameObject go)
@@ -76,7 +68,7 @@ namespace GameLogic
             return new Color(color, color, color, alpha);
         }
 
-        public static Color Color(int r, int g, int b, int a)
+        public static Color Color(int r, int g, int b, int a = 255)
         {
             return new Color(r / 255f, g / 255f, b / 255f, a / 255f);
         }

@@ -6,7 +6,7 @@ namespace GameLogic
 	public class Puzzle7StartSettings : PuzzleStartSettings
 	{
 		public Puzzle7StartSettings(int row, int column, Index2<LevelSet> levelIndex)
-			: base(row, column, PuzzleType.Puzzle7, levelIndex)
+			: base(row, column, PuzzleType.Puzzle7SwapNearMirror, levelIndex)
 		{
 		}
 	}

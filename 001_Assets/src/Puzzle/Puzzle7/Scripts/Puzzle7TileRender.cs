@@ -74,8 +74,8 @@ namespace GameLogic
             RealCoord = realCoord;
             CalcFlip(realCoord, out FlipHorizontal, out FlipVertical);
             
-            Position.MoveWithConstTime(RealCoord.GetPositionLocal(3f), 1, Helper.Slow, MoveableProcessType.Complex);
-            Rotation.MoveToWithConstTime(RotationFromFlip(FlipHorizontal, FlipVertical), 1, Helper.Slow, MoveableProcessType.Complex);            
+            Position.MoveWithConstTime(RealCoord.GetPositionLocal(3f), 1, Helper.Slow, MoveableProcessType.Process);
+            Rotation.MoveToWithConstTime(RotationFromFlip(FlipHorizontal, FlipVertical), 1, Helper.Slow, MoveableProcessType.Process);            
         }
 
         public void CalcFlip(Index2<RealCoord> realCoord, out bool flipHorizontal, out bool flipVertical)

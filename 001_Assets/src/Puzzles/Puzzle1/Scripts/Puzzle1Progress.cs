@@ -104,7 +104,7 @@ namespace GameLogic
 
         public override string GetPuzzleDesription(ILocalizer localizer)
         {
-            return localizer.GetLocalizedText(LocalizedTextType.PuzzleTileTwoStep);
+            return localizer.GetLocalizedText(LocalizedTextType.Puzzle1Description);
         }
     }
 }

@@ -24,7 +24,7 @@ namespace GameLogic
             {
                 var process = fxProcess as SelectPuzzleFxProcess;
                 GridManager.ShowSelection2(process.TileCoord, 1);
-                SoundManager.Instance.Play(SoundType.PuzzleItemSelect);
+                SoundManager.Instance.Play(SoundType.Puzzle1Select);
             }
             else if (fxProcess is SkipMovePuzzleFxProcess)
             {
@@ -50,7 +50,7 @@ namespace GameLogic
                 }
                 GridManager.HideSelection1();
                 GridManager.HideSelection2();
-                SoundManager.Instance.Play(SoundType.PuzzleComplited);
+                SoundManager.Instance.Play(SoundType.GameSwipe);
             }
             else
                 throw new System.Exception(string.Format("Unknown stateFxProcess {0}", fxProcess.GetType().Name.Envelope()));

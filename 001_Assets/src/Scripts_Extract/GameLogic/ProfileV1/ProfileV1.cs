@@ -11,6 +11,11 @@ namespace GameLogic
     {
         public const int ProfileVersion = 1;
 
+        public static ProfileV1 Deserialize(string json)
+        {
+            return Deserialize(json, ProfileVersion);
+        }
+
         public static ProfileV1 Deserialize(string json, int version)
         {
             if (version == ProfileVersion)

@@ -23,8 +23,8 @@ namespace GameLogic
         public EpisodeState(Index1<EpisodeSet> episodeIndex, bool unlocked)
         {
             EpisodeIndex = episodeIndex;
-            LockStatus = new LockStatusLvValue(unlocked ? GameLogic.LockStatus.Unlocked : GameLogic.LockStatus.Locked);
-            EpisodeItemStatus = new EpisodeItemStatusLvValue(unlocked  ? GameLogic.EpisodeItemStatus.Unlocked : GameLogic.EpisodeItemStatus.Locked);
+            LockStatus = new LockStatusLvValue(unlocked ? GameLogic.LockStatus.None : GameLogic.LockStatus.LockedByLevel);
+            EpisodeItemStatus = new EpisodeItemStatusLvValue(unlocked  ? GameLogic.EpisodeItemStatus.Unlocked : GameLogic.EpisodeItemStatus.None);
             StartDialogShowed = new BoolLvValue(episodeIndex == SetInfoHelper.EpisodeSet.MinIndex, false);
         }
 

@@ -5,6 +5,11 @@ namespace DataBaseLib
         None = 1,
         RemoveWaste,
         AddWaste,
-        AddNecessary
+        AddNecessary,
+        Cyclic,
+        WithTail,
+        BombMatches,
+        WarningMatches,
+        HolesMatches
     }
 }

@@ -5,6 +5,7 @@ namespace DataBaseLib
         No = 1,
         Exist,
         ExistRemoveAfterN,
-        ExistRemoveAfterSpecific
+        ExistRemoveAfterSpecific,
+        AlwaysOne
     }
 }

@@ -6,6 +6,9 @@ namespace DataBaseLib
         HuePickSame,
         HuePickDifferent,
         Monochrome,
-        ColorMonochromePair
+        ColorMonochromePair,
+        InactiveItemIsTransparent,
+        TotalPerformance1,
+        TotalPerformance2
     }
 }

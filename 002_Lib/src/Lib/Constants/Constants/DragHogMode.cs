@@ -4,6 +4,8 @@ namespace DataBaseLib
     {
         Draggable = 1,
         Snake,
-        Undraggable
+        Undraggable,
+        ClickSwap,
+        MoveTogether
     }
 }

@@ -4,6 +4,8 @@ namespace DataBaseLib
     {
         Single = 1,
         PickSame,
-        PickDifferent
+        PickDifferent,
+        TotalPerformance1,
+        TotalPerformance2
     }
 }

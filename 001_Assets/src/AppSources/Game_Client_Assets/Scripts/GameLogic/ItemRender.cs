@@ -37,8 +37,8 @@ namespace GameLogic {
 		}
 
 		public void SetVisible(bool visible) {
-			Visible.Set(visible, MoveableProcessType.Instantly);
-			VisibleBad.Set(!visible, MoveableProcessType.Instantly);
+			Visible.Set(visible, MoveableProcessType.Skip);
+			VisibleBad.Set(!visible, MoveableProcessType.Skip);
 		}
 
 		public void Show() {
@@ -50,15 +50,15 @@ namespace GameLogic {
 		}
 
 		private void HideBadObject() {
-			VisibleBad.Set(false, MoveableProcessType.Animated);
+			VisibleBad.Set(false, MoveableProcessType.Process);
 		}
 
 		private void ShowMainObject() {
-			Visible.Set(true, MoveableProcessType.Animated);
+			Visible.Set(true, MoveableProcessType.Process);
 			foreach (var centerGameObject in CenterGameObjectList) {
                 F3DHelper.CreateStarScatter(0, null, centerGameObject.transform.position - new UnityEngine.Vector3(0f, 0f, 1f));
 			}
-			SoundManager.Instance.Play(DataBaseLib.SoundType.Magic_UseFairy);
+			SoundManager.Instance.Play(DataBaseLib.SoundType.MapObjectAppear);
 		}
 
 		public void OnUpdate(float elapse) {

@@ -65,11 +65,11 @@ namespace GameLogic
             }
         }
         public IEnumerable<string> GetFakeProfileNameList() {
-            yield return DataBase.GetLocalizedText(LocalizedTextType.Player0Name);
-            yield return DataBase.GetLocalizedText(LocalizedTextType.Player1Name);
-            yield return DataBase.GetLocalizedText(LocalizedTextType.Player2Name);
-            yield return DataBase.GetLocalizedText(LocalizedTextType.Player3Name);
-            yield return DataBase.GetLocalizedText(LocalizedTextType.Player4Name);
+            yield return DataBase.GetLocalizedText(LocalizedTextType.LeaderboardFakePlayerName1);
+            yield return DataBase.GetLocalizedText(LocalizedTextType.LeaderboardFakePlayerName2);
+            yield return DataBase.GetLocalizedText(LocalizedTextType.LeaderboardFakePlayerName3);
+            yield return DataBase.GetLocalizedText(LocalizedTextType.LeaderboardFakePlayerName4);
+            yield return DataBase.GetLocalizedText(LocalizedTextType.LeaderboardFakePlayerName5);
         }
 
         public void Initialize () {
@@ -99,7 +99,7 @@ namespace GameLogic
                         .Select(
                             a => new { a, isUnlockedLevel = a.episodeIndex.Equals(SetInfoHelper.EpisodeSet.MinIndex) && a.sublevelIndex.Equals(SetInfoHelper.SublevelSet.MinIndex) })
                             .Select(
-                                a => new LevelState(SetInfoHelper.LevelSet.GetIndex(a.a.episodeIndex, a.a.sublevelIndex), a.isUnlockedLevel ? LevelStateType.Unlocked : LevelStateType.Undef))
+                                a => new LevelState(SetInfoHelper.LevelSet.GetIndex(a.a.episodeIndex, a.a.sublevelIndex), a.isUnlockedLevel ? LevelStateType.Unlocked : LevelStateType.Locked))
                                     .ToList();
             profile.Money = 0;
             profile.FinalDialogShowed = new BoolLvValue(false, false);
@@ -351,7 +351,7 @@ namespace GameLogic
                     var needUnlock = NeedUnlock(index);
                     if (needUnlock) {
                         var sublevelState = GetSublevelState(index);
-                        if (sublevelState.StateType.Logic == LevelStateType.Undef)
+                        if (sublevelState.StateType.Logic == LevelStateType.Locked)
                             sublevelState.StateType.Logic = LevelStateType.Unlocked;
                     }
                 }

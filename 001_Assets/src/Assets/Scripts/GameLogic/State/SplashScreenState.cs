@@ -32,7 +32,7 @@ namespace GameLogic
             LoadAllSplashScreen();
 
             GarravioVisible.SetSpeed(RenderHelper.WindowShowSpeed);
-            GarravioVisible.Set(true, MoveableProcessType.Graphical);
+            GarravioVisible.Set(true, MoveableProcessType.Process);
 
             NextSplashScreen();
         }

@@ -16,7 +16,7 @@ namespace GameLogic
 
         public static bool IsPickSame(this ColorHogMode colorHogMode)
         {
-            return colorHogMode == ColorHogMode.PickSame;
+            return colorHogMode == ColorHogMode.HuePickSame;
         }
 
         public static bool IsPickSame(this MirrorHogMode mirrorHogMode)

@@ -16,7 +16,7 @@ namespace GameLogic
 			:
 			base(gameObject, localizer, localizedTextType)
 		{
-			this.SetClickAction(new UnityAction(this.OnClick), SoundType.ButtonClick);
+			this.SetClickAction(new UnityAction(this.OnClick), SoundType.UiClick);
 		}
 
 		public void SetListener(Action<bool> onChangeValue)

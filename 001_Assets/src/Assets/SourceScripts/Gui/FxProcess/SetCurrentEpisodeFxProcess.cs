@@ -28,7 +28,7 @@ namespace GameLogic
 
 		public override void OnStartProcess()
 		{
-			this.LevelMenuFxController.RefreshAll(MoveableProcessType.Synced);
+			this.LevelMenuFxController.RefreshAll(MoveableProcessType.Process);
 		}
 
 		public override void OnUpdateProcess(float elapse)

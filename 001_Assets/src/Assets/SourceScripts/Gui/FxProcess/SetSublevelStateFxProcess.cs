@@ -1,3 +1,4 @@
+using DataBaseLib;
 using Utils;
 
 namespace GameLogic
@@ -33,18 +34,18 @@ namespace GameLogic
 			var episodeIndex = SetInfoHelper.GetEpisodeIndex(SetSublevelStateStateFxProcess.LevelIndex);
 			var sublevelIndex = SetInfoHelper.GetSublevelIndex(SetSublevelStateStateFxProcess.LevelIndex);
 			var n = this.LevelMenuFxController.LevelBoxContainerGui.ContainerList[episodeIndex].LevelBoxGuiArray[sublevelIndex];
-			n.SetStateType(SetSublevelStateStateFxProcess.LevelIndex, SetSublevelStateStateFxProcess.StateType, MoveableProcessType.Synced);
+			n.SetStateType(SetSublevelStateStateFxProcess.LevelIndex, SetSublevelStateStateFxProcess.StateType, MoveableProcessType.Process);
 
 			if (SetSublevelStateStateFxProcess.StateType == LevelStateType.Unlocked)
 			{
 				var position = n.GetWorldPosition().Vector3;
 				position.z -= 1f;
 				this.FxObject = F3DHelper.CreateStarScatter(0, transform: null, position: position);
-				SoundManager.Instance.Play(SoundType.LevelBoxUnlocked);
+				SoundManager.Instance.Play(SoundType.MenuShowNewLevel);
 			}
 			else
 			{
-				SoundManager.Instance.Play(SoundType.LevelBoxUnlocked);
+				SoundManager.Instance.Play(SoundType.MenuShowNewLevel);
 			}
 		}
 

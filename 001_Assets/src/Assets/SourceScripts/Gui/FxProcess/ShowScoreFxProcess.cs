@@ -1,3 +1,4 @@
+using DataBaseLib;
 using Utils;
 
 namespace GameLogic
@@ -39,7 +40,7 @@ namespace GameLogic
 				var position = n.GetScorePanelWorldPosition();
 				position.z -= 1f;
 				this.FxObject = F3DHelper.CreateStarScatter(1, transform: null, position: position);
-				SoundManager.Instance.Play(SoundType.ScoreRead);
+				SoundManager.Instance.Play(SoundType.ShowScore);
 			}
 		}
 

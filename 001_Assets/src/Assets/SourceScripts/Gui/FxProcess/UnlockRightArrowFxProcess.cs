@@ -1,3 +1,4 @@
+using DataBaseLib;
 using Utils;
 
 namespace GameLogic
@@ -26,12 +27,12 @@ namespace GameLogic
 		public override void OnStartProcess()
 		{
 			this.LevelMenuFxController.LevelArrowPanelGui.UnlockRightArrow();
-			this.LevelMenuFxController.RefreshPageDot(MoveableProcessType.Synced);
+			this.LevelMenuFxController.RefreshPageDot(MoveableProcessType.Process);
 
 			var position = this.LevelMenuFxController.LevelArrowPanelGui.RightArrowButton.GetWorldPosition().Vector3;
 			position.z -= 1f;
 			this.FxObject = F3DHelper.CreateStarScatter(1, transform: null, position: position);
-			SoundManager.Instance.Play(SoundType.ArrowUnlocked);
+			SoundManager.Instance.Play(SoundType.MenuShowNewEpisode);
 		}
 
 		public override void OnUpdateProcess(float elapse)

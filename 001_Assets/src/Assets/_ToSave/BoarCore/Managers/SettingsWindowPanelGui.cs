@@ -97,22 +97,22 @@ namespace GameLogic
 			SoundCaption = new TextGui(GetChild("SoundCaption"));
 			MusicCaption = new TextGui(GetChild("MusicCaption"));
 
-			FullscreenCheckbox = new CheckboxGui(GetChild("FullscreenCheckbox"), localizer, LocalizedTextType.Fullscreen);
-			CustomCursorCheckbox = new CheckboxGui(GetChild("CustomCursorCheckbox"), localizer, LocalizedTextType.CustomCursor);
+			FullscreenCheckbox = new CheckboxGui(GetChild("FullscreenCheckbox"), localizer, LocalizedTextType.SettingsMenuFullscreen);
+			CustomCursorCheckbox = new CheckboxGui(GetChild("CustomCursorCheckbox"), localizer, LocalizedTextType.SettingsMenuCustomCursor);
 
 			CaptionFrame = new GameObjectGui(GetChild("CaptionFrame"));
 
 			Caption = new TextGui(CaptionFrame.GetChild("Caption"));
 
-			LevelMenuButton = new TooltipAnimButtonGui(LocalizedTextType.MenuGotoLevelMenu, stateMachine,
+			LevelMenuButton = new TooltipAnimButtonGui(LocalizedTextType.TooltipSettingsLevelMenu, stateMachine,
 				GetChild("LevelMenuButton"));
 			BackButton = new TooltipAnimButtonGui(LocalizedTextType.OkButton, stateMachine,
 				GetChild("BackButton"));
-			RestartButton = new TooltipAnimButtonGui(LocalizedTextType.MenuLevelRestart, stateMachine,
+			RestartButton = new TooltipAnimButtonGui(LocalizedTextType.TooltipSettingsRestart, stateMachine,
 				GetChild("RestartButton"));
-			SkipButton = new TooltipAnimButtonGui(LocalizedTextType.MenuLevelSkip, stateMachine, GetChild("SkipButton"));
+			SkipButton = new TooltipAnimButtonGui(LocalizedTextType.TooltipSettingsSkip, stateMachine, GetChild("SkipButton"));
 
-			DifficultyButton = new TooltipAnimButtonGui(LocalizedTextType.DifficultyButton, stateMachine,
+			DifficultyButton = new TooltipAnimButtonGui(LocalizedTextType.TooltipDifficulty, stateMachine,
 				GetChild("DifficultyButton"));
 
 			LanguageButton = new AnimButtonGui(GetChild("LanguageButton"));
@@ -136,15 +136,15 @@ namespace GameLogic
 
 		public void RefreshLocalization()
 		{
-			Caption.SetText(Localizer.GetLocalizedText(LocalizedTextType.Pause));
-			LevelMenuButton.SetText(Localizer.GetLocalizedText(LocalizedTextType.LevelMenuCaption));
-			BackButton.SetText(Localizer.GetLocalizedText(LocalizedTextType.Continue));
+			Caption.SetText(Localizer.GetLocalizedText(LocalizedTextType.SettingsMenuCaption));
+			LevelMenuButton.SetText(Localizer.GetLocalizedText(LocalizedTextType.SettingsLevelMenu));
+			BackButton.SetText(Localizer.GetLocalizedText(LocalizedTextType.SettingsBack));
 
-			SoundCaption.SetText(Localizer.GetLocalizedText(LocalizedTextType.VolumeSound));
-			MusicCaption.SetText(Localizer.GetLocalizedText(LocalizedTextType.VolumeMusic));
+			SoundCaption.SetText(Localizer.GetLocalizedText(LocalizedTextType.SettingsMenuSoundVolume));
+			MusicCaption.SetText(Localizer.GetLocalizedText(LocalizedTextType.SettingsMenuMusicVolume));
 
-			RestartButton.SetText(Localizer.GetLocalizedText(LocalizedTextType.RestartLevel));
-			SkipButton.SetText(Localizer.GetLocalizedText(LocalizedTextType.SkipLevel));
+			RestartButton.SetText(Localizer.GetLocalizedText(LocalizedTextType.SettingsRestart));
+			SkipButton.SetText(Localizer.GetLocalizedText(LocalizedTextType.SettingsSkip));
 			DifficultyButton.SetText(Localizer.GetLocalizedText(LocalizedTextType.DifficultyCaption));
 
 			FullscreenCheckbox.RefreshLocalization();
@@ -169,8 +169,8 @@ namespace GameLogic
 		public void SetListener(IListener listener)
 		{
 			Listener = listener;
-			LanguageButton.SetClickAction((UnityAction) listener.OnLanguageButtonClick, SoundType.ButtonSound1);
-			OkButton.SetClickAction((UnityAction) listener.OnSettingsOkButtonClick, SoundType.ButtonSound1);
+			LanguageButton.SetClickAction((UnityAction) listener.OnLanguageButtonClick, SoundType.UiClick);
+			OkButton.SetClickAction((UnityAction) listener.OnSettingsOkButtonClick, SoundType.UiClick);
 
 			SoundSliderGui.SetDragAction(OnSoundStart, OnSoundProcess, OnSoundEnd);
 			MusicSliderGui.SetDragAction(OnMusicStart, OnMusicProcess, OnMusicEnd);
@@ -178,12 +178,12 @@ namespace GameLogic
 			FullscreenCheckbox.SetListener(listener.OnChangeFullscreen);
 			CustomCursorCheckbox.SetListener(listener.OnChangeCustomCursor);
 
-			LevelMenuButton.SetClickAction((UnityAction) listener.OnSettingsLevelMenuButtonClick, SoundType.ButtonSound1);
-			BackButton.SetClickAction((UnityAction) listener.OnSettingsBackButtonClick, SoundType.ButtonSound1);
-			RestartButton.SetClickAction((UnityAction) listener.OnSettingsRestartButtonClick, SoundType.ButtonSound1);
-			SkipButton.SetClickAction((UnityAction) listener.OnSettingsSkipButtonClick, SoundType.ButtonSound1);
+			LevelMenuButton.SetClickAction((UnityAction) listener.OnSettingsLevelMenuButtonClick, SoundType.UiClick);
+			BackButton.SetClickAction((UnityAction) listener.OnSettingsBackButtonClick, SoundType.UiClick);
+			RestartButton.SetClickAction((UnityAction) listener.OnSettingsRestartButtonClick, SoundType.UiClick);
+			SkipButton.SetClickAction((UnityAction) listener.OnSettingsSkipButtonClick, SoundType.UiClick);
 
-			DifficultyButton.SetClickAction((UnityAction) listener.OnSettingsDifficultyButtonClick, SoundType.ButtonSound1);
+			DifficultyButton.SetClickAction((UnityAction) listener.OnSettingsDifficultyButtonClick, SoundType.UiClick);
 		}
 
 		private void OnMusicStart(float volume)
@@ -203,7 +203,7 @@ namespace GameLogic
 		private void OnSoundStart(float volume)
 		{
 			if (Sound == null)
-				Sound = SoundManager.Play(SoundType.ChangeSoundVolume);
+				Sound = SoundManager.Play(SoundType.MenuSettingsRepetition);
 		}
 
 		private void OnSoundProcess(float volume)

@@ -32,7 +32,7 @@ namespace GameLogic {
 		}
 
 		public void RefreshLocalization() {
-			Caption.SetText(Localizer.GetLocalizedText(LocalizedTextType.Instruction));
+			Caption.SetText(Localizer.GetLocalizedText(LocalizedTextType.InstructionCaption));
 		}
 
 		static public InstructionWindowPanelGui Find(HogStartSettings startSettings, GameplayMode gameplayMode, ILocalizer localizer) {
@@ -41,7 +41,7 @@ namespace GameLogic {
 		}
 
 		public void SetListener(IListener listener) {
-			OkButton.SetClickAction(listener.OnInstructionOkButtonClick, SoundType.ClickSound1);
+			OkButton.SetClickAction(listener.OnInstructionOkButtonClick, SoundType.UiClick);
 		}
 
 		public override void OnUpdate(Single elapse) {
@@ -53,14 +53,14 @@ namespace GameLogic {
 			String localizedText = String.Empty;
 
 			//set mode
-			if (StartSettings.SplitHogMode == SplitHogMode.Split) {
+			if (StartSettings.SplitHogMode == SplitHogMode.Single) {
 				switch (StartSettings.SetHogMode) {
-					case ParamVariant.InternalRepeat: {
+					case ParamVariant.Single: {
 						localizedText = GetBananamodeInstructionText(StartSettings, Localizer);
 
 						break;
 					}
-					case ParamVariant.Variant2: {
+					case ParamVariant.Pair: {
 						if (StartSettings.ColorHogMode == ColorHogMode.InactiveItemIsTransparent) {
 							localizedText += Point + Localizer.GetLocalizedText(LocalizedTextType.TransparentSplitSetHog) + "\n";
 						} else {
@@ -69,12 +69,12 @@ namespace GameLogic {
 
 						break;
 					}
-					case ParamVariant.Variant3: {
+					case ParamVariant.Triple: {
 						localizedText += Point + Localizer.GetLocalizedText(LocalizedTextType.SizeSplitSetHog) + "\n";
 
 						break;
 					}
-					case ParamVariant.Variant4: {
+					case ParamVariant.Quad: {
 						localizedText += Point + Localizer.GetLocalizedText(LocalizedTextType.ColorAndSizeSplitSetHog) + "\n";
 
 						break;
@@ -84,17 +84,17 @@ namespace GameLogic {
 				}
 			} else {
 				switch (StartSettings.SetHogMode) {
-					case ParamVariant.Variant2: {
+					case ParamVariant.Pair: {
 						localizedText += Point + Localizer.GetLocalizedText(LocalizedTextType.ColorHog) + "\n";
 
 						break;
 					}
-					case ParamVariant.Variant3: {
+					case ParamVariant.Triple: {
 						localizedText += Point + Localizer.GetLocalizedText(LocalizedTextType.SizeHog) + "\n";
 
 						break;
 					}
-					case ParamVariant.Variant4: {
+					case ParamVariant.Quad: {
 						localizedText += Point + Localizer.GetLocalizedText(LocalizedTextType.ColorAndSizeHog) + "\n";
 
 						break;
@@ -106,7 +106,7 @@ namespace GameLogic {
 
 			//set hog prop mode
 
-			if (StartSettings.SetHogMode != ParamVariant.InternalRepeat) {
+			if (StartSettings.SetHogMode != ParamVariant.Single) {
 				String additionalLocalizedText = String.Empty;
 				Boolean needShow = false;
 
@@ -162,21 +162,21 @@ namespace GameLogic {
 
 			//ShuffleHogMode
 
-			if (StartSettings.ShuffleHogMode == ShuffleHogMode.ShuffleTimer) {
-				String text = Localizer.GetLocalizedText(LocalizedTextType.ShuffleMessage).Replace("{time}", GameplayHelper.GetShuffleTimer(GameplayMode).ToString());
+			if (StartSettings.ShuffleHogMode == ShuffleHogMode.Shuffle) {
+				String text = Localizer.GetLocalizedText(LocalizedTextType.InstructionShuffle).Replace("{time}", GameplayHelper.GetShuffleTimer(GameplayMode).ToString());
 				localizedText += "\n• " + text + "\n";
 			}
 
 			//BonusHogMode
 
-			if (StartSettings.BonusHogMode == BonusHogMode.ColorChange && GameplayMode == GameplayMode.Expert) {
-				String message = Localizer.GetLocalizedText(LocalizedTextType.BonusMessage).Replace("{time}", 5.ToString());
+			if (StartSettings.BonusHogMode == BonusHogMode.TimeBonus && GameplayMode == GameplayMode.Expert) {
+				String message = Localizer.GetLocalizedText(LocalizedTextType.InstructionTimeBonus).Replace("{time}", 5.ToString());
 				localizedText += "\n• " + message + "\n";
 			}
 
 			//RestrictionHogMode
-			if (StartSettings.RestrictionHogMode != RestrictionHogMode.NoRestrictions) {
-				String message = Localizer.GetLocalizedText(LocalizedTextType.RestrictionsMessage);
+			if (StartSettings.RestrictionHogMode != RestrictionHogMode.No) {
+				String message = Localizer.GetLocalizedText(LocalizedTextType.InstructionRestriction);
 				localizedText += "\n• " + message + "\n";
 			}
 
@@ -187,12 +187,12 @@ namespace GameLogic {
 					break;
 				}
 				case DragHogMode.Snake: {
-					String message = Localizer.GetLocalizedText(LocalizedTextType.SnakeMode);
+					String message = Localizer.GetLocalizedText(LocalizedTextType.InstructionSnake);
 					localizedText += "\n• " + message + "\n";
 					break;
 				}
 				default: {
-					if (StartSettings.DragHogMode == DragHogMode.Default) {
+					if (StartSettings.DragHogMode == DragHogMode.Draggable) {
 						if (StartSettings.BlockerHogMode == BlockerHogMode.AlwaysOne) {
 							localizedText += "\n• " + Localizer.GetLocalizedText(LocalizedTextType.ImmovableWarning) + "\n";
 						} else {
@@ -224,7 +224,7 @@ namespace GameLogic {
 
 			switch (GameplayMode) {
 				case GameplayMode.Expert: {
-					String text = Localizer.GetLocalizedText(LocalizedTextType.ScoreInstruction);
+					String text = Localizer.GetLocalizedText(LocalizedTextType.InstructionScore);
 					text = text.Replace("{scoreByTime}", 10.ToString()).Replace("{scoreByHint}", 500.ToString());
 
 					localizedText = localizedText + Point + text + "\n";
@@ -232,7 +232,7 @@ namespace GameLogic {
 					break;
 				}
 				case GameplayMode.Easy: {
-					String text = Localizer.GetLocalizedText(LocalizedTextType.ScoreInstructionEasy);
+					String text = Localizer.GetLocalizedText(LocalizedTextType.InstructionScore2);
 					text = text.Replace("{scoreByHint}", 500.ToString());
 
 					localizedText = localizedText + Point + text + "\n";
@@ -251,7 +251,7 @@ namespace GameLogic {
 		}
 
 		static private String GetBananamodeInstructionText(HogStartSettings startSettings, ILocalizer localizer) {
-			String text = localizer.GetLocalizedText(LocalizedTextType.BananamodeInstruction);
+			String text = localizer.GetLocalizedText(LocalizedTextType.InstructionBananaMode);
 			String pack = null;
 
 			switch (startSettings.BananaModeIndex) {

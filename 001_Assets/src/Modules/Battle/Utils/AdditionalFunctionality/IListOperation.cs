@@ -2,11 +2,6 @@ using System.Collections.Generic;
 
 namespace GameLogic
 {
-	public interface IListOperation<TI, TS>
-	{
-		IEnumerable<TS> Traverse(TI i);
-	}
-
 	public class ConstListOperation<TI, TS> : IListOperation<TI, TS>
 	{
 		readonly TS S;

@@ -182,7 +182,7 @@ namespace GameLogic
 
     public override string GetPuzzleDesription(ILocalizer localizer)
     {
-      return localizer.GetLocalizedText(LocalizedTextType.GamePuzzleDescriptionTilepuzzle);
+      return localizer.GetLocalizedText(LocalizedTextType.Puzzle10Description);
     }
   }
 }

@@ -9,7 +9,7 @@ namespace GameLogic
   {
     public readonly int Iteration;
 
-    public Puzzle10StartSettings(int iteration, int row, int column, Index2<LevelSet> levelIndex) : base(row, column, PuzzleType.Tiles_FlipTile, levelIndex)
+    public Puzzle10StartSettings(int iteration, int row, int column, Index2<LevelSet> levelIndex) : base(row, column, PuzzleType.Puzzle10SwapCenterToTop, levelIndex)
     {
       this.Iteration = iteration;
     }

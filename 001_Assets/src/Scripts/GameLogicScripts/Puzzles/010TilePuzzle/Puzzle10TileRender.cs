@@ -19,7 +19,7 @@ namespace GameLogic
     {
       this.Material = this.GameObject.GetComponent<Renderer>().material;
       var show = setInfoRightCoord.Projector1.GetProj(rightCoord) != setInfoRightCoord.Projector1.SetInfo.MinIndex;
-      this.Visible.Set(show, MoveableProcessType.Irrelevant);
+      this.Visible.Set(show, MoveableProcessType.Skip);
       this.SetColliderEnabled(show);
     }
 
@@ -33,13 +33,13 @@ namespace GameLogic
     public void MoveTo(Index2<RealCoord> realCoord)
     {
       this.RealCoord = realCoord;
-      this.Position.MoveWithConstTime(PuzzleHelper.GetPositionLocal(realCoord, 0.5f), Vector3.zero, 3f, Helper.Square, MoveableProcessType.ProcessFive);
+      this.Position.MoveWithConstTime(PuzzleHelper.GetPositionLocal(realCoord, 0.5f), Vector3.zero, 3f, Helper.Square, MoveableProcessType.Process);
     }
 
     public void MoveImpTo(Index2<RealCoord> realCoord)
     {
       this.RealCoord = realCoord;
-      this.Position.MoveWithConstTime(PuzzleHelper.GetPositionLocal(realCoord, 0.5f), new Vector3(0f, 1f, 0f), 3f, Helper.Trivial, MoveableProcessType.ProcessFive);
+      this.Position.MoveWithConstTime(PuzzleHelper.GetPositionLocal(realCoord, 0.5f), new Vector3(0f, 1f, 0f), 3f, Helper.Trivial, MoveableProcessType.Process);
     }
 
     public void OnUpdate(float elapse)

@@ -44,7 +44,7 @@ namespace GameLogic
         {
           this.GridManager.HidePuzzleTile(rightCoord);
         }
-        SoundManager.Instance.Play(SoundType.NewElement);
+        SoundManager.Instance.Play(SoundType.GamePopupHideButton);
       }
       else
       {
@@ -57,14 +57,14 @@ namespace GameLogic
       this.GridManager.OpenPuzzleTile(index);
       if (needSound)
       {
-        SoundManager.Instance.Play(SoundType.Drag_StartMove);
+        SoundManager.Instance.Play(SoundType.GamePopupAppear);
       }
     }
 
     public void CloseTile(Index2<RightCoord> index)
     {
       this.GridManager.ClosePuzzleTile(index);
-      SoundManager.Instance.Play(SoundType.Drag_Return);
+      SoundManager.Instance.Play(SoundType.GamePopupHide);
     }
   }
 }

@@ -25,7 +25,7 @@ namespace GameLogic
 
         public void RefreshLocalization()
         {
-            MessageText.SetText(Localizer.GetLocalizedText(LocalizedTextType.OutOfMovesText));
+            MessageText.SetText(Localizer.GetLocalizedText(LocalizedTextType.HogLoseWindowText));
         }
 
         public static LoseWindowPanelGui Find(ILocalizer localizer)
@@ -42,7 +42,7 @@ namespace GameLogic
 
         public void SetListener (IListener listener)
         {
-            OkButton.SetClickAction(listener.OnLosePanelOkButtonClick, SoundType.ButtonClick);
+            OkButton.SetClickAction(listener.OnLosePanelOkButtonClick, SoundType.UiClick);
         }
 
         public override void OnUpdate(float elapse)

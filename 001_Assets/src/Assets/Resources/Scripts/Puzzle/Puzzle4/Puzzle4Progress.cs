@@ -179,7 +179,7 @@ namespace GameLogic
 
         public override string GetPuzzleDesription(ILocalizer localizer)
         {
-            return localizer.GetLocalizedText(LocalizedTextType.PuzzleFifteen);
+            return localizer.GetLocalizedText(LocalizedTextType.Puzzle4Description);
         }
     }
 }

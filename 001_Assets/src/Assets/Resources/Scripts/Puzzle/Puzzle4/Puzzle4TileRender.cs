@@ -29,14 +29,14 @@ namespace GameLogic
                 var position = PuzzleHelper.GetPositionLocal<RightCoord>(RightCoord, 0.5f);
                 Position.Set(position);
                 SetCurrentPosition(position);
-                Visible.Set(false, MoveableProcessType.Immediately);
+                Visible.Set(false, MoveableProcessType.Skip);
             }
             else
             {
                 var position = PuzzleHelper.GetPositionLocal<RealCoord>(realPosition, 0.5f);
                 Position.Set(position);
                 SetCurrentPosition(position);
-                Visible.Set(true, MoveableProcessType.Immediately);
+                Visible.Set(true, MoveableProcessType.Skip);
             }
         }
 
@@ -60,7 +60,7 @@ namespace GameLogic
         public void MoveTo(Index2<RealCoord> realPosition)
         {
             var position = PuzzleHelper.GetPositionLocal<RealCoord>(realPosition, 0.5f);
-            Position.MoveWithConstTime(position, 3f, Utils.Helper.Slow, MoveableProcessType.Always);
+            Position.MoveWithConstTime(position, 3f, Utils.Helper.Slow, MoveableProcessType.Process);
         }
 
         public void Show()

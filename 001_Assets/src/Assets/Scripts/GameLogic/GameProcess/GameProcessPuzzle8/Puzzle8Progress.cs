@@ -110,7 +110,7 @@ namespace GameLogic
 
         public override string GetPuzzleDesription(ILocalizer localizer)
         {
-            return localizer.GetLocalizedText(LocalizedTextType.PuzzleDescription8);
+            return localizer.GetLocalizedText(LocalizedTextType.Puzzle8Description);
         }
     }
 }

@@ -99,7 +99,7 @@ namespace GameLogic
 
         public override string GetPuzzleDesription(ILocalizer localizer)
         {
-            return localizer.GetLocalizedText(LocalizedTextType.PuzzleDescription9);
+            return localizer.GetLocalizedText(LocalizedTextType.Puzzle9Description);
         }
     }
 }

@@ -37,7 +37,7 @@ namespace GameLogic
             }
 
             Position.MoveWithConstTime(realCoord.GetPositionLocal(3f),
-                3f, Utils.Helper.Slow, MoveableProcessType.Once);
+                3f, Utils.Helper.Slow, MoveableProcessType.Process);
         }
 
 

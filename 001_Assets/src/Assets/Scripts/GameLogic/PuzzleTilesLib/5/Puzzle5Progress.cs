@@ -214,7 +214,7 @@ namespace GameLogic
 
         public override string GetPuzzleDesription(ILocalizer localizer)
         {
-            return localizer.GetLocalizedText(LocalizedTextType.screen_puzzles_desc_puzzle5);
+            return localizer.GetLocalizedText(LocalizedTextType.Puzzle5Description);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace GameLogic
         public readonly int Iteration;
 
         public Puzzle5PuzzleStartSettings(int iteration, int row, int column, Index2<LevelSet> levelIndex)
-            : base(row, column, PuzzleType.P5, levelIndex)
+            : base(row, column, PuzzleType.Puzzle5Shift, levelIndex)
         {
             Iteration = iteration;
         }

@@ -31,7 +31,7 @@ namespace Utils
 
 
         public AllProcessStatus MoveWithConstTime(Color color, float speed, Func<float, float> func, 
-            MoveableProcessType processType = MoveableProcessType.Normal)
+            MoveableProcessType processType = MoveableProcessType.Process)
         {
             var statusR = Red.MoveToWithConstTime(color.r, speed, func, processType);
             var statusG = Green.MoveToWithConstTime(color.g, speed, func, processType);

@@ -53,7 +53,7 @@ namespace Utils
             }
         }
 
-        public void MoveToWithConstTime(Quaternion end, float speed, Func<float, float> func, MoveableProcessType processType = MoveableProcessType.Normal)
+        public void MoveToWithConstTime(Quaternion end, float speed, Func<float, float> func, MoveableProcessType processType = MoveableProcessType.Process)
         {
             if(processType == MoveableProcessType.Skip)
             {

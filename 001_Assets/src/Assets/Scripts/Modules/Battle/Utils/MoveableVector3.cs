@@ -46,7 +46,7 @@ namespace Utils
             PositionZ.OnUpdate(elapse);
         }
 
-        public AllProcessStatus MoveWithConstTime(Vector3 position, float speed, Func<float, float> func, MoveableProcessType skipProcess)
+        public AllProcessStatus MoveWithConstTime(Vector3 position, float speed, Func<float, float> func, MoveableProcessType skipProcess = MoveableProcessType.Process)
         {
             Clear();
 

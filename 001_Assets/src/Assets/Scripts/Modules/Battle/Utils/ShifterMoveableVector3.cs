@@ -10,7 +10,7 @@ namespace Utils
         {
             if (PositionX.IsMoving && Shifter != null)
             {
-                var shift = Shifter.GetShift(PositionX.GetAlpha());
+                var shift = Shifter.GetShift(PositionX.Alpha);
                 return new Vector3(PositionX.Current, PositionY.Current, PositionZ.Current) + shift;
             }
             else

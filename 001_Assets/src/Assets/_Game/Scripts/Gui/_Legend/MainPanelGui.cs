@@ -23,11 +23,11 @@ namespace GameLogic
         private MainPanelGui(IStateMachineShowTooltipPanel stateMachine, UnityEngine.GameObject gameObject)
             : base(gameObject)
         {
-            this.ProfileButton = new TooltipAnimButtonGui(DataBaseLib.LocalizedTextType.MainProfilePanelCaption, stateMachine, this.GetChild("ProfileButton"));
-            this.StoreButton = new TooltipAnimButtonGui(DataBaseLib.LocalizedTextType.StorePanelCaption, stateMachine, this.GetChild("StoreButton"));
-            this.PlayButton = new TooltipAnimButtonGui(DataBaseLib.LocalizedTextType.LevelMenuPanelCaption, stateMachine, this.GetChild("PlayButton"));
-            this.LeaderboardButton = new TooltipAnimButtonGui(DataBaseLib.LocalizedTextType.LeaderBoardPanelCaption, stateMachine, this.GetChild("LeaderboardButton"));
-            this.SettingsButton = new TooltipAnimButtonGui(DataBaseLib.LocalizedTextType.SettingsPanelCaption, stateMachine, this.GetChild("SettingsButton"));
+            this.ProfileButton = new TooltipAnimButtonGui(DataBaseLib.LocalizedTextType.TooltipProfileButton, stateMachine, this.GetChild("ProfileButton"));
+            this.StoreButton = new TooltipAnimButtonGui(DataBaseLib.LocalizedTextType.TooltipStoreButton, stateMachine, this.GetChild("StoreButton"));
+            this.PlayButton = new TooltipAnimButtonGui(DataBaseLib.LocalizedTextType.TooltipPlayButton, stateMachine, this.GetChild("PlayButton"));
+            this.LeaderboardButton = new TooltipAnimButtonGui(DataBaseLib.LocalizedTextType.TooltipLeaderboardButton, stateMachine, this.GetChild("LeaderboardButton"));
+            this.SettingsButton = new TooltipAnimButtonGui(DataBaseLib.LocalizedTextType.TooltipSettingsButton, stateMachine, this.GetChild("SettingsButton"));
 
             this.AttentionIcon = new ImageGui(this.StoreButton.GetChild("AttentionIcon"));
         }

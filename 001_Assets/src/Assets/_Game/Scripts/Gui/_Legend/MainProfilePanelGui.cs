@@ -54,9 +54,9 @@ namespace GameLogic
 
         public void RefreshLocalization()
         {
-            this.Caption.SetText(this.Localizer.GetLocalizedText(LocalizedTextType.ProfileProfilesCaption));
-            this.CreateButton.SetText(this.Localizer.GetLocalizedText(LocalizedTextType.ProfileCreateButton));
-            this.RemoveButton.SetText(this.Localizer.GetLocalizedText(LocalizedTextType.ProfileRemoveButton));
+            this.Caption.SetText(this.Localizer.GetLocalizedText(LocalizedTextType.ProfileMenuCaption));
+            this.CreateButton.SetText(this.Localizer.GetLocalizedText(LocalizedTextType.ProfileMenuCreate));
+            this.RemoveButton.SetText(this.Localizer.GetLocalizedText(LocalizedTextType.ProfileMenuRemove));
         }
 
         public override void OnUpdate(float elapse)

@@ -17,7 +17,7 @@ namespace GameLogic
         private MainTopRightPanelGui(IStateMachineShowTooltipPanel stateMachine, UnityEngine.GameObject gameObject)
             : base(gameObject)
         {
-            this.CloseButton = new TooltipAnimButtonGui(DataBaseLib.LocalizedTextType.SettingsShowMainPanel, stateMachine, this.GetChild("CloseButton"));
+            this.CloseButton = new TooltipAnimButtonGui(DataBaseLib.LocalizedTextType.TooltipCloseApplication, stateMachine, this.GetChild("CloseButton"));
         }
 
         public static MainTopRightPanelGui Find(IStateMachineShowTooltipPanel stateMachine)

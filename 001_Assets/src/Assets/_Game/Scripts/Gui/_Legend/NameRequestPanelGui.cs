@@ -38,7 +38,7 @@ namespace GameLogic
 
             this.NameInputField = new InputFieldGui(this.GetChild("NameInputField"));
             this.NameOkButton = new TooltipAnimButtonGui(LocalizedTextType.ProfileNameCaptionOkButton, stateMachine, this.GetChild("NameOkButton"));
-            this.NameCloseButton = new TooltipAnimButtonGui(LocalizedTextType.ProfileNameCaptionCloseButton, stateMachine, this.GetChild("NameCloseButton"));
+            this.NameCloseButton = new TooltipAnimButtonGui(LocalizedTextType.TooltipCloseWindow, stateMachine, this.GetChild("NameCloseButton"));
 
             this.ErrorFrame = new GameObjectGui(this.GetChild("ErrorFrame"));
             this.ErrorText = new TextGui(this.ErrorFrame.GetChild("ErrorText"));
@@ -54,8 +54,8 @@ namespace GameLogic
 
         public void RefreshLocalization()
         {
-            Caption2.SetText(Localizer.GetLocalizedText(LocalizedTextType.ProfileNameCaption));
-            NameInputField.SetDefaultText(Localizer.GetLocalizedText(LocalizedTextType.ProfileNameDefault));
+            Caption2.SetText(Localizer.GetLocalizedText(LocalizedTextType.ProfileMenuEnterNameCaption));
+            NameInputField.SetDefaultText(Localizer.GetLocalizedText(LocalizedTextType.ProfileMenuEnterName));
         }
 
         public override void OnUpdate(float elapse)
@@ -104,14 +104,14 @@ namespace GameLogic
                     NameOkButton.SetAvailable(false);
                     NameOkButton.SetInteractable(false);
                     ErrorText.SetActive(true);
-                    ErrorText.SetText(Localizer.GetLocalizedText(LocalizedTextType.ProfileErrorEmptyName));
+                    ErrorText.SetText(Localizer.GetLocalizedText(LocalizedTextType.ProfileMenuErrorNameEmpty));
                     ErrorFrame.SetActive(true);
                     break;
                 case ProfilePanelGui.CreateProfileResult.ExistName:
                     NameOkButton.SetAvailable(false);
                     NameOkButton.SetInteractable(false);
                     ErrorText.SetActive(true);
-                    ErrorText.SetText(Localizer.GetLocalizedText(LocalizedTextType.ProfileErrorExistName));
+                    ErrorText.SetText(Localizer.GetLocalizedText(LocalizedTextType.ProfileMenuErrorNameExist));
                     ErrorFrame.SetActive(true);
                     break;
                 default:

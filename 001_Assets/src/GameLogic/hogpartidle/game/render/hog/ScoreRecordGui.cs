@@ -41,7 +41,7 @@ namespace GameLogic
 
             if (timeBonus > 0)
             {
-                var timeText = localizer.GetLocalizedText(LocalizedTextType.TimeBonus).Replace("{time}", timeBonus.ToString());
+                var timeText = localizer.GetLocalizedText(LocalizedTextType.HogTimeBonus).Replace("{time}", timeBonus.ToString());
                 TextBack2.SetText(timeText);
                 TextFront2.SetText(timeText);
             }

@@ -10,17 +10,17 @@ namespace GameLogic
         private readonly IStateMachine StateMachine;
 
         private ParamVariant SetHogMove = ParamVariant.Pair;
-        private SplitHogMode SplitHogMode = SplitHogMode.Normal;
-        private ColorHogMode ColorHogMode = ColorHogMode.Picked;
+        private SplitHogMode SplitHogMode = SplitHogMode.Single;
+        private ColorHogMode ColorHogMode = ColorHogMode.Single;
         private ParamVariant ColorSameVariant = ParamVariant.Pair;
-        private SizeHogMode SizeHogMode = SizeHogMode.Normal;
+        private SizeHogMode SizeHogMode = SizeHogMode.Single;
         private ParamVariant SizeSameVariant = ParamVariant.Pair;
-        private AlphaHogMode AlphaHogMode = AlphaHogMode.NoAlpha;
-        private RotationHogMode RotationHogMode = RotationHogMode.None;
+        private AlphaHogMode AlphaHogMode = AlphaHogMode.Opaque;
+        private RotationHogMode RotationHogMode = RotationHogMode.NoRotation;
         private PositionHogMode PositionHogMode = PositionHogMode.Random;
         private RestrictionHogMode RestrictionHogMode = RestrictionHogMode.No;
-        private ActionHogMode ActionHogMode = ActionHogMode.No;
-        private BlockerHogMode BlockerHogMode = BlockerHogMode.Normal;
+        private ActionHogMode ActionHogMode = ActionHogMode.None;
+        private BlockerHogMode BlockerHogMode = BlockerHogMode.No;
 
 
         public TestLevelMenuController(IStateMachine stateMachine)
@@ -46,22 +46,22 @@ namespace GameLogic
             GUILayout.Label("Split");
             GUILayout.BeginHorizontal();
             {
-                Button("None", ref this.SplitHogMode, SplitHogMode.Normal);
-                Button("Horizontal", ref this.SplitHogMode, SplitHogMode.Horizontal);
-                Button("Vertical", ref this.SplitHogMode, SplitHogMode.Vertical);
+                Button("None", ref this.SplitHogMode, SplitHogMode.Single);
+                Button("Horizontal", ref this.SplitHogMode, SplitHogMode.SplitHorizontalPickDifferent);
+                Button("Vertical", ref this.SplitHogMode, SplitHogMode.SplitVerticalPickDifferent);
             }
             GUILayout.EndHorizontal();
             
             GUILayout.Label("Color");
             GUILayout.BeginHorizontal();
             {
-                Button("None", ref this.ColorHogMode, ColorHogMode.Picked);
-                Button("Pick Different", ref this.ColorHogMode, ColorHogMode.Different);
-                Button("Pick Same", ref this.ColorHogMode, ColorHogMode.Same);
+                Button("None", ref this.ColorHogMode, ColorHogMode.Single);
+                Button("Pick Different", ref this.ColorHogMode, ColorHogMode.HuePickDifferent);
+                Button("Pick Same", ref this.ColorHogMode, ColorHogMode.HuePickSame);
                 Button("Monochrome", ref this.ColorHogMode, ColorHogMode.Monochrome);
 
                 GUILayout.Space(30);
-                if (this.ColorHogMode == ColorHogMode.Same)
+                if (this.ColorHogMode == ColorHogMode.HuePickSame)
                 {
                     Button("Pair", ref this.ColorSameVariant, ParamVariant.Pair);
                     Button("Triple", ref this.ColorSameVariant, ParamVariant.Triple);
@@ -73,12 +73,12 @@ namespace GameLogic
             GUILayout.Label("Size");
             GUILayout.BeginHorizontal();
             {
-                Button("None", ref this.SizeHogMode, SizeHogMode.Normal);
-                Button("Pick Different", ref this.SizeHogMode, SizeHogMode.Different);
-                Button("Pick Same", ref this.SizeHogMode, SizeHogMode.Same);
+                Button("None", ref this.SizeHogMode, SizeHogMode.Single);
+                Button("Pick Different", ref this.SizeHogMode, SizeHogMode.PickDifferent);
+                Button("Pick Same", ref this.SizeHogMode, SizeHogMode.PickSame);
 
                 GUILayout.Space(30);
-                if (this.SizeHogMode == SizeHogMode.Same)
+                if (this.SizeHogMode == SizeHogMode.PickSame)
                 {
                     Button("Pair", ref this.SizeSameVariant, ParamVariant.Pair);
                     Button("Triple", ref this.SizeSameVariant, ParamVariant.Triple);
@@ -90,16 +90,16 @@ namespace GameLogic
             GUILayout.Label("Alpha chanel");
             GUILayout.BeginHorizontal();
             {
-                Button("Opaque", ref this.AlphaHogMode, AlphaHogMode.NoAlpha);
-                Button("Transparent", ref this.AlphaHogMode, AlphaHogMode.HasAlpha);
+                Button("Opaque", ref this.AlphaHogMode, AlphaHogMode.Opaque);
+                Button("Transparent", ref this.AlphaHogMode, AlphaHogMode.Transparent);
             }
             GUILayout.EndHorizontal();
 
             GUILayout.Label("Rotation");
             GUILayout.BeginHorizontal();
             {
-                Button("No", ref this.RotationHogMode, RotationHogMode.None);
-                Button("Exist", ref this.RotationHogMode, RotationHogMode.Exist);
+                Button("No", ref this.RotationHogMode, RotationHogMode.NoRotation);
+                Button("Exist", ref this.RotationHogMode, RotationHogMode.ExistRotation);
             }
             GUILayout.EndHorizontal();
         
@@ -115,15 +115,15 @@ namespace GameLogic
             GUILayout.BeginHorizontal();
             {
                 Button("No", ref this.RestrictionHogMode, RestrictionHogMode.No);
-                Button("Color", ref this.RestrictionHogMode, RestrictionHogMode.Color);
-                Button("Shape", ref this.RestrictionHogMode, RestrictionHogMode.Shape);
+                Button("Color", ref this.RestrictionHogMode, RestrictionHogMode.ColorRestriction);
+                Button("Shape", ref this.RestrictionHogMode, RestrictionHogMode.ShapeRestriction);
             }
             GUILayout.EndHorizontal();
 
             GUILayout.Label("Actions on click");
             GUILayout.BeginHorizontal();
             {
-                Button("None", ref this.ActionHogMode, ActionHogMode.No);
+                Button("None", ref this.ActionHogMode, ActionHogMode.None);
                 Button("RemoveWaste", ref this.ActionHogMode, ActionHogMode.RemoveWaste);
                 Button("AddWaste", ref this.ActionHogMode, ActionHogMode.AddWaste);
                 Button("AddNecessary", ref this.ActionHogMode, ActionHogMode.AddNecessary);
@@ -133,10 +133,10 @@ namespace GameLogic
             GUILayout.Label("Blocker");
             GUILayout.BeginHorizontal();
             {
-                Button("None", ref this.BlockerHogMode, BlockerHogMode.Normal);
+                Button("None", ref this.BlockerHogMode, BlockerHogMode.No);
                 Button("Exist", ref this.BlockerHogMode, BlockerHogMode.Exist);
-                Button("RemoveAfterN", ref this.BlockerHogMode, BlockerHogMode.RemoveAfterN);
-                Button("RemoveAfterSpecific", ref this.BlockerHogMode, BlockerHogMode.RemoveAfterSpecific);
+                Button("RemoveAfterN", ref this.BlockerHogMode, BlockerHogMode.ExistRemoveAfterN);
+                Button("RemoveAfterSpecific", ref this.BlockerHogMode, BlockerHogMode.ExistRemoveAfterSpecific);
             }
             GUILayout.EndHorizontal();
 

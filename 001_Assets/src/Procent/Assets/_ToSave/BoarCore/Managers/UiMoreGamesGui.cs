@@ -44,7 +44,7 @@ namespace GameLogic
 
 		public void SetListener(IListener listener)
 		{
-			HideButton.SetClickAction((UnityAction) listener.OnMoreGamesHideClick, SoundType.ButtonSound1);
+			HideButton.SetClickAction((UnityAction) listener.OnMoreGamesHideClick, SoundType.UiClick);
 
 			foreach (var pair in ButtonList.TraverseWithIndex())
 				pair.Object.SetListener(listener);

@@ -28,7 +28,7 @@ namespace GameLogic
 
 		public void SetListener(IListener listener)
 		{
-			MoreGamesButton.SetClickAction((UnityAction) listener.OnMoreGamesClick, SoundType.ButtonSound1);
+			MoreGamesButton.SetClickAction((UnityAction) listener.OnMoreGamesClick, SoundType.UiClick);
 		}
 
 		
@@ -40,7 +40,7 @@ namespace GameLogic
 
 		public void RefreshLocalization()
 		{
-			MoreGamesButton.SetText(Localizer.GetLocalizedText(LocalizedTextType.MoreGames));
+			MoreGamesButton.SetText(Localizer.GetLocalizedText(LocalizedTextType.MoreGamesMoreGames));
 		}
 
 		public void OnUpdate(float elapse)
@@ -51,7 +51,7 @@ namespace GameLogic
 			SetActive(Visible.NoZero());
 		}
 
-		public void SetVisible(bool visible, MoveableProcessType skip)
+		public void SetVisible(bool visible, MoveableProcessType skip = MoveableProcessType.Process)
 		{
 			if (visible && PromoService.Instance.IsReady)
 				Visible.Set(true, skip);

@@ -59,7 +59,7 @@ namespace GameLogic
 			}
 
 			RefreshMaterialSettings();
-			Visible.Set(this.ItemProgress.Visible, MoveableProcessType.Instant);
+			Visible.Set(this.ItemProgress.Visible, MoveableProcessType.Skip);
 			Rotation.Set(itemProgress.Rotation);
 			PositionMoveable.Set(HogHelper.GetItemPosition(itemProgress.Position, itemProgress.Layer).Vector3);
 			OnUpdate(0, 0);
@@ -185,7 +185,7 @@ namespace GameLogic
 
 			if (this.ItemProgress.Snake)
 			{
-				if (this.ItemProgress.HogProgress.State == HogState.Ready)
+				if (this.ItemProgress.HogProgress.State == HogProgress.StateType.Gameplay)
 				{
 					PositionMoveable.SetEnd(HogHelper.GetItemPosition(GetTruePosition(snakeTotalShift), this.ItemProgress.Layer).Vector3);
 				}
@@ -291,7 +291,7 @@ namespace GameLogic
 			SelectionAnimator.SetEnable(selected);
 		}
 
-		public void SetVisible(bool visible, float speed, MoveableProcessType type = MoveableProcessType.Smooth)
+		public void SetVisible(bool visible, float speed, MoveableProcessType type = MoveableProcessType.Process)
 		{
 			Visible.Set(visible, type);
 			Visible.SetSpeed(speed);
@@ -323,10 +323,10 @@ namespace GameLogic
 		{
 			Item.SetColliderEnable(false);
 			PositionMoveable.Set(HogHelper.GetItemPositionMatch(PositionMoveable.Current).Vector3);
-			ScaleFactor.MoveToWithConstTime(1f, speed, Helper.Trivial, MoveableProcessType.Smooth);
-			Alpha.MoveToWithConstTime(1f, speed, Helper.Trivial, MoveableProcessType.Smooth);
+			ScaleFactor.MoveToWithConstTime(1f, speed, Helper.Trivial, MoveableProcessType.Process);
+			Alpha.MoveToWithConstTime(1f, speed, Helper.Trivial, MoveableProcessType.Process);
 			Color.MoveWithConstTime(new Color(1f, 1f, 1f, 1f), speed, Helper.Trivial);
-			return Rotation.MoveToWithConstTime(Rotation.Current < 180f ? 360 : 0, speed, Helper.Trivial, MoveableProcessType.Smooth);
+			return Rotation.MoveToWithConstTime(Rotation.Current < 180f ? 360 : 0, speed, Helper.Trivial, MoveableProcessType.Process);
 		}
 
 		public void RescaleToMaxSize()

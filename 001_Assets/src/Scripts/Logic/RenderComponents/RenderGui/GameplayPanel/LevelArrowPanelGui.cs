@@ -12,8 +12,8 @@ namespace GameLogic
             LeftPanel = new AnimGameObjectGui(GetChild("LeftPanel"));
             RightPanel = new AnimGameObjectGui(GetChild("RightPanel"));
 
-            LeftArrowButton = new TooltipAnimButtonGui(LocalizedTextType.UiLevelArrowLeft, stateMachine, LeftPanel.GetChild("LeftArrowButton"));
-            RightArrowButton = new TooltipAnimButtonGui(LocalizedTextType.UiLevelArrowRight, stateMachine, RightPanel.GetChild("RightArrowButton"));
+            LeftArrowButton = new TooltipAnimButtonGui(LocalizedTextType.TooltipLevelMenuLeftArrow, stateMachine, LeftPanel.GetChild("LeftArrowButton"));
+            RightArrowButton = new TooltipAnimButtonGui(LocalizedTextType.TooltipLevelMenuRightArrow, stateMachine, RightPanel.GetChild("RightArrowButton"));
 
             RightArrowLock = new GameObjectGui(RightArrowButton.GetChild("Lock"));
             RightArrowDisabled = new GameObjectGui(RightArrowButton.GetChild("Disabled"));
@@ -22,7 +22,7 @@ namespace GameLogic
             LockAnimator = RenderHelper.GetComponentRelyable<Animator>(RightArrowLock.GameObject);
 
             LockVisible.SetSpeed(6);
-            LockVisible.Set(_lockVisible, MoveableProcessType.Reset);
+            LockVisible.Set(_lockVisible, MoveableProcessType.Skip);
         }
 
         public static LevelArrowPanelGui Find(IStateMachineShowTooltipPanel stateMachine)
@@ -58,8 +58,8 @@ namespace GameLogic
         public void SetListener(IListener listener)
         {
             Listener = listener;
-            LeftArrowButton.SetClickAction(OnLeftArrowClick, SoundType.Click);
-            RightArrowButton.SetClickAction(OnRightArrowClick, OnRightArrowClickInactive, SoundType.Click, SoundType.Impossible);
+            LeftArrowButton.SetClickAction(OnLeftArrowClick, SoundType.UiClick);
+            RightArrowButton.SetClickAction(OnRightArrowClick, OnRightArrowClickInactive, SoundType.UiClick, SoundType.MapObjectsDisable);
         }
 
         private void OnLeftArrowClick()

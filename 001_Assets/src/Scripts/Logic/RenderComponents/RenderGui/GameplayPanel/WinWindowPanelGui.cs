@@ -38,7 +38,7 @@ namespace GameLogic
 
         public void RefreshLocalization()
         {
-            Caption.SetText(Localizer.GetLocalizedText(LocalizedTextType.UiWinWindowCaption));
+            Caption.SetText(Localizer.GetLocalizedText(LocalizedTextType.HogWinWindowText));
         }
 
         public static WinWindowPanelGui Find(ProfileManager profileManager, ILocalizer localizer)
@@ -49,8 +49,8 @@ namespace GameLogic
 
         public void SetListener(IListener listener)
         {
-            OkButton.SetClickAction(listener.OnWinPanelOkButtonClick, SoundType.Click);
-            ReplayButton.SetClickAction(listener.OnWinPanelReplayButtonClick, SoundType.Click);
+            OkButton.SetClickAction(listener.OnWinPanelOkButtonClick, SoundType.UiClick);
+            ReplayButton.SetClickAction(listener.OnWinPanelReplayButtonClick, SoundType.UiClick);
         }
 
         public override void OnUpdate(float elapse)
@@ -67,7 +67,7 @@ namespace GameLogic
 
             if (MoneyWait.Finished)
             {
-                SoundManager.Instance.Play(SoundType.Score);
+                SoundManager.Instance.Play(SoundType.ShowScore);
                 ScoreMoveable.MoveToWithConstTime(Score, 2.0f, Helper.Slow, MoveableProcessType.Process);
             }
         }

@@ -4,6 +4,7 @@ namespace GameLogic
     using System.Collections.Generic;
     using DataBaseLib;
     using UnityEngine;
+    using Random = System.Random;
 
     public struct ItemColorInfo
     {
@@ -43,18 +44,18 @@ namespace GameLogic
 
         public ItemColorInfo Get(int setIndex, ParamValueVariant colorValueVariant)
         {
-            bool isMonochrome = this.ColorHogMode == ColorHogMode.Version4;
+            bool isMonochrome = this.ColorHogMode == ColorHogMode.Monochrome;
 
             Color hueColor = new Color();
 
             switch (this.ColorHogMode)
             {
-                case ColorHogMode.Version4:
+                case ColorHogMode.Monochrome:
                     isMonochrome = true;
                     hueColor = this.GetColor(setIndex);
                     break;
 
-                case ColorHogMode.Version5:
+                case ColorHogMode.ColorMonochromePair:
                     if (colorValueVariant == ParamValueVariant.PairPosition1
                         || colorValueVariant == ParamValueVariant.SinglePosition1)
                     {

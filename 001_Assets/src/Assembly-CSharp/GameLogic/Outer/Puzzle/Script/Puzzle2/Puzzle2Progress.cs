@@ -119,7 +119,7 @@ namespace GameLogic
 
         public override string GetPuzzleDesription(ILocalizer localizer)
         {
-            var res = localizer.GetLocalizedText(LocalizedTextType.MemPuzzleDesription);
+            var res = localizer.GetLocalizedText(LocalizedTextType.Puzzle2Description);
             res = res.Replace("{count}", PuzzleStartSettings.MatchCount.ToString());
             return res;
         }

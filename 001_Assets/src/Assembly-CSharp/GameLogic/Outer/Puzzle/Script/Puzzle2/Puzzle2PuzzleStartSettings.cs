@@ -9,7 +9,7 @@ namespace GameLogic
         public readonly int MatchCount;
 
         public Puzzle2PuzzleStartSettings(int imageCount, int matchCount, int row, int column, Index2<LevelSet> levelIndex)
-            : base(row, column, PuzzleType.Memory, levelIndex)
+            : base(row, column, PuzzleType.Puzzle2Memory, levelIndex)
         {
             ImageCount = imageCount;
             MatchCount = matchCount;

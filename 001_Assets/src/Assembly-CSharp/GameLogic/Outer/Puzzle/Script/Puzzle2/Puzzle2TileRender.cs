@@ -38,7 +38,7 @@ namespace GameLogic
             Material = GameObject.GetComponent<MeshRenderer>().material;
             Opened = false;
             Rotation.Set(0);
-            Visible.Set(true, MoveableProcessType.Instantly);
+            Visible.Set(true, MoveableProcessType.Skip);
         }
 
         public void Open()

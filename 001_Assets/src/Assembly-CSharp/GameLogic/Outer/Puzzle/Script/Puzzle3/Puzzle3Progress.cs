@@ -59,7 +59,7 @@ namespace GameLogic
 
         public override string GetPuzzleDesription(ILocalizer localizer)
         {
-            return localizer.GetLocalizedText(LocalizedTextType.RotPuzzleDesription);
+            return localizer.GetLocalizedText(LocalizedTextType.Puzzle3Description);
         }
     }
 }

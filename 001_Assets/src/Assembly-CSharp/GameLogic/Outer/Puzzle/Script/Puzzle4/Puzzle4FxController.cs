@@ -27,7 +27,7 @@ namespace GameLogic
             {
                 var move = fxProcess as FifteenMovePuzzleFxProcess;
                 GridManager.Move(move.TileRightPosition, move.TileRealPosition);
-                SoundManager.Instance.Play(SoundType.Feature29);
+                SoundManager.Instance.Play(SoundType.Puzzle4Shift);
             }
             else if (fxProcess is FifteenShowHoleFxProcess)
             {

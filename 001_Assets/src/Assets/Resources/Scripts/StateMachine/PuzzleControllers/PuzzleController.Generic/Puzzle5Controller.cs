@@ -97,7 +97,7 @@ namespace GameLogic
                     ShiftVersion.Set(Shift.Column);
                     if (ShiftVersion.Changed)
                     {
-                        SoundManager.Instance.Play(SoundType.Click14);
+                        SoundManager.Instance.Play(SoundType.Puzzle5Shift);
                     }
                     break;
                 case Puzzle5Progress.DragDirectionType.Vertical:
@@ -126,7 +126,7 @@ namespace GameLogic
                     ShiftVersion.Set(Shift.Row);
                     if (ShiftVersion.Changed)
                     {
-                        SoundManager.Instance.Play(SoundType.Click14);
+                        SoundManager.Instance.Play(SoundType.Puzzle5Shift);
                     }
                     break;
             }
@@ -179,11 +179,11 @@ namespace GameLogic
             var tile_var_index = projectorVar.GetProj(tile_position);
             var min_var_index = projectorVar.SetInfo.MinIndex;
             var max_var_index = projectorVar.SetInfo.MaxIndex;
-            if (tile_var_index.Compare(min_var_index) == CompareResult.Less)
+            if (tile_var_index.Compare(min_var_index) == CompareResult.FirstLess)
             {
                 projectorVar.SetProj(ref tile_position, min_var_index);
             }
-            if (tile_var_index.Compare(max_var_index) == CompareResult.Greater)
+            if (tile_var_index.Compare(max_var_index) == CompareResult.FirstGreater)
             {
                 projectorVar.SetProj(ref tile_position, max_var_index);
             }

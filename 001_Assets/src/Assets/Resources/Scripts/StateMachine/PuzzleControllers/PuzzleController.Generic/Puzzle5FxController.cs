@@ -41,7 +41,7 @@ namespace GameLogic
                 }
                 GridManager.AdditionalPuzzleSetPosition(fx1.PositionDelta, fx1.AdditionalRealCoord, fx1.AdditionalRightCoord);
                 GridManager.AdditionalPuzzleMoveTo(fx1.AdditionalRealCoord);
-                SoundManager.Instance.Play(DataBaseLib.SoundType.Click15);
+                SoundManager.Instance.Play(DataBaseLib.SoundType.Puzzle5Drop);
             }
             else
             {

@@ -54,7 +54,7 @@ namespace GameLogic
 
         public void RefreshLocalization()
         {
-            MessageText.SetText(DataBase.GetLocalizedText(LocalizedTextType.AchievementPanelMessage));
+            MessageText.SetText(DataBase.GetLocalizedText(LocalizedTextType.AchievementYouGotAchievement));
         }
 			
         public void OnUpdate(float elapse)
@@ -79,7 +79,7 @@ namespace GameLogic
             AchievementIcon.SetSize(sprite.GetSize());
             AchievementIcon.SetLocalPosition(new XVector2<VirtualScreenSpace>(0, 0));
 
-            SoundManager.Instance.Play(SoundType.EpisodeComplete);
+            SoundManager.Instance.Play(SoundType.ShowAchievement);
         }
 
         public void Hide()

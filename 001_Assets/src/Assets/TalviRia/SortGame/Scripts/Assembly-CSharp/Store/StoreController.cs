@@ -68,7 +68,7 @@ namespace GameLogic
             {
                 if (this.StateMachineData.ProfileManager.CurrentProfile.StoreTextShowed == false)
                 {
-                    DialogTable dialog = this.StateMachineData.DataBase.GetDialog(DialogType.FromStore);
+                    DialogTable dialog = this.StateMachineData.DataBase.GetDialog(DialogType.PlaygroundGreeting);
                     string text = dialog.DialogPhraseList.First().TranslateText;
 
                     this.StateMachine.ShowMessagePanel(text, MessagePanelGui.PanelSize.Small);
@@ -81,7 +81,7 @@ namespace GameLogic
                 {
                     EpisodeItemStatusLvValue episodeItemStatus = this.StateMachineData.ProfileManager.GetEpisodeItemStatus(index);
 
-                    if (episodeItemStatus.Visual == EpisodeItemStatus.Locked && episodeItemStatus.Logic == EpisodeItemStatus.Unlocked)
+                    if (episodeItemStatus.Visual == EpisodeItemStatus.None && episodeItemStatus.Logic == EpisodeItemStatus.Unlocked)
                     {
                         StoreShowItemFxProcess show = new StoreShowItemFxProcess(index);
                         moveResult.AddAfterLast(show);
@@ -111,7 +111,7 @@ namespace GameLogic
                     {
                         this.StateMachineData.ProfileManager.SyncFinalDialogShowed();
 
-                        DialogTable dialogTable = this.StateMachineData.DataBase.GetDialog(DialogType.FromFinalScreen);
+                        DialogTable dialogTable = this.StateMachineData.DataBase.GetDialog(DialogType.Final);
 
                         this.StartDialog(dialogTable, moveResult, startedByCheat: false);
                     }
@@ -238,7 +238,7 @@ namespace GameLogic
             if (GUILayout.Button("play final"))
             {
                 MoveResult moveResult = new MoveResult();
-                DialogTable dialogTable = this.StateMachineData.DataBase.GetDialog(DialogType.FromFinalScreen);
+                DialogTable dialogTable = this.StateMachineData.DataBase.GetDialog(DialogType.Final);
 
                 this.StartDialog(dialogTable, moveResult, startedByCheat: true);
                 this.StoreFxController.Execute(moveResult);

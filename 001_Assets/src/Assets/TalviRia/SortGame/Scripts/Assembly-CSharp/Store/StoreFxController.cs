@@ -1,3 +1,4 @@
+using DataBaseLib;
 using Utils;
 
 namespace GameLogic
@@ -58,6 +59,11 @@ namespace GameLogic
             throw new System.Exception();
         }
 
+        public override void Execute(FxProcess fxProcess)
+        {
+            throw new System.Exception();
+        }
+
         public void Refresh()
         {
             foreach (var index in SetInfoHelper.EpisodeSet)
@@ -89,7 +95,7 @@ namespace GameLogic
         {
             this.DialogueController.ShowCloud(dialogDirectionType);
 
-            SoundManager.Instance.Play(SoundType.CloudShow);
+            SoundManager.Instance.Play(SoundType.DialogShow);
         }
 
         public IProcessStatus ShowDialogText(string text)

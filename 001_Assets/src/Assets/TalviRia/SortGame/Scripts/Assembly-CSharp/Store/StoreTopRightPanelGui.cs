@@ -21,7 +21,7 @@ namespace GameLogic
             IStateMachineShowTooltipPanel stateMachine,
             GameObject gameObject) : base(gameObject)
         {
-            CloseButton = new TooltipAnimButtonGui(LocalizedTextType.Close, stateMachine, GetChild("CloseButton"));
+            CloseButton = new TooltipAnimButtonGui(LocalizedTextType.TooltipStoreClose, stateMachine, GetChild("CloseButton"));
         }
 
         public void OnUpdate(float elapse)
@@ -37,7 +37,7 @@ namespace GameLogic
 
         public void SetListener(IListener listener)
         {
-            CloseButton.SetClickAction(new UnityAction(listener.OnCloseButtonClick), SoundType.Close);
+            CloseButton.SetClickAction(new UnityAction(listener.OnCloseButtonClick), SoundType.UiClick);
         }
 
         public override void Show()

@@ -215,7 +215,7 @@ namespace GameLogic
 
         public override string GetPuzzleDesription(DataBaseLib.ILocalizer localizer)
         {
-            return localizer.GetLocalizedText(DataBaseLib.LocalizedTextType.PuzzleType6);
+            return localizer.GetLocalizedText(DataBaseLib.LocalizedTextType.Puzzle6Description);
         }
 
     }

@@ -28,7 +28,7 @@ namespace GameLogic
         {
             RealCoord = realCoord;
             var position = PuzzleHelper.GetPositionLocal(realCoord, 0.5f);
-            Position.MoveWithConstTime(position, 3, Helper.Slow, Utils.MoveableProcessType.Ellers);
+            Position.MoveWithConstTime(position, 3, Helper.Slow, Utils.MoveableProcessType.Process);
         }
 
         public void SetRightCoord(Index2<RightCoord> rightCoord)

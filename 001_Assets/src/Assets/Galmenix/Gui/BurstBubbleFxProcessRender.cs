@@ -1,0 +1,23 @@
+using Utils;
+
+namespace GameLogic
+{
+	public class BurstBubbleFxProcessRender : HogFxProcessRender<BurstBubbleFxProcess>
+	{
+		public BurstBubbleFxProcessRender(HogFxManager hogFxManager, BurstBubbleFxProcess fxProcess) : base(hogFxManager, fxProcess)
+		{
+		}
+
+		public override void OnStartProcess()
+		{
+			var item = GridManager.GetItem(HogFxProcess.ItemProgress);
+			item.BurstBubble();
+			item.MoveTo(HogFxProcess.Position, 0.3f, Helper.Slow);
+			SetNeedDestroy();
+		}
+
+		public override void OnDestroyProcess()
+		{
+		}
+	}
+}

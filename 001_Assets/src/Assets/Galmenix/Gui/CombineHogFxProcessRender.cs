@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using System.Linq;
+using DataBaseLib;
+using Utils;
+
+namespace GameLogic
+{
+	public class CombineHogFxProcessRender : HogFxProcessRender<CombineHogFxProcess>
+	{
+		private const float Duration = 0.5f;
+		private static readonly SoundType[] FindSoundList =
+		{
+			SoundType.MapObjectsFind1, SoundType.MapObjectsFind2, SoundType.MapObjectsFind3, SoundType.MapObjectsFind4, SoundType.MapObjectsFind5,
+			SoundType.MapObjectsFind6, SoundType.MapObjectsFind7, SoundType.MapObjectsFind8, SoundType.MapObjectsFind9, SoundType.MapObjectsFind10
+		};
+		private IProcessStatus Status;
+
+		public CombineHogFxProcessRender(HogFxManager hogFxManager, CombineHogFxProcess fxProcess) : base(hogFxManager, fxProcess)
+		{
+		}
+
+		public override void OnStartProcess()
+		{
+			var itemList = HogFxProcess.ItemProgressList.Select(GridManager.GetItem).ToList();
+			var center = itemList[0].Position - itemList[0].ShiftXVectorDelta3;
+			var statusList = new List<IProcessStatus>();
+			foreach (var item in itemList)
+			{
+				item.SetSingleTexture();
+				item.Match(Duration);
+				if (HogFxProcess.RotationHogMode == RotationHogMode.NoRotation)
+				{
+					item.MoveRotation(0f, Duration);
+				}
+				statusList.Add(item.MoveTo(HogHelper.GetItemPositionMatch((center + item.ShiftXVectorDelta3).Vector3), Duration, Helper.Slow));
+			}
+			Status = new AllProcessStatus(statusList);
+			GridManager.StopHintFlash(HogFxProcess.ItemProgressList[0].ItemInfo.ItemTemplate);
+			ScoreContainerGui.Add(SceneHierarchy.GlobalToHogCenter.BackMap(center), HogFxProcess.Bonus, HogFxProcess.TimeBonus);
+			SoundManager.Instance.Play(FindSoundList[System.Math.Min(HogFxProcess.BonusLevel, FindSoundList.Length) - 1]);
+		}
+
+		public override void OnUpdateProcess(float elapse)
+		{
+			if (Status.Ended)
+			{
+				SetNeedDestroy();
+			}
+		}
+
+		public override void OnDestroyProcess()
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace GameLogic
+{
+	public class HideAllHogFxProcess : FxProcess
+	{
+		public HideAllHogFxProcess() : base(GroupType.Default)
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace GameLogic
+{
+	public class HideInstructionFxProcess : FxProcess
+	{
+		public HideInstructionFxProcess() : base(GroupType.Default)
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace GameLogic
+{
+	public class HideWinWindowFxProcess : FxProcess
+	{
+		public HideWinWindowFxProcess() : base(GroupType.FinishGame)
+		{
+		}
+	}
+}

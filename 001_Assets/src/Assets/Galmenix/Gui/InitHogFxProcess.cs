@@ -1,0 +1,9 @@
+namespace GameLogic
+{
+	public class InitHogFxProcess : FxProcess
+	{
+		public InitHogFxProcess() : base(GroupType.Default)
+		{
+		}
+	}
+}

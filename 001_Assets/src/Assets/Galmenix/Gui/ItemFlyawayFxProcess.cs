@@ -1,0 +1,9 @@
+namespace GameLogic
+{
+	public class ItemFlyawayFxProcess : FxProcess
+	{
+		public ItemFlyawayFxProcess() : base(GroupType.FinishGame)
+		{
+		}
+	}
+}

@@ -1,0 +1,21 @@
+using Utils;
+
+namespace GameLogic
+{
+	public class SetScoreHogFxProcessRender : HogFxProcessRender<SetScoreHogFxProcess>
+	{
+		public SetScoreHogFxProcessRender(HogFxManager hogFxManager, SetScoreHogFxProcess fxProcess) : base(hogFxManager, fxProcess)
+		{
+		}
+
+		public override void OnStartProcess()
+		{
+			GridManager.ScorePanelGui.Set(HogFxProcess.Score, MoveableProcessType.Skip);
+			SetNeedDestroy();
+		}
+
+		public override void OnDestroyProcess()
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace GameLogic
+{
+	public class ShowInstructionFxProcess : FxProcess
+	{
+		public ShowInstructionFxProcess() : base(GroupType.Default)
+		{
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace GameLogic
+{
+	public class ShowLoseWindowFxProcess : FxProcess
+	{
+		public ShowLoseWindowFxProcess() : base(GroupType.FinishGame)
+		{
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using DataBaseLib;
+
+namespace GameLogic
+{
+	public class ShowWinWindowFxProcessRender : HogFxProcessRender<ShowWinWindowFxProcess>
+	{
+		public ShowWinWindowFxProcessRender(HogFxManager hogFxManager, ShowWinWindowFxProcess fxProcess) : base(hogFxManager, fxProcess)
+		{
+		}
+
+		public override void OnStartProcess()
+		{
+			ZtmlPanelGui.SetVisible(true);
+			WinWindowPanelGui.Show(HogFxProcess.Score);
+			SoundManager.Instance.Play(SoundType.EndLevelWin);
+			SetNeedDestroy();
+		}
+
+		public override void OnDestroyProcess()
+		{
+		}
+	}
+}

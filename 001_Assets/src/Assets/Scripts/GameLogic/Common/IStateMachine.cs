@@ -1,0 +1,6 @@
+namespace GameLogic
+{
+	public interface IStateMachine : IStateMachineShowDialoguePanel, IStateMachineShowTooltipPanel, IStateMachineSwitcher, IStateMachineLocalization
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace GameLogic
+{
+	public class StartFireworkFxProcess : FxProcess
+	{
+		public StartFireworkFxProcess() : base(GroupType.FinishGame)
+		{
+		}
+	}
+}

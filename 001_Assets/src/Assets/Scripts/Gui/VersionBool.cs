@@ -1,0 +1,26 @@
+using Utils;
+
+namespace GameLogic
+{
+	public class VersionBool : VersionValue<bool>
+	{
+		public VersionBool()
+		{
+		}
+
+		public VersionBool(bool value)
+			: base(value)
+		{
+		}
+
+		public bool BecomeTrue()
+		{
+			return Changed && CurrnetValue;
+		}
+
+		public bool BecomeFalse()
+		{
+			return Changed && !CurrnetValue;
+		}
+	}
+}

@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+
+namespace Utils
+{
+	public class VersionValue<T>
+	{
+		private bool HasValue;
+
+		public VersionValue()
+		{
+		}
+
+		public VersionValue(T value)
+		{
+			CurrnetValue = value;
+			HasValue = true;
+		}
+
+		public T CurrnetValue { get; private set; }
+
+		public bool Changed { get; private set; }
+
+		public void Set(T value)
+		{
+			Changed = !HasValue || !EqualityComparer<T>.Default.Equals(CurrnetValue, value);
+			CurrnetValue = value;
+			HasValue = true;
+		}
+
+		public void Reset()
+		{
+			HasValue = false;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace Utils
+{
+	public interface IProcessStatus
+	{
+		bool Ended { get; }
+	}
+}

@@ -1,0 +1,8 @@
+namespace Utils {
+	public enum CompareResult {
+		Equal,
+		FirstLess,
+		FirstGreater,
+		NotComparable
+	}
+}

@@ -1,0 +1,5 @@
+namespace Utils {
+	public interface ICompare<T> {
+		CompareResult Compare(T other);
+	}
+}

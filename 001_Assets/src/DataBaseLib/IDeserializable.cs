@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+namespace GameLogic {
+	public interface IDeserializable {
+		void Deserialize(Dictionary<string, object> dict);
+	}
+}

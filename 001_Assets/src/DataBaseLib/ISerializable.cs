@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+
+namespace GameLogic {
+	public interface ISerializable {
+		void Serialize(Dictionary<string, object> dict);
+	}
+}

@@ -1,0 +1,9 @@
+namespace GameLogic
+{
+	public class HideAchievementWindowFxProcess : FxProcess
+	{
+		public HideAchievementWindowFxProcess() : base(FxProcess.GroupType.Fake)
+		{
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Utils
+{
+	public class ImpossibleHappenException : Exception
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Stands in for NetLoggerLib's ILogMessager (nothing calls through it)
+namespace NetLoggerLib
+{
+	public interface ILogMessager
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Stands in for Steamworks.NET's CSteamID
+namespace Steamworks
+{
+	public struct CSteamID
+	{
+	}
+}

@@ -1,0 +1,39 @@
+// Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvent lists of listeners.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+
+	public delegate void UnityAction<T0>(T0 arg0);
+
+	public abstract class UnityEventBase
+	{
+	}
+
+	public class UnityEvent : UnityEventBase
+	{
+		readonly List<UnityAction> calls = new List<UnityAction>();
+
+		public void AddListener(UnityAction call) => this.calls.Add(call);
+
+		public void Invoke()
+		{
+			foreach (var call in this.calls.ToArray())
+				call();
+		}
+	}
+
+	public abstract class UnityEvent<T0> : UnityEventBase
+	{
+		readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
+
+		public void AddListener(UnityAction<T0> call) => this.calls.Add(call);
+
+		public void Invoke(T0 arg0)
+		{
+			foreach (var call in this.calls.ToArray())
+				call(arg0);
+		}
+	}
+}
