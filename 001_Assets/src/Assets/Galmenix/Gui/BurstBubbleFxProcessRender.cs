@@ -12,7 +12,7 @@ namespace GameLogic
 		{
 			var item = GridManager.GetItem(HogFxProcess.ItemProgress);
 			item.BurstBubble();
-			item.MoveTo(HogFxProcess.Position, 0.3f, Helper.Slow);
+			item.MoveTo(HogFxProcess.Position, 3f, Helper.Slow);
 			SetNeedDestroy();
 		}
 

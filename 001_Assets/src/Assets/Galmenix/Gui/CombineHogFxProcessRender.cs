@@ -7,7 +7,7 @@ namespace GameLogic
 {
 	public class CombineHogFxProcessRender : HogFxProcessRender<CombineHogFxProcess>
 	{
-		private const float Duration = 0.5f;
+		private const float Speed = 2f;
 		private static readonly SoundType[] FindSoundList =
 		{
 			SoundType.MapObjectsFind1, SoundType.MapObjectsFind2, SoundType.MapObjectsFind3, SoundType.MapObjectsFind4, SoundType.MapObjectsFind5,
@@ -27,12 +27,12 @@ namespace GameLogic
 			foreach (var item in itemList)
 			{
 				item.SetSingleTexture();
-				item.Match(Duration);
+				item.Match(Speed);
 				if (HogFxProcess.RotationHogMode == RotationHogMode.NoRotation)
 				{
-					item.MoveRotation(0f, Duration);
+					item.MoveRotation(0f, Speed);
 				}
-				statusList.Add(item.MoveTo(HogHelper.GetItemPositionMatch((center + item.ShiftXVectorDelta3).Vector3), Duration, Helper.Slow));
+				statusList.Add(item.MoveTo(HogHelper.GetItemPositionMatch((center + item.ShiftXVectorDelta3).Vector3), Speed, Helper.Slow));
 			}
 			Status = new AllProcessStatus(statusList);
 			GridManager.StopHintFlash(HogFxProcess.ItemProgressList[0].ItemInfo.ItemTemplate);

@@ -12,7 +12,7 @@ namespace GameLogic
 		{
 			foreach (var pair in HogFxProcess.HintShift)
 			{
-				GridManager.GetItem(pair.Key).MoveTo(HogHelper.GetItemPosition(pair.Value, pair.Key.Layer), 0.5f, Helper.Slow);
+				GridManager.GetItem(pair.Key).MoveTo(HogHelper.GetItemPosition(pair.Value, pair.Key.Layer), 2f, Helper.Slow);
 			}
 			foreach (var itemProgress in HogFxProcess.SelectedList)
 			{

@@ -10,7 +10,7 @@ namespace GameLogic
 
 		public override void OnStartProcess()
 		{
-			GridManager.HintButtonGui.Set(HogFxProcess.Count, HogFxProcess.Fill, MoveableProcessType.Skip);
+			GridManager.HintButtonGui.Set(HogFxProcess.Count, HogFxProcess.Fill, MoveableProcessType.Process);
 			SetNeedDestroy();
 		}
 

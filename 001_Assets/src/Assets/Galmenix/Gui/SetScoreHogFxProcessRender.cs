@@ -10,7 +10,7 @@ namespace GameLogic
 
 		public override void OnStartProcess()
 		{
-			GridManager.ScorePanelGui.Set(HogFxProcess.Score, MoveableProcessType.Skip);
+			GridManager.ScorePanelGui.Set(HogFxProcess.Score, MoveableProcessType.Process);
 			SetNeedDestroy();
 		}
 

@@ -54,7 +54,7 @@ namespace GameLogic
 			Count = count;
 			CountText.SetText(count.ToString());
 			Button.SetAvailable(count > 0);
-			Fill.MoveToWithConstTime((float)fill / HintProgress.MaxFill, 0.5f, Helper.Slow, processType);
+			Fill.MoveToWithConstTime((float)fill / HintProgress.MaxFill, 2f, Helper.Slow, processType);
 		}
 
 		public void OnUpdate(float elapse)
