@@ -97,8 +97,8 @@ namespace GameLogic
         public void SetListener(IListener listener)
         {
             HintButtonGui.SetListener(listener);
-            CloseButton.SetClickAction(listener.OnCloseButtonClick, SoundType.UiClick);
-            InstructionButton.SetClickAction(listener.OnInstructionButtonClick, SoundType.UiClick);
+            CloseButton.SetClickAction(listener.OnCloseButtonClick, SoundType.Click1);
+            InstructionButton.SetClickAction(listener.OnInstructionButtonClick, SoundType.Click1);
         }
 
         public void Init()

@@ -42,7 +42,7 @@ namespace GameLogic
 
         public void SetListener(IListener listener)
         {
-            InfoButton.SetClickAction(listener.OnInfoButtonClick, SoundType.UiClick);
+            InfoButton.SetClickAction(listener.OnInfoButtonClick, SoundType.Click1);
         }
     }
 }

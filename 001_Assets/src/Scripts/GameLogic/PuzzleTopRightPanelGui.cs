@@ -42,7 +42,7 @@ namespace GameLogic
 
         public void SetListener(IListener listener)
         {
-            CloseButton.SetClickAction(listener.OnCloseButtonClick, SoundType.UiClick);
+            CloseButton.SetClickAction(listener.OnCloseButtonClick, SoundType.Click1);
         }
     }
 }

@@ -49,7 +49,7 @@ namespace GameLogic
 
         public void SetListener(IListener listener)
         {
-            OkButton.SetClickAction(listener.OnPuzzleWinOkButtonClick, SoundType.UiClick);
+            OkButton.SetClickAction(listener.OnPuzzleWinOkButtonClick, SoundType.Click1);
         }
     }
 }

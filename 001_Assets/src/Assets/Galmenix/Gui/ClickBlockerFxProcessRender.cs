@@ -11,7 +11,7 @@ namespace GameLogic
 		public override void OnStartProcess()
 		{
 			GridManager.GetItem(HogFxProcess.ItemProgress).HighlightBlocker();
-			SoundManager.Instance.Play(SoundType.LevelWrongClick);
+			SoundManager.Instance.Play(SoundType.HogWrongClick);
 			SetNeedDestroy();
 		}
 

@@ -10,8 +10,8 @@ namespace GameLogic
 		private const float Speed = 2f;
 		private static readonly SoundType[] FindSoundList =
 		{
-			SoundType.MapObjectsFind1, SoundType.MapObjectsFind2, SoundType.MapObjectsFind3, SoundType.MapObjectsFind4, SoundType.MapObjectsFind5,
-			SoundType.MapObjectsFind6, SoundType.MapObjectsFind7, SoundType.MapObjectsFind8, SoundType.MapObjectsFind9, SoundType.MapObjectsFind10
+			SoundType.HogCombine1, SoundType.HogCombine2, SoundType.HogCombine3, SoundType.HogCombine4, SoundType.HogCombine5,
+			SoundType.HogCombine6, SoundType.HogCombine7, SoundType.HogCombine8, SoundType.HogCombine9, SoundType.HogCombine10
 		};
 		private IProcessStatus Status;
 

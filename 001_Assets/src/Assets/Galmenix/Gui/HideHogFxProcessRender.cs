@@ -19,7 +19,7 @@ namespace GameLogic
 			var item = GridManager.GetItem(HogFxProcess.LastSelected);
 			item.RescaleToMaxSize();
 			item.SetVisible(false, 2f, MoveableProcessType.Process);
-			SoundManager.Instance.Play(SoundType.MapObjectsHide);
+			SoundManager.Instance.Play(SoundType.HogHideItem);
 			SetNeedDestroy();
 		}
 

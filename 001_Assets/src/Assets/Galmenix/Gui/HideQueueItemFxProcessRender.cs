@@ -14,7 +14,7 @@ namespace GameLogic
 			PipelineController.Remove(item);
 			item.StopPipelineAnimation();
 			item.Hide();
-			SoundManager.Instance.Play(SoundType.MapObjectsHide);
+			SoundManager.Instance.Play(SoundType.HogHideItem);
 			SetNeedDestroy();
 		}
 

@@ -16,7 +16,7 @@ namespace GameLogic
 			{
 				GridManager.ShowAtStart(index);
 			}
-			SoundManager.Instance.Play(SoundType.LevelStart);
+			SoundManager.Instance.Play(SoundType.HogStart);
 			SetNeedDestroy();
 		}
 

@@ -16,7 +16,7 @@ namespace GameLogic
 			{
 				GridManager.FlyAway(index);
 			}
-			SoundManager.Instance.Play(SoundType.EndLevelWinStars);
+			SoundManager.Instance.Play(SoundType.HogFlyAway);
 		}
 
 		public override void OnUpdateProcess(float elapse)

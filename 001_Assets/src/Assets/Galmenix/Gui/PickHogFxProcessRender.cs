@@ -23,7 +23,7 @@ namespace GameLogic
 			Item.RescaleToMaxSize();
 			var position = SceneHierarchy.GlobalToHogCenter.Map(GridManager.PipelineGameobject.GetStartPoint());
 			Status = Item.MoveTo(HogHelper.GetItemPositionMatch(position.Vector3), 1f, Helper.Slow);
-			SoundManager.Instance.Play(SoundType.MapObjectsCreatePreview);
+			SoundManager.Instance.Play(SoundType.HogPutItem);
 		}
 
 		public override void OnUpdateProcess(float elapse)

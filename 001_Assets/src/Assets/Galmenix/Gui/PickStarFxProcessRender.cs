@@ -17,7 +17,7 @@ namespace GameLogic
 			var item = GridManager.GetItem(HogFxProcess.ItemProgress);
 			var position = SceneHierarchy.GlobalToHogCenter.Map(GridManager.GetStarGuiPosition());
 			Status = item.MoveTo(HogHelper.GetItemPositionMatch(position.Vector3), 1f, Helper.Slow);
-			SoundManager.Instance.Play(SoundType.MapObjectsStar);
+			SoundManager.Instance.Play(SoundType.HogPickStar);
 			FxObject = F3DHelper.CreateStarScatter(0, transform: null, position: SceneHierarchy.GlobalToHogCenter.BackMap(item.Position).Vector3);
 		}
 

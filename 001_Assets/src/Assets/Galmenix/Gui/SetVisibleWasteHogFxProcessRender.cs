@@ -14,7 +14,7 @@ namespace GameLogic
 			GridManager.GetItem(HogFxProcess.ItemProgress).SetVisible(HogFxProcess.Visible, 2f, MoveableProcessType.Process);
 			if (HogFxProcess.Visible)
 			{
-				SoundManager.Instance.Play(SoundType.MapObjectAppear);
+				SoundManager.Instance.Play(SoundType.HogShowItem);
 			}
 			SetNeedDestroy();
 		}

@@ -12,7 +12,7 @@ namespace GameLogic
 		{
 			ZtmlPanelGui.SetVisible(true);
 			LoseWindowPanelGui.Show();
-			SoundManager.Instance.Play(SoundType.EndLevelDefeat);
+			SoundManager.Instance.Play(SoundType.HogLose);
 			SetNeedDestroy();
 		}
 

@@ -12,7 +12,7 @@ namespace GameLogic
 		{
 			ZtmlPanelGui.SetVisible(true);
 			WinWindowPanelGui.Show(HogFxProcess.Score);
-			SoundManager.Instance.Play(SoundType.EndLevelWin);
+			SoundManager.Instance.Play(SoundType.HogWin);
 			SetNeedDestroy();
 		}
 

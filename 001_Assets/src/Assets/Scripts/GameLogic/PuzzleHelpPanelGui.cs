@@ -46,7 +46,7 @@ namespace GameLogic
 
         public void SetListener(IListener listener)
         {
-            OkButton.SetClickAction(listener.OnPuzzleHelpOkButtonClick, SoundType.UiClick);
+            OkButton.SetClickAction(listener.OnPuzzleHelpOkButtonClick, SoundType.Click1);
         }
 
         public interface IListener

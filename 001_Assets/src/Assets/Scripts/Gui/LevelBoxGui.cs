@@ -72,8 +72,8 @@ namespace GameLogic
             SetClickAction(
                 () => listener.OnLevelButtonClick(LevelIndex),
                 () => listener.OnLevelButtonClickInactive(LevelIndex),
-                SoundType.UiClick,
-                SoundType.MapObjectsDisable);
+                SoundType.Click1,
+                SoundType.ButtonDisabled);
         }
 
         static XVector2<VirtualScreenSpace> GetPosition(Index1<SublevelSet> index)

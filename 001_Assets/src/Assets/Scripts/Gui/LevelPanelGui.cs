@@ -55,7 +55,7 @@ namespace GameLogic
                 var levelIndex = i.Index;
                 i.Object.SetClickAction(
                     () => listener.OnDotClick(levelIndex),
-                    SoundType.UiClick);
+                    SoundType.Click1);
             }
         }
 

@@ -39,7 +39,7 @@ namespace GameLogic
 		{
 			this.CloseButton.SetClickAction(
 				new UnityAction(listener.OnCloseButtonClick),
-				SoundType.UiClick);
+				SoundType.Click1);
 		}
 
 		public interface IListener

@@ -25,8 +25,8 @@ namespace GameLogic
 			this.CancelButton = new TooltipAnimButtonGui(LocalizedTextType.TooltipDialogNo, stateMachine, this.MainPanel.GetChild(TransformName.CancelButton));
 			this.Caption = new TextGui(this.MainPanel.GetChild(TransformName.Caption));
 
-			this.OkButton.SetClickAction(new UnityAction(this.OnOkClick), SoundType.UiClick);
-			this.CancelButton.SetClickAction(new UnityAction(this.OnCancelClick), SoundType.UiClick);
+			this.OkButton.SetClickAction(new UnityAction(this.OnOkClick), SoundType.Click1);
+			this.CancelButton.SetClickAction(new UnityAction(this.OnCancelClick), SoundType.Click1);
 
 			this.SetVisible(true);
 			this.OnUpdate(0f);

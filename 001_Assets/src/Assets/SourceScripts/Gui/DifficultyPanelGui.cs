@@ -48,9 +48,9 @@ namespace GameLogic
 		public void SetListener(IListener listener)
 		{
 			this.Listener = listener;
-			this.EasyButton.SetClickAction(new UnityAction(() => this.OnClick(GameplayMode.Easy)), SoundType.UiClick);
-			this.ExpertButton.SetClickAction(new UnityAction(() => this.OnClick(GameplayMode.Expert)), SoundType.UiClick);
-			this.OkButton.SetClickAction(new UnityAction(() => this.Listener.OnDifficultyWindowClose(this.GameplayMode)), SoundType.UiClick);
+			this.EasyButton.SetClickAction(new UnityAction(() => this.OnClick(GameplayMode.Easy)), SoundType.Click1);
+			this.ExpertButton.SetClickAction(new UnityAction(() => this.OnClick(GameplayMode.Expert)), SoundType.Click1);
+			this.OkButton.SetClickAction(new UnityAction(() => this.Listener.OnDifficultyWindowClose(this.GameplayMode)), SoundType.Click1);
 		}
 
 		public void RefreshLocalization()

@@ -66,13 +66,13 @@ namespace GameLogic
 		public void SetListener(IListener listener)
 		{
 			this.Listener = listener;
-			this.LeftButton.SetClickAction(new UnityAction(this.OnLeftClick), SoundType.UiClick);
-			this.RightButton.SetClickAction(new UnityAction(this.OnRightClick), SoundType.UiClick);
-			this.OkButton.SetClickAction(new UnityAction(this.OnOkClick), SoundType.UiClick);
+			this.LeftButton.SetClickAction(new UnityAction(this.OnLeftClick), SoundType.Click1);
+			this.RightButton.SetClickAction(new UnityAction(this.OnRightClick), SoundType.Click1);
+			this.OkButton.SetClickAction(new UnityAction(this.OnOkClick), SoundType.Click1);
 			foreach (var languageButtonGui in this.LanguageButtonGuiList)
 			{
 				var languageButtonGuiLocal = languageButtonGui;
-				languageButtonGui.SetClickAction(new UnityAction(() => this.OnLanguageClick(languageButtonGuiLocal)), SoundType.UiClick);
+				languageButtonGui.SetClickAction(new UnityAction(() => this.OnLanguageClick(languageButtonGuiLocal)), SoundType.Click1);
 			}
 		}
 

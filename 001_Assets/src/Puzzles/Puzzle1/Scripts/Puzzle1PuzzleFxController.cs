@@ -50,7 +50,7 @@ namespace GameLogic
                 }
                 GridManager.HideSelection1();
                 GridManager.HideSelection2();
-                SoundManager.Instance.Play(SoundType.GameSwipe);
+                SoundManager.Instance.Play(SoundType.Puzzle1Swap);
             }
             else
                 throw new System.Exception(string.Format("Unknown stateFxProcess {0}", fxProcess.GetType().Name.Envelope()));

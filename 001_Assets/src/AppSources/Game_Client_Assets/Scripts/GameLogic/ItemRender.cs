@@ -58,7 +58,7 @@ namespace GameLogic {
 			foreach (var centerGameObject in CenterGameObjectList) {
                 F3DHelper.CreateStarScatter(0, null, centerGameObject.transform.position - new UnityEngine.Vector3(0f, 0f, 1f));
 			}
-			SoundManager.Instance.Play(DataBaseLib.SoundType.MapObjectAppear);
+			SoundManager.Instance.Play(DataBaseLib.SoundType.HogShowItem);
 		}
 
 		public void OnUpdate(float elapse) {

@@ -32,7 +32,7 @@ namespace GameLogic
 		{
 			EndTime = Time + Duration;
 			NextTime = Time;
-			SoundManager.Instance.Play(SoundType.EndLevelWinConfetti);
+			SoundManager.Instance.Play(SoundType.HogFirework);
 		}
 
 		public void OnUpdate(float elapse)

@@ -16,7 +16,7 @@ namespace GameLogic
 			:
 			base(gameObject, localizer, localizedTextType)
 		{
-			this.SetClickAction(new UnityAction(this.OnClick), SoundType.UiClick);
+			this.SetClickAction(new UnityAction(this.OnClick), SoundType.Click1);
 		}
 
 		public void SetListener(Action<bool> onChangeValue)

@@ -41,11 +41,11 @@ namespace GameLogic
 				var position = n.GetWorldPosition().Vector3;
 				position.z -= 1f;
 				this.FxObject = F3DHelper.CreateStarScatter(0, transform: null, position: position);
-				SoundManager.Instance.Play(SoundType.MenuShowNewLevel);
+				SoundManager.Instance.Play(SoundType.UnlockLevel);
 			}
 			else
 			{
-				SoundManager.Instance.Play(SoundType.MenuShowNewLevel);
+				SoundManager.Instance.Play(SoundType.UnlockLevel);
 			}
 		}
 

@@ -32,7 +32,7 @@ namespace GameLogic
 			var position = this.LevelMenuFxController.LevelArrowPanelGui.RightArrowButton.GetWorldPosition().Vector3;
 			position.z -= 1f;
 			this.FxObject = F3DHelper.CreateStarScatter(1, transform: null, position: position);
-			SoundManager.Instance.Play(SoundType.MenuShowNewEpisode);
+			SoundManager.Instance.Play(SoundType.UnlockEpisode);
 		}
 
 		public override void OnUpdateProcess(float elapse)

@@ -169,8 +169,8 @@ namespace GameLogic
 		public void SetListener(IListener listener)
 		{
 			Listener = listener;
-			LanguageButton.SetClickAction((UnityAction) listener.OnLanguageButtonClick, SoundType.UiClick);
-			OkButton.SetClickAction((UnityAction) listener.OnSettingsOkButtonClick, SoundType.UiClick);
+			LanguageButton.SetClickAction((UnityAction) listener.OnLanguageButtonClick, SoundType.Click1);
+			OkButton.SetClickAction((UnityAction) listener.OnSettingsOkButtonClick, SoundType.Click1);
 
 			SoundSliderGui.SetDragAction(OnSoundStart, OnSoundProcess, OnSoundEnd);
 			MusicSliderGui.SetDragAction(OnMusicStart, OnMusicProcess, OnMusicEnd);
@@ -178,12 +178,12 @@ namespace GameLogic
 			FullscreenCheckbox.SetListener(listener.OnChangeFullscreen);
 			CustomCursorCheckbox.SetListener(listener.OnChangeCustomCursor);
 
-			LevelMenuButton.SetClickAction((UnityAction) listener.OnSettingsLevelMenuButtonClick, SoundType.UiClick);
-			BackButton.SetClickAction((UnityAction) listener.OnSettingsBackButtonClick, SoundType.UiClick);
-			RestartButton.SetClickAction((UnityAction) listener.OnSettingsRestartButtonClick, SoundType.UiClick);
-			SkipButton.SetClickAction((UnityAction) listener.OnSettingsSkipButtonClick, SoundType.UiClick);
+			LevelMenuButton.SetClickAction((UnityAction) listener.OnSettingsLevelMenuButtonClick, SoundType.Click1);
+			BackButton.SetClickAction((UnityAction) listener.OnSettingsBackButtonClick, SoundType.Click1);
+			RestartButton.SetClickAction((UnityAction) listener.OnSettingsRestartButtonClick, SoundType.Click1);
+			SkipButton.SetClickAction((UnityAction) listener.OnSettingsSkipButtonClick, SoundType.Click1);
 
-			DifficultyButton.SetClickAction((UnityAction) listener.OnSettingsDifficultyButtonClick, SoundType.UiClick);
+			DifficultyButton.SetClickAction((UnityAction) listener.OnSettingsDifficultyButtonClick, SoundType.Click1);
 		}
 
 		private void OnMusicStart(float volume)
@@ -203,7 +203,7 @@ namespace GameLogic
 		private void OnSoundStart(float volume)
 		{
 			if (Sound == null)
-				Sound = SoundManager.Play(SoundType.MenuSettingsRepetition);
+				Sound = SoundManager.Play(SoundType.SoundSettings);
 		}
 
 		private void OnSoundProcess(float volume)

@@ -41,7 +41,7 @@ namespace GameLogic {
 		}
 
 		public void SetListener(IListener listener) {
-			OkButton.SetClickAction(listener.OnInstructionOkButtonClick, SoundType.UiClick);
+			OkButton.SetClickAction(listener.OnInstructionOkButtonClick, SoundType.Click1);
 		}
 
 		public override void OnUpdate(Single elapse) {

@@ -44,7 +44,7 @@ namespace GameLogic
         {
           this.GridManager.HidePuzzleTile(rightCoord);
         }
-        SoundManager.Instance.Play(SoundType.GamePopupHideButton);
+        SoundManager.Instance.Play(SoundType.Puzzle2Hide);
       }
       else
       {
@@ -57,14 +57,14 @@ namespace GameLogic
       this.GridManager.OpenPuzzleTile(index);
       if (needSound)
       {
-        SoundManager.Instance.Play(SoundType.GamePopupAppear);
+        SoundManager.Instance.Play(SoundType.Puzzle2Open);
       }
     }
 
     public void CloseTile(Index2<RightCoord> index)
     {
       this.GridManager.ClosePuzzleTile(index);
-      SoundManager.Instance.Play(SoundType.GamePopupHide);
+      SoundManager.Instance.Play(SoundType.Puzzle2Close);
     }
   }
 }

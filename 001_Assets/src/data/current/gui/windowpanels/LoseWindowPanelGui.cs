@@ -42,7 +42,7 @@ namespace GameLogic
 
         public void SetListener (IListener listener)
         {
-            OkButton.SetClickAction(listener.OnLosePanelOkButtonClick, SoundType.UiClick);
+            OkButton.SetClickAction(listener.OnLosePanelOkButtonClick, SoundType.Click1);
         }
 
         public override void OnUpdate(float elapse)

@@ -40,11 +40,11 @@ namespace GameLogic
 
         public void SetListener(IListener listener)
         {
-            this.ProfileButton.SetClickAction(listener.OnProfileButtonClick, DataBaseLib.SoundType.UiClick);
-            this.StoreButton.SetClickAction(listener.OnStoreButtonClick, DataBaseLib.SoundType.UiClick);
-            this.PlayButton.SetClickAction(listener.OnPlayButtonClick, DataBaseLib.SoundType.UiClick);
-            this.LeaderboardButton.SetClickAction(listener.OnLeaderboardButtonClick, DataBaseLib.SoundType.UiClick);
-            this.SettingsButton.SetClickAction(listener.OnSettingsButtonClick, DataBaseLib.SoundType.UiClick);
+            this.ProfileButton.SetClickAction(listener.OnProfileButtonClick, DataBaseLib.SoundType.Click1);
+            this.StoreButton.SetClickAction(listener.OnStoreButtonClick, DataBaseLib.SoundType.Click1);
+            this.PlayButton.SetClickAction(listener.OnPlayButtonClick, DataBaseLib.SoundType.Click1);
+            this.LeaderboardButton.SetClickAction(listener.OnLeaderboardButtonClick, DataBaseLib.SoundType.Click1);
+            this.SettingsButton.SetClickAction(listener.OnSettingsButtonClick, DataBaseLib.SoundType.Click1);
         }
 
         public void OnUpdate(float elapse)

@@ -73,13 +73,13 @@ namespace GameLogic
 
         public void SetListener(ProfilePanelGui.IListener listener1, IListener listener2)
         {
-            this.OkButton.SetClickAction(listener1.OnProfileOkButtonClick, DataBaseLib.SoundType.UiClick);
-            this.CreateButton.SetClickAction(listener2.OnProfileCreateButtonClick, DataBaseLib.SoundType.UiClick);
-            this.RemoveButton.SetClickAction(listener1.OnProfileRemoveButtonClick, DataBaseLib.SoundType.UiClick);
+            this.OkButton.SetClickAction(listener1.OnProfileOkButtonClick, DataBaseLib.SoundType.Click1);
+            this.CreateButton.SetClickAction(listener2.OnProfileCreateButtonClick, DataBaseLib.SoundType.Click1);
+            this.RemoveButton.SetClickAction(listener1.OnProfileRemoveButtonClick, DataBaseLib.SoundType.Click1);
             foreach (var i in this.ProfileButton.TraverseIndex())
             {
                 var indexLocal = i;
-                this.ProfileButton[indexLocal].SetClickAction(() => listener1.OnProfileProfileButtonClick(indexLocal), DataBaseLib.SoundType.UiClick);
+                this.ProfileButton[indexLocal].SetClickAction(() => listener1.OnProfileProfileButtonClick(indexLocal), DataBaseLib.SoundType.Click1);
             }
         }
 

@@ -28,7 +28,7 @@ namespace GameLogic
 
         public void SetListener(IListener listener)
         {
-            this.CloseButton.SetClickAction(listener.OnCloseButtonClick, DataBaseLib.SoundType.UiClick);
+            this.CloseButton.SetClickAction(listener.OnCloseButtonClick, DataBaseLib.SoundType.Click1);
         }
 
         public void OnUpdate(float elapse)

@@ -34,7 +34,7 @@ namespace GameLogic
             OkButton = new AnimButtonGui(MainPanel.GetChild("OkButton"));
             Caption = new TextGui(MainPanel.GetChild("Caption"));
 
-            OkButton.SetClickAction(OnOkClick, DataBaseLib.SoundType.UiClick);
+            OkButton.SetClickAction(OnOkClick, DataBaseLib.SoundType.Click1);
 
             switch (panelSize)
             {

@@ -17,7 +17,7 @@ namespace GameLogic
         {
             this.SetClickAction(
                 () => listener.OnMoreGamesButtonClick(this.Url)
-                , SoundType.UiClick);
+                , SoundType.Click1);
         }
 
         public void SetupTexture(Texture2D texture)

@@ -48,8 +48,8 @@ namespace GameLogic
         {
             Listener = listener1;
 
-            this.NameOkButton.SetClickAction(() => listener2.OnProfileNameOkButtonClick(NameInputField.Text), DataBaseLib.SoundType.UiClick);
-            this.NameCloseButton.SetClickAction(listener2.OnProfileNameCloseButtonClick, DataBaseLib.SoundType.UiClick);
+            this.NameOkButton.SetClickAction(() => listener2.OnProfileNameOkButtonClick(NameInputField.Text), DataBaseLib.SoundType.Click1);
+            this.NameCloseButton.SetClickAction(listener2.OnProfileNameCloseButtonClick, DataBaseLib.SoundType.Click1);
         }
 
         public void RefreshLocalization()

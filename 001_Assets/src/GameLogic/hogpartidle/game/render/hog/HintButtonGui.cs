@@ -36,7 +36,7 @@ namespace GameLogic
 
 		public void SetListener(IListener listener)
 		{
-			Button.SetClickAction(listener.OnHintButtonClick, null, SoundType.MapObjectTipArrowClick, SoundType.MapObjectsDisable);
+			Button.SetClickAction(listener.OnHintButtonClick, null, SoundType.HogHintClick, SoundType.ButtonDisabled);
 		}
 
 		public void Refresh(MoveableProcessType processType)
@@ -48,7 +48,7 @@ namespace GameLogic
 		{
 			if (count > Count)
 			{
-				SoundManager.Instance.Play(SoundType.MapObjectTipArrow);
+				SoundManager.Instance.Play(SoundType.HogHintIncrease);
 			}
 
 			Count = count;

@@ -44,7 +44,7 @@ namespace GameLogic
 
 		public void SetListener(IListener listener)
 		{
-			HideButton.SetClickAction((UnityAction) listener.OnMoreGamesHideClick, SoundType.UiClick);
+			HideButton.SetClickAction((UnityAction) listener.OnMoreGamesHideClick, SoundType.Click1);
 
 			foreach (var pair in ButtonList.TraverseWithIndex())
 				pair.Object.SetListener(listener);

@@ -58,8 +58,8 @@ namespace GameLogic
         public void SetListener(IListener listener)
         {
             Listener = listener;
-            LeftArrowButton.SetClickAction(OnLeftArrowClick, SoundType.UiClick);
-            RightArrowButton.SetClickAction(OnRightArrowClick, OnRightArrowClickInactive, SoundType.UiClick, SoundType.MapObjectsDisable);
+            LeftArrowButton.SetClickAction(OnLeftArrowClick, SoundType.Click1);
+            RightArrowButton.SetClickAction(OnRightArrowClick, OnRightArrowClickInactive, SoundType.Click1, SoundType.ButtonDisabled);
         }
 
         private void OnLeftArrowClick()

@@ -46,7 +46,7 @@ namespace GameLogic
 			{
 				if (totalSecondsInt % 30 == 0 || totalSecondsInt <= 10)
 				{
-					SoundManager.Instance.Play(DataBaseLib.SoundType.LevelLowTime);
+					SoundManager.Instance.Play(DataBaseLib.SoundType.HogTimerPik);
 					Text.SetColor(RenderHelper.Color(255, 128, 128, 255));
 				}
 				else

@@ -49,8 +49,8 @@ namespace GameLogic
 
         public void SetListener(IListener listener)
         {
-            OkButton.SetClickAction(listener.OnWinPanelOkButtonClick, SoundType.UiClick);
-            ReplayButton.SetClickAction(listener.OnWinPanelReplayButtonClick, SoundType.UiClick);
+            OkButton.SetClickAction(listener.OnWinPanelOkButtonClick, SoundType.Click1);
+            ReplayButton.SetClickAction(listener.OnWinPanelReplayButtonClick, SoundType.Click1);
         }
 
         public override void OnUpdate(float elapse)

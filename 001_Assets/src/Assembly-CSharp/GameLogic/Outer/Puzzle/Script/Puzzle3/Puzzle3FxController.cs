@@ -25,7 +25,7 @@ namespace GameLogic
             {
                 var rotate = fxProcess as RotatePuzzleFxProcess;
                 GridManager.Rotate(rotate.TileCoord, rotate.DirectionChange);
-                if (rotate.NeedSound) SoundManager.Instance.Play(SoundType.GamePuzzleRotate);
+                if (rotate.NeedSound) SoundManager.Instance.Play(SoundType.Puzzle3Rotate);
             }
             else
             {

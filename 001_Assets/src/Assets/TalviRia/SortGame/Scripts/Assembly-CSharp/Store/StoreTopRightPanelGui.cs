@@ -37,7 +37,7 @@ namespace GameLogic
 
         public void SetListener(IListener listener)
         {
-            CloseButton.SetClickAction(new UnityAction(listener.OnCloseButtonClick), SoundType.UiClick);
+            CloseButton.SetClickAction(new UnityAction(listener.OnCloseButtonClick), SoundType.Click1);
         }
 
         public override void Show()
