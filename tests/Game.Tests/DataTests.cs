@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using DataBaseLib;
 using GameLogic;
 using MiniJSON;
@@ -33,14 +34,9 @@ namespace Game.Tests
 			Directory.Delete(PersistentPath, true);
 		}
 
-		static string DataPath()
+		static string DataPath([CallerFilePath] string testFile = null)
 		{
-			var directory = new DirectoryInfo(AppContext.BaseDirectory);
-			while (!Directory.Exists(Path.Combine(directory.FullName, "001_Assets", "StreamingAssets")))
-			{
-				directory = directory.Parent;
-			}
-			return Path.Combine(directory.FullName, "001_Assets");
+			return Path.Combine(Path.GetDirectoryName(testFile), "..", "..", "001_Assets");
 		}
 
 		DataBase DataBase
