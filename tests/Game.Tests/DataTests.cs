@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using DataBaseLib;
 using GameLogic;
 using MiniJSON;
@@ -11,7 +10,6 @@ using Xunit;
 
 namespace Game.Tests
 {
-	[Collection("Engine")]
 	public class DataTests : IDisposable
 	{
 		readonly string PersistentPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
@@ -19,7 +17,7 @@ namespace Game.Tests
 
 		public DataTests()
 		{
-			EngineHost.Reset(DataPath(), PersistentPath);
+			EngineHost.Reset(GameSession.DataPath(), PersistentPath);
 			StateMachineData = new StateMachineData();
 			StateMachineData.AssetBundleManager.Init();
 			while (StateMachineData.AssetBundleManager.InProcess)
@@ -32,11 +30,6 @@ namespace Game.Tests
 		public void Dispose()
 		{
 			Directory.Delete(PersistentPath, true);
-		}
-
-		static string DataPath([CallerFilePath] string testFile = null)
-		{
-			return Path.Combine(Path.GetDirectoryName(testFile), "..", "..", "001_Assets");
 		}
 
 		DataBase DataBase
