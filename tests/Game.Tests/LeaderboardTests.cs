@@ -9,7 +9,7 @@ namespace Game.Tests
 {
 	public class LeaderboardTests
 	{
-		const string Board = "LeaderboardWindowPanelGui/";
+		const string Board = "LeaderboardWindowPanelGui";
 
 		static GameSession NewGame(string playerName)
 		{
@@ -20,7 +20,7 @@ namespace Game.Tests
 
 		static string Rows(GameSession game)
 		{
-			return string.Join(" ", game.Dump(Board + "LeaderboardContainerGui").Split('\n')
+			return string.Join(" ", game.Dump(Board + "/LeaderboardContainerGui").Split('\n')
 				.Select(line => Regex.Match(line, "text=\"(.*)\"")).Where(m => m.Success).Select(m => m.Groups[1].Value));
 		}
 
@@ -34,20 +34,20 @@ namespace Game.Tests
 			game.Start();
 			game.Run("frames 90", "click MainPanelGui/LeaderboardButton", "frames 30");
 			Assert.Equal("Emma 1. 872.460 Daniel 2. 752.760 Clara 3. 631.140 Bob 4. 504.210 Alice 5. 381.440 Zed (you) 6. 4.500", Rows(game));
-			Assert.Contains(Board + "HeaderText text=\"Total\"", game.Dump(Board));
-			Assert.Contains(Board + "HeaderText/RightButton button disabled", game.Dump(Board));
+			Assert.Contains(Board + "/HeaderText text=\"Total\"", game.Dump(Board));
+			Assert.Contains(Board + "/HeaderText/RightButton button disabled", game.Dump(Board));
 
-			game.Run("click " + Board + "LocalButton", "frames 30");
+			game.Run("click " + Board + "/LocalButton", "frames 30");
 			Assert.Equal("Emma 1. 4.880 Zed (you) 2. 4.500 Daniel 3. 4.120 Clara 4. 3.800 Bob 5. 3.060 Alice 6. 2.160", Rows(game));
-			Assert.Contains(Board + "HeaderText text=\"Level 1.1\"", game.Dump(Board));
+			Assert.Contains(Board + "/HeaderText text=\"Level 1.1\"", game.Dump(Board));
 
-			game.Run("click " + Board + "HeaderText/RightButton", "frames 30");
+			game.Run("click " + Board + "/HeaderText/RightButton", "frames 30");
 			Assert.Equal("Emma 1. 5.220 Daniel 2. 4.070 Clara 3. 3.620 Bob 4. 3.040 Alice 5. 2.480", Rows(game));
-			Assert.Contains(Board + "HeaderText text=\"Level 1.2\"", game.Dump(Board));
+			Assert.Contains(Board + "/HeaderText text=\"Level 1.2\"", game.Dump(Board));
 
-			game.Run("click " + Board + "HeaderText/LeftButton", "frames 30");
-			Assert.Contains(Board + "HeaderText text=\"Level 1.1\"", game.Dump(Board));
-			game.Run("click " + Board + "OkButton", "frames 30");
+			game.Run("click " + Board + "/HeaderText/LeftButton", "frames 30");
+			Assert.Contains(Board + "/HeaderText text=\"Level 1.1\"", game.Dump(Board));
+			game.Run("click " + Board + "/OkButton", "frames 30");
 			Assert.DoesNotContain(Board, game.Dump());
 		}
 
