@@ -21,6 +21,8 @@ namespace UnityEngine
 
 	public sealed class Screen
 	{
+		const string FullscreenKey = "Screenmanager Is Fullscreen mode";
+
 		public static int width { get; private set; } = 1920;
 		public static int height { get; private set; } = 1080;
 		public static bool fullScreen { get; private set; } = true;
@@ -31,6 +33,14 @@ namespace UnityEngine
 			Screen.width = width;
 			Screen.height = height;
 			fullScreen = fullscreen;
+			PlayerPrefs.SetInt(FullscreenKey, fullscreen ? 1 : 0);
+		}
+
+		internal static void Load()
+		{
+			width = 1920;
+			height = 1080;
+			fullScreen = PlayerPrefs.GetString(FullscreenKey) != "0";
 		}
 	}
 

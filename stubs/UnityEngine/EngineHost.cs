@@ -43,8 +43,9 @@ namespace UnityEngine
 			Array.Clear(Input.held);
 			GUILayout.lines.Clear();
 			EventSystem.selected = null;
+			EventSystem.dragged = null;
 			PlayerPrefs.Reload();
-			Screen.SetResolution(1920, 1080, true);
+			Screen.Load();
 			EndFrame();
 		}
 
@@ -65,6 +66,7 @@ namespace UnityEngine
 		public static void Frame(float deltaTime = 1 / 30f)
 		{
 			Time.deltaTime = deltaTime;
+			Run(EventSystem.Update);
 			foreach (var b in Live<MonoBehaviour>().ToList())
 				if (!b.started && Alive(b))
 				{
@@ -138,7 +140,13 @@ namespace UnityEngine
 		}
 
 		public static void Key(KeyCode key) => Input.keys.Add(key);
-		public static void PressGui(string label) => GUILayout.pressed = label;
+		public static void PressGui(string label)
+		{
+			var part = label.Split('#');
+			GUILayout.pressed = part[0];
+			GUILayout.skip = part.Length > 1 ? int.Parse(part[1]) - 1 : 0;
+		}
+
 		public static void TypeGui(string text) => GUILayout.typed = text;
 
 		public static GameObject Find(string path)
@@ -147,8 +155,12 @@ namespace UnityEngine
 			return all.FirstOrDefault(g => g.activeInHierarchy) ?? all.FirstOrDefault();
 		}
 
-		static IEnumerable<GameObject> Match(IEnumerable<Transform> level, string[] parts, int i) =>
-			level.ToList().Where(t => t.name == parts[i]).SelectMany(t => i == parts.Length - 1 ? new[] { t.gameObject } : Match(t.children, parts, i + 1));
+		static IEnumerable<GameObject> Match(IEnumerable<Transform> level, string[] parts, int i)
+		{
+			var part = parts[i].Split('#');
+			var named = level.ToList().Where(t => t.name == part[0]);
+			return (part.Length > 1 ? named.Skip(int.Parse(part[1]) - 1).Take(1) : named).SelectMany(t => i == parts.Length - 1 ? new[] { t.gameObject } : Match(t.children, parts, i + 1));
+		}
 
 		public static bool Click(string path)
 		{
@@ -173,7 +185,18 @@ namespace UnityEngine
 		public static Vector3? ScreenPosition(string path)
 		{
 			var go = Find(path);
-			return go == null ? (Vector3?)null : Camera.main.WorldToScreenPoint(go.transform.position);
+			return go == null ? (Vector3?)null : ToScreen(go, go.transform.position);
+		}
+
+		static Vector3 ToScreen(GameObject go, Vector3 point) =>
+			Ancestors(go).Prepend(go).SelectMany(g => g.components.OfType<Canvas>()).FirstOrDefault()?.renderMode == RenderMode.ScreenSpaceOverlay ? point : Camera.main.WorldToScreenPoint(point);
+
+		internal static bool Under(GameObject go, Vector3 point)
+		{
+			var t = (RectTransform)go.transform;
+			var half = Vector3.Scale(t.sizeDelta, t.lossyScale) / 2;
+			Vector3 a = ToScreen(go, t.position - half), b = ToScreen(go, t.position + half);
+			return point.x >= Math.Min(a.x, b.x) && point.x <= Math.Max(a.x, b.x) && point.y >= Math.Min(a.y, b.y) && point.y <= Math.Max(a.y, b.y);
 		}
 
 		static IEnumerable<GameObject> Ancestors(GameObject go)
@@ -200,6 +223,7 @@ namespace UnityEngine
 			Button b => " button" + (b.interactable ? "" : " disabled"),
 			AudioSource a => " audio=" + a.clip?.name + " volume=" + a.volume.ToString("0.##", CultureInfo.InvariantCulture) + (a.isPlaying ? " playing" : ""),
 			Animator a when a.state != null => " animator=" + a.state,
+			CanvasGroup g when g.alpha < 1 => " alpha=" + g.alpha.ToString("0.##", CultureInfo.InvariantCulture),
 			_ => "",
 		};
 
@@ -310,8 +334,13 @@ namespace UnityEngine
 				var component = go.components.FirstOrDefault(c => c.GetType() == type) ?? go.Add(type);
 				if (parts.Length > 1)
 				{
-					var field = type.GetField(name.Substring(name.LastIndexOf('.') + 1));
-					field.SetValue(component, Parse(field.FieldType, parts[1].Trim()));
+					var member = name.Substring(name.LastIndexOf('.') + 1);
+					var field = type.GetField(member);
+					var property = type.GetProperty(member);
+					if (field != null)
+						field.SetValue(component, Parse(field.FieldType, parts[1].Trim()));
+					else
+						property.SetValue(component, Parse(property.PropertyType, parts[1].Trim()));
 				}
 			}
 		}
@@ -328,10 +357,10 @@ namespace UnityEngine
 				Array.Copy(items, array, items.Length);
 				return type.IsArray ? array : Activator.CreateInstance(type, new object[] { array });
 			}
-			if (type == typeof(Color))
+			if (type == typeof(Color) || type == typeof(Vector2))
 			{
 				var f = text.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
-				return new Color(f[0], f[1], f[2], f.Length > 3 ? f[3] : 1);
+				return type == typeof(Vector2) ? new Vector2(f[0], f[1]) : new Color(f[0], f[1], f[2], f.Length > 3 ? f[3] : 1);
 			}
 			if (typeof(Object).IsAssignableFrom(type))
 				return Asset(type, "View/" + text, null);

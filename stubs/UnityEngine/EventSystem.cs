@@ -1,5 +1,6 @@
-// Stand-in for UnityEngine.EventSystems: UIBehaviour, EventSystem (the selected object), EventTrigger and event data.
+// Stand-in for UnityEngine.EventSystems: UIBehaviour, EventSystem (the selected object, drags sent to the EventTrigger under the pointer), EventTrigger and event data.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.EventSystems
 {
@@ -20,8 +21,26 @@ namespace UnityEngine.EventSystems
 	public class EventSystem : UIBehaviour
 	{
 		internal static GameObject selected;
+		internal static EventTrigger dragged;
 
 		public GameObject currentSelectedGameObject => selected == null ? null : selected;
+
+		internal static void Update()
+		{
+			if (Input.GetMouseButtonDown(0))
+				Send(dragged = EngineHost.Live<EventTrigger>().LastOrDefault(t => t.triggers.Any(e => e.eventID == EventTriggerType.BeginDrag) && EngineHost.Under(t.gameObject, Input.mousePosition)), EventTriggerType.BeginDrag);
+			if (Input.GetMouseButtonUp(0))
+			{
+				Send(dragged, EventTriggerType.EndDrag);
+				dragged = null;
+			}
+		}
+
+		static void Send(EventTrigger trigger, EventTriggerType type)
+		{
+			foreach (var entry in trigger?.triggers.Where(e => e.eventID == type) ?? Enumerable.Empty<EventTrigger.Entry>())
+				entry.callback.Invoke(new BaseEventData());
+		}
 	}
 
 	public class EventTrigger : MonoBehaviour

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.GameObject: named object holding components, found by name or made on demand.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 namespace UnityEngine
@@ -32,6 +33,9 @@ namespace UnityEngine
 			var path = name.TrimStart('/').Split('/', 2);
 			var root = EngineHost.roots.Select(t => t.gameObject).Where(g => g.activeInHierarchy);
 			var go = path.Length > 1 ? root.FirstOrDefault(g => g.name == path[0]) : root.SelectMany(g => g.Tree()).FirstOrDefault(g => g.activeInHierarchy && g.name == name);
+			var notInScenes = Path.Combine(Application.dataPath, "Resources", "View", "NotInScenes.txt");
+			if (go == null && File.Exists(notInScenes) && File.ReadAllLines(notInScenes).Contains(path[0]))
+				return null;
 			go = go ?? new GameObject(path[0]);
 			return path.Length > 1 ? go.transform.Find(path[1]).gameObject : go;
 		}

@@ -30,6 +30,7 @@ namespace UnityEngine
 	{
 		internal static readonly List<string> lines = new List<string>();
 		internal static string pressed, typed;
+		internal static int skip;
 		static bool horizontal, joined;
 
 		static void Add(string item)
@@ -46,7 +47,10 @@ namespace UnityEngine
 		public static bool Button(string text, params GUILayoutOption[] options)
 		{
 			Add("button: " + text);
-			return text == pressed;
+			if (text != pressed || skip-- > 0)
+				return false;
+			pressed = null;
+			return true;
 		}
 
 		public static string TextField(string text, params GUILayoutOption[] options)

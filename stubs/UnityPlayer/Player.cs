@@ -51,7 +51,8 @@ public static class Player
 			case "tap":
 			case "drag":
 				var from = EngineHost.ScreenPosition(parts[1]);
-				var to = parts[0] == "tap" ? from : EngineHost.ScreenPosition(parts[2]);
+				var by = parts[0] == "drag" ? parts[2].Split(' ') : null;
+				var to = by == null ? from : by.Length == 2 && float.TryParse(by[0], out var dx) && float.TryParse(by[1], out var dy) ? from + new Vector3(dx, dy) : EngineHost.ScreenPosition(parts[2]);
 				if (from == null || to == null)
 					return new[] { "not found: " + arg };
 				EngineHost.MouseMove(from.Value);

@@ -14,8 +14,11 @@ namespace Game.Tests
 	{
 		public readonly string Persistent = Path.Combine(Path.GetTempPath(), "game-session-" + Guid.NewGuid().ToString("N"));
 
-		public GameSession()
+		readonly string Data;
+
+		public GameSession(string data = null)
 		{
+			Data = data ?? DataPath();
 			Start();
 		}
 
@@ -27,7 +30,7 @@ namespace Game.Tests
 		public void Start()
 		{
 			MainMono._stateMachine = null;
-			Player.Start(DataPath(), Persistent, "GameLogic.MainMono");
+			Player.Start(Data, Persistent, "GameLogic.MainMono");
 		}
 
 		public void Restart()

@@ -1,4 +1,4 @@
-// Stands in for the VK Standalone SDK's VKSDK with no VK server: Auth signs a local user in, the game is never paid for, other methods fail
+// Stands in for the VK Standalone SDK's VKSDK with no VK server: Auth signs a local user in (refused for an app id VK can't have), the game is never paid for, other methods fail
 using System;
 using UnityEngine;
 
@@ -13,15 +13,22 @@ namespace VK.SDK
 
 		public AuthenticationModel authentication = new AuthenticationModel();
 		OnVKLog Logger;
+		int AppId;
 
 		public void Init(OnVKLog logger, int appId)
 		{
 			this.Logger = logger;
+			this.AppId = appId;
 			this.Logger("VKSDK init, app " + appId);
 		}
 
 		public void Auth(OnVKAuthDone complete, OnVKRequsetError error)
 		{
+			if (this.AppId <= 0)
+			{
+				error(new BaseErrorModel { error_code = 101, error_msg = "Invalid application API ID" });
+				return;
+			}
 			this.authentication = new AuthenticationModel { access_token = Guid.NewGuid().ToString("N"), user_id = 1 };
 			this.Logger("VKSDK auth: local user " + this.authentication.user_id);
 			complete(this.authentication.access_token, this.authentication.user_id);

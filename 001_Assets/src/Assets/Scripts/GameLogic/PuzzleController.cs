@@ -105,8 +105,8 @@ namespace GameLogic
         public virtual void OnUpdate(float elapse)
         {
             Progress.OnUpdate(elapse);
-            GridManager.OnUpdate(elapse);
             FxController.OnUpdate(elapse);
+            GridManager.OnUpdate(elapse);
             PuzzleTopRightPanelGui.OnUpdate(elapse);
             PuzzleTopLeftPanelGui.OnUpdate(elapse);
             PuzzleHelpPanelGui.OnUpdate(elapse);

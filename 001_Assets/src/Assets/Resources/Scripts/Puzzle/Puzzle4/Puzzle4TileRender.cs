@@ -9,7 +9,7 @@ namespace GameLogic
         private bool IsHole;
         private Index2<RealCoord> RealPosition;
         private readonly MoveableBool Visible = new MoveableBool(false);
-        private VersionFloat01 VisibleVersion = default(VersionFloat01);
+        private VersionFloat01 VisibleVersion = new VersionFloat01();
         private readonly MoveableVector3 Position = new MoveableVector3();
 
         public Puzzle4TileRender(GameObject puzzleGameObject, Index2<RightCoord> rightCoord,

@@ -1,0 +1,108 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class LevelMenuTests
+	{
+		const string Message = "Canvas/MessagePanelGui(Clone)/MainPanel";
+
+		static GameSession NewProfile()
+		{
+			var game = new GameSession();
+			game.Run("frames 90", "type ProfilePanelGui/NameRequestPanel/NameInputField Alice", "click ProfilePanelGui/NameRequestPanel/NameOkButton", "frames 60", "click MainPanelGui/PlayButton", "frames 30");
+			return game;
+		}
+
+		static GameSession ToLevelMenu()
+		{
+			var game = NewProfile();
+			game.Run("click DifficultyPanelGui/EasyButton", "click DifficultyPanelGui/OkButton", "frames 60");
+			for (var i = 0; i < 5; i++)
+				game.Run("tap DialogTextPanelGui/Text", "frames 60");
+			return game;
+		}
+
+		static string Profile(GameSession game) => File.ReadAllText(Path.Combine(game.Persistent, "ProfileRecord_0.txt"));
+
+		static void EditProfile(GameSession game, params string[] replacements)
+		{
+			Assert.Empty(EngineHost.Exceptions);
+			EngineHost.Shutdown();
+			var text = Profile(game);
+			for (var i = 0; i < replacements.Length; i += 2)
+				text = text.Replace(replacements[i], replacements[i + 1]);
+			File.WriteAllText(Path.Combine(game.Persistent, "ProfileRecord_0.txt"), text);
+			game.Start();
+			game.Run("frames 90", "click MainPanelGui/PlayButton", "frames 60");
+		}
+
+		[Fact]
+		public void FirstPlayAsksDifficultyPlaysDialoguesThenLaterPlayOpensLevelMenu()
+		{
+			using var game = NewProfile();
+			Assert.Contains("DifficultyPanelGui/OkButton button disabled", game.Dump("DifficultyPanelGui"));
+			game.Run("click DifficultyPanelGui/EasyButton", "click DifficultyPanelGui/ExpertButton", "click DifficultyPanelGui/OkButton", "frames 60");
+			Assert.Contains("\"gameplayMode\":2", Profile(game));
+			Assert.Contains("Text text=\"Hello! I am the Green Hedgehog, and this is my friend the Yellow Hedgehog.\"", game.Dump("DialogTextPanelGui"));
+			game.Run("tap DialogTextPanelGui/Text", "frames 60");
+			Assert.Contains("Text text=\"We travel around the world and collect rare prizes.\"", game.Dump("DialogTextPanelGui"));
+			game.Run("tap DialogTextPanelGui/Text", "frames 60", "tap DialogTextPanelGui/Text", "frames 60");
+			var store = game.Dump();
+			Assert.StartsWith("scene storeState", store);
+			Assert.Contains("Text text=\"Welcome to the Forest Clearing! Many things are hidden here.\"", store);
+			game.Run("tap DialogTextPanelGui/Text", "frames 60", "tap DialogTextPanelGui/Text", "frames 60");
+			Assert.StartsWith("scene levelMenuState", game.Dump());
+			Assert.Empty(EngineHost.Exceptions);
+			game.Restart();
+			game.Run("frames 90", "click MainPanelGui/PlayButton", "frames 60");
+			Assert.StartsWith("scene levelMenuState", game.Dump());
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void LevelMenuShowsLocksMovesEpisodesAndCloses()
+		{
+			using var game = ToLevelMenu();
+			game.Run("click LevelArrowPanelGui/RightPanel/RightArrowButton", "frames 30");
+			Assert.Contains("Caption text=\"Complete this episode to open the next one.\"", game.Dump(Message));
+			game.Run("click " + Message + "/OkButton", "frames 30", "click Container1/LevelBoxGui(Clone)", "frames 30");
+			Assert.Contains("Caption text=\"This level is locked. Complete the previous one first.\"", game.Dump(Message));
+			Assert.Contains("PageDot_2 button disabled", game.Dump("LevelPanelGui"));
+
+			EditProfile(game, "\"episodeIndex\":1,\"lockStatus\":{\"logic\":1", "\"episodeIndex\":1,\"lockStatus\":{\"logic\":0");
+			Assert.DoesNotContain("PageDot_2 button disabled", game.Dump("LevelPanelGui"));
+			game.Run("click LevelArrowPanelGui/RightPanel/RightArrowButton", "frames 60");
+			Assert.Contains("\"currentEpisodeIndex\":2,", Profile(game));
+			Assert.Contains("LevelArrowPanelGui/LeftPanel animator=show", game.Dump("LevelArrowPanelGui"));
+			game.Run("click LevelPanelGui/DotPanel/PageDot_1", "frames 60");
+			Assert.Contains("\"currentEpisodeIndex\":1,", Profile(game));
+			game.Run("click LevelTopRightPanelGui/CloseButton", "frames 60");
+			Assert.StartsWith("scene mainMenuState", game.Dump());
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void HiddenObjectLevelsStartWithInstructionFromTableAndGenerator()
+		{
+			using var game = ToLevelMenu();
+			game.Run("click Container1/LevelBoxGui(Clone)#8", "frames 60");
+			var dump = game.Dump();
+			Assert.StartsWith("scene hogState", dump);
+			Assert.Contains("LevelNumberText text=\"1.1\"", dump);
+			Assert.Contains("CounterPanelGui/Text text=\"10\"", dump);
+			Assert.Contains("HogCenter/HogItem_0_", dump);
+			Assert.Contains("InstructionWindowPanelGui/Panel/MessageText text=\"• Find pairs of matching items.", dump);
+
+			EditProfile(game, "\"episodeIndex\":1,\"lockStatus\":{\"logic\":1,\"visual\":1}", "\"episodeIndex\":1,\"lockStatus\":{\"logic\":0,\"visual\":0}",
+				"{\"Value1\":2,\"Value2\":1},\"stateType\":{\"logic\":0,\"visual\":0}", "{\"Value1\":2,\"Value2\":1},\"stateType\":{\"logic\":1,\"visual\":1}");
+			game.Run("click LevelArrowPanelGui/RightPanel/RightArrowButton", "frames 60", "click Container2/LevelBoxGui(Clone)#8", "frames 60");
+			dump = game.Dump();
+			Assert.Contains("LevelNumberText text=\"2.1\"", dump);
+			Assert.Contains("HogCenter/HogItem_0_", dump);
+			Assert.Contains("InstructionWindowPanelGui/Panel/MessageText text=\"• ", dump);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+	}
+}
