@@ -1,12 +1,20 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-	public class LevelMenuTests
+	public class LevelMenuTests : IDisposable
 	{
 		const string Message = "Canvas/MessagePanelGui(Clone)/MainPanel";
+
+		readonly StringWriter Log = new StringWriter();
+		readonly TextWriter Error = Console.Error;
+
+		public LevelMenuTests() => Console.SetError(this.Log);
+
+		public void Dispose() => Console.SetError(this.Error);
 
 		static GameSession NewProfile()
 		{
@@ -28,7 +36,6 @@ namespace Game.Tests
 
 		static void EditProfile(GameSession game, params string[] replacements)
 		{
-			Assert.Empty(EngineHost.Exceptions);
 			EngineHost.Shutdown();
 			var text = Profile(game);
 			for (var i = 0; i < replacements.Length; i += 2)
@@ -54,11 +61,10 @@ namespace Game.Tests
 			Assert.Contains("Text text=\"Welcome to the Forest Clearing! Many things are hidden here.\"", store);
 			game.Run("tap DialogTextPanelGui/Text", "frames 60", "tap DialogTextPanelGui/Text", "frames 60");
 			Assert.StartsWith("scene levelMenuState", game.Dump());
-			Assert.Empty(EngineHost.Exceptions);
 			game.Restart();
 			game.Run("frames 90", "click MainPanelGui/PlayButton", "frames 60");
 			Assert.StartsWith("scene levelMenuState", game.Dump());
-			Assert.Empty(EngineHost.Exceptions);
+			Assert.DoesNotContain("Exception:", this.Log.ToString());
 		}
 
 		[Fact]
@@ -76,11 +82,13 @@ namespace Game.Tests
 			game.Run("click LevelArrowPanelGui/RightPanel/RightArrowButton", "frames 60");
 			Assert.Contains("\"currentEpisodeIndex\":2,", Profile(game));
 			Assert.Contains("LevelArrowPanelGui/LeftPanel animator=show", game.Dump("LevelArrowPanelGui"));
-			game.Run("click LevelPanelGui/DotPanel/PageDot_1", "frames 60");
+			game.Run("click LevelArrowPanelGui/LeftPanel/LeftArrowButton", "frames 60");
 			Assert.Contains("\"currentEpisodeIndex\":1,", Profile(game));
+			game.Run("click LevelPanelGui/DotPanel/PageDot_2", "frames 60");
+			Assert.Contains("\"currentEpisodeIndex\":2,", Profile(game));
 			game.Run("click LevelTopRightPanelGui/CloseButton", "frames 60");
 			Assert.StartsWith("scene mainMenuState", game.Dump());
-			Assert.Empty(EngineHost.Exceptions);
+			Assert.DoesNotContain("Exception:", this.Log.ToString());
 		}
 
 		[Fact]
@@ -102,7 +110,7 @@ namespace Game.Tests
 			Assert.Contains("LevelNumberText text=\"2.1\"", dump);
 			Assert.Contains("HogCenter/HogItem_0_", dump);
 			Assert.Contains("InstructionWindowPanelGui/Panel/MessageText text=\"• ", dump);
-			Assert.Empty(EngineHost.Exceptions);
+			Assert.DoesNotContain("Exception:", this.Log.ToString());
 		}
 	}
 }

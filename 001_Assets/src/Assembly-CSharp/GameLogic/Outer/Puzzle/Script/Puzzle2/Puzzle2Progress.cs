@@ -36,6 +36,7 @@ namespace GameLogic
             }
 
             foreach (var tile in Solved.TraverseIndex()) Solved[tile] = false;
+            OpenedList.Clear();
         }
 
         public override MoveResult SkipVirt()
