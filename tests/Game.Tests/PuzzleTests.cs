@@ -1,101 +1,243 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
+using DataBaseLib;
+using GameLogic;
 using UnityEngine;
 using Xunit;
-using GameLogic;
-using Xunit.Abstractions;
 
 namespace Game.Tests
 {
 	public class PuzzleTests
 	{
-		readonly ITestOutputHelper Out;
+		static readonly Index2<LevelSet> Level = new Index2<LevelSet>(1, 8);
+		static readonly Index1<HoleSetInfo> Hole = new Index1<HoleSetInfo>(0);
+		static Index2<RealCoord> Real(int i) => new Index2<RealCoord>(i / 3, i % 3);
+		static Index2<RightCoord> Right(int i) => new Index2<RightCoord>(i / 3, i % 3);
+		static int At(Index2<RealCoord> c) => c.Value1 * 3 + c.Value2;
 
-		public PuzzleTests(ITestOutputHelper output) { Out = output; }
+		static PuzzleStartSettings Settings(int type) => PuzzleHelper.GetPuzzleStartSetting(new PuzzleTable { PuzzleType = (PuzzleType)type, Row = 3, Column = type == 2 ? 4 : 3, Puzzle2ImageCount = 6, Puzzle2MatchCount = 2, Puzzle4HoleCount = 1 }, Level);
 
-		[Theory]
-		[InlineData(2)]
-		public void Explore(int n)
+		static IPuzzleProgress New(PuzzleStartSettings settings)
 		{
-			using var game = new GameSession();
-			game.Run("frames 90", "type ProfilePanelGui/NameRequestPanel/NameInputField Alice", "click ProfilePanelGui/NameRequestPanel/NameOkButton", "frames 60",
-				"click MainPanelGui/PlayButton", "frames 30", "click DifficultyPanelGui/EasyButton", "click DifficultyPanelGui/OkButton", "frames 60");
-			for (var i = 0; i < 5; i++)
-				game.Run("tap DialogTextPanelGui/Text", "frames 60");
-			EngineHost.Shutdown();
-			var file = Path.Combine(game.Persistent, "ProfileRecord_0.txt");
-			File.WriteAllText(file, File.ReadAllText(file).Replace("\"Value1\":" + n + ",\"Value2\":8},\"stateType\":{\"logic\":0,\"visual\":0}", "\"Value1\":" + n + ",\"Value2\":8},\"stateType\":{\"logic\":1,\"visual\":1}")
-				.Replace("\"episodeIndex\":" + n + ",\"lockStatus\":{\"logic\":1,\"visual\":1}", "\"episodeIndex\":" + n + ",\"lockStatus\":{\"logic\":0,\"visual\":0}").Replace("\"currentEpisodeIndex\":1,", "\"currentEpisodeIndex\":" + n + ","));
-			game.Start();
-			Out.WriteLine(game.Run("frames 90", "click MainPanelGui/PlayButton", "frames 60", "click Container" + n + "/LevelBoxGui(Clone)", "frames 60"));
-			var dump = game.Dump();
-			Out.WriteLine(string.Join("\n", dump.Split('\n').Where(l => l.StartsWith("scene") || l.Contains("Puzzle") || l.Contains("Level"))));
-			foreach (Transform t in EngineHost.Find("PuzzleGameObject").transform) Out.WriteLine(t.name + " " + t.localPosition + " " + t.gameObject.activeInHierarchy);
-			var st = typeof(GameLogic.StateMachine).GetField("State", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(GameLogic.MainMono._stateMachine);
-			var ctl = st.GetType().GetField("PuzzleController", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(st);
-			string Fields(object o) => string.Join(" ", o.GetType().GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).Where(f => f.FieldType.IsValueType || f.FieldType == typeof(string)).Select(f => f.Name + "=" + f.GetValue(o)));
-			string Prog() { var p = ctl.GetType().BaseType.GetField("Progress", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ctl); return p.GetType().GetProperty("State").GetValue(p) + " " + string.Join(",", p.GetType().GetFields().Select(f => f.GetValue(p)).OfType<System.Collections.IEnumerable>().Where(e => !(e is string)).Select(e => string.Join(" ", e.Cast<object>()))); }
-			void Step(Vector3? pos, bool? down) { if (pos != null) EngineHost.MouseMove(pos.Value); if (down == true) EngineHost.MouseDown(); if (down == false) EngineHost.MouseUp(); EngineHost.Frame(); Out.WriteLine("  hits: " + string.Join(",", Physics.RaycastAll(Camera.main.ScreenPointToRay(Input.mousePosition), 1000, -1).Select(h => h.collider.name + "[" + string.Join("+", ((System.Collections.Generic.List<Component>)typeof(GameObject).GetField("components", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(h.collider.gameObject)).Select(c => c.GetType().Name)) + "]@" + h.collider.transform.position + h.collider.transform.localRotation.y + " " + h.collider.transform.localScale))); Out.WriteLine("  " + Fields(ctl) + " | " + Prog()); }
-			Out.WriteLine(Prog());
-			var comps = typeof(GameObject).GetField("components", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
-			Out.WriteLine("sel: " + string.Join("+", ((System.Collections.Generic.List<Component>)comps.GetValue(EngineHost.Find("PuzzleGameObject/PuzzleTileSelection"))).Select(c => c.GetType().Name)));
-			var fresh = RenderHelper.CreateGameObject("Puzzle/PuzzleTileSelectionPref");
-			var smd = (StateMachineData)ctl.GetType().BaseType.GetField("StateMachineData", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ctl);
-			var pr = new Puzzle7Progress(new Puzzle7StartSettings(3, 3, new Index2<LevelSet>(7, 8)), null, null, new System.Random(1));
-			var sel = new PuzzleTileSelection(fresh);
-			Out.WriteLine("sel2: " + string.Join("+", ((System.Collections.Generic.List<Component>)comps.GetValue(sel.GameObject)).Select(c => c.GetType().Name)));
-			var gm = new Puzzle7GridManager(pr, smd.AssetBundleManager);
-			string C(GameObject g) => string.Join("+", ((System.Collections.Generic.List<Component>)comps.GetValue(g)).Select(c => c.GetType().Name));
-			sel.OnUpdate(0.1f); Out.WriteLine("a " + C(sel.GameObject));
-			sel.Show(gm.PuzzleTile[new Index2<RightCoord>(0, 0)], 1); Out.WriteLine("b " + C(sel.GameObject));
-			sel.OnUpdate(0.1f); Out.WriteLine("c " + C(sel.GameObject));
-			sel.GameObject.transform.localPosition = new Vector3(1, 2, 3); Out.WriteLine("d " + C(sel.GameObject));
-			Out.WriteLine("sel3: " + string.Join("+", ((System.Collections.Generic.List<Component>)comps.GetValue(sel.GameObject)).Select(c => c.GetType().Name)));
-			Out.WriteLine("fresh: " + string.Join("+", ((System.Collections.Generic.List<Component>)comps.GetValue(fresh)).Select(c => c.GetType().Name)));
-			Out.WriteLine("tap");
-			Step(EngineHost.ScreenPosition("PuzzleGameObject/TileCollider_1_1"), true); Step(null, null); Step(null, false); game.Run("frames 60"); Step(EngineHost.ScreenPosition("PuzzleGameObject/TileCollider_1_2"), true); Step(null, null); Step(null, false);
-			game.Run("frames 60");
-			Out.WriteLine("drag");
-			
-			game.Run("frames 60");
-			foreach (var cmd in new[] { "tap PuzzleGameObject/Tile_1_1", "drag PuzzleGameObject/Tile_1_1 PuzzleGameObject/Tile_1_2", "drag PuzzleGameObject/Tile_1_1 PuzzleGameObject/Tile_2_1" })
+			var random = new System.Random(1);
+			IPuzzleProgress progress = settings switch
 			{
-				Out.WriteLine(cmd + ": " + game.Run(cmd, "frames 60"));
-				Out.WriteLine(string.Join(" ", EngineHost.Find("PuzzleGameObject").transform.Cast<Transform>().Select(t => t.name + t.localPosition + (t.gameObject.activeInHierarchy ? "" : "off") + (t.localRotation * new Vector3(1, 0, 0)))));
-			}
-			Out.WriteLine(string.Join("\n", EngineHost.Exceptions));
+				Puzzle1PuzzleStartSettings s => new Puzzle1Progress(s, null, null, random),
+				Puzzle2PuzzleStartSettings s => new Puzzle2Progress(s, null, null, random),
+				Puzzle3PuzzleStartSettings s => new Puzzle3Progress(s, null, null, random),
+				Puzzle4PuzzleStartSettings s => new Puzzle4Progress(s, null, null, random),
+				Puzzle5PuzzleStartSettings s => new Puzzle5Progress(s, null, null, random),
+				Puzzle6PuzzleStartSettings s => new Puzzle6Progress(s, null, null, random),
+				Puzzle7StartSettings s => new Puzzle7Progress(s, null, null, random),
+				Puzzle8StartSettings s => new Puzzle8Progress(s, null, null, random),
+				Puzzle9StartSettings s => new Puzzle9Progress(s, null, null, random),
+				Puzzle10StartSettings s => new Puzzle10Progress(s, null, null, random),
+				_ => throw new ArgumentException(),
+			};
+			progress.Init();
+			return progress;
 		}
 
-		public void SwapPuzzleIsSolvedByTappingTilesThroughThePlayer()
+		static IArray<Index2<RightCoord>, Index2<RealCoord>> Positions(IPuzzleProgress p) => (IArray<Index2<RightCoord>, Index2<RealCoord>>)p.GetType().GetField("Array").GetValue(p);
+
+		static bool IsComplete(IPuzzleProgress p) => (bool)p.GetType().GetMethod("IsComplete").Invoke(p, null);
+
+		// Breadth-first search through the puzzle's own moves from its shuffle to the solved picture, then the found moves are played again.
+		static void SolveBySearch(IPuzzleProgress p, int moveCount, Action<int> move, Action sync = null)
+		{
+			var array = Positions(p);
+			var keys = array.TraverseIndex().ToList();
+			long Key() => keys.Aggregate(0L, (n, k) => n * 16 + array.Get(k).Value1 * 4 + array.Get(k).Value2);
+			void Load(long key) { for (var i = keys.Count - 1; i >= 0; i--, key /= 16) array.Set(keys[i], new Index2<RealCoord>((int)(key % 16) / 4, (int)(key % 4))); sync?.Invoke(); }
+			var start = Key();
+			var from = new Dictionary<long, (long, int)> { [start] = (-1, -1) };
+			var queue = new Queue<long>(new[] { start });
+			var goal = -1L;
+			while (goal < 0)
+			{
+				var key = queue.Dequeue();
+				for (var i = 0; i < moveCount && goal < 0; i++)
+				{
+					Load(key);
+					move(i);
+					if (from.TryAdd(Key(), (key, i)))
+					{
+						queue.Enqueue(Key());
+						goal = IsComplete(p) ? Key() : -1;
+					}
+				}
+			}
+			var path = new List<int>();
+			for (var key = goal; key != start; key = from[key].Item1)
+				path.Insert(0, from[key].Item2);
+			p.Init();
+			Load(start);
+			foreach (var i in path)
+				move(i);
+		}
+
+		[Theory]
+		[InlineData(1)][InlineData(2)][InlineData(3)][InlineData(4)][InlineData(5)][InlineData(6)][InlineData(7)][InlineData(8)][InlineData(9)][InlineData(10)]
+		public void ShuffledPuzzleIsSolvedThroughItsOwnMoves(int type)
+		{
+			var p = New(type == 4 ? new Puzzle4PuzzleStartSettings(1, 10, 3, 3, Level) : type == 5 ? new Puzzle5PuzzleStartSettings(1, 3, 3, Level) : Settings(type));
+			Assert.Equal((PuzzleType)type, ((dynamic)p).PuzzleStartSettings.PuzzleType);
+			Assert.False(IsComplete(p));
+			switch (p)
+			{
+				case Puzzle2Progress p2:
+					foreach (var tile in p2.SetInfo.OrderBy(t => p2.Array[t].Value).ToList())
+						p2.Open(tile);
+					break;
+				case Puzzle3Progress p3:
+					foreach (var tile in p3.SetInfo)
+						while (p3.Array[tile] != 0)
+							p3.Rotate(tile);
+					break;
+				case Puzzle4Progress p4:
+					Index2<RealCoord> Near(int i) => p4.HoleArray[Hole].Plus(new Index1<DirectionSet>(i).ToDelta<RealCoord>());
+					SolveBySearch(p4, 4, i => { if (p4.SetInfoReal.InRange(Near(i)) && p4.CanMove(Near(i), p4.HoleArray[Hole])) p4.Move(Near(i), p4.HoleArray[Hole]); }, () => p4.HoleArray[Hole] = p4.Array[Right(8)]);
+					break;
+				case Puzzle5Progress p5:
+					SolveBySearch(p5, 12, i => p5.Move(Real(i % 3 * 4), i % 6 < 3 ? Puzzle5Progress.DragDirectionType.Horisontal : Puzzle5Progress.DragDirectionType.Vertical,
+						i % 6 < 3 ? new IndexDelta2<RealCoord>(0, i < 6 ? 1 : -1) : new IndexDelta2<RealCoord>(i < 6 ? 1 : -1, 0), Vector3.zero));
+					break;
+				case Puzzle6Progress p6:
+					for (var c = 0; c < 3; c++)
+						while (p6.ColumnArray[new Index1<RightColumn>(c)].Value > c)
+							p6.ShiftColumn(p6.GetColumnList(Right(c)).ToList(), -1);
+					for (var r = 0; r < 3; r++)
+						while (p6.RowArray[new Index1<RightRow>(r)].Value > r)
+							p6.ShiftRow(p6.GetRowList(Right(r * 3)).ToList(), -1);
+					p6.DetachRow(new List<Index1<RightRow>>());
+					break;
+				case Puzzle7Progress p7:
+					for (var target = 0; target < 9; target++)
+						for (int at; (at = At(p7.Array[Right(target)])) != target;)
+							p7.Move(Real(at), Real(at % 3 != target % 3 ? at + Math.Sign(target % 3 - at % 3) : at - 3));
+					break;
+				case Puzzle1Progress or Puzzle8Progress:
+					dynamic swap = p;
+					for (var target = 0; target < 9; target++)
+						foreach (var to in new[] { At(Positions(p).Get(Right(target))) / 3 * 3 + target % 3, target })
+						{
+							var other = Positions(p).FindIndex(c => At(c) == to).Value;
+							if (swap.Select(Right(target)) != null && swap.CanMove(other))
+								swap.Move(other);
+						}
+					break;
+				case Puzzle9Progress p9:
+					SolveBySearch(p9, 81, i => { if (p9.CanMove(Real(i / 9), Real(i % 9))) p9.Move(Real(i / 9), Real(i % 9)); });
+					break;
+				case Puzzle10Progress p10:
+					SolveBySearch(p10, 18, i => { p10.StartDrag(Right(3 + i / 3)); p10.EndDrag(new Index1<RealColumn>(i % 3)); });
+					break;
+			}
+			Assert.Equal(PuzzleStateType.GameplayCompleted, p.State);
+		}
+
+		[Theory]
+		[InlineData(1, 0, 8, true)]
+		[InlineData(4, 5, 8, true)][InlineData(4, 7, 8, true)][InlineData(4, 4, 8, false)][InlineData(4, 8, 5, false)][InlineData(4, 2, 5, false)]
+		[InlineData(6, 0, 1, true)][InlineData(6, 2, 1, true)][InlineData(6, 0, -1, false)][InlineData(6, 2, 3, false)]
+		[InlineData(7, 4, 5, true)][InlineData(7, 4, 1, true)][InlineData(7, 4, 8, false)][InlineData(7, 2, 3, false)]
+		[InlineData(8, 0, 6, true)][InlineData(8, 4, 3, true)][InlineData(8, 2, 3, false)][InlineData(8, 0, 4, false)]
+		[InlineData(9, 4, 8, true)][InlineData(9, 5, 1, true)][InlineData(9, 4, 5, false)][InlineData(9, 2, 3, false)]
+		public void MovesFollowTheRulesAndAMoveTakenBackShowsTheWin(int type, int a, int b, bool allowed)
+		{
+			var p = New(Settings(type));
+			Func<int, int, bool> can;
+			Action<int, int> move;
+			if (p is Puzzle6Progress p6)
+			{
+				foreach (var c in p6.ColumnArray.TraverseIndex())
+					p6.ColumnArray[c] = c.ToOtherIndex<RealColumn>();
+				foreach (var r in p6.RowArray.TraverseIndex())
+					p6.RowArray[r] = r.ToOtherIndex<RealRow>();
+				List<Index1<RightColumn>> ColumnAt(int x) => new List<Index1<RightColumn>> { p6.ColumnArray.FindIndex(c => c.Value == x).Value };
+				can = (x, y) => p6.CanShiftColunm(ColumnAt(x), y - x);
+				move = (x, y) => { var column = ColumnAt(x); p6.ShiftColumn(column, y - x); p6.DetachColumn(column); };
+			}
+			else
+			{
+				var array = Positions(p);
+				foreach (var k in array.TraverseIndex())
+					array.Set(k, k.ToOtherIndex<RealCoord>());
+				if (p is Puzzle4Progress p4)
+					p4.HoleArray[Hole] = Real(8);
+				dynamic d = p;
+				var bySelection = p is Puzzle1Progress || p is Puzzle8Progress;
+				can = (x, y) => bySelection ? d.Select(Right(x)) != null && d.CanMove(Right(y)) : d.CanMove(Real(x), Real(y));
+				move = (x, y) => { if (bySelection) { d.Select(Right(x)); d.Move(Right(y)); } else d.Move(Real(x), Real(y)); };
+			}
+			Assert.Equal(allowed, can(a, b));
+			if (!allowed)
+				return;
+			move(a, b);
+			Assert.Equal(PuzzleStateType.Gameplay, p.State);
+			move(b, a);
+			Assert.Equal(PuzzleStateType.GameplayCompleted, p.State);
+		}
+
+		[Fact]
+		public void MemoryTilesOpenInPairsAMismatchClosesThemAndAMatchStaysSolved()
+		{
+			var p = (Puzzle2Progress)New(Settings(2));
+			List<Index2<RightCoord>> ByImage() => p.SetInfo.OrderBy(t => p.Array[t].Value).ToList();
+			var tiles = ByImage();
+			Assert.Equal(new[] { 2, 2, 2, 2, 2, 2 }, tiles.GroupBy(t => p.Array[t].Value).Select(g => g.Count()));
+			p.Open(tiles[0]);
+			Assert.False(p.CanOpen(tiles[0]));
+			p.Open(tiles[2]);
+			Assert.True(p.CanOpen(tiles[0]) && p.CanOpen(tiles[2]) && !p.Solved[tiles[0]]);
+			p.Open(tiles[1]);
+			p.Restart();
+			Assert.True(p.CanOpen(tiles[1]));
+			tiles = ByImage();
+			p.Open(tiles[0]);
+			p.Open(tiles[1]);
+			Assert.True(p.Solved[tiles[0]] && p.Solved[tiles[1]] && !p.CanOpen(tiles[0]));
+			Assert.Equal(PuzzleStateType.Gameplay, p.State);
+		}
+
+		[Fact]
+		public void EveryPuzzleOpensInThePlayerAndTheSwapPuzzleIsSolvedByTappingTiles()
 		{
 			using var game = new GameSession();
 			game.Run("frames 90", "type ProfilePanelGui/NameRequestPanel/NameInputField Alice", "click ProfilePanelGui/NameRequestPanel/NameOkButton", "frames 60",
 				"click MainPanelGui/PlayButton", "frames 30", "click DifficultyPanelGui/EasyButton", "click DifficultyPanelGui/OkButton", "frames 60");
 			for (var i = 0; i < 5; i++)
 				game.Run("tap DialogTextPanelGui/Text", "frames 60");
-			EngineHost.Shutdown();
-			var file = Path.Combine(game.Persistent, "ProfileRecord_0.txt");
-			File.WriteAllText(file, File.ReadAllText(file).Replace("\"Value1\":1,\"Value2\":8},\"stateType\":{\"logic\":0,\"visual\":0}", "\"Value1\":1,\"Value2\":8},\"stateType\":{\"logic\":1,\"visual\":1}"));
-			game.Start();
-			game.Run("frames 90", "click MainPanelGui/PlayButton", "frames 60", "click Container1/LevelBoxGui(Clone)", "frames 60");
-			Out.WriteLine(game.Dump());
-			var tiles = EngineHost.Find("PuzzleGameObject").transform.Cast<Transform>().Where(t => t.name.StartsWith("Tile_")).Skip(1).ToList();
-			string TilePath(Transform t) => "PuzzleGameObject/" + t.name + (t.name == "Tile_0_0" ? "#2" : "");
-			foreach (var t in tiles) Out.WriteLine(t.name + " " + t.localPosition + " " + (t.GetComponent<Collider>() != null));
-			foreach (var t in tiles)
+			var profile = Path.Combine(game.Persistent, "ProfileRecord_0.txt");
+			for (var episode = 10; episode >= 1; episode--)
 			{
-				var want = new Vector3(int.Parse(t.name.Split('_')[2]), -int.Parse(t.name.Split('_')[1]), 0);
-				var here = tiles.First(x => Math.Abs(x.localPosition.x - want.x) < 0.1 && Math.Abs(x.localPosition.y - want.y) < 0.1);
-				if (here != t)
-					Out.WriteLine(game.Run("tap " + TilePath(t), "frames 5", "tap " + TilePath(here), "frames 60"));
+				EngineHost.Shutdown();
+				File.WriteAllText(profile, Regex.Replace(File.ReadAllText(profile), "\"currentEpisodeIndex\":\\d+", "\"currentEpisodeIndex\":" + episode)
+					.Replace($"\"episodeIndex\":{episode},\"lockStatus\":{{\"logic\":1,\"visual\":1}}", $"\"episodeIndex\":{episode},\"lockStatus\":{{\"logic\":0,\"visual\":0}}")
+					.Replace($"{{\"Value1\":{episode},\"Value2\":8}},\"stateType\":{{\"logic\":0,", $"{{\"Value1\":{episode},\"Value2\":8}},\"stateType\":{{\"logic\":1,"));
+				game.Start();
+				game.Run("frames 90", "click MainPanelGui/PlayButton", "frames 60", $"click Container{episode}/LevelBoxGui(Clone)", "frames 60");
+				Assert.Contains($"LevelNumberText text=\"{episode}.8\"", game.Dump());
+				Assert.Empty(EngineHost.Exceptions);
 			}
-			foreach (var t in tiles) Out.WriteLine(t.name + " " + t.localPosition);
-			Out.WriteLine(game.Dump());
-			Out.WriteLine(string.Join("\n", EngineHost.Exceptions));
+			var tiles = EngineHost.Find("PuzzleGameObject").transform.Cast<Transform>().Where(t => t.name.StartsWith("Tile_")).Skip(1).ToList();
+			string PathOf(Transform t) => "PuzzleGameObject/" + t.name + (t.name == "Tile_0_0" ? "#2" : "");
+			Assert.DoesNotContain("Puzzle completed!", game.Dump());
+			foreach (var tile in tiles)
+			{
+				var home = tile.name.Split('_').Skip(1).Select(int.Parse).ToArray();
+				var there = tiles.First(t => Math.Round(-t.localPosition.y) == home[0] && Math.Round(t.localPosition.x) == home[1]);
+				if (there != tile)
+					game.Run("tap " + PathOf(tile), "tap " + PathOf(there), "frames 60");
+			}
+			Assert.Contains("PuzzleCompletedPanelGui/Message text=\"Puzzle completed!\"", game.Dump());
 			game.Run("tap PuzzleGameObject/Tile_1_1", "frames 60");
-			Out.WriteLine(game.Dump());
-			Out.WriteLine(File.ReadAllText(file));
+			Assert.Contains("AchievementPanelGui/MessageText text=\"You have won a new prize!\"", game.Dump());
+			Assert.Contains("{\"Value1\":1,\"Value2\":8},\"stateType\":{\"logic\":2,", File.ReadAllText(profile));
+			Assert.Empty(EngineHost.Exceptions);
 		}
 	}
 }

@@ -210,7 +210,7 @@ namespace GameLogic
                         if (i <= GameplayHelper.HogIndex)
                         {
                             var levelIndex = SetInfoHelper.LevelSet.GetIndex(EpisodeIndex, i);
-                            StateMachineData.ProfileManager.CompleteSublevel(levelIndex, new ScoreInfo { ItemBonus = 1000 }, false, 0, true);
+                            StateMachineData.ProfileManager.CompleteSublevel(levelIndex, new ScoreInfo { ItemBonus = 3000 }, false, 0, true);
                             StateMachineData.ProfileManager.SyncSublevelScore(levelIndex);
                             StateMachineData.ProfileManager.SyncSublevelStateType(levelIndex);
                             StateMachineData.SyncScore();

@@ -1,0 +1,46 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class CheatTests
+	{
+		static string MainMenu(GameSession game) => game.Run("frames 90", "type ProfilePanelGui/NameRequestPanel/NameInputField Alice", "click ProfilePanelGui/NameRequestPanel/NameOkButton", "frames 60", "key F1", "frames 1", "dump");
+
+		[Fact]
+		public void WithoutDevelopersFileF1ShowsNoCheats()
+		{
+			using var game = new GameSession();
+			Assert.DoesNotContain("gui button:", MainMenu(game));
+		}
+
+		[Fact]
+		public void CompleteAllLevelsIsSavedInTheProfile()
+		{
+			var source = GameSession.DataPath();
+			var data = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			foreach (var file in new[] { "Resources", "StreamingAssets" }.SelectMany(d => Directory.GetFiles(Path.Combine(source, d), "*", SearchOption.AllDirectories)))
+				File.Copy(file, Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(data, Path.GetRelativePath(source, file)))).FullName + "/" + Path.GetFileName(file));
+			File.WriteAllText(Path.Combine(data, "StreamingAssets", "developers.txt"), "");
+			try
+			{
+				using var game = new GameSession(data);
+				Assert.Contains("gui button: Complete all levels", MainMenu(game));
+				Assert.DoesNotContain("gui button:", game.Run("gui Complete all levels", "frames 1", "dump"));
+				var profile = File.ReadAllText(Path.Combine(game.Persistent, "ProfileRecord_0.txt"));
+				Assert.Contains("{\"levelIndex\":{\"Value1\":20,\"Value2\":7},\"stateType\":{\"logic\":2,\"visual\":2},\"score\":{\"logic\":3000,\"visual\":3000}}", profile);
+				Assert.Contains("\"episodeIndex\":19,\"lockStatus\":{\"logic\":0,\"visual\":0},\"episodeItemStatus\":{\"logic\":1,\"visual\":1}", profile);
+				var store = game.Run("click MainPanelGui/StoreButton", "frames 60", "dump");
+				Assert.Contains("\nPrize19\n", store);
+				Assert.DoesNotContain("\nPrize20\n", store);
+				Assert.Empty(EngineHost.Exceptions);
+			}
+			finally
+			{
+				Directory.Delete(data, true);
+			}
+		}
+	}
+}
