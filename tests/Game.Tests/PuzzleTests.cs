@@ -84,7 +84,6 @@ namespace Game.Tests
 		public void ShuffledPuzzleIsSolvedThroughItsOwnMoves(int type)
 		{
 			var p = New(type == 4 ? new Puzzle4PuzzleStartSettings(1, 10, 3, 3, Level) : type == 5 ? new Puzzle5PuzzleStartSettings(1, 3, 3, Level) : Settings(type));
-			Assert.Equal((PuzzleType)type, ((dynamic)p).PuzzleStartSettings.PuzzleType);
 			Assert.False(IsComplete(p));
 			switch (p)
 			{

@@ -16,6 +16,7 @@ namespace GameLogic
         public DialogTable DialogTable;
         public int CurrentDialogPhraseIndex;
         public float TimeTaken;
+        private bool Skipped;
 
         protected PuzzleProgress(TPuzzleStartSettings puzzleStartSettings, IPuzzleProfileManager puzzleProfileManager,
             IStateMachineSwitcher stateMachine, Random random)
@@ -102,7 +103,7 @@ namespace GameLogic
                 EpisodeItemStatus.Unlocked);
             PuzzleProfileManager.SetAchievement(
                 SetInfoHelper.GetEpisodeIndex(PuzzleStartSettings.LevelIndex));
-            PuzzleProfileManager.CompleteSublevel(PuzzleStartSettings.LevelIndex, new ScoreInfo(), false, (int)TimeTaken, false);
+            PuzzleProfileManager.CompleteSublevel(PuzzleStartSettings.LevelIndex, new ScoreInfo(), Skipped, (int)TimeTaken, false);
             var currentEpisodeIndex = PuzzleProfileManager.GetCurrentEpisodeIndex();
 
             if (currentEpisodeIndex == SetInfoHelper.EpisodeSet.MaxIndex)
@@ -229,6 +230,7 @@ namespace GameLogic
         public MoveResult Skip()
         {
             State = PuzzleStateType.GameplayCompleted;
+            Skipped = true;
             return SkipVirt();
         }
     }
