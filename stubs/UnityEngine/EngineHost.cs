@@ -224,6 +224,9 @@ namespace UnityEngine
 			AudioSource a => " audio=" + a.clip?.name + " volume=" + a.volume.ToString("0.##", CultureInfo.InvariantCulture) + (a.isPlaying ? " playing" : ""),
 			Animator a when a.state != null => " animator=" + a.state,
 			CanvasGroup g when g.alpha < 1 => " alpha=" + g.alpha.ToString("0.##", CultureInfo.InvariantCulture),
+			Renderer r when r.sharedMaterial?.mainTexture != null => " texture=" + r.sharedMaterial.mainTexture.name + " at=" + Math.Round(ToScreen(r.gameObject, r.transform.position).x) + "," + Math.Round(ToScreen(r.gameObject, r.transform.position).y)
+				+ (r.materialValue != null && r.materialValue.properties.TryGetValue("_AdditiveColor", out var glow) ? " glow=" + ((Color)glow).r.ToString("0.##", CultureInfo.InvariantCulture) : ""),
+			MeshFilter f when f.mesh.uv != null => " uv=" + string.Join(" ", f.mesh.uv.Select(v => v.x.ToString("0.###", CultureInfo.InvariantCulture) + "," + v.y.ToString("0.###", CultureInfo.InvariantCulture))),
 			_ => "",
 		};
 
@@ -331,7 +334,7 @@ namespace UnityEngine
 				var parts = line.Split('=', 2);
 				var name = parts[0].Trim();
 				var type = FindType(name) ?? FindType(name.Substring(0, name.LastIndexOf('.')));
-				var component = go.components.FirstOrDefault(c => c.GetType() == type) ?? go.Add(type);
+				var component = go.components.FirstOrDefault(type.IsInstanceOfType) ?? go.Add(type);
 				if (parts.Length > 1)
 				{
 					var member = name.Substring(name.LastIndexOf('.') + 1);
@@ -357,10 +360,10 @@ namespace UnityEngine
 				Array.Copy(items, array, items.Length);
 				return type.IsArray ? array : Activator.CreateInstance(type, new object[] { array });
 			}
-			if (type == typeof(Color) || type == typeof(Vector2))
+			if (type == typeof(Color) || type == typeof(Vector2) || type == typeof(Vector3))
 			{
 				var f = text.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
-				return type == typeof(Vector2) ? new Vector2(f[0], f[1]) : new Color(f[0], f[1], f[2], f.Length > 3 ? f[3] : 1);
+				return type == typeof(Vector2) ? new Vector2(f[0], f[1]) : type == typeof(Vector3) ? new Vector3(f[0], f[1], f[2]) : new Color(f[0], f[1], f[2], f.Length > 3 ? f[3] : 1);
 			}
 			if (typeof(Object).IsAssignableFrom(type))
 				return Asset(type, "View/" + text, null);

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		Material materialValue;
+		internal Material materialValue;
 
 		public string sortingLayerName { get; set; } = "Default";
 		public Material sharedMaterial { get; set; }

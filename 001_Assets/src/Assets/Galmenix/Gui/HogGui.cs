@@ -122,7 +122,7 @@ namespace GameLogic
             bool pressed = false;
             if (GUILayout.Button("Add Hint", GUILayout.Width(200), GUILayout.Height(50)))
             {
-                Progress.CheatAddHint();
+                FxManager.Execute(Progress.CheatAddHint());
                 pressed = true;
             }
             if (GUILayout.Button("Lose", GUILayout.Width(200), GUILayout.Height(50)))
