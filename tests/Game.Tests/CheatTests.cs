@@ -19,11 +19,7 @@ namespace Game.Tests
 		[Fact]
 		public void CompleteAllLevelsIsSavedInTheProfile()
 		{
-			var source = GameSession.DataPath();
-			var data = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-			foreach (var file in new[] { "Resources", "StreamingAssets" }.SelectMany(d => Directory.GetFiles(Path.Combine(source, d), "*", SearchOption.AllDirectories)))
-				File.Copy(file, Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(data, Path.GetRelativePath(source, file)))).FullName + "/" + Path.GetFileName(file));
-			File.WriteAllText(Path.Combine(data, "StreamingAssets", "developers.txt"), "");
+			var data = GameSession.DataCopy("developers.txt", _ => "");
 			try
 			{
 				using var game = new GameSession(data);

@@ -27,6 +27,21 @@ namespace Game.Tests
 			return Path.Combine(Path.GetDirectoryName(testFile), "..", "..", "001_Assets");
 		}
 
+		public static string DataCopy(string file, Func<string, string> change)
+		{
+			var source = DataPath();
+			var data = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
+			foreach (var path in new[] { "Resources", "StreamingAssets" }.SelectMany(d => Directory.GetFiles(Path.Combine(source, d), "*", SearchOption.AllDirectories)))
+			{
+				var target = Path.Combine(data, Path.GetRelativePath(source, path));
+				Directory.CreateDirectory(Path.GetDirectoryName(target));
+				File.Copy(path, target);
+			}
+			var changed = Path.Combine(data, "StreamingAssets", file);
+			File.WriteAllText(changed, change(File.Exists(changed) ? File.ReadAllText(changed) : ""));
+			return data;
+		}
+
 		public void Start()
 		{
 			MainMono._stateMachine = null;

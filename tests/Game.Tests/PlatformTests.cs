@@ -10,17 +10,7 @@ namespace Game.Tests
 	{
 		static string DataWith(string platform)
 		{
-			var source = GameSession.DataPath();
-			var data = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
-			foreach (var file in new[] { "Resources", "StreamingAssets" }.SelectMany(d => Directory.GetFiles(Path.Combine(source, d), "*", SearchOption.AllDirectories)))
-			{
-				var target = Path.Combine(data, Path.GetRelativePath(source, file));
-				Directory.CreateDirectory(Path.GetDirectoryName(target));
-				File.Copy(file, target);
-			}
-			var config = Path.Combine(data, "StreamingAssets", "config.txt");
-			File.WriteAllText(config, File.ReadAllText(config).Replace("platform = Windows", platform));
-			return data;
+			return GameSession.DataCopy("config.txt", config => config.Replace("platform = Windows", platform));
 		}
 
 		[Theory]
