@@ -6,7 +6,7 @@ namespace Game.Tests
 {
 	public class CheatTests
 	{
-		static string MainMenu(GameSession game) => game.Run("frames 90", "type ProfilePanelGui/NameRequestPanel/NameInputField Alice", "click ProfilePanelGui/NameRequestPanel/NameOkButton", "frames 60", "key F1", "frames 1", "dump");
+		static string MainMenu(GameSession game) => game.NamePlayer("Alice", "key F1", "frames 1", "dump");
 
 		[Fact]
 		public void WithoutDevelopersFileF1ShowsNoCheats()

@@ -59,6 +59,11 @@ namespace Game.Tests
 			return string.Join("\n", commands.SelectMany(Player.Run));
 		}
 
+		public string NamePlayer(string name, params string[] then)
+		{
+			return Run(new[] { "frames 90", "type ProfilePanelGui/NameRequestPanel/NameInputField " + name, "click ProfilePanelGui/NameRequestPanel/NameOkButton", "frames 60" }.Concat(then).ToArray());
+		}
+
 		public string Dump(string path = "")
 		{
 			return Run("dump " + path);

@@ -34,7 +34,7 @@ namespace Game.Tests
 		static GameSession Level(string difficulty = null)
 		{
 			var game = new GameSession();
-			game.Run("frames 90", "type ProfilePanelGui/NameRequestPanel/NameInputField Alice", "click ProfilePanelGui/NameRequestPanel/NameOkButton", "frames 60");
+			game.NamePlayer("Alice");
 			if (difficulty == null)
 				return game;
 			game.Run("click MainPanelGui/PlayButton", "frames 30", $"click DifficultyPanelGui/{difficulty}Button", "click DifficultyPanelGui/OkButton", "frames 60");

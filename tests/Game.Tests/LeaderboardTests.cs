@@ -14,7 +14,7 @@ namespace Game.Tests
 		static GameSession NewGame(string playerName)
 		{
 			var game = new GameSession();
-			game.Run("frames 90", "type ProfilePanelGui/NameRequestPanel/NameInputField " + playerName, "click ProfilePanelGui/NameRequestPanel/NameOkButton", "frames 60");
+			game.NamePlayer(playerName);
 			return game;
 		}
 

@@ -19,7 +19,7 @@ namespace Game.Tests
 		static GameSession NewProfile()
 		{
 			var game = new GameSession();
-			game.Run("frames 90", "type ProfilePanelGui/NameRequestPanel/NameInputField Alice", "click ProfilePanelGui/NameRequestPanel/NameOkButton", "frames 60", "click MainPanelGui/PlayButton", "frames 30");
+			game.NamePlayer("Alice", "click MainPanelGui/PlayButton", "frames 30");
 			return game;
 		}
 

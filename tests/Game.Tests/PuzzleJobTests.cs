@@ -14,7 +14,7 @@ namespace Game.Tests
 		static GameSession NewGame()
 		{
 			var game = new GameSession();
-			game.Run("frames 90", "type ProfilePanelGui/NameRequestPanel/NameInputField Alice", "click ProfilePanelGui/NameRequestPanel/NameOkButton", "frames 60",
+			game.NamePlayer("Alice",
 				"click MainPanelGui/PlayButton", "frames 30", "click DifficultyPanelGui/EasyButton", "click DifficultyPanelGui/OkButton", "frames 60");
 			game.Run(Enumerable.Repeat(new[] { "tap DialogTextPanelGui/Text", "frames 60" }, 5).SelectMany(c => c).ToArray());
 			return game;

@@ -206,7 +206,7 @@ namespace Game.Tests
 		public void EveryPuzzleOpensInThePlayerAndTheSwapPuzzleIsSolvedByTappingTiles()
 		{
 			using var game = new GameSession();
-			game.Run("frames 90", "type ProfilePanelGui/NameRequestPanel/NameInputField Alice", "click ProfilePanelGui/NameRequestPanel/NameOkButton", "frames 60",
+			game.NamePlayer("Alice",
 				"click MainPanelGui/PlayButton", "frames 30", "click DifficultyPanelGui/EasyButton", "click DifficultyPanelGui/OkButton", "frames 60");
 			for (var i = 0; i < 5; i++)
 				game.Run("tap DialogTextPanelGui/Text", "frames 60");

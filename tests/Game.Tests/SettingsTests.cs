@@ -13,7 +13,7 @@ namespace Game.Tests
 		static GameSession StartInMenu()
 		{
 			var game = new GameSession();
-			game.Run("frames 90", "type ProfilePanelGui/NameRequestPanel/NameInputField Alice", "click ProfilePanelGui/NameRequestPanel/NameOkButton", "frames 60");
+			game.NamePlayer("Alice");
 			return game;
 		}
 

@@ -16,7 +16,7 @@ namespace Game.Tests
 		static GameSession MainMenu(string data = null)
 		{
 			var game = new GameSession(data);
-			game.Run("frames 90", "type ProfilePanelGui/NameRequestPanel/NameInputField Alice", "click ProfilePanelGui/NameRequestPanel/NameOkButton", "frames 60");
+			game.NamePlayer("Alice");
 			return game;
 		}
 
