@@ -31,7 +31,7 @@ namespace Game.Tests
 
 		record Item(string Path, int Layer, string Picture, float Glow);
 
-		static GameSession Level(string difficulty = null)
+		static GameSession Level(string difficulty = null, int sublevel = 1)
 		{
 			var game = new GameSession();
 			game.NamePlayer("Alice");
@@ -40,7 +40,14 @@ namespace Game.Tests
 			game.Run("click MainPanelGui/PlayButton", "frames 30", $"click DifficultyPanelGui/{difficulty}Button", "click DifficultyPanelGui/OkButton", "frames 60");
 			for (var i = 0; i < 5; i++)
 				game.Run("tap DialogTextPanelGui/Text", "frames 60");
-			game.Run("click Container1/LevelBoxGui(Clone)#8", "frames 60");
+			if (sublevel > 1)
+			{
+				UnityEngine.EngineHost.Shutdown();
+				File.WriteAllText(Path.Combine(game.Persistent, "ProfileRecord_0.txt"), Profile(game).Replace(Sublevel(sublevel, 0, 0, 0), Sublevel(sublevel, 1, 1, 0)));
+				game.Start();
+				game.Run("frames 90", "click MainPanelGui/PlayButton", "frames 60");
+			}
+			game.Run($"click Container1/LevelBoxGui(Clone)#{9 - sublevel}", "frames 60");
 			Assert.Contains("InstructionWindowPanelGui/Panel/MessageText text=\"• Find pairs of matching items.", game.Dump("InstructionWindowPanelGui"));
 			game.Run("click InstructionWindowPanelGui/OkButton", "frames 30");
 			return game;
@@ -104,6 +111,21 @@ namespace Game.Tests
 			Assert.Contains($" at={at[0] + dx},{at[1] + dy} ", game.Dump(top[0].Path));
 			Match(game, 1);
 			Assert.Equal((counter - 1, score + 100), (Counter(game), Score(game)));
+		}
+
+		[Fact]
+		public void ShuffleLevelMovesItemsAfterTheShuffleTimeAndStaysPlayable()
+		{
+			using var game = Level("Easy", 4);
+			Dictionary<string, string> Places() => Regex.Matches(game.Dump("HogCenter"), @"(HogCenter/HogItem_\S+) texture=\S+ at=(\S+)").ToDictionary(m => m.Groups[1].Value, m => m.Groups[2].Value);
+			var before = Places();
+			game.Run($"frames {GameplayHelper.GetShuffleTimer(GameplayMode.Easy) * 30 - 60}");
+			Assert.Equal(before, Places());
+			game.Run("frames 90");
+			var after = Places();
+			Assert.True(before.Count(p => after[p.Key] != p.Value) > before.Count * 3 / 4);
+			Match(game, 1);
+			Assert.Equal(11, Counter(game));
 		}
 
 		[Fact]
