@@ -49,7 +49,7 @@ namespace UnityEngine
 			EndFrame();
 		}
 
-		public static MonoBehaviour Create(Type type, Action<MonoBehaviour> init = null, bool everyScene = false)
+		public static void Create(Type type, Action<MonoBehaviour> init, bool everyScene = false)
 		{
 			if (everyScene)
 				sceneBehaviours.Add((type, init));
@@ -58,14 +58,10 @@ namespace UnityEngine
 			var b = (MonoBehaviour)go.Add(type);
 			init?.Invoke(b);
 			go.SetActive(true);
-			return b;
 		}
 
-		public static T Create<T>() where T : MonoBehaviour => (T)Create(typeof(T));
-
-		public static void Frame(float deltaTime = 1 / 30f)
+		public static void Frame()
 		{
-			Time.deltaTime = deltaTime;
 			Run(EventSystem.Update);
 			foreach (var b in Live<MonoBehaviour>().ToList())
 				if (!b.started && Alive(b))
@@ -88,7 +84,7 @@ namespace UnityEngine
 			Array.Clear(Input.down);
 			Array.Clear(Input.up);
 			Input.keys.Clear();
-			GUILayout.pressed = GUILayout.typed = null;
+			GUILayout.pressed = null;
 			while (destroyQueue.Count > 0 || sceneQueue.Count > 0)
 			{
 				foreach (var o in destroyQueue.ToList())
@@ -127,16 +123,16 @@ namespace UnityEngine
 
 		public static void MouseMove(Vector3 position) => Input.mouse = position;
 
-		public static void MouseDown(int button = 0)
+		public static void MouseDown()
 		{
-			Input.down[button] = Input.held[button] = true;
+			Input.down[0] = Input.held[0] = true;
 			EventSystem.selected = null;
 		}
 
-		public static void MouseUp(int button = 0)
+		public static void MouseUp()
 		{
-			Input.up[button] = true;
-			Input.held[button] = false;
+			Input.up[0] = true;
+			Input.held[0] = false;
 		}
 
 		public static void Key(KeyCode key) => Input.keys.Add(key);
@@ -146,8 +142,6 @@ namespace UnityEngine
 			GUILayout.pressed = part[0];
 			GUILayout.skip = part.Length > 1 ? int.Parse(part[1]) - 1 : 0;
 		}
-
-		public static void TypeGui(string text) => GUILayout.typed = text;
 
 		public static GameObject Find(string path)
 		{
@@ -162,10 +156,16 @@ namespace UnityEngine
 			return (part.Length > 1 ? named.Skip(int.Parse(part[1]) - 1).Take(1) : named).SelectMany(t => i == parts.Length - 1 ? new[] { t.gameObject } : Match(t.children, parts, i + 1));
 		}
 
+		static T Shown<T>(string path) where T : Selectable
+		{
+			var s = Find(path)?.components.OfType<T>().FirstOrDefault();
+			return s != null && s.gameObject.activeInHierarchy && s.enabled && s.interactable ? s : null;
+		}
+
 		public static bool Click(string path)
 		{
-			var button = Find(path)?.components.OfType<Button>().FirstOrDefault();
-			if (button == null || !button.gameObject.activeInHierarchy || !button.enabled || !button.interactable)
+			var button = Shown<Button>(path);
+			if (button == null)
 				return false;
 			Run(button.onClick.Invoke);
 			return true;
@@ -173,8 +173,8 @@ namespace UnityEngine
 
 		public static bool Submit(string path, string text)
 		{
-			var field = Find(path)?.components.OfType<InputField>().FirstOrDefault();
-			if (field == null || !field.gameObject.activeInHierarchy || !field.enabled || !field.interactable)
+			var field = Shown<InputField>(path);
+			if (field == null)
 				return false;
 			field.text = text;
 			Input.keys.Add(KeyCode.Return);
@@ -221,14 +221,16 @@ namespace UnityEngine
 			Image i when i.sprite != null => " sprite=" + i.sprite.name,
 			InputField f => " input=\"" + f.text + "\"" + (f.interactable ? "" : " disabled"),
 			Button b => " button" + (b.interactable ? "" : " disabled"),
-			AudioSource a => " audio=" + a.clip?.name + " volume=" + a.volume.ToString("0.##", CultureInfo.InvariantCulture) + (a.isPlaying ? " playing" : ""),
+			AudioSource a => " audio=" + a.clip?.name + " volume=" + F(a.volume) + (a.isPlaying ? " playing" : ""),
 			Animator a when a.state != null => " animator=" + a.state,
-			CanvasGroup g when g.alpha < 1 => " alpha=" + g.alpha.ToString("0.##", CultureInfo.InvariantCulture),
+			CanvasGroup g when g.alpha < 1 => " alpha=" + F(g.alpha),
 			Renderer r when r.sharedMaterial?.mainTexture != null => " texture=" + r.sharedMaterial.mainTexture.name + " at=" + Math.Round(ToScreen(r.gameObject, r.transform.position).x) + "," + Math.Round(ToScreen(r.gameObject, r.transform.position).y)
-				+ (r.materialValue != null && r.materialValue.properties.TryGetValue("_AdditiveColor", out var glow) ? " glow=" + ((Color)glow).r.ToString("0.##", CultureInfo.InvariantCulture) : ""),
-			MeshFilter f when f.mesh.uv != null => " uv=" + string.Join(" ", f.mesh.uv.Select(v => v.x.ToString("0.###", CultureInfo.InvariantCulture) + "," + v.y.ToString("0.###", CultureInfo.InvariantCulture))),
+				+ (r.materialValue != null && r.materialValue.properties.TryGetValue("_AdditiveColor", out var glow) ? " glow=" + F(((Color)glow).r) : ""),
+			MeshFilter f when f.mesh.uv != null => " uv=" + string.Join(" ", f.mesh.uv.Select(v => F(v.x, "0.###") + "," + F(v.y, "0.###"))),
 			_ => "",
 		};
+
+		static string F(float value, string format = "0.##") => value.ToString(format, CultureInfo.InvariantCulture);
 
 		internal static IEnumerable<T> Live<T>() =>
 			roots.ToList().SelectMany(t => t.gameObject.Tree()).Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).Where(c => !(c is Behaviour b) || b.enabled);

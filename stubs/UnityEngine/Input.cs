@@ -29,7 +29,7 @@ namespace UnityEngine
 	public class GUILayout
 	{
 		internal static readonly List<string> lines = new List<string>();
-		internal static string pressed, typed;
+		internal static string pressed;
 		internal static int skip;
 		static bool horizontal, joined;
 
@@ -55,7 +55,6 @@ namespace UnityEngine
 
 		public static string TextField(string text, params GUILayoutOption[] options)
 		{
-			text = typed ?? text;
 			Add("field: " + text);
 			return text;
 		}

@@ -47,7 +47,7 @@ public static class Player
 					EngineHost.Frame();
 				return Array.Empty<string>();
 			case "click":
-				return Frames(EngineHost.Click(arg) ? 1 : -1, "not clickable: " + arg);
+				return Frames(EngineHost.Click(arg), "not clickable: " + arg);
 			case "tap":
 			case "drag":
 				var from = EngineHost.ScreenPosition(parts[1]);
@@ -61,16 +61,16 @@ public static class Player
 				EngineHost.MouseMove(to.Value);
 				EngineHost.Frame();
 				EngineHost.MouseUp();
-				return Frames(1, null);
+				return Frames(true, null);
 			case "key":
 				foreach (var key in arg.Split(' ', StringSplitOptions.RemoveEmptyEntries))
 					EngineHost.Key(Enum.Parse<KeyCode>(key));
-				return Frames(1, null);
+				return Frames(true, null);
 			case "gui":
 				EngineHost.PressGui(arg);
-				return Frames(1, null);
+				return Frames(true, null);
 			case "type":
-				return Frames(EngineHost.Submit(parts[1], parts.Length > 2 ? parts[2] : "") ? 1 : -1, "not an input field: " + parts[1]);
+				return Frames(EngineHost.Submit(parts[1], parts.Length > 2 ? parts[2] : ""), "not an input field: " + parts[1]);
 			case "dump":
 				return EngineHost.Dump(arg == "" ? null : arg).ToArray();
 			default:
@@ -78,9 +78,9 @@ public static class Player
 		}
 	}
 
-	static string[] Frames(int count, string refusal)
+	static string[] Frames(bool done, string refusal)
 	{
-		if (count < 0)
+		if (!done)
 			return new[] { refusal };
 		EngineHost.Frame();
 		return Array.Empty<string>();
