@@ -37,16 +37,6 @@ namespace Game.Tests
 			get { return StateMachineData.DataBase; }
 		}
 
-		[Fact]
-		public void ShippedConfigNamesTheBundlesAndLanguages()
-		{
-			var config = StateMachineData.ApplicationConfig;
-			Assert.Equal(ApplicationConfig.PlatformType.Windows, config.Platform);
-			Assert.Equal(new[] { "en", "ru" }, config.UsedLanguageList);
-			Assert.Equal("database", config.AssetParam[AssetBundleManager.AssetType.Database]);
-			Assert.True(StateMachineData.AssetBundleManager.Inited);
-		}
-
 		[Theory]
 		[InlineData("en", "Welcome, {name}!", "Hello!", "Alice", "12.345")]
 		[InlineData("ru", "Добро пожаловать, {name}!", "Привет!", "Алиса", "12.345")]

@@ -15,11 +15,18 @@ namespace Game.Tests
 		public readonly string Persistent = Path.Combine(Path.GetTempPath(), "game-session-" + Guid.NewGuid().ToString("N"));
 
 		readonly string Data;
+		readonly string StartType;
+		readonly StringWriter Log = new StringWriter();
+		readonly TextWriter Error = Console.Error;
 
-		public GameSession(string data = null)
+		public GameSession(string player = null, string file = null, Func<string, string> change = null, string start = "GameLogic.MainMono")
 		{
-			Data = data ?? DataPath();
+			Data = file == null ? DataPath() : DataCopy(file, change);
+			StartType = start;
+			Console.SetError(Log);
 			Start();
+			if (player != null)
+				Run("frames 90", "type ProfilePanelGui/NameRequestPanel/NameInputField " + player, "click ProfilePanelGui/NameRequestPanel/NameOkButton", "frames 60");
 		}
 
 		public static string DataPath([CallerFilePath] string testFile = null)
@@ -27,7 +34,7 @@ namespace Game.Tests
 			return Path.Combine(Path.GetDirectoryName(testFile), "..", "..", "001_Assets");
 		}
 
-		public static string DataCopy(string file, Func<string, string> change)
+		static string DataCopy(string file, Func<string, string> change)
 		{
 			var source = DataPath();
 			var data = Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
@@ -42,10 +49,10 @@ namespace Game.Tests
 			return data;
 		}
 
-		public void Start()
+		void Start()
 		{
 			MainMono._stateMachine = null;
-			Player.Start(Data, Persistent, "GameLogic.MainMono");
+			Player.Start(Data, Persistent, StartType);
 		}
 
 		public void Restart()
@@ -59,20 +66,35 @@ namespace Game.Tests
 			return string.Join("\n", commands.SelectMany(Player.Run));
 		}
 
-		public string NamePlayer(string name, params string[] then)
-		{
-			return Run(new[] { "frames 90", "type ProfilePanelGui/NameRequestPanel/NameInputField " + name, "click ProfilePanelGui/NameRequestPanel/NameOkButton", "frames 60" }.Concat(then).ToArray());
-		}
-
 		public string Dump(string path = "")
 		{
 			return Run("dump " + path);
 		}
 
+		public string Profile => File.ReadAllText(Path.Combine(Persistent, "ProfileRecord_0.txt"));
+
+		public string EditProfile(Func<string, string> change, params string[] then)
+		{
+			EngineHost.Shutdown();
+			File.WriteAllText(Path.Combine(Persistent, "ProfileRecord_0.txt"), change(Profile));
+			Start();
+			return Run(then.Prepend("frames 90").ToArray());
+		}
+
+		public string FirstPlay(string difficulty = "Easy")
+		{
+			Run("click MainPanelGui/PlayButton", "frames 30", $"click DifficultyPanelGui/{difficulty}Button", "click DifficultyPanelGui/OkButton", "frames 60");
+			return string.Concat(Enumerable.Range(0, 5).Select(_ => Run("dump", "tap DialogTextPanelGui/Text", "frames 60")));
+		}
+
 		public void Dispose()
 		{
 			EngineHost.Shutdown();
+			Console.SetError(Error);
 			Directory.Delete(Persistent, true);
+			if (Data != DataPath())
+				Directory.Delete(Data, true);
+			Assert.DoesNotContain("Exception:", Log.ToString());
 		}
 	}
 }

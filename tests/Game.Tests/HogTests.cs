@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using DataBaseLib;
@@ -12,20 +11,9 @@ using ItemType = GameLogic.ItemType;
 
 namespace Game.Tests
 {
-	public class HogTests : IHogState, IDisposable
+	public class HogTests : IHogState
 	{
 		const string Pause = "SettingsPanelGui/SettingsWindowPanelGui/";
-
-		readonly StringWriter Log = new StringWriter();
-		readonly TextWriter Error = Console.Error;
-
-		public HogTests() => Console.SetError(this.Log);
-
-		public void Dispose()
-		{
-			Console.SetError(this.Error);
-			Assert.DoesNotContain("Exception:", this.Log.ToString());
-		}
 
 		public void SyncScore() { }
 
@@ -33,20 +21,12 @@ namespace Game.Tests
 
 		static GameSession Level(string difficulty = null, int sublevel = 1)
 		{
-			var game = new GameSession();
-			game.NamePlayer("Alice");
+			var game = new GameSession("Alice");
 			if (difficulty == null)
 				return game;
-			game.Run("click MainPanelGui/PlayButton", "frames 30", $"click DifficultyPanelGui/{difficulty}Button", "click DifficultyPanelGui/OkButton", "frames 60");
-			for (var i = 0; i < 5; i++)
-				game.Run("tap DialogTextPanelGui/Text", "frames 60");
+			game.FirstPlay(difficulty);
 			if (sublevel > 1)
-			{
-				UnityEngine.EngineHost.Shutdown();
-				File.WriteAllText(Path.Combine(game.Persistent, "ProfileRecord_0.txt"), Profile(game).Replace(Sublevel(sublevel, 0, 0, 0), Sublevel(sublevel, 1, 1, 0)));
-				game.Start();
-				game.Run("frames 90", "click MainPanelGui/PlayButton", "frames 60");
-			}
+				game.EditProfile(p => p.Replace(Sublevel(sublevel, 0, 0, 0), Sublevel(sublevel, 1, 1, 0)), "click MainPanelGui/PlayButton", "frames 60");
 			game.Run($"click Container1/LevelBoxGui(Clone)#{9 - sublevel}", "frames 60");
 			Assert.Contains("InstructionWindowPanelGui/Panel/MessageText text=\"• Find pairs of matching items.", game.Dump("InstructionWindowPanelGui"));
 			game.Run("click InstructionWindowPanelGui/OkButton", "frames 30");
@@ -57,7 +37,6 @@ namespace Game.Tests
 		static int Counter(GameSession game) => int.Parse(Text(game, "CounterPanelGui/Text"));
 		static int Score(GameSession game) => int.Parse("0" + Text(game, "ScorePanelGui/Text").Replace(".", ""));
 		static string Number(int value) => value.ToString("#,0", CultureInfo.InvariantCulture).Replace(',', '.');
-		static string Profile(GameSession game) => File.ReadAllText(Path.Combine(game.Persistent, "ProfileRecord_0.txt"));
 		static string Sublevel(int sublevel, int logic, int visual, int score) => $"{{\"levelIndex\":{{\"Value1\":1,\"Value2\":{sublevel}}},\"stateType\":{{\"logic\":{logic},\"visual\":{visual}}},\"score\":{{\"logic\":{score},";
 		static List<Item> Items(GameSession game) => Regex.Matches(game.Dump("HogCenter"), @"(HogCenter/HogItem_(\d+)_\d+) texture=(atlas\S+) at=\S+(?: glow=(\S+))? uv=(.*)").Select(m => new Item(m.Groups[1].Value, int.Parse(m.Groups[2].Value), m.Groups[3].Value + " " + m.Groups[5].Value, m.Groups[4].Success ? float.Parse(m.Groups[4].Value, CultureInfo.InvariantCulture) : 0)).ToList();
 		static int[] At(GameSession game, string path) => Regex.Match(game.Dump(path), @"at=(\d+),(\d+)").Groups.Values.Skip(1).Select(g => int.Parse(g.Value)).ToArray();
@@ -146,7 +125,7 @@ namespace Game.Tests
 		{
 			using var game = Level("Easy");
 			var first = Win(game);
-			Assert.Contains(Sublevel(1, 2, 1, first) + "\"visual\":0}}," + Sublevel(2, 1, 0, 0), Profile(game));
+			Assert.Contains(Sublevel(1, 2, 1, first) + "\"visual\":0}}," + Sublevel(2, 1, 0, 0), game.Profile);
 			game.Run("click WinWindowPanelGui/ReplayButton", "frames 60");
 			Assert.DoesNotContain("WinWindowPanelGui", game.Dump());
 			Assert.Equal(10, Counter(game));
@@ -154,7 +133,7 @@ namespace Game.Tests
 			var second = Win(game);
 			game.Run("click WinWindowPanelGui/OkButton", "frames 90");
 			Assert.StartsWith("scene levelMenuState", game.Dump());
-			Assert.Contains(Sublevel(1, 2, 2, Math.Max(first, second)), Profile(game));
+			Assert.Contains(Sublevel(1, 2, 2, Math.Max(first, second)), game.Profile);
 			Assert.Contains($"ScorePanel/ScoreText text=\"{Number(Math.Max(first, second))}\"", game.Dump("Container1/LevelBoxGui(Clone)#8"));
 			Assert.Matches("IconSimpleCurrent/SublevelIndex text=\"1.2\"(?!.*Lock)", game.Dump("Container1/LevelBoxGui(Clone)#7").Replace("\n", " "));
 		}
@@ -189,7 +168,7 @@ namespace Game.Tests
 			Assert.Equal((10, "0", "3:5"), (Counter(game), Text(game, "ScorePanelGui/Text"), Text(game, "TimerPanelGui/Text")[..3]));
 			game.Run("click HogFrame/CloseButton", "frames 30", $"click {Pause}SkipButton", "frames 90");
 			Assert.StartsWith("scene levelMenuState", game.Dump());
-			Assert.Contains(Sublevel(1, 3, 3, 0) + "\"visual\":0}}," + Sublevel(2, 1, 1, 0), Profile(game));
+			Assert.Contains(Sublevel(1, 3, 3, 0) + "\"visual\":0}}," + Sublevel(2, 1, 1, 0), game.Profile);
 			game.Run("click Container1/LevelBoxGui(Clone)#7", "frames 60", "click HogFrame/CloseButton", "frames 30", $"click {Pause}LevelMenuButton", "frames 60");
 			Assert.StartsWith("scene levelMenuState", game.Dump());
 		}
@@ -263,7 +242,7 @@ namespace Game.Tests
 				Tap(progress, Sets(progress, 2).First());
 			progress.ForceGameplayCompleted();
 			Assert.Equal(score, progress.Score);
-			Assert.Contains($"\"Value2\":1}},\"stateType\":{{\"logic\":2,\"visual\":0}},\"score\":{{\"logic\":{score},", Profile(game));
+			Assert.Contains($"\"Value2\":1}},\"stateType\":{{\"logic\":2,\"visual\":0}},\"score\":{{\"logic\":{score},", game.Profile);
 		}
 	}
 }

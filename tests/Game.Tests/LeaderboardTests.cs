@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -10,13 +9,6 @@ namespace Game.Tests
 	public class LeaderboardTests
 	{
 		const string Board = "LeaderboardWindowPanelGui";
-
-		static GameSession NewGame(string playerName)
-		{
-			var game = new GameSession();
-			game.NamePlayer(playerName);
-			return game;
-		}
 
 		static string Rows(GameSession game)
 		{
@@ -27,12 +19,8 @@ namespace Game.Tests
 		[Fact]
 		public void LeaderboardShowsFakeAndLocalPlayersInTotalAndPerLevel()
 		{
-			using var game = NewGame("Zed");
-			EngineHost.Shutdown();
-			var file = Path.Combine(game.Persistent, "ProfileRecord_0.txt");
-			File.WriteAllText(file, new Regex("\"stateType\":{\"logic\":1,\"visual\":1},\"score\":{\"logic\":0").Replace(File.ReadAllText(file), "\"stateType\":{\"logic\":2,\"visual\":2},\"score\":{\"logic\":4500", 1));
-			game.Start();
-			game.Run("frames 90", "click MainPanelGui/LeaderboardButton", "frames 30");
+			using var game = new GameSession("Zed");
+			game.EditProfile(p => new Regex("\"stateType\":{\"logic\":1,\"visual\":1},\"score\":{\"logic\":0").Replace(p, "\"stateType\":{\"logic\":2,\"visual\":2},\"score\":{\"logic\":4500", 1), "click MainPanelGui/LeaderboardButton", "frames 30");
 			Assert.Equal("Emma 1. 872.460 Daniel 2. 752.760 Clara 3. 631.140 Bob 4. 504.210 Alice 5. 381.440 Zed (you) 6. 4.500", Rows(game));
 			Assert.Contains(Board + "/HeaderText text=\"Total\"", game.Dump(Board));
 			Assert.Contains(Board + "/HeaderText/RightButton button disabled", game.Dump(Board));
@@ -54,7 +42,7 @@ namespace Game.Tests
 		[Fact]
 		public void MoreGamesOpensEachGamesAddress()
 		{
-			using var game = NewGame("Zed");
+			using var game = new GameSession("Zed");
 			Assert.Contains("UiMenuLayoutGui/MoreGamesButton/Text text=\"More games\"", game.Dump());
 			game.Run("click UiMenuLayoutGui/MoreGamesButton", "frames 30");
 			var dump = game.Dump("UiMoreGamesGui");

@@ -1,57 +1,19 @@
-using System;
-using System.IO;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-	public class LevelMenuTests : IDisposable
+	public class LevelMenuTests
 	{
 		const string Message = "Canvas/MessagePanelGui(Clone)/MainPanel";
-
-		readonly StringWriter Log = new StringWriter();
-		readonly TextWriter Error = Console.Error;
-
-		public LevelMenuTests() => Console.SetError(this.Log);
-
-		public void Dispose() => Console.SetError(this.Error);
-
-		static GameSession NewProfile()
-		{
-			var game = new GameSession();
-			game.NamePlayer("Alice", "click MainPanelGui/PlayButton", "frames 30");
-			return game;
-		}
-
-		static GameSession ToLevelMenu()
-		{
-			var game = NewProfile();
-			game.Run("click DifficultyPanelGui/EasyButton", "click DifficultyPanelGui/OkButton", "frames 60");
-			for (var i = 0; i < 5; i++)
-				game.Run("tap DialogTextPanelGui/Text", "frames 60");
-			return game;
-		}
-
-		static string Profile(GameSession game) => File.ReadAllText(Path.Combine(game.Persistent, "ProfileRecord_0.txt"));
-
-		static void EditProfile(GameSession game, params string[] replacements)
-		{
-			EngineHost.Shutdown();
-			var text = Profile(game);
-			for (var i = 0; i < replacements.Length; i += 2)
-				text = text.Replace(replacements[i], replacements[i + 1]);
-			File.WriteAllText(Path.Combine(game.Persistent, "ProfileRecord_0.txt"), text);
-			game.Start();
-			game.Run("frames 90", "click MainPanelGui/PlayButton", "frames 60");
-		}
 
 		[Fact]
 		public void FirstPlayAsksDifficultyPlaysDialoguesThenLaterPlayOpensLevelMenu()
 		{
-			using var game = NewProfile();
+			using var game = new GameSession("Alice");
+			game.Run("click MainPanelGui/PlayButton", "frames 30");
 			Assert.Contains("DifficultyPanelGui/OkButton button disabled", game.Dump("DifficultyPanelGui"));
 			game.Run("click DifficultyPanelGui/EasyButton", "click DifficultyPanelGui/ExpertButton", "click DifficultyPanelGui/OkButton", "frames 60");
-			Assert.Contains("\"gameplayMode\":2", Profile(game));
+			Assert.Contains("\"gameplayMode\":2", game.Profile);
 			Assert.Contains("Text text=\"Hello! I am the Green Hedgehog, and this is my friend the Yellow Hedgehog.\"", game.Dump("DialogTextPanelGui"));
 			game.Run("tap DialogTextPanelGui/Text", "frames 60");
 			Assert.Contains("Text text=\"We travel around the world and collect rare prizes.\"", game.Dump("DialogTextPanelGui"));
@@ -64,37 +26,37 @@ namespace Game.Tests
 			game.Restart();
 			game.Run("frames 90", "click MainPanelGui/PlayButton", "frames 60");
 			Assert.StartsWith("scene levelMenuState", game.Dump());
-			Assert.DoesNotContain("Exception:", this.Log.ToString());
 		}
 
 		[Fact]
 		public void LevelMenuShowsLocksMovesEpisodesAndCloses()
 		{
-			using var game = ToLevelMenu();
+			using var game = new GameSession("Alice");
+			game.FirstPlay();
 			game.Run("click LevelArrowPanelGui/RightPanel/RightArrowButton", "frames 30");
 			Assert.Contains("Caption text=\"Complete this episode to open the next one.\"", game.Dump(Message));
 			game.Run("click " + Message + "/OkButton", "frames 30", "click Container1/LevelBoxGui(Clone)", "frames 30");
 			Assert.Contains("Caption text=\"This level is locked. Complete the previous one first.\"", game.Dump(Message));
 			Assert.Contains("PageDot_2 button disabled", game.Dump("LevelPanelGui"));
 
-			EditProfile(game, "\"episodeIndex\":1,\"lockStatus\":{\"logic\":1", "\"episodeIndex\":1,\"lockStatus\":{\"logic\":0");
+			game.EditProfile(p => p.Replace("\"episodeIndex\":1,\"lockStatus\":{\"logic\":1", "\"episodeIndex\":1,\"lockStatus\":{\"logic\":0"), "click MainPanelGui/PlayButton", "frames 60");
 			Assert.DoesNotContain("PageDot_2 button disabled", game.Dump("LevelPanelGui"));
 			game.Run("click LevelArrowPanelGui/RightPanel/RightArrowButton", "frames 60");
-			Assert.Contains("\"currentEpisodeIndex\":2,", Profile(game));
+			Assert.Contains("\"currentEpisodeIndex\":2,", game.Profile);
 			Assert.Contains("LevelArrowPanelGui/LeftPanel animator=show", game.Dump("LevelArrowPanelGui"));
 			game.Run("click LevelArrowPanelGui/LeftPanel/LeftArrowButton", "frames 60");
-			Assert.Contains("\"currentEpisodeIndex\":1,", Profile(game));
+			Assert.Contains("\"currentEpisodeIndex\":1,", game.Profile);
 			game.Run("click LevelPanelGui/DotPanel/PageDot_2", "frames 60");
-			Assert.Contains("\"currentEpisodeIndex\":2,", Profile(game));
+			Assert.Contains("\"currentEpisodeIndex\":2,", game.Profile);
 			game.Run("click LevelTopRightPanelGui/CloseButton", "frames 60");
 			Assert.StartsWith("scene mainMenuState", game.Dump());
-			Assert.DoesNotContain("Exception:", this.Log.ToString());
 		}
 
 		[Fact]
 		public void HiddenObjectLevelsStartWithInstructionFromTableAndGenerator()
 		{
-			using var game = ToLevelMenu();
+			using var game = new GameSession("Alice");
+			game.FirstPlay();
 			game.Run("click Container1/LevelBoxGui(Clone)#8", "frames 60");
 			var dump = game.Dump();
 			Assert.StartsWith("scene hogState", dump);
@@ -103,14 +65,13 @@ namespace Game.Tests
 			Assert.Contains("HogCenter/HogItem_0_", dump);
 			Assert.Contains("InstructionWindowPanelGui/Panel/MessageText text=\"• Find pairs of matching items.", dump);
 
-			EditProfile(game, "\"episodeIndex\":1,\"lockStatus\":{\"logic\":1,\"visual\":1}", "\"episodeIndex\":1,\"lockStatus\":{\"logic\":0,\"visual\":0}",
-				"{\"Value1\":2,\"Value2\":1},\"stateType\":{\"logic\":0,\"visual\":0}", "{\"Value1\":2,\"Value2\":1},\"stateType\":{\"logic\":1,\"visual\":1}");
+			game.EditProfile(p => p.Replace("\"episodeIndex\":1,\"lockStatus\":{\"logic\":1,\"visual\":1}", "\"episodeIndex\":1,\"lockStatus\":{\"logic\":0,\"visual\":0}")
+				.Replace("{\"Value1\":2,\"Value2\":1},\"stateType\":{\"logic\":0,\"visual\":0}", "{\"Value1\":2,\"Value2\":1},\"stateType\":{\"logic\":1,\"visual\":1}"), "click MainPanelGui/PlayButton", "frames 60");
 			game.Run("click LevelArrowPanelGui/RightPanel/RightArrowButton", "frames 60", "click Container2/LevelBoxGui(Clone)#8", "frames 60");
 			dump = game.Dump();
 			Assert.Contains("LevelNumberText text=\"2.1\"", dump);
 			Assert.Contains("HogCenter/HogItem_0_", dump);
 			Assert.Contains("InstructionWindowPanelGui/Panel/MessageText text=\"• ", dump);
-			Assert.DoesNotContain("Exception:", this.Log.ToString());
 		}
 	}
 }

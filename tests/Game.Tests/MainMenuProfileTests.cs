@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -24,10 +23,7 @@ namespace Game.Tests
 		[Fact]
 		public void StartShowsSplashThenMainMenuWithGreetingAndLogo()
 		{
-			using var game = new GameSession();
-			game.Run("frames 90");
-			EnterName(game, "Alice");
-			game.Run("click " + Name + "/NameOkButton", "frames 30");
+			using var game = new GameSession("Alice");
 			game.Restart();
 			var start = string.Join("\n", Enumerable.Range(0, 20).Select(i => game.Run("frames 1", "dump")));
 			Assert.Contains("scene splashScreenState\nMainMono\nSplashScreenQuad\nSplashScreenGarravio", start);
@@ -54,7 +50,7 @@ namespace Game.Tests
 			Assert.DoesNotContain("ErrorText", EnterName(game, "Alice"));
 			game.Run("click " + Name + "/NameOkButton", "frames 30");
 			Assert.Contains("GreetingPanel/GreetingText text=\"Welcome, Alice!\"", game.Dump());
-			Assert.Contains("\"playerName\":\"Alice\"", File.ReadAllText(Path.Combine(game.Persistent, "ProfileRecord_0.txt")));
+			Assert.Contains("\"playerName\":\"Alice\"", game.Profile);
 
 			game.Run("click MainPanelGui/ProfileButton", "frames 30", "click " + Panel + "/CreateButton", "frames 30");
 			dump = EnterName(game, "Alice");
@@ -65,10 +61,7 @@ namespace Game.Tests
 		[Fact]
 		public void ProfilePanelSelectsCreatesAndRemovesProfilesAndKeepsTheChoice()
 		{
-			using var game = new GameSession();
-			game.Run("frames 90");
-			EnterName(game, "Ann");
-			game.Run("click " + Name + "/NameOkButton", "frames 30");
+			using var game = new GameSession("Ann");
 			foreach (var name in new[] { "Bob", "Cid", "Dan", "Eve" })
 				CreateProfile(game, name);
 			var dump = game.Run("click MainPanelGui/ProfileButton", "frames 30", "dump " + Panel);

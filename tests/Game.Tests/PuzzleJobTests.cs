@@ -11,45 +11,32 @@ namespace Game.Tests
 {
 	public class PuzzleJobTests
 	{
-		static GameSession NewGame()
-		{
-			var game = new GameSession();
-			game.NamePlayer("Alice",
-				"click MainPanelGui/PlayButton", "frames 30", "click DifficultyPanelGui/EasyButton", "click DifficultyPanelGui/OkButton", "frames 60");
-			game.Run(Enumerable.Repeat(new[] { "tap DialogTextPanelGui/Text", "frames 60" }, 5).SelectMany(c => c).ToArray());
-			return game;
-		}
-
-		static string Profile(GameSession game) => File.ReadAllText(Path.Combine(game.Persistent, "ProfileRecord_0.txt"));
 		static string Level(int episode, int sublevel) => $"{{\"Value1\":{episode},\"Value2\":{sublevel}}},\"stateType\":{{\"logic\":";
-		static (LevelStateType, int) StateAndScore(GameSession game, int episode, int sublevel) => Regex.Match(Profile(game), Regex.Escape(Level(episode, sublevel)) + @"(\d),""visual"":\d},""score"":\{""logic"":(\d+)")
+		static (LevelStateType, int) StateAndScore(GameSession game, int episode, int sublevel) => Regex.Match(game.Profile, Regex.Escape(Level(episode, sublevel)) + @"(\d),""visual"":\d},""score"":\{""logic"":(\d+)")
 			is var m ? ((LevelStateType)int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value)) : default;
 		static Transform[] Tiles() => EngineHost.Find("PuzzleGameObject").transform.Cast<Transform>().Where(t => t.name.StartsWith("Tile_")).Skip(1).ToArray();
 
 		// Opens puzzle N.8 as if episode N were reached: the saved profile is edited between two runs of the player.
 		static void OpenPuzzle(GameSession game, int episode)
 		{
-			EngineHost.Shutdown();
-			File.WriteAllText(Path.Combine(game.Persistent, "ProfileRecord_0.txt"), Regex.Replace(Profile(game), "\"currentEpisodeIndex\":\\d+", "\"currentEpisodeIndex\":" + episode)
+			game.EditProfile(p => Regex.Replace(p, "\"currentEpisodeIndex\":\\d+", "\"currentEpisodeIndex\":" + episode)
 				.Replace($"\"episodeIndex\":{episode},\"lockStatus\":{{\"logic\":1,\"visual\":1}}", $"\"episodeIndex\":{episode},\"lockStatus\":{{\"logic\":0,\"visual\":0}}")
-				.Replace(Level(episode, 8) + "0,", Level(episode, 8) + "1,"));
-			game.Start();
-			game.Run("frames 90", "click MainPanelGui/PlayButton", "frames 60", $"click Container{episode}/LevelBoxGui(Clone)", "frames 60");
+				.Replace(Level(episode, 8) + "0,", Level(episode, 8) + "1,"), "click MainPanelGui/PlayButton", "frames 60", $"click Container{episode}/LevelBoxGui(Clone)", "frames 60");
 			Assert.Contains($"LevelNumberText text=\"{episode}.8\"", game.Dump());
 		}
 
-		// Swap puzzle: each tile is swapped to its home column in its row, then to its home; a tap on the win panel follows.
+		// Swap puzzle: each tile is swapped with the tile at its home; a tap on the win panel follows.
 		static void SolveSwapPuzzle(GameSession game)
 		{
 			var tiles = Tiles();
-			int At(Transform t) => (int)Math.Round(-t.localPosition.y) * 3 + (int)Math.Round(t.localPosition.x);
 			string PathOf(Transform t) => "PuzzleGameObject/" + t.name + (t.name == "Tile_0_0" ? "#2" : "");
+			Assert.DoesNotContain("Puzzle completed!", game.Dump());
 			foreach (var tile in tiles)
 			{
 				var home = tile.name.Split('_').Skip(1).Select(int.Parse).ToArray();
-				foreach (var to in new[] { At(tile) / 3 * 3 + home[1], home[0] * 3 + home[1] })
-					if (At(tile) != to)
-						game.Run("tap " + PathOf(tile), "tap " + PathOf(tiles.First(t => At(t) == to)), "frames 60");
+				var there = tiles.First(t => Math.Round(-t.localPosition.y) == home[0] && Math.Round(t.localPosition.x) == home[1]);
+				if (there != tile)
+					game.Run("tap " + PathOf(tile), "tap " + PathOf(there), "frames 60");
 			}
 			Assert.Contains("PuzzleCompletedPanelGui/Message text=\"Puzzle completed!\"", game.Dump());
 			game.Run("tap PuzzleGameObject/Tile_1_1", "frames 60");
@@ -60,7 +47,8 @@ namespace Game.Tests
 		{
 			var texts = XDocument.Load(Path.Combine(GameSession.DataPath(), "StreamingAssets", "bundles", "localization_base_en.xml")).Descendants("Text")
 				.ToDictionary(t => (string)t.Attribute("name"), t => ((string)t.Attribute("TranslateText")).Replace("{count}", "2"));
-			using var game = NewGame();
+			using var game = new GameSession("Alice");
+			game.FirstPlay();
 			for (var episode = 1; episode <= 10; episode++)
 			{
 				OpenPuzzle(game, episode);
@@ -69,13 +57,13 @@ namespace Game.Tests
 				game.Run("click PuzzleHelpPanelGui/OkButton", "frames 60");
 				Assert.DoesNotContain("PuzzleHelpPanelGui/", game.Dump());
 			}
-			Assert.Empty(EngineHost.Exceptions);
 		}
 
 		[Fact]
 		public void ThePauseMenuOfAPuzzleContinuesRestartsLeavesAndSkips()
 		{
-			using var game = NewGame();
+			using var game = new GameSession("Alice");
+			game.FirstPlay();
 			OpenPuzzle(game, 1);
 			var panel = "SettingsPanelGui/SettingsWindowPanelGui/";
 			string Positions() => string.Join(" ", Tiles().Select(t => t.localPosition));
@@ -94,18 +82,21 @@ namespace Game.Tests
 			Assert.Contains("AchievementPanelGui/MessageText text=\"You have won a new prize!\"", game.Dump());
 			Assert.Equal((LevelStateType.Skipped, 0), StateAndScore(game, 1, 8));
 			Assert.Equal(LevelStateType.Unlocked, StateAndScore(game, 2, 1).Item1);
-			Assert.Empty(EngineHost.Exceptions);
 		}
 
 		[Fact]
 		public void APuzzleSolvedAgainGivesNoSecondPrize()
 		{
-			using var game = NewGame();
+			using var game = new GameSession("Alice");
+			game.FirstPlay();
 			string TapUntilLevelMenu() => Enumerable.Range(0, 12).Aggregate("", (seen, _) => seen.Contains("scene levelMenuState") ? seen : seen + game.Run("tap DialogTextPanelGui/Text", "frames 60", "dump"));
 			OpenPuzzle(game, 1);
 			SolveSwapPuzzle(game);
-			Assert.Contains("AchievementPanelGui/Frame/AchievementIcon sprite=10_prizes_01", game.Dump());
-			Assert.Matches("\"episodeIndex\":1,\"lockStatus\":{[^}]*},\"episodeItemStatus\":{\"logic\":1,", Profile(game));
+			var prize = game.Dump();
+			Assert.Contains("AchievementPanelGui/Frame/AchievementIcon sprite=10_prizes_01", prize);
+			Assert.Contains("AchievementPanelGui/MessageText text=\"You have won a new prize!\"", prize);
+			Assert.Equal(LevelStateType.Completed, StateAndScore(game, 1, 8).Item1);
+			Assert.Matches("\"episodeIndex\":1,\"lockStatus\":{[^}]*},\"episodeItemStatus\":{\"logic\":1,", game.Profile);
 			game.Run("click AchievementPanelGui/OkButton", "frames 60");
 			Assert.Contains("scene storeState", TapUntilLevelMenu());
 			OpenPuzzle(game, 1);
@@ -113,7 +104,6 @@ namespace Game.Tests
 			Assert.DoesNotContain("AchievementPanelGui/", game.Dump());
 			Assert.Contains("scene levelMenuState", game.Dump());
 			Assert.Equal(LevelStateType.Completed, StateAndScore(game, 1, 8).Item1);
-			Assert.Empty(EngineHost.Exceptions);
 		}
 	}
 }

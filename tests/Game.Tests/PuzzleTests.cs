@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using DataBaseLib;
 using GameLogic;
 using UnityEngine;
@@ -200,43 +198,6 @@ namespace Game.Tests
 			p.Open(tiles[1]);
 			Assert.True(p.Solved[tiles[0]] && p.Solved[tiles[1]] && !p.CanOpen(tiles[0]));
 			Assert.Equal(PuzzleStateType.Gameplay, p.State);
-		}
-
-		[Fact]
-		public void EveryPuzzleOpensInThePlayerAndTheSwapPuzzleIsSolvedByTappingTiles()
-		{
-			using var game = new GameSession();
-			game.NamePlayer("Alice",
-				"click MainPanelGui/PlayButton", "frames 30", "click DifficultyPanelGui/EasyButton", "click DifficultyPanelGui/OkButton", "frames 60");
-			for (var i = 0; i < 5; i++)
-				game.Run("tap DialogTextPanelGui/Text", "frames 60");
-			var profile = Path.Combine(game.Persistent, "ProfileRecord_0.txt");
-			for (var episode = 10; episode >= 1; episode--)
-			{
-				EngineHost.Shutdown();
-				File.WriteAllText(profile, Regex.Replace(File.ReadAllText(profile), "\"currentEpisodeIndex\":\\d+", "\"currentEpisodeIndex\":" + episode)
-					.Replace($"\"episodeIndex\":{episode},\"lockStatus\":{{\"logic\":1,\"visual\":1}}", $"\"episodeIndex\":{episode},\"lockStatus\":{{\"logic\":0,\"visual\":0}}")
-					.Replace($"{{\"Value1\":{episode},\"Value2\":8}},\"stateType\":{{\"logic\":0,", $"{{\"Value1\":{episode},\"Value2\":8}},\"stateType\":{{\"logic\":1,"));
-				game.Start();
-				game.Run("frames 90", "click MainPanelGui/PlayButton", "frames 60", $"click Container{episode}/LevelBoxGui(Clone)", "frames 60");
-				Assert.Contains($"LevelNumberText text=\"{episode}.8\"", game.Dump());
-				Assert.Empty(EngineHost.Exceptions);
-			}
-			var tiles = EngineHost.Find("PuzzleGameObject").transform.Cast<Transform>().Where(t => t.name.StartsWith("Tile_")).Skip(1).ToList();
-			string PathOf(Transform t) => "PuzzleGameObject/" + t.name + (t.name == "Tile_0_0" ? "#2" : "");
-			Assert.DoesNotContain("Puzzle completed!", game.Dump());
-			foreach (var tile in tiles)
-			{
-				var home = tile.name.Split('_').Skip(1).Select(int.Parse).ToArray();
-				var there = tiles.First(t => Math.Round(-t.localPosition.y) == home[0] && Math.Round(t.localPosition.x) == home[1]);
-				if (there != tile)
-					game.Run("tap " + PathOf(tile), "tap " + PathOf(there), "frames 60");
-			}
-			Assert.Contains("PuzzleCompletedPanelGui/Message text=\"Puzzle completed!\"", game.Dump());
-			game.Run("tap PuzzleGameObject/Tile_1_1", "frames 60");
-			Assert.Contains("AchievementPanelGui/MessageText text=\"You have won a new prize!\"", game.Dump());
-			Assert.Contains("{\"Value1\":1,\"Value2\":8},\"stateType\":{\"logic\":2,", File.ReadAllText(profile));
-			Assert.Empty(EngineHost.Exceptions);
 		}
 	}
 }

@@ -10,19 +10,12 @@ namespace Game.Tests
 		const string Languages = "SettingsPanelGui/LanguageWindowPanelGui";
 		const string Dialog = "Canvas/DialoguePanelPref(Clone)/MainPanel";
 
-		static GameSession StartInMenu()
-		{
-			var game = new GameSession();
-			game.NamePlayer("Alice");
-			return game;
-		}
-
 		static string Saved(GameSession game, string name) => File.ReadAllText(Path.Combine(game.Persistent, name + ".txt"));
 
 		[Fact]
 		public void SettingsAreSavedAndReadBackAtNextStart()
 		{
-			using var game = StartInMenu();
+			using var game = new GameSession("Alice");
 			Assert.Contains("SoundManager/MusicSource2 audio=music_track_start volume=0.2 playing", game.Dump("SoundManager"));
 			game.Run("click MainPanelGui/SettingsButton", "frames 30", "drag " + Window + "/MusicSlider/Button 410 0", "drag " + Window + "/SoundSlider/Button -164 0");
 			game.Run("click " + Window + "/FullscreenCheckbox", "click " + Window + "/CustomCursorCheckbox", "frames 30");
@@ -41,7 +34,7 @@ namespace Game.Tests
 		[Fact]
 		public void LanguageSwitchesTextsAndIsSaved()
 		{
-			using var game = StartInMenu();
+			using var game = new GameSession("Alice");
 			game.Run("click MainPanelGui/SettingsButton", "frames 30", "click " + Window + "/LanguageButton", "frames 30");
 			Assert.Contains(Languages + "/Caption text=\"Language\"", game.Dump(Languages));
 			game.Run("click " + Languages + "/ScrollArea/ScrollPanel/LanguageButtonGui(Clone)#2", "click " + Languages + "/OkButton", "frames 30");
@@ -61,7 +54,7 @@ namespace Game.Tests
 		[Fact]
 		public void CloseButtonAsksBeforeQuitting()
 		{
-			using var game = StartInMenu();
+			using var game = new GameSession("Alice");
 			game.Run("click MainTopRightPanelGui/CloseButton", "frames 30");
 			Assert.Contains(Dialog + "/Caption text=\"Do you really want to quit?\"", game.Dump(Dialog));
 			game.Run("click " + Dialog + "/CancelButton", "frames 30");

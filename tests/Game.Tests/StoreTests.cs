@@ -1,7 +1,5 @@
-using System.IO;
 using System.Linq;
 using GameLogic;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -12,21 +10,6 @@ namespace Game.Tests
 		const string Text = "DialogTextPanelGui/Text text=\"";
 
 		static string Says(int pers, string text) => "PersPanel sprite=00_character_dialog_0" + pers + " animator=show\nDialogTextPanelGui\n" + Text + text + "\"";
-
-		static GameSession MainMenu(string data = null)
-		{
-			var game = new GameSession(data);
-			game.NamePlayer("Alice");
-			return game;
-		}
-
-		static string FirstPlay(GameSession game)
-		{
-			game.Run("click MainPanelGui/PlayButton", "frames 30", "click DifficultyPanelGui/EasyButton", "click DifficultyPanelGui/OkButton", "frames 60");
-			return string.Concat(Enumerable.Range(0, 5).Select(i => game.Run("dump", "tap DialogTextPanelGui/Text", "frames 60")));
-		}
-
-		static string Saved(GameSession game) => File.ReadAllText(Path.Combine(game.Persistent, "ProfileRecord_0.txt"));
 
 		static void SolvePuzzle(int episode)
 		{
@@ -43,83 +26,68 @@ namespace Game.Tests
 		[Fact]
 		public void StoreButtonShowsWonPrizesAndTheGreetingOnceThenClosesToMainMenu()
 		{
-			using var game = MainMenu();
+			using var game = new GameSession("Alice");
 			const string Prize3 = "\"episodeIndex\":3,\"lockStatus\":{\"logic\":1,\"visual\":1},\"episodeItemStatus\":{\"logic\":";
-			EngineHost.Shutdown();
-			File.WriteAllText(Path.Combine(game.Persistent, "ProfileRecord_0.txt"), Saved(game).Replace(Prize3 + "0,\"visual\":0}", Prize3 + "1,\"visual\":1}"));
-			game.Start();
-			var store = game.Run("frames 90", "click MainPanelGui/StoreButton", "frames 60", "dump");
+			var store = game.EditProfile(p => p.Replace(Prize3 + "0,\"visual\":0}", Prize3 + "1,\"visual\":1}"), "click MainPanelGui/StoreButton", "frames 60", "dump");
 			Assert.StartsWith("scene storeState + mosaicBackground_prizes", store);
 			Assert.Contains("\nPrize03\n", store);
 			Assert.DoesNotContain("\nPrize01\n", store);
 			Assert.Contains(Message + "/Caption text=\"This is the prize room. Every prize you win is kept here.\"", store);
-			Assert.Contains("\"storeTextShowed\":true", Saved(game));
+			Assert.Contains("\"storeTextShowed\":true", game.Profile);
 			game.Run("click " + Message + "/OkButton", "frames 30", "click StoreTopRightPanelGui/CloseButton", "frames 60");
 			Assert.StartsWith("scene mainMenuState", game.Dump());
 			game.Restart();
 			store = game.Run("frames 90", "click MainPanelGui/StoreButton", "frames 60", "dump");
 			Assert.Contains("\nPrize03\n", store);
 			Assert.DoesNotContain("MessagePanelGui", store);
-			Assert.Empty(EngineHost.Exceptions);
 		}
 
 		[Fact]
 		public void NewPrizeAppearsAndIsSavedThenTheEpisodeDialoguePlaysInTheCurrentLanguage()
 		{
-			using var game = MainMenu();
+			using var game = new GameSession("Alice");
 			const string Languages = "SettingsPanelGui/LanguageWindowPanelGui";
 			game.Run("click MainPanelGui/SettingsButton", "frames 30", "click SettingsPanelGui/SettingsWindowPanelGui/LanguageButton", "frames 30", "click " + Languages + "/ScrollArea/ScrollPanel/LanguageButtonGui(Clone)#2",
 				"click " + Languages + "/OkButton", "frames 30", "click SettingsPanelGui/SettingsWindowPanelGui/OkButton", "frames 30");
-			Assert.Contains(Says(1, "Добро пожаловать: Лесная поляна! Здесь спрятано много вещей."), FirstPlay(game));
+			Assert.Contains(Says(1, "Добро пожаловать: Лесная поляна! Здесь спрятано много вещей."), game.FirstPlay());
 			Assert.StartsWith("scene levelMenuState", game.Dump());
 			SolvePuzzle(1);
 			var store = game.Run("frames 150", "dump");
 			Assert.Contains("\nPrize01\n", store);
-			Assert.Contains("\"episodeIndex\":1,\"lockStatus\":{\"logic\":1,\"visual\":1},\"episodeItemStatus\":{\"logic\":1,\"visual\":1}", Saved(game));
+			Assert.Contains("\"episodeIndex\":1,\"lockStatus\":{\"logic\":1,\"visual\":1},\"episodeItemStatus\":{\"logic\":1,\"visual\":1}", game.Profile);
 			Assert.Contains(Says(2, "Добро пожаловать: Старая мельница! Здесь спрятано много вещей."), store);
 			Assert.Contains(Says(1, "Давайте найдём их все, и модель мельницы будет нашим призом!"), game.Run("tap DialogTextPanelGui/Text", "frames 60", "dump"));
 			Assert.StartsWith("scene levelMenuState", game.Run("tap DialogTextPanelGui/Text", "frames 60", "dump"));
-			Assert.Empty(EngineHost.Exceptions);
 		}
 
 		[Fact]
 		public void LastPrizeBringsFireworksAndTheFinalDialogue()
 		{
-			using var game = MainMenu();
-			FirstPlay(game);
+			using var game = new GameSession("Alice");
+			game.FirstPlay();
 			SolvePuzzle(20);
 			var store = game.Run("frames 150", "dump");
 			Assert.Contains("\nPrize20\n", store);
 			Assert.Contains("SceneCanvas/Fireworks", store);
 			Assert.Contains(Says(1, "All twenty prizes are collected. What a journey!"), store);
-			Assert.Contains("\"finalDialogShowed\":{\"logic\":1,\"visual\":1}", Saved(game));
+			Assert.Contains("\"finalDialogShowed\":{\"logic\":1,\"visual\":1}", game.Profile);
 			store = game.Run("tap DialogTextPanelGui/Text", "frames 90", "dump");
 			Assert.Contains(Says(2, "Thank you for playing with us!"), store);
 			Assert.DoesNotContain("Fireworks", store);
 			Assert.StartsWith("scene levelMenuState", game.Run("tap DialogTextPanelGui/Text", "frames 60", "dump"));
-			Assert.Empty(EngineHost.Exceptions);
 		}
 
 		[Fact]
 		public void DialoguesFollowEpisodeStartThenEpisodeFinishThenFinal()
 		{
-			var data = GameSession.DataCopy("developers.txt", _ => "");
-			try
-			{
-				using var game = MainMenu(data);
-				var seen = FirstPlay(game);
-				game.Run("click LevelTopRightPanelGui/CloseButton", "frames 60", "key F1", "gui Complete all levels", "click MainPanelGui/PlayButton", "frames 60", "click LevelPanelGui/DotPanel/PageDot_20", "frames 60",
-					"click Container20/LevelBoxGui(Clone)", "frames 60", "key F1", "gui Complete", "frames 60", "tap MainMono", "frames 60", "click AchievementPanelGui/OkButton", "frames 60");
-				seen += string.Concat(Enumerable.Range(0, 4).Select(i => game.Run("dump", "tap MainMono", "frames 150")));
-				var order = new[] { "Hello! I am the Green Hedgehog", "Welcome to the Forest Clearing!", "You found everything in the Royal Palace.", "All twenty prizes are collected." }.Select(t => seen.IndexOf(Text + t)).ToList();
-				Assert.DoesNotContain(-1, order);
-				Assert.Equal(order.OrderBy(i => i), order);
-				Assert.Empty(EngineHost.Exceptions);
-			}
-			finally
-			{
-				Directory.Delete(data, true);
-			}
+			using var game = new GameSession("Alice", "developers.txt", _ => "");
+			var seen = game.FirstPlay();
+			game.Run("click LevelTopRightPanelGui/CloseButton", "frames 60", "key F1", "gui Complete all levels", "click MainPanelGui/PlayButton", "frames 60", "click LevelPanelGui/DotPanel/PageDot_20", "frames 60",
+				"click Container20/LevelBoxGui(Clone)", "frames 60", "key F1", "gui Complete", "frames 60", "tap MainMono", "frames 60", "click AchievementPanelGui/OkButton", "frames 60");
+			seen += string.Concat(Enumerable.Range(0, 4).Select(i => game.Run("dump", "tap MainMono", "frames 150")));
+			var order = new[] { "Hello! I am the Green Hedgehog", "Welcome to the Forest Clearing!", "You found everything in the Royal Palace.", "All twenty prizes are collected." }.Select(t => seen.IndexOf(Text + t)).ToList();
+			Assert.DoesNotContain(-1, order);
+			Assert.Equal(order.OrderBy(i => i), order);
 		}
 	}
 }
