@@ -136,11 +136,14 @@ namespace UnityEngine
 		}
 
 		public static void Key(KeyCode key) => Input.keys.Add(key);
-		public static void PressGui(string label)
+		public static bool PressGui(string label)
 		{
 			var part = label.Split('#');
-			GUILayout.pressed = part[0];
 			GUILayout.skip = part.Length > 1 ? int.Parse(part[1]) - 1 : 0;
+			if (GUILayout.lines.SelectMany(l => l.Split(" | ")).Count(item => item == "button: " + part[0]) <= GUILayout.skip)
+				return false;
+			GUILayout.pressed = part[0];
+			return true;
 		}
 
 		public static GameObject Find(string path)
@@ -224,11 +227,20 @@ namespace UnityEngine
 			AudioSource a => " audio=" + a.clip?.name + " volume=" + F(a.volume) + (a.isPlaying ? " playing" : ""),
 			Animator a when a.state != null => " animator=" + a.state,
 			CanvasGroup g when g.alpha < 1 => " alpha=" + F(g.alpha),
-			Renderer r when r.sharedMaterial?.mainTexture != null => " texture=" + r.sharedMaterial.mainTexture.name + " at=" + Math.Round(ToScreen(r.gameObject, r.transform.position).x) + "," + Math.Round(ToScreen(r.gameObject, r.transform.position).y)
-				+ (r.materialValue != null && r.materialValue.properties.TryGetValue("_AdditiveColor", out var glow) ? " glow=" + F(((Color)glow).r) : ""),
+			Renderer r when r.sharedMaterial is Material m => (m.mainTexture is Texture t ? " texture=" + (string.IsNullOrEmpty(t.name) ? t.width + "x" + t.height : t.name) : " material=" + m.name.Replace(" (Instance)", ""))
+				+ " at=" + Math.Round(ToScreen(r.gameObject, r.transform.position).x) + "," + Math.Round(ToScreen(r.gameObject, r.transform.position).y) + Turn(r.transform.rotation)
+				+ (m.properties.TryGetValue("_AdditiveColor", out var glow) ? " glow=" + F(((Color)glow).r) : ""),
 			MeshFilter f when f.mesh.uv != null => " uv=" + string.Join(" ", f.mesh.uv.Select(v => F(v.x, "0.###") + "," + F(v.y, "0.###"))),
 			_ => "",
 		};
+
+		// How far a rotation turns an object on screen: counterclockwise about the view axis, 180 for one turned over; none for the zero quaternion.
+		static string Turn(Quaternion q)
+		{
+			var length = Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+			var turn = length == 0 ? 0 : (int)Math.Round(2 * Math.Acos(Math.Min(1, Math.Abs(q.w) / length)) * 180 / Math.PI) * (q.z * q.w < 0 ? -1 : 1);
+			return (turn + 360) % 360 == 0 ? "" : " turn=" + (turn + 360) % 360;
+		}
 
 		static string F(float value, string format = "0.##") => value.ToString(format, CultureInfo.InvariantCulture);
 

@@ -5,20 +5,26 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		internal Material materialValue;
+		Material slot, instance;
 
 		public string sortingLayerName { get; set; } = "Default";
-		public Material sharedMaterial { get; set; }
+
+		// One slot, as in Unity: reading material first puts an instance of the shared material in the slot.
+		public Material sharedMaterial
+		{
+			get => this.slot;
+			set => this.slot = value;
+		}
 
 		public Material material
 		{
 			get
 			{
-				if (this.materialValue == null)
-					this.materialValue = this.sharedMaterial == null ? new Material { name = this.name } : Object.Instantiate(this.sharedMaterial);
-				return this.materialValue;
+				if (this.slot == null || this.slot != this.instance)
+					this.slot = this.instance = this.slot == null ? new Material { name = this.name } : Object.Instantiate(this.slot);
+				return this.slot;
 			}
-			set => this.materialValue = value;
+			set => this.slot = value;
 		}
 	}
 

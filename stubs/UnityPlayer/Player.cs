@@ -63,12 +63,15 @@ public static class Player
 				EngineHost.MouseUp();
 				return Frames(true, null);
 			case "key":
-				foreach (var key in arg.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+				var keys = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				var unknown = Array.Find(keys, key => !Enum.TryParse<KeyCode>(key, out _));
+				if (unknown != null)
+					return new[] { "no such key: " + unknown };
+				foreach (var key in keys)
 					EngineHost.Key(Enum.Parse<KeyCode>(key));
 				return Frames(true, null);
 			case "gui":
-				EngineHost.PressGui(arg);
-				return Frames(true, null);
+				return Frames(EngineHost.PressGui(arg), "not shown: " + arg);
 			case "type":
 				return Frames(EngineHost.Submit(parts[1], parts.Length > 2 ? parts[2] : ""), "not an input field: " + parts[1]);
 			case "dump":

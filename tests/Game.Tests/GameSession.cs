@@ -26,7 +26,7 @@ namespace Game.Tests
 			Console.SetError(Log);
 			Start();
 			if (player != null)
-				Run("frames 90", "type ProfilePanelGui/NameRequestPanel/NameInputField " + player, "click ProfilePanelGui/NameRequestPanel/NameOkButton", "frames 60");
+				Run("frames 160", "type ProfilePanelGui/NameRequestPanel/NameInputField " + player, "click ProfilePanelGui/NameRequestPanel/NameOkButton", "frames 60");
 		}
 
 		public static string DataPath([CallerFilePath] string testFile = null)
@@ -78,7 +78,7 @@ namespace Game.Tests
 			EngineHost.Shutdown();
 			File.WriteAllText(Path.Combine(Persistent, "ProfileRecord_0.txt"), change(Profile));
 			Start();
-			return Run(then.Prepend("frames 90").ToArray());
+			return Run(then.Prepend("frames 160").ToArray());
 		}
 
 		public string FirstPlay(string difficulty = "Easy")

@@ -38,7 +38,7 @@ namespace Game.Tests
 		static int Score(GameSession game) => int.Parse("0" + Text(game, "ScorePanelGui/Text").Replace(".", ""));
 		static string Number(int value) => value.ToString("#,0", CultureInfo.InvariantCulture).Replace(',', '.');
 		static string Sublevel(int sublevel, int logic, int visual, int score) => $"{{\"levelIndex\":{{\"Value1\":1,\"Value2\":{sublevel}}},\"stateType\":{{\"logic\":{logic},\"visual\":{visual}}},\"score\":{{\"logic\":{score},";
-		static List<Item> Items(GameSession game) => Regex.Matches(game.Dump("HogCenter"), @"(HogCenter/HogItem_(\d+)_\d+) texture=(atlas\S+) at=\S+(?: glow=(\S+))? uv=(.*)").Select(m => new Item(m.Groups[1].Value, int.Parse(m.Groups[2].Value), m.Groups[3].Value + " " + m.Groups[5].Value, m.Groups[4].Success ? float.Parse(m.Groups[4].Value, CultureInfo.InvariantCulture) : 0)).ToList();
+		static List<Item> Items(GameSession game) => Regex.Matches(game.Dump("HogCenter"), @"(HogCenter/HogItem_(\d+)_\d+) texture=(atlas\S+) at=\S+(?: turn=\S+)?(?: glow=(\S+))? uv=(.*)").Select(m => new Item(m.Groups[1].Value, int.Parse(m.Groups[2].Value), m.Groups[3].Value + " " + m.Groups[5].Value, m.Groups[4].Success ? float.Parse(m.Groups[4].Value, CultureInfo.InvariantCulture) : 0)).ToList();
 		static int[] At(GameSession game, string path) => Regex.Match(game.Dump(path), @"at=(\d+),(\d+)").Groups.Values.Skip(1).Select(g => int.Parse(g.Value)).ToArray();
 		static HashSet<string> Selected(GameSession game) => Items(game).Where(i => i.Glow >= 0.5f).Select(i => i.Path).ToHashSet();
 		static IEnumerable<string[]> Pairs(GameSession game) => Items(game).GroupBy(i => i.Picture).Where(g => g.Count() == 2).OrderByDescending(g => g.Min(i => i.Layer)).Select(g => g.Select(i => i.Path).ToArray());
