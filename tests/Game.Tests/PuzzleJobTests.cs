@@ -42,6 +42,23 @@ namespace Game.Tests
 			game.Run("tap PuzzleGameObject/Tile_1_1", "frames 60");
 		}
 
+		// Rotate puzzle, read from the dump: a tile shown turn=DEG takes DEG / 90 taps, each a quarter turn clockwise.
+		[Fact]
+		public void TheRotatePuzzleIsSolvedFromTheTurnsTheDumpShows()
+		{
+			using var game = new GameSession("Alice");
+			game.FirstPlay();
+			OpenPuzzle(game, 3);
+			var turned = Regex.Matches(game.Dump("PuzzleGameObject"), @"(PuzzleGameObject/Tile_\d_\d) texture=puzzle_03_orig at=\S+ turn=(\d+)").ToList();
+			Assert.NotEmpty(turned);
+			foreach (var tile in turned)
+				for (var tap = int.Parse(tile.Groups[2].Value) / 90; tap > 0; tap--)
+					game.Run("tap " + tile.Groups[1].Value + (tile.Groups[1].Value.EndsWith("Tile_0_0") ? "#2" : ""), "frames 30");
+			var dump = game.Run("frames 30", "dump");
+			Assert.DoesNotMatch(@"puzzle_03_orig at=\S+ turn=", dump);
+			Assert.Contains("PuzzleCompletedPanelGui/Message text=\"Puzzle completed!\"", dump);
+		}
+
 		[Fact]
 		public void TheInfoButtonShowsThePuzzlesOwnDescriptionAndOkClosesIt()
 		{
