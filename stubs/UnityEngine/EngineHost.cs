@@ -227,8 +227,8 @@ namespace UnityEngine
 			AudioSource a => " audio=" + a.clip?.name + " volume=" + F(a.volume) + (a.isPlaying ? " playing" : ""),
 			Animator a when a.state != null => " animator=" + a.state,
 			CanvasGroup g when g.alpha < 1 => " alpha=" + F(g.alpha),
-			Renderer r when r.sharedMaterial is Material m => (m.mainTexture is Texture t ? " texture=" + (string.IsNullOrEmpty(t.name) ? t.width + "x" + t.height : t.name) : " material=" + m.name.Replace(" (Instance)", ""))
-				+ " at=" + Math.Round(ToScreen(r.gameObject, r.transform.position).x) + "," + Math.Round(ToScreen(r.gameObject, r.transform.position).y) + Turn(r.transform.rotation)
+			Renderer r when r.sharedMaterial is Material m && ToScreen(r.gameObject, r.transform.position) is var at => (m.mainTexture is Texture t ? " texture=" + (string.IsNullOrEmpty(t.name) ? t.width + "x" + t.height : t.name) : " material=" + m.name.Replace(" (Instance)", ""))
+				+ " at=" + Math.Round(at.x) + "," + Math.Round(at.y) + Turn(r.transform.rotation)
 				+ (m.properties.TryGetValue("_AdditiveColor", out var glow) ? " glow=" + F(((Color)glow).r) : ""),
 			MeshFilter f when f.mesh.uv != null => " uv=" + string.Join(" ", f.mesh.uv.Select(v => F(v.x, "0.###") + "," + F(v.y, "0.###"))),
 			_ => "",
@@ -238,8 +238,8 @@ namespace UnityEngine
 		static string Turn(Quaternion q)
 		{
 			var length = Math.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
-			var turn = length == 0 ? 0 : (int)Math.Round(2 * Math.Acos(Math.Min(1, Math.Abs(q.w) / length)) * 180 / Math.PI) * (q.z * q.w < 0 ? -1 : 1);
-			return (turn + 360) % 360 == 0 ? "" : " turn=" + (turn + 360) % 360;
+			var turn = length == 0 ? 0 : ((int)Math.Round(2 * Math.Acos(Math.Min(1, Math.Abs(q.w) / length)) * 180 / Math.PI) * (q.z * q.w < 0 ? -1 : 1) + 360) % 360;
+			return turn == 0 ? "" : " turn=" + turn;
 		}
 
 		static string F(float value, string format = "0.##") => value.ToString(format, CultureInfo.InvariantCulture);

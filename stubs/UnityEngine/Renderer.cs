@@ -5,26 +5,22 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		Material slot, instance;
+		Material instance;
 
 		public string sortingLayerName { get; set; } = "Default";
+		public Material sharedMaterial { get; set; }
 
 		// One slot, as in Unity: reading material first puts an instance of the shared material in the slot.
-		public Material sharedMaterial
-		{
-			get => this.slot;
-			set => this.slot = value;
-		}
 
 		public Material material
 		{
 			get
 			{
-				if (this.slot == null || this.slot != this.instance)
-					this.slot = this.instance = this.slot == null ? new Material { name = this.name } : Object.Instantiate(this.slot);
-				return this.slot;
+				if (this.sharedMaterial == null || this.sharedMaterial != this.instance)
+					this.sharedMaterial = this.instance = this.sharedMaterial == null ? new Material { name = this.name } : Object.Instantiate(this.sharedMaterial);
+				return this.sharedMaterial;
 			}
-			set => this.slot = value;
+			set => this.sharedMaterial = value;
 		}
 	}
 
