@@ -12,6 +12,9 @@ namespace Game.Tests
 {
 	public sealed class GameSession : IDisposable
 	{
+		// A start's splash and loading take this long before the main menu takes input.
+		public const string ToMainMenu = "frames 160";
+
 		public readonly string Persistent = Path.Combine(Path.GetTempPath(), "game-session-" + Guid.NewGuid().ToString("N"));
 
 		readonly string Data;
@@ -26,7 +29,7 @@ namespace Game.Tests
 			Console.SetError(Log);
 			Start();
 			if (player != null)
-				Run("frames 160", "type ProfilePanelGui/NameRequestPanel/NameInputField " + player, "click ProfilePanelGui/NameRequestPanel/NameOkButton", "frames 60");
+				Run(ToMainMenu, "type ProfilePanelGui/NameRequestPanel/NameInputField " + player, "click ProfilePanelGui/NameRequestPanel/NameOkButton", "frames 60");
 		}
 
 		public static string DataPath([CallerFilePath] string testFile = null)
@@ -78,7 +81,7 @@ namespace Game.Tests
 			EngineHost.Shutdown();
 			File.WriteAllText(Path.Combine(Persistent, "ProfileRecord_0.txt"), change(Profile));
 			Start();
-			return Run(then.Prepend("frames 160").ToArray());
+			return Run(then.Prepend(ToMainMenu).ToArray());
 		}
 
 		public string FirstPlay(string difficulty = "Easy")

@@ -24,7 +24,7 @@ namespace Game.Tests
 			game.Run("tap DialogTextPanelGui/Text", "frames 60", "tap DialogTextPanelGui/Text", "frames 60");
 			Assert.StartsWith("scene levelMenuState", game.Dump());
 			game.Restart();
-			game.Run("frames 160", "click MainPanelGui/PlayButton", "frames 60");
+			game.Run(GameSession.ToMainMenu, "click MainPanelGui/PlayButton", "frames 60");
 			Assert.StartsWith("scene levelMenuState", game.Dump());
 		}
 

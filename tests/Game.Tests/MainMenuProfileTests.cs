@@ -42,7 +42,7 @@ namespace Game.Tests
 		public void FirstStartAsksForNameAndRefusesEmptyAndExistingNames()
 		{
 			using var game = new GameSession();
-			var dump = game.Run("frames 160", "dump " + Name);
+			var dump = game.Run(GameSession.ToMainMenu, "dump " + Name);
 			Assert.Contains(Name + "/NameInputField input=\"Player\"", dump);
 			Assert.Contains(Name + "/NameCloseButton button disabled", dump);
 			Assert.Contains(Name + "/ErrorFrame/ErrorText text=\"Please enter a name.\"", EnterName(game, ""));
@@ -81,7 +81,7 @@ namespace Game.Tests
 			game.Run("click " + Panel + "/ProfileButton_2", "click " + Panel + "/OkButton", "frames 30");
 			Assert.Contains("GreetingPanel/GreetingText text=\"Welcome, Dan!\"", game.Dump());
 			game.Restart();
-			Assert.Contains("GreetingPanel/GreetingText text=\"Welcome, Dan!\"", game.Run("frames 160", "dump"));
+			Assert.Contains("GreetingPanel/GreetingText text=\"Welcome, Dan!\"", game.Run(GameSession.ToMainMenu, "dump"));
 			dump = game.Run("click MainPanelGui/ProfileButton", "frames 30", "dump " + Panel);
 			Assert.Contains(Panel + "/ProfileButton_2 sprite=profile_button_enabled", dump);
 			Assert.Contains(Panel + "/ProfileButton_0 sprite=profile_button_disabled", dump);

@@ -17,7 +17,7 @@ namespace Game.Tests
 		public void VkBuildRefusesUnpaidOrFailedSignInAndQuits(string appId, string message)
 		{
 			using var game = Platform("platform = WindowsVk\nvkAppId = " + appId);
-			game.Run("frames 160");
+			game.Run(GameSession.ToMainMenu);
 			Assert.Contains("MainPanel/Caption text=\"" + message + "\"", game.Dump("Canvas"));
 			Assert.DoesNotContain("MainPanelGui", game.Dump());
 			game.Run("click Canvas/MessagePanelGui(Clone)/MainPanel/OkButton");

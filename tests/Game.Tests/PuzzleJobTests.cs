@@ -14,6 +14,7 @@ namespace Game.Tests
 		static string Level(int episode, int sublevel) => $"{{\"Value1\":{episode},\"Value2\":{sublevel}}},\"stateType\":{{\"logic\":";
 		static (LevelStateType, int) StateAndScore(GameSession game, int episode, int sublevel) => Regex.Match(game.Profile, Regex.Escape(Level(episode, sublevel)) + @"(\d),""visual"":\d},""score"":\{""logic"":(\d+)")
 			is var m ? ((LevelStateType)int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value)) : default;
+		static string TilePath(string name) => "PuzzleGameObject/" + name + (name == "Tile_0_0" ? "#2" : "");
 		static Transform[] Tiles() => EngineHost.Find("PuzzleGameObject").transform.Cast<Transform>().Where(t => t.name.StartsWith("Tile_")).Skip(1).ToArray();
 
 		// Opens puzzle N.8 as if episode N were reached: the saved profile is edited between two runs of the player.
@@ -29,14 +30,13 @@ namespace Game.Tests
 		static void SolveSwapPuzzle(GameSession game)
 		{
 			var tiles = Tiles();
-			string PathOf(Transform t) => "PuzzleGameObject/" + t.name + (t.name == "Tile_0_0" ? "#2" : "");
 			Assert.DoesNotContain("Puzzle completed!", game.Dump());
 			foreach (var tile in tiles)
 			{
 				var home = tile.name.Split('_').Skip(1).Select(int.Parse).ToArray();
 				var there = tiles.First(t => Math.Round(-t.localPosition.y) == home[0] && Math.Round(t.localPosition.x) == home[1]);
 				if (there != tile)
-					game.Run("tap " + PathOf(tile), "tap " + PathOf(there), "frames 60");
+					game.Run("tap " + TilePath(tile.name), "tap " + TilePath(there.name), "frames 60");
 			}
 			Assert.Contains("PuzzleCompletedPanelGui/Message text=\"Puzzle completed!\"", game.Dump());
 			game.Run("tap PuzzleGameObject/Tile_1_1", "frames 60");
@@ -49,11 +49,11 @@ namespace Game.Tests
 			using var game = new GameSession("Alice");
 			game.FirstPlay();
 			OpenPuzzle(game, 3);
-			var turned = Regex.Matches(game.Dump("PuzzleGameObject"), @"(PuzzleGameObject/Tile_\d_\d) texture=puzzle_03_orig at=\S+ turn=(\d+)").ToList();
+			var turned = Regex.Matches(game.Dump("PuzzleGameObject"), @"PuzzleGameObject/(Tile_\d_\d) texture=puzzle_03_orig at=\S+ turn=(\d+)").ToList();
 			Assert.NotEmpty(turned);
 			foreach (var tile in turned)
 				for (var tap = int.Parse(tile.Groups[2].Value) / 90; tap > 0; tap--)
-					game.Run("tap " + tile.Groups[1].Value + (tile.Groups[1].Value.EndsWith("Tile_0_0") ? "#2" : ""), "frames 30");
+					game.Run("tap " + TilePath(tile.Groups[1].Value), "frames 30");
 			var dump = game.Run("frames 30", "dump");
 			Assert.DoesNotMatch(@"puzzle_03_orig at=\S+ turn=", dump);
 			Assert.Contains("PuzzleCompletedPanelGui/Message text=\"Puzzle completed!\"", dump);

@@ -23,7 +23,7 @@ namespace Game.Tests
 			Assert.Equal(("0.7", "0", "True"), (Saved(game, "MusicVolume"), Saved(game, "SoundVolume"), Saved(game, "UseCustomCursor")));
 
 			game.Restart();
-			var dump = game.Run("frames 150", "click MainPanelGui/SettingsButton", "frames 30", "dump");
+			var dump = game.Run(GameSession.ToMainMenu, "click MainPanelGui/SettingsButton", "frames 30", "dump");
 			Assert.False(Screen.fullScreen);
 			Assert.Contains(Window + "/FullscreenCheckbox/DotFrame/DotIcon alpha=0\n", dump);
 			Assert.Contains(Window + "/CustomCursorCheckbox/DotFrame/DotIcon\n", dump);
@@ -44,7 +44,7 @@ namespace Game.Tests
 			Assert.Contains("GreetingPanel/GreetingText text=\"Добро пожаловать, Alice!\"", game.Dump("GreetingPanel"));
 
 			game.Restart();
-			game.Run("frames 150", "click MainPanelGui/SettingsButton", "frames 30", "click " + Window + "/LanguageButton", "frames 30");
+			game.Run(GameSession.ToMainMenu, "click MainPanelGui/SettingsButton", "frames 30", "click " + Window + "/LanguageButton", "frames 30");
 			Assert.Contains(Languages + "/Caption text=\"Язык\"", game.Dump(Languages));
 			game.Run("click " + Languages + "/ScrollArea/ScrollPanel/LanguageButtonGui(Clone)#1", "click " + Languages + "/OkButton", "frames 30");
 			Assert.Contains(Window + "/SoundCaption text=\"Sound\"", game.Dump(Window));

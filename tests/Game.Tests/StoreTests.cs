@@ -37,7 +37,7 @@ namespace Game.Tests
 			game.Run("click " + Message + "/OkButton", "frames 30", "click StoreTopRightPanelGui/CloseButton", "frames 60");
 			Assert.StartsWith("scene mainMenuState", game.Dump());
 			game.Restart();
-			store = game.Run("frames 160", "click MainPanelGui/StoreButton", "frames 60", "dump");
+			store = game.Run(GameSession.ToMainMenu, "click MainPanelGui/StoreButton", "frames 60", "dump");
 			Assert.Contains("\nPrize03\n", store);
 			Assert.DoesNotContain("MessagePanelGui", store);
 		}
