@@ -92,6 +92,16 @@ namespace Game.Tests
 			Assert.Equal((counter - 1, score + 100), (Counter(game), Score(game)));
 		}
 
+		// Level 1.1 as a single-set level whose items don't come round again: it runs out of items before its total and opens with those it has.
+		[Fact]
+		public void ASingleSetLevelThatRunsOutOfItemsOpens()
+		{
+			using var game = new GameSession("Alice", "bundles/level_table.xml", t => new Regex("SetHogMode=\"2\"(.*?)ActionHogMode=\"1\"").Replace(t, "SetHogMode=\"1\"$1ActionHogMode=\"5\"", 1));
+			game.FirstPlay();
+			Assert.True(System.Threading.Tasks.Task.Run(() => game.Run("click Container1/LevelBoxGui(Clone)#8", "frames 60")).Wait(TimeSpan.FromSeconds(60)));
+			Assert.Contains("MessageText text=\"Find all the items of the set", game.Dump("InstructionWindowPanelGui"));
+		}
+
 		[Fact]
 		public void ShuffleLevelMovesItemsAfterTheShuffleTimeAndStaysPlayable()
 		{
@@ -225,6 +235,22 @@ namespace Game.Tests
 			Assert.False(progress.IsGameplayCompleted());
 			progress.OnUpdate(1);
 			Assert.Equal(gameplayMode == GameplayMode.Expert, progress.IsGameplayCompleted());
+		}
+
+		// Expert restriction level: a change that finds no new item stops the changes, and a restart of the level starts them again.
+		[Fact]
+		public void RestrictionChangesStartAgainWhenTheLevelRestarts()
+		{
+			using var game = Level();
+			var progress = Progress(Modes(Mode.RestrictionShape), GameplayMode.Expert);
+			progress.ItemProgressList.Where(i => progress.RestrictionArray.All(r => r.ItemTemplate != i.ItemInfo.ItemTemplate)).ToList().ForEach(i => i.Picked = true);
+			progress.OnUpdate(progress.StartSettings.RestrictionTimerS);
+			progress.ChangeRestriction();
+			progress.OnUpdate(progress.StartSettings.RestrictionTimerS);
+			Assert.False(progress.CheckRestrictionTimer());
+			progress.Restart();
+			progress.OnUpdate(progress.StartSettings.RestrictionTimerS);
+			Assert.True(progress.CheckRestrictionTimer());
 		}
 
 		[Theory]

@@ -59,6 +59,21 @@ namespace Game.Tests
 			Assert.Contains("PuzzleCompletedPanelGui/Message text=\"Puzzle completed!\"", dump);
 		}
 
+		// Mirror puzzle: a drag let go off the board ends there, so a later tap on a neighbour of the dragged tile moves nothing.
+		[Fact]
+		public void AMirrorPuzzleDragLetGoOffTheBoardEnds()
+		{
+			using var game = new GameSession("Alice");
+			game.FirstPlay();
+			OpenPuzzle(game, 7);
+			var tiles = Tiles();
+			var neighbour = tiles.First(t => Math.Abs((t.localPosition - tiles[0].localPosition).magnitude - 1) < 0.1f);
+			string Positions() => string.Join(" ", tiles.Select(t => t.localPosition));
+			var positions = Positions();
+			game.Run($"drag {TilePath(tiles[0].name)} 0 -2000", "frames 30", "tap " + TilePath(neighbour.name), "frames 60");
+			Assert.Equal(positions, Positions());
+		}
+
 		[Fact]
 		public void TheInfoButtonShowsThePuzzlesOwnDescriptionAndOkClosesIt()
 		{

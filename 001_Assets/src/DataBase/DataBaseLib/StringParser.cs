@@ -13,6 +13,9 @@ namespace GameLogic
         public StringParser(string content)
         {
             Content = content;
+            for (; Position < Content.Length && EmptyChar(Content[Position]); Position++)
+            {
+            }
         }
 
         public Index1<TCategoryObject> ReadIndex<TCategoryObject>()
@@ -24,14 +27,14 @@ namespace GameLogic
         public int ReadInt()
         {
             var str = ReadString();
-            var value = int.Parse(str);
+            var value = int.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
             return value;
         }
 
         public float ReadFloat()
         {
             var str = ReadString();
-            var value = float.Parse(str);
+            var value = float.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
             return value;
         }
 
@@ -110,7 +113,7 @@ namespace GameLogic
 
         public bool Exists(string file)
         {
-            return UnityEngine.Resources.Load(Path + file) != null;
+            return UnityEngine.Resources.Load(Utils.FilePathHelper.RemoveExtension(Path + file)) != null;
         }
 
         public string ReadAllText(string file)

@@ -173,9 +173,9 @@ namespace GameLogic
 
             GUILayout.Label(GetStats().ToString());
             _Score = GUILayout.TextField(_Score);
-            if (GUILayout.Button("set"))
+            if (GUILayout.Button("set") && int.TryParse(_Score, out var score))
             {
-                SetStats(int.Parse(_Score));
+                SetStats(score);
             }
             if (GUILayout.Button("Store"))
             {

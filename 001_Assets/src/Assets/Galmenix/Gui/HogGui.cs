@@ -459,7 +459,7 @@ namespace GameLogic
                 case StateType.Prepare:
                     var prepareMousePosition = LinearSpaceHelper.GetMouseVirtualPosition();
                     var prepareDelta = ClickPosition - prepareMousePosition;
-                    float prepareDistance = Mathf.Sqrt(prepareDelta.Vector2.magnitude);
+                    float prepareDistance = prepareDelta.Vector2.magnitude;
                     
                     if (Input.GetMouseButtonUp(0))
                     {
@@ -751,12 +751,6 @@ namespace GameLogic
         public override void OnUpdateProcess(float elapse)
         {
             WaitAnimator.OnUpdate(elapse);
-            if (WaitAnimator.Finished)
-            {
-                OnWaitEnd();
-                SetNeedDestroy();
-            }
-
             if (WaitAnimator.InProgress)
             {
                 OnWaitUpdate(elapse, WaitAnimator.Progress);

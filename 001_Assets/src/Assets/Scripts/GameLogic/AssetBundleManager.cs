@@ -201,7 +201,7 @@ namespace GameLogic
 
 		public Maybe<string> GetPath(AssetType type, string fileName)
 		{
-			string nameInBundle = AssetBundleDictionary[type].GetAllAssetNames().FirstOrDefault(fullName => Utils.FilePathHelper.GetFileName(fullName).StartsWith(fileName));
+			string nameInBundle = AssetBundleDictionary[type].GetAllAssetNames().FirstOrDefault(fullName => Utils.FilePathHelper.GetFileName(fullName) == fileName || Utils.FilePathHelper.RemoveExtension(Utils.FilePathHelper.GetFileName(fullName)) == fileName);
 			if (nameInBundle == null)
 			{
 				return Maybe<string>.Nothing();
@@ -211,7 +211,7 @@ namespace GameLogic
 
 		public Maybe<string> GetPath(AssetType type, string languageId, string fileName)
 		{
-			string nameInBundle = AssetBundleLocalizedDictionary[type][languageId].GetAllAssetNames().FirstOrDefault(fullName => Utils.FilePathHelper.GetFileName(fullName).StartsWith(fileName));
+			string nameInBundle = AssetBundleLocalizedDictionary[type][languageId].GetAllAssetNames().FirstOrDefault(fullName => Utils.FilePathHelper.GetFileName(fullName) == fileName || Utils.FilePathHelper.RemoveExtension(Utils.FilePathHelper.GetFileName(fullName)) == fileName);
 			if (nameInBundle == null)
 			{
 				return Maybe<string>.Nothing();
@@ -236,6 +236,7 @@ namespace GameLogic
 
 		public T Load<T>(AssetType type, string languageId, string fileName) where T : UnityEngine.Object
 		{
+			fileName = fileName.ToLowerInvariant();
 			Maybe<T> value = LoadIfExist<T>(type, languageId, fileName);
 			if (value.IsNothing)
 			{

@@ -53,7 +53,7 @@ namespace GameLogic
 				{
 
 					long now = DateTime.Now.Ticks;
-					SaveScreenshotToFile("screenshot_" + now + ".png");
+					UnityEngine.Object.Destroy(SaveScreenshotToFile("screenshot_" + now + ".png"));
 
 					Debug.Log("Make screen shot");
 				}

@@ -102,6 +102,7 @@ namespace GameLogic {
             this.ItemQueue.Clear();
             this.ItemProgressList.Clear();
             RestrictionEnable = StartSettings.RestrictionHogMode != RestrictionHogMode.No;
+            RestrictionTimerEnable = true;
             ShuffleTimerEnable = StartSettings.ShuffleHogMode != ShuffleHogMode.No;
             BubbleTimerEnable = StartSettings.BubbleHogMode == BubbleHogMode.Exist;
 
@@ -164,7 +165,7 @@ namespace GameLogic {
                 foreach (var _ in Helper.Traverse(this.StartSettings.ItemGroupCount)) {
                     this.AddItem(collection, dict, itemColorInfoGenerator, bananaMode, splitCrossMode, itemDatabase);
                 }
-                while (ItemProgressList.Count < this.StartSettings.TotalObjectCount) {
+                while (ItemProgressList.Count < this.StartSettings.TotalObjectCount && !collection.SimpleIsEnded()) {
                     GenerateWasteObject(collection, itemColorInfoGenerator, null, true, false, 1);
                 }
             }
@@ -1249,9 +1250,9 @@ namespace GameLogic {
 
         public void BurstBubble(MoveResult moveResult, ItemProgress itemProgress, Vector3 position) {
             itemProgress.Bubble = false;
-            itemProgress.Position = position;
             Helper.LimitDownUp(ref position.x, -1150f, HogHelper.GetHogRight(this.StartSettings.RestrictionHogMode));
             Helper.LimitDownUp(ref position.y, -500f, 550f);
+            itemProgress.Position = position;
             moveResult.Add(new BurstBubbleFxProcess(itemProgress, HogHelper.GetItemPosition(position, itemProgress.Layer)));
         }
     }

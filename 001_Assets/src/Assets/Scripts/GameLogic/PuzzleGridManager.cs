@@ -70,7 +70,7 @@ namespace GameLogic
 
             Vector3 origin = new Vector3(ray.origin.x, ray.origin.y, 0);
             
-            var backVector4 = (Vector4) origin;
+            var backVector4 = new Vector4(origin.x, origin.y, origin.z, 1);
             var origin2 = WorldToLocalMatrix * backVector4;
 
             return origin2;

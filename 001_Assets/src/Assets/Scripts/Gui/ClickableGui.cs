@@ -149,10 +149,10 @@ namespace Utils
 
         public void Set(Color value)
         {
-            this.RVersion = new VersionFloat01();
-            this.GVersion = new VersionFloat01();
-            this.BVersion = new VersionFloat01();
-            this.AVersion = new VersionFloat01();
+            this.RVersion ??= new VersionFloat01();
+            this.GVersion ??= new VersionFloat01();
+            this.BVersion ??= new VersionFloat01();
+            this.AVersion ??= new VersionFloat01();
 
             this.RVersion.Set(value.r);
             this.GVersion.Set(value.g);

@@ -259,7 +259,7 @@ namespace GameLogic
 
 		static int GetScore(Index1<ProfileSet> profileIndex, Index1<EpisodeSet> episodeIndex, Index1<SublevelSet> sublevelIndex, List<string[]> cells)
 		{
-			var cell = cells.Find(c => c[1] == episodeIndex.ToString() && c[2] == sublevelIndex.ToString());
+			var cell = cells.Find(c => c.Length > 6 && c[1] == episodeIndex.ToString() && c[2] == sublevelIndex.ToString());
 
 			var min = int.Parse(cell[4]);
 			var max = int.Parse(cell[6]);

@@ -101,11 +101,11 @@ namespace GameLogic
                         }
                     }
                 }
-                else if (Drag && !Input.GetMouseButton(0))
-                {
-                    Drag = false;
-                    GridManager.HideSelection();
-                }
+            }
+            if (Drag && !Input.GetMouseButton(0))
+            {
+                Drag = false;
+                GridManager.HideSelection();
             }
         }
     }

@@ -56,18 +56,18 @@ namespace GameLogic
 		{
 			this.Space1 = space1;
 			this.Space2 = space2;
-			this.From1To2 = Space1.ToGlobal() * Space2.FromGlobal();
-			this.From2To1 = Space2.ToGlobal() * Space1.FromGlobal();
+			this.From1To2 = Space2.FromGlobal() * Space1.ToGlobal();
+			this.From2To1 = Space1.FromGlobal() * Space2.ToGlobal();
 		}
 
 		public XVector3<T2> Map(XVector3<T1> value)
 		{
-			return new XVector3<T2>(From1To2 * (Vector4)value.Vector3);
+			return new XVector3<T2>(From1To2 * new Vector4(value.X, value.Y, value.Z, 1));
 		}
 
 		public XVector3<T1> BackMap(XVector3<T2> value)
 		{
-			return new XVector3<T1>(From2To1 * (Vector4)value.Vector3);
+			return new XVector3<T1>(From2To1 * new Vector4(value.X, value.Y, value.Z, 1));
 		}
 	}
 

@@ -148,6 +148,8 @@ namespace GameLogic
             }
             if (SettingsManager.CurrentProfileIndex == profileIndex)
                 SettingsManager.CurrentProfileIndex = SetInfoHelper.ProfileSet.MinIndex;
+            else if (SettingsManager.CurrentProfileIndex > profileIndex)
+                SettingsManager.CurrentProfileIndex = SettingsManager.CurrentProfileIndex.Plus(-1);
         }
 
         public void Reset () {

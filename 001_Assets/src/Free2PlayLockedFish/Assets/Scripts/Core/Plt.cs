@@ -69,7 +69,7 @@ namespace GameLogic
 
 		public IEnumerator<T> GetEnumerator()
 		{
-			foreach (var i in Enumerable.Range(this.Index, this.List.Count - this.Index))
+			foreach (var i in Enumerable.Range(this.Index, System.Math.Max(0, this.List.Count - this.Index)))
 			{
 				yield return this.List[i];
 			}

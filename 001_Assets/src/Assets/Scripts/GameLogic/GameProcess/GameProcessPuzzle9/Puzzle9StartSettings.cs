@@ -7,7 +7,7 @@ namespace GameLogic
     {
         public readonly int Iteration;
 
-        public Puzzle9StartSettings(int iteration, int row, int column, Index2<LevelSet> levelIndex) : base(row, column, PuzzleType.Puzzle8SwapVerticalHorizontal, levelIndex)
+        public Puzzle9StartSettings(int iteration, int row, int column, Index2<LevelSet> levelIndex) : base(row, column, PuzzleType.Puzzle9SwapNearDiagonal, levelIndex)
         {
             Iteration = iteration;
         }

@@ -34,11 +34,11 @@ namespace GameLogic
 		{
 			if (Index >= List.Count)
 			{
-				Index = 0;
 				if (Looped == false)
 				{
 					throw new Exception("Looped == false");
 				}
+				Index = 0;
 			}
 			T t = List[Index];
 			Index++;

@@ -58,11 +58,11 @@ namespace GameLogic
                         SelectedRealPosition = tile.RealPosition;
                     }
                 }
-                else if (Drag && !Input.GetMouseButton(0))
-                {
-                    Drag = false;
-                    GridManager.HideSelection();
-                }
+            }
+            if (Drag && !Input.GetMouseButton(0))
+            {
+                Drag = false;
+                GridManager.HideSelection();
             }
         }
 

@@ -66,7 +66,7 @@ namespace GameLogic
                     break;
                 }
             }
-            if (b > 0)
+            if (b >= 0)
             {
                 value = value.Remove(b, value.Length - b);
             }

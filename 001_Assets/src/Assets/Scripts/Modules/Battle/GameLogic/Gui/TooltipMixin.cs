@@ -76,6 +76,7 @@ namespace GameLogic
 
         public void SetTooltipText(LocalizedTextType tooltipText)
         {
+            Text = null;
             TooltipText = tooltipText;
         }
     }

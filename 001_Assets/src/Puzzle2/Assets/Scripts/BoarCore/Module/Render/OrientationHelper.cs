@@ -26,7 +26,7 @@ public static extern bool SetDisplayAutoRotationPreferences(int value);
 
 		private static bool IsWin8OrHigher()
 		{
-			return SystemInfo.operatingSystem.ContainsSubstring("Windows 8");
+			return Environment.OSVersion.Platform == PlatformID.Win32NT && Environment.OSVersion.Version >= new Version(6, 2);
 		}
 
 		public static bool ContainsSubstring(this string string1, string substring)
