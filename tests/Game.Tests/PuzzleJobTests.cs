@@ -16,6 +16,7 @@ namespace Game.Tests
 			is var m ? ((LevelStateType)int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value)) : default;
 		static string TilePath(string name) => "PuzzleGameObject/" + name + (name == "Tile_0_0" ? "#2" : "");
 		static Transform[] Tiles() => EngineHost.Find("PuzzleGameObject").transform.Cast<Transform>().Where(t => t.name.StartsWith("Tile_")).Skip(1).ToArray();
+		static string Positions() => string.Join(" ", Tiles().Select(t => t.localPosition));
 
 		// Opens puzzle N.8 as if episode N were reached: the saved profile is edited between two runs of the player.
 		static void OpenPuzzle(GameSession game, int episode)
@@ -68,7 +69,6 @@ namespace Game.Tests
 			OpenPuzzle(game, 7);
 			var tiles = Tiles();
 			var neighbour = tiles.First(t => Math.Abs((t.localPosition - tiles[0].localPosition).magnitude - 1) < 0.1f);
-			string Positions() => string.Join(" ", tiles.Select(t => t.localPosition));
 			var positions = Positions();
 			game.Run($"drag {TilePath(tiles[0].name)} 0 -2000", "frames 30", "tap " + TilePath(neighbour.name), "frames 60");
 			Assert.Equal(positions, Positions());
@@ -98,7 +98,6 @@ namespace Game.Tests
 			game.FirstPlay();
 			OpenPuzzle(game, 1);
 			var panel = "SettingsPanelGui/SettingsWindowPanelGui/";
-			string Positions() => string.Join(" ", Tiles().Select(t => t.localPosition));
 			var tiles = Positions();
 			game.Run("click PuzzleTopRightPanelGui/CloseButton", "frames 30");
 			var dump = game.Dump();
