@@ -191,14 +191,13 @@ namespace GameLogic
 			int totalHogSublevel = GetTotalHogSublevel(levelIndex);
 			int perm = Permutation(totalHogSublevel);
 			int count = UsedModeList.Count;
-			var result = new ModeStruct()
+			return new ModeStruct()
 			{
 				LevelIndex = levelIndex,
 				Mode1 = UsedModeList[GetDigit(perm, 0, count)],
 				Mode2 = UsedModeList[GetDigit(perm, 1, count)],
 				Mode3 = Mode.None,
 			};
-			return result;
 		}
 
 		private static int GetDigit(int x, int index, int systemBase)
@@ -259,8 +258,7 @@ namespace GameLogic
 				throw new Exception("splitHogMode == SplitHogMode.SplitCrossPickDifferent && setHogMode != ParamVariant.Quad");
 			}
 
-			var result = 
-				new HogStartSettings(
+			return new HogStartSettings(
 					modeStruct.LevelIndex,
 					itemGroupCount, 
 					setHogMode,
@@ -292,8 +290,6 @@ namespace GameLogic
 					dragHogMode,
 					snakeSpeed,
 					snakeDensity);
-
-			return result;
 		}
 
 		private static int GetItemGroupCount(Index1<EpisodeSet> episodeIndex)
@@ -645,8 +641,7 @@ namespace GameLogic
 		{
 			var totalSublevelIndex = GetTotalHogSublevel(levelIndex);
 			var random = new System.Random(totalSublevelIndex);
-			var result = UsedBananaModeIndexList.GetRandom(random);
-			return result;
+			return UsedBananaModeIndexList.GetRandom(random);
 		}
 
 

@@ -79,15 +79,13 @@ namespace GameLogic
                 }
             }
 
-            var levelStartSettingsCorrection = new LevelStartSettingsCorrection()
+            return new LevelStartSettingsCorrection()
             {
                 HogStartSettings = hogStartSettings,
                 ItemGroupCount = hogStartSettings.ItemGroupCount + 5,
                 MatchTime = hogStartSettings.MatchTimeS + ((int)(timeCountPerItemGroup * 0.5f))*10,
                 Complexity = complexityPuzzeRate
             };
-
-            return levelStartSettingsCorrection;
         }
 
         static readonly float[][] ComplexityTable = new float[][]

@@ -31,8 +31,7 @@ namespace GameLogic
         public static LoseWindowPanelGui Find(ILocalizer localizer)
         {
             GameObject gameObject = RenderHelper.Find("LoseWindowPanelGui");
-            var wid = new LoseWindowPanelGui (localizer, gameObject);
-            return wid;
+            return new LoseWindowPanelGui (localizer, gameObject);
         }
 
         public interface IListener
