@@ -182,7 +182,7 @@ namespace GameLogic
         private void SetLevelBackground()
         {
             var episodeIndex = SetInfoHelper.GetEpisodeIndex(Progress.StartSettings.LevelIndex);
-            var imageIndex = episodeIndex.Value % 4;
+            var imageIndex = episodeIndex.Value % GameplayHelper.BlueBackgroundCount;
             var sprite = AssetBundleManager.Load<Sprite>(AssetBundleManager.AssetType.BlueBackground, $"00_blue_background_{(imageIndex + 1).Digit2()}");
             BlueBackground.SetSprite(sprite);
         }

@@ -157,7 +157,7 @@ namespace GameLogic
 
 		public static int GetTotalHogSublevel(Index2<LevelSet> levelIndex)
 		{
-			return SetInfoHelper.EpisodeSet.GetInternalIndex(SetInfoHelper.GetEpisodeIndex(levelIndex)) * 7 + SetInfoHelper.SublevelSet.GetInternalIndex(SetInfoHelper.GetSublevelIndex(levelIndex));
+			return SetInfoHelper.EpisodeSet.GetInternalIndex(SetInfoHelper.GetEpisodeIndex(levelIndex)) * GameplayHelper.HogSublevelCount + SetInfoHelper.SublevelSet.GetInternalIndex(SetInfoHelper.GetSublevelIndex(levelIndex));
 		}
 
 		public struct ModeStruct

@@ -50,7 +50,7 @@ namespace GameLogic
 
         public Vector2 GetSnakePosition(float totalShift, int snakeIndex, HogStartSettings startSettings)
         {
-            var shift = totalShift * 0.03f * startSettings.SnakeSpeed + snakeIndex * 0.15f * startSettings.SnakeDensity;
+            var shift = totalShift * GameplayHelper.SnakeSpeedBase * startSettings.SnakeSpeed + snakeIndex * GameplayHelper.SnakeDensityBase * startSettings.SnakeDensity;
             shift -= Mathf.Floor(shift / TotalLength) * TotalLength;
 
             var line = SelectLine(ref shift);
