@@ -36,11 +36,11 @@ namespace GameLogic
                 playerIndex = 0;
             }
 
-            var startIndex = playerIndex + 3 - 6;
-            Utils.Helper.LimitUp(ref startIndex, sortedRecordList.Count - 6);
+            var startIndex = playerIndex + 3 - GameplayHelper.LeaderboardSlotCount;
+            Utils.Helper.LimitUp(ref startIndex, sortedRecordList.Count - GameplayHelper.LeaderboardSlotCount);
             Utils.Helper.LimitDown(ref startIndex, 0);
 
-            foreach (var i in Utils.Helper.Traverse(6))
+            foreach (var i in Utils.Helper.Traverse(GameplayHelper.LeaderboardSlotCount))
             {
                 var index = startIndex + i;
                 if (index < sortedRecordList.Count)
