@@ -49,9 +49,9 @@ namespace GameLogic
                         gameObject.GetComponent<Animator>().speed = Speed * speedRate;
                     }
 
-                    foreach (var itemProgressRenderList in ItemProgressRenderList)
+                    foreach (var itemProgressRender in ItemProgressRenderList)
                     {
-                        itemProgressRenderList.SetAnimationSpeedScale(speedRate);
+                        itemProgressRender.SetAnimationSpeedScale(speedRate);
                     }
                 }
             }
