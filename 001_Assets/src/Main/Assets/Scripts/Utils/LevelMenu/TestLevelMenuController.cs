@@ -9,7 +9,7 @@ namespace GameLogic
     {
         private readonly IStateMachine StateMachine;
 
-        private ParamVariant SetHogMove = ParamVariant.Pair;
+        private ParamVariant SetHogMode = ParamVariant.Pair;
         private SplitHogMode SplitHogMode = SplitHogMode.Single;
         private ColorHogMode ColorHogMode = ColorHogMode.Single;
         private ParamVariant ColorSameVariant = ParamVariant.Pair;
@@ -37,9 +37,9 @@ namespace GameLogic
             GUILayout.Label("Set");
             GUILayout.BeginHorizontal();
             {
-                Button("Pair", ref this.SetHogMove, ParamVariant.Pair);
-                Button("Triple", ref this.SetHogMove, ParamVariant.Triple);
-                Button("Quad", ref this.SetHogMove, ParamVariant.Quad);
+                Button("Pair", ref this.SetHogMode, ParamVariant.Pair);
+                Button("Triple", ref this.SetHogMode, ParamVariant.Triple);
+                Button("Quad", ref this.SetHogMode, ParamVariant.Quad);
             }
             GUILayout.EndHorizontal();
 
