@@ -146,8 +146,8 @@ namespace GameLogic
         {
             if (ProfileManager.CurrentProfileRecord.IsDef())
             {
-                var button1Text = string.Format("{0} {1}", Localizer.GetLocalizedText(DataBaseLib.LocalizedTextType.LeaderboardLevel), GameplayHelper.GetSublevelTotalNumber(ProfileManager.CurrentProfile.LeaderboardLevelIndex));
-                LocalButton.SetText(button1Text);
+                var localButtonText = string.Format("{0} {1}", Localizer.GetLocalizedText(DataBaseLib.LocalizedTextType.LeaderboardLevel), GameplayHelper.GetSublevelTotalNumber(ProfileManager.CurrentProfile.LeaderboardLevelIndex));
+                LocalButton.SetText(localButtonText);
 
                 switch (State)
                 {
@@ -155,7 +155,7 @@ namespace GameLogic
                         HeaderText.SetText(Localizer.GetLocalizedText(DataBaseLib.LocalizedTextType.LeaderboardTotal));
                         break;
                     case StateType.Local:
-                        HeaderText.SetText(button1Text);
+                        HeaderText.SetText(localButtonText);
                         break;
                 }
             }
