@@ -70,16 +70,16 @@ namespace GameLogic
 
         public static Maybe<int> GetTotalScore(this ProfileV1 profileV1)
         {
-            int count = 0;
+            int totalScore = 0;
             foreach (LevelState levelState in profileV1.LevelStateList)
             {
                 if (levelState.StateType.Logic == LevelStateType.Completed)
                 {
-                    count += levelState.Score.Logic;
+                    totalScore += levelState.Score.Logic;
                 }
             }
 
-            return count.ToJust();
+            return totalScore.ToJust();
         }
     }
 }
