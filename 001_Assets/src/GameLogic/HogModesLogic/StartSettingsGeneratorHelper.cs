@@ -205,9 +205,9 @@ namespace GameLogic
 			return x / Pow(systemBase, index) % systemBase;
 		}
 
-		public static HogStartSettings Generate(Index2<LevelSet> levelSet, int permutationIndex)
+		public static HogStartSettings Generate(Index2<LevelSet> levelIndex, int permutationSeed)
 		{
-			var modeStruct = GetModeStruct(levelSet, permutationIndex);
+			var modeStruct = GetModeStruct(levelIndex, permutationSeed);
 			return Generate(modeStruct);
 		}
 
