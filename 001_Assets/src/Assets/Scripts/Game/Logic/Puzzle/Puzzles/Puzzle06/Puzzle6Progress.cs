@@ -155,8 +155,8 @@ namespace GameLogic
         {
             var realColumnList = rightColumnList.Select(coord => array[coord]).ToList(); // currently a copy
 
-            var maxRealColumn = realColumnList.Maximize2(i => i);
-            var minRealColumn = realColumnList.Minimize2(i => i);
+            var maxRealColumn = realColumnList.Maximize(i => i);
+            var minRealColumn = realColumnList.Minimize(i => i);
 
             var ripRealColumn = shift <= 0 ? minRealColumn : maxRealColumn;
             var backRealColumn = shift <= 0 ? maxRealColumn : minRealColumn;
