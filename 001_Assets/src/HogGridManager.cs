@@ -84,7 +84,7 @@ namespace GameLogic
             }
             else
             {
-                PipelineGameobject.Diable();
+                PipelineGameobject.Disable();
             }
 
             BubbleTextureMaybe = AssetBundleManager.LoadIfExist<Texture>(

@@ -49,7 +49,7 @@ namespace GameLogic
             }
         }
 
-        public void Diable()
+        public void Disable()
         {
             Active = false;
             GameObject.SetActive(false);
