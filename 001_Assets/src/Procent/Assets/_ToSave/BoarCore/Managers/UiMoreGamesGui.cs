@@ -1,6 +1,5 @@
 using DataBaseLib;
 using UnityEngine;
-using UnityEngine.Events;
 using Utils;
 
 namespace GameLogic
@@ -44,7 +43,7 @@ namespace GameLogic
 
 		public void SetListener(IListener listener)
 		{
-			HideButton.SetClickAction((UnityAction) listener.OnMoreGamesHideClick, SoundType.Click1);
+			HideButton.SetClickAction(listener.OnMoreGamesHideClick, SoundType.Click1);
 
 			foreach (var pair in ButtonList.TraverseWithIndex())
 				pair.Object.SetListener(listener);
