@@ -157,9 +157,9 @@ namespace GameLogic
             var itemProgressRender = ItemProgressRenderList[index];
             var truePosition = itemProgressRender.GetTruePosition(SnakeTotalShift);
             var position = HogHelper.GetItemPosition(truePosition, itemProgressRender.ItemProgress.Layer);
-            var position2 = HogHelper.GetItemPosition(truePosition * 3f, itemProgressRender.ItemProgress.Layer);
+            var outerPosition = HogHelper.GetItemPosition(truePosition * 3f, itemProgressRender.ItemProgress.Layer);
             itemProgressRender.Position = position;
-            itemProgressRender.MoveTo(position2, 4f, Helper.Square);
+            itemProgressRender.MoveTo(outerPosition, 4f, Helper.Square);
             itemProgressRender.BurstBubble();
             itemProgressRender.SetVisible(false, 2f, MoveableProcessType.Process);
         }
@@ -169,9 +169,9 @@ namespace GameLogic
             var itemProgressRender = ItemProgressRenderList[index];
             var truePosition = itemProgressRender.GetTruePosition(0f);
             var position = HogHelper.GetItemPosition(truePosition, itemProgressRender.ItemProgress.Layer);
-            var position2 = HogHelper.GetItemPosition(truePosition * 2f, itemProgressRender.ItemProgress.Layer);
+            var outerPosition = HogHelper.GetItemPosition(truePosition * 2f, itemProgressRender.ItemProgress.Layer);
 
-            itemProgressRender.Position = position2;
+            itemProgressRender.Position = outerPosition;
             itemProgressRender.MoveTo(position, 4f, Helper.Slow);
             if (itemProgressRender.ItemProgress.Visible)
             {
