@@ -8,10 +8,10 @@ namespace GameLogic
         public readonly GameObject GameObject;
         private readonly Material Material;
         private readonly MoveableBool Visible = new MoveableBool(false);
-        public static Color GreedColor = new Color(0, 0.2f, 0);
+        public static Color GreenColor = new Color(0, 0.2f, 0);
         public static Color RedColor = new Color(0.2f, 0, 0);
 
-        public Color Color = GreedColor;
+        public Color Color = GreenColor;
 
         public IPuzzleTileRender SelectedPuzzle;
 

@@ -30,7 +30,7 @@ namespace GameLogic
             PuzzleTileSelection1 = new PuzzleTileSelection(PuzzleGameObject);
             PuzzleTileSelection2 = new PuzzleTileSelection(PuzzleGameObject);
             
-            PuzzleTileSelection1.Color = PuzzleTileSelection.GreedColor;
+            PuzzleTileSelection1.Color = PuzzleTileSelection.GreenColor;
             PuzzleTileSelection2.Color = PuzzleTileSelection.RedColor;
 
 

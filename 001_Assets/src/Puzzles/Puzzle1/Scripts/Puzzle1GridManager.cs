@@ -18,7 +18,7 @@ namespace GameLogic
             PuzzleBackgrounRender.SetColliderEnabled(false);
             PuzzleTileSelection1 = new PuzzleTileSelection(PuzzleGameObject);
             PuzzleTileSelection2 = new PuzzleTileSelection(PuzzleGameObject);
-            PuzzleTileSelection1.Color = PuzzleTileSelection.GreedColor;
+            PuzzleTileSelection1.Color = PuzzleTileSelection.GreenColor;
             PuzzleTileSelection2.Color = PuzzleTileSelection.RedColor;
             foreach (Index2<RightCoord> i in PuzzleTile.TraverseIndex())
             {

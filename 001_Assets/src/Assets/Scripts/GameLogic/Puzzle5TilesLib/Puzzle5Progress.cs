@@ -24,7 +24,7 @@ namespace GameLogic
             PuzzleBackgrounRender.SetColliderEnabled(false);
 
             PuzzleTileSelection = new PuzzleTileSelection(PuzzleGameObject);
-            PuzzleTileSelection.Color = GameLogic.PuzzleTileSelection.GreedColor;
+            PuzzleTileSelection.Color = GameLogic.PuzzleTileSelection.GreenColor;
 
             foreach (var index in PuzzleTile.TraverseIndex())
             {

@@ -22,7 +22,7 @@ namespace GameLogic
       this.PuzzleBackgrounRender.SetColliderEnabled(false);
 
       this.PuzzleTileSelection = new PuzzleTileSelection(this.PuzzleGameObject);
-      this.PuzzleTileSelection.Color = PuzzleTileSelection.GreedColor;
+      this.PuzzleTileSelection.Color = PuzzleTileSelection.GreenColor;
 
       foreach (var rightCoord in this.PuzzleTile.SetInfo)
       {

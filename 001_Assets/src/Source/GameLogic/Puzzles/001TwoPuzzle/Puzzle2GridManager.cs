@@ -15,7 +15,7 @@ namespace GameLogic
       this.PuzzleBackgrounRender = this.CreateBackground(this.PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Unlit, puzzle2Progress.PuzzleStartSettings.LevelIndex);
 
       this.PuzzleTileSelection = new PuzzleTileSelection(this.PuzzleGameObject);
-      this.PuzzleTileSelection.Color = PuzzleTileSelection.GreedColor;
+      this.PuzzleTileSelection.Color = PuzzleTileSelection.GreenColor;
 
       foreach (var rightCoord in this.PuzzleTile.TraverseIndex())
       {

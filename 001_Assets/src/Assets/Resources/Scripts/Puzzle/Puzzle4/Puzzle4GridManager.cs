@@ -18,7 +18,7 @@ namespace GameLogic
             PuzzleTile = new Array2<RightCoord, Puzzle4TileRender>(PuzzleProgress.SetInfoRight);
             PuzzleTileCollider = new Array2<RealCoord, Puzzle4TileColliderRender>(setInfoReal);
             var tileSelection = new PuzzleTileSelection(PuzzleGameObject);
-            tileSelection.Color = GameLogic.PuzzleTileSelection.GreedColor;
+            tileSelection.Color = GameLogic.PuzzleTileSelection.GreenColor;
             PuzzleTileSelection = tileSelection;
 
             PuzzleBackgrounRender = CreateBackground<RightCoord>(PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Blue, puzzle4Progress.PuzzleStartSettings.LevelIndex);

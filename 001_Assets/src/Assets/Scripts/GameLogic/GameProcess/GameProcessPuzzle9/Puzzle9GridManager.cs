@@ -23,7 +23,7 @@ namespace GameLogic
             PuzzleBackgrounRender.SetColliderEnabled(false);
 
             PuzzleTileSelection = new PuzzleTileSelection(PuzzleGameObject);
-            PuzzleTileSelection.Color = GameLogic.PuzzleTileSelection.GreedColor;
+            PuzzleTileSelection.Color = GameLogic.PuzzleTileSelection.GreenColor;
             foreach (var rightCoord in PuzzleTile.SetInfo)
             {
                 var tile = new Puzzle9TileRender(PuzzleGameObject, rightCoord,

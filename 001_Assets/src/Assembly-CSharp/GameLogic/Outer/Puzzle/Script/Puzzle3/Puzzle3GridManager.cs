@@ -16,7 +16,7 @@ namespace GameLogic
             PuzzleBackgrounRender = CreateBackground(PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Blue, puzzle3Progress.PuzzleStartSettings.LevelIndex);
             PuzzleBackgrounRender.SetColliderEnabled(false);
             PuzzleTileSelection = new PuzzleTileSelection(PuzzleGameObject);
-            PuzzleTileSelection.Color = PuzzleTileSelection.GreedColor;
+            PuzzleTileSelection.Color = PuzzleTileSelection.GreenColor;
             foreach (var tile in PuzzleTile.TraverseIndex())
             {
                 var render = new Puzzle3TileRender(PuzzleGameObject, tile, puzzle3Progress.PuzzleStartSettings.LevelIndex, assetBundleManager);

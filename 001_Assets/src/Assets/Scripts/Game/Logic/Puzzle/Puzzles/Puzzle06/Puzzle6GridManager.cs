@@ -20,7 +20,7 @@ namespace GameLogic
             PuzzleBackgrounRender.SetColliderEnabled(false);
 
             PuzzleTileSelection = new PuzzleTileSelection(PuzzleGameObject);
-            PuzzleTileSelection.Color = PuzzleTileSelection.GreedColor;
+            PuzzleTileSelection.Color = PuzzleTileSelection.GreenColor;
 
             foreach (var right1 in PuzzleTile.SetInfo.Projector1.SetInfo)
             {
