@@ -327,7 +327,7 @@ namespace GameLogic
       var soundInfo = SoundDictionary[type];
       var audioClip = soundInfo.AudioClipList.First();
       var oneInstance = soundInfo.OneInstance;
-      var loop = 1;
+      var currentVolume = 1;
       if (oneInstance)
       {
         if (IsPlaying(type))
@@ -343,7 +343,7 @@ namespace GameLogic
       gameObject.transform.localPosition = Vector3.zero;
       var component = gameObject.GetComponent<AudioSource>();
 
-      var audioSourceInfo = new AudioSourceInfo(loop, soundInfo, component, audioClip, transform);
+      var audioSourceInfo = new AudioSourceInfo(currentVolume, soundInfo, component, audioClip, transform);
       audioSourceInfo.RefreshVolume(SoundVolume);
       SoundSourceInfoList.Add(audioSourceInfo);
       return audioSourceInfo;
