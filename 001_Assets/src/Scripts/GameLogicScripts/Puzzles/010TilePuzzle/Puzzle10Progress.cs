@@ -60,20 +60,20 @@ namespace GameLogic
 
       this.SelectedTileCoord = new Maybe<Index2<RightCoord>>(rightCoord);
 
-      var fIndex2RightCoord = new Maybe<Index2<RightCoord>>();
+      var coordAbove = new Maybe<Index2<RightCoord>>();
       var fxResult = new MoveResult();
 
       do
       {
         var newCoord = realCoord.Plus(new IndexDelta2<RealCoord>(-1, 0));
-        fIndex2RightCoord = this.FindIndex(newCoord);
-        if (fIndex2RightCoord.IsJust)
+        coordAbove = this.FindIndex(newCoord);
+        if (coordAbove.IsJust)
         {
-          fxResult.Add(new Puzzle10MovePuzzleFxProcess(fIndex2RightCoord.Value, realCoord));
-          this.Array[fIndex2RightCoord.Value] = realCoord;
+          fxResult.Add(new Puzzle10MovePuzzleFxProcess(coordAbove.Value, realCoord));
+          this.Array[coordAbove.Value] = realCoord;
         }
         realCoord = newCoord;
-      } while (fIndex2RightCoord.IsJust);
+      } while (coordAbove.IsJust);
       return fxResult;
     }
 
@@ -87,7 +87,7 @@ namespace GameLogic
       return Maybe<Index2<RightCoord>>.Nothing();
     }
 
-    public Maybe<Index2<RightCoord>> FindIndex2(Index2<RealCoord> realCoord)
+    public Maybe<Index2<RightCoord>> FindIndexExceptSelected(Index2<RealCoord> realCoord)
     {
       foreach (var rightCoord in this.TraverseExceptFirstRow())
       {
@@ -126,13 +126,13 @@ namespace GameLogic
     {
       foreach (var delta in Helper.Traverse(20))
       {
-        var findIndex1 = this.FindEmpty(realColumn.Plus(delta));
-        if (findIndex1.IsJust)
-          return this.SetInfoReal.GetIndex(findIndex1.Value, realColumn.Plus(delta));
+        var emptyRowRight = this.FindEmpty(realColumn.Plus(delta));
+        if (emptyRowRight.IsJust)
+          return this.SetInfoReal.GetIndex(emptyRowRight.Value, realColumn.Plus(delta));
 
-        var findIndex2 = this.FindEmpty(realColumn.Plus(-delta));
-        if (findIndex2.IsJust)
-          return this.SetInfoReal.GetIndex(findIndex2.Value, realColumn.Plus(-delta));
+        var emptyRowLeft = this.FindEmpty(realColumn.Plus(-delta));
+        if (emptyRowLeft.IsJust)
+          return this.SetInfoReal.GetIndex(emptyRowLeft.Value, realColumn.Plus(-delta));
       }
       throw new Exception();
     }
@@ -145,7 +145,7 @@ namespace GameLogic
       foreach (var realRow in this.SetInfoReal.Projector1.SetInfo.Reverse())
       {
         var coord = this.SetInfoReal.GetIndex(realRow, realColumn);
-        if (this.FindIndex2(coord).IsNothing)
+        if (this.FindIndexExceptSelected(coord).IsNothing)
         {
           return new Maybe<Index1<RealRow>>(realRow);
         }
