@@ -27,19 +27,19 @@ namespace GameLogic
     {
       this.SetInfoRealCoord = setInfoRealCoord;
       this.RealCoord = realCoord;
-      this.Position.Set(PuzzleHelper.GetPositionLocal(realCoord, 0.5f));
+      this.Position.Set(PuzzleHelper.GetPositionLocal(realCoord, PuzzleHelper.LayerTile));
     }
 
     public void MoveTo(Index2<RealCoord> realCoord)
     {
       this.RealCoord = realCoord;
-      this.Position.MoveWithConstTime(PuzzleHelper.GetPositionLocal(realCoord, 0.5f), Vector3.zero, 3f, Helper.Square, MoveableProcessType.Process);
+      this.Position.MoveWithConstTime(PuzzleHelper.GetPositionLocal(realCoord, PuzzleHelper.LayerTile), Vector3.zero, 3f, Helper.Square, MoveableProcessType.Process);
     }
 
     public void MoveImpTo(Index2<RealCoord> realCoord)
     {
       this.RealCoord = realCoord;
-      this.Position.MoveWithConstTime(PuzzleHelper.GetPositionLocal(realCoord, 0.5f), new Vector3(0f, 1f, 0f), 3f, Helper.Trivial, MoveableProcessType.Process);
+      this.Position.MoveWithConstTime(PuzzleHelper.GetPositionLocal(realCoord, PuzzleHelper.LayerTile), new Vector3(0f, 1f, 0f), 3f, Helper.Trivial, MoveableProcessType.Process);
     }
 
     public void OnUpdate(float elapse)
