@@ -109,7 +109,7 @@ namespace GameLogic
 
             PuzzleTopRightPanelGui.SetListener(PuzzleController);
             PuzzleTopLeftPanelGui.SetListener(PuzzleController);
-            PuzzleHelpPanelGui.SetListener((PuzzleHelpPanelGui.IListener) PuzzleController);
+            PuzzleHelpPanelGui.SetListener(PuzzleController);
             PuzzleWinPanelGui.SetListener(PuzzleController);
             SettingsPanelGui.SetListener(PuzzleController);
             AchievementPanelGui.SetListener(PuzzleController);
