@@ -76,7 +76,7 @@ namespace GameLogic
 			var v = (camera.projectionMatrix * camera.transform.worldToLocalMatrix)
 			        * RenderHelper.ToVector4(position.Vector3);
 
-			var posVec = new XVector2<RealScreenSpace>(
+			return new XVector2<RealScreenSpace>(
 				Utils.Helper.Interpolate(
 					Utils.Helper.BackInterpolate(v.x, -1, 1),
 					-align.x,
@@ -87,8 +87,6 @@ namespace GameLogic
 					-align.y,
 					1 - align.y)
 				* Screen.height);
-
-			return posVec;
 		}
 	}
 

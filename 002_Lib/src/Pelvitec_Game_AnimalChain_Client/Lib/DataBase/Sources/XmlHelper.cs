@@ -139,7 +139,6 @@ namespace DataBaseLib
 					var xmlElement = childNode as XmlElement;
 					if (xmlElement == null) continue;
 					var xmlNodeResult = LoadRecord(xmlElement);
-					var id = xmlNodeResult.Id;
 					var dataBaseTable = new T();
 					dataBaseTable.Read(xmlNodeResult);
 					return dataBaseTable;
