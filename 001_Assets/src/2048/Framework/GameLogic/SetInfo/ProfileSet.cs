@@ -3,7 +3,7 @@ namespace GameLogic
     public class ProfileSet: SetInfo1<ProfileSet>
     {
         public ProfileSet()
-            : base(5, 0)
+            : base(GameplayHelper.ProfileCount, 0)
         {
         }
     }
