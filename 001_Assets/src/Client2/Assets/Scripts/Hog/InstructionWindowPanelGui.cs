@@ -170,7 +170,7 @@ namespace GameLogic {
 			//BonusHogMode
 
 			if (StartSettings.BonusHogMode == BonusHogMode.TimeBonus && GameplayMode == GameplayMode.Expert) {
-				String message = Localizer.GetLocalizedText(LocalizedTextType.InstructionTimeBonus).Replace("{time}", 5.ToString());
+				String message = Localizer.GetLocalizedText(LocalizedTextType.InstructionTimeBonus).Replace("{time}", GameplayHelper.BonusTimer.ToString());
 				localizedText += "\n• " + message + "\n";
 			}
 
@@ -225,7 +225,7 @@ namespace GameLogic {
 			switch (GameplayMode) {
 				case GameplayMode.Expert: {
 					String text = Localizer.GetLocalizedText(LocalizedTextType.InstructionScore);
-					text = text.Replace("{scoreByTime}", 10.ToString()).Replace("{scoreByHint}", 500.ToString());
+					text = text.Replace("{scoreByTime}", GameplayHelper.ScoreByTime.ToString()).Replace("{scoreByHint}", GameplayHelper.ScoreByHint.ToString());
 
 					localizedText = localizedText + Point + text + "\n";
 
@@ -233,7 +233,7 @@ namespace GameLogic {
 				}
 				case GameplayMode.Easy: {
 					String text = Localizer.GetLocalizedText(LocalizedTextType.InstructionScore2);
-					text = text.Replace("{scoreByHint}", 500.ToString());
+					text = text.Replace("{scoreByHint}", GameplayHelper.ScoreByHint.ToString());
 
 					localizedText = localizedText + Point + text + "\n";
 
