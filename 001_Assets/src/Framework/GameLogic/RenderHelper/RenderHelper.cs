@@ -90,7 +90,7 @@ namespace GameLogic
         {
             try
             {
-                return (GameObject)GameObject.Instantiate(
+                return GameObject.Instantiate(
                     assetBundleManager.Load<GameObject>(assetType, prefab));
             }
             catch (Exception e)
@@ -105,7 +105,7 @@ namespace GameLogic
         {
             try
             {
-                return (GameObject)GameObject.Instantiate(
+                return GameObject.Instantiate(
                     LoadGameObject(prefab));
             }
             catch (Exception e)
