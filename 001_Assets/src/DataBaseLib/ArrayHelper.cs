@@ -62,7 +62,7 @@ namespace GameLogic {
 		/// Возвращает прирашение, соответсвующее дерективу
 		/// </summary>
 		public static IndexDelta2<T> ToDelta<T>(this Index1<DirectionSet> direction) {
-			switch(Helper.Mod(direction.Value, 4)) {
+			switch(Helper.Mod(direction.Value, GameplayHelper.DirectionCount)) {
 				case 0: return new IndexDelta2<T>(-1, 0);
 				case 1: return new IndexDelta2<T>(0, +1);
 				case 2: return new IndexDelta2<T>(+1, 0);
