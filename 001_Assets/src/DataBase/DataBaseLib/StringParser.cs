@@ -27,15 +27,13 @@ namespace GameLogic
         public int ReadInt()
         {
             var str = ReadString();
-            var value = int.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
-            return value;
+            return int.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public float ReadFloat()
         {
             var str = ReadString();
-            var value = float.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
-            return value;
+            return float.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         public string ReadString()
