@@ -154,8 +154,8 @@ namespace GameLogic {
 			var dialogPhrase = DialogTable.DialogPhraseList[DialogPhraseIndex];
 			var moveResult = new MoveResult();
 			var dialogHideTextFxProcess = moveResult.AddAfterLast(new DialogHideTextFxProcess());
-			var showShowTextFxProcess =	moveResult.Add(new DialogShowTextFxProcess(dialogPhrase.TranslateText));
-			showShowTextFxProcess.StartAfter(dialogHideTextFxProcess);
+			var dialogShowTextFxProcess =	moveResult.Add(new DialogShowTextFxProcess(dialogPhrase.TranslateText));
+			dialogShowTextFxProcess.StartAfter(dialogHideTextFxProcess);
 			
 			return moveResult;
 		}
@@ -192,12 +192,12 @@ namespace GameLogic {
 
 		public string GetNewPlayerName() {
 			foreach (var name in DefaultPlayerName()) {
-				var createdNewPlayerName =
+				var nameTaken =
 					(SetInfoHelper.ProfileSet
 					.Where(index => StateMachineData.ProfileManager.ProfileRecord[index].IsDef())
 					.Any(index => StateMachineData.ProfileManager.ProfileRecord[index].Profile.PlayerName == name));
 
-				if (!createdNewPlayerName) {
+				if (!nameTaken) {
 					return name;
 				}
 			}
