@@ -172,10 +172,10 @@ namespace GameLogic {
 			if (blackZtmlPanelGui != null) {
 				blackZtmlPanelGui.Show();
 			}
-			var closeButtonScreenMoveType = StateVisibleGui.CloseButton && !nextStateVisibleGui.CloseButton;
-			var leftArrowButtonScreenMoveType = StateVisibleGui.LeftArrowButton && !nextStateVisibleGui.LeftArrowButton;
-			var rightArrowButtonScreenMoveType = StateVisibleGui.RightArrowButton && !nextStateVisibleGui.RightArrowButton;
-			State.OnExit(closeButtonScreenMoveType, leftArrowButtonScreenMoveType, rightArrowButtonScreenMoveType);
+			var hideCloseButton = StateVisibleGui.CloseButton && !nextStateVisibleGui.CloseButton;
+			var hideLeftArrowButton = StateVisibleGui.LeftArrowButton && !nextStateVisibleGui.LeftArrowButton;
+			var hideRightArrowButton = StateVisibleGui.RightArrowButton && !nextStateVisibleGui.RightArrowButton;
+			State.OnExit(hideCloseButton, hideLeftArrowButton, hideRightArrowButton);
 		}
 
 		#endregion Init
@@ -281,14 +281,14 @@ namespace GameLogic {
 				StateVisibleGui = NextStateVisibleGui;
 				StateMachineData.LogMessager.Log(LogMessageType.StateMachine, "Enter nextStateConstructor", State.Name);
 				Phase = StateMachinePhase.ProcessState;
-				var closeButtonScreenMoveType = GetButtonAnimation(oldStateVisibleGui.CloseButton,
+				var closeButtonAnimation = GetButtonAnimation(oldStateVisibleGui.CloseButton,
 					StateVisibleGui.CloseButton);
-				var leftArrowButtonScreenMoveType = GetButtonAnimation(oldStateVisibleGui.LeftArrowButton,
+				var leftArrowButtonAnimation = GetButtonAnimation(oldStateVisibleGui.LeftArrowButton,
 					StateVisibleGui.LeftArrowButton);
-				var rightArrowButtonScreenMoveType =
+				var rightArrowButtonAnimation =
 					GetButtonAnimation(oldStateVisibleGui.RightArrowButton, StateVisibleGui.RightArrowButton);
 				State.RefreshLocalization();
-				State.OnEnter(closeButtonScreenMoveType, leftArrowButtonScreenMoveType, rightArrowButtonScreenMoveType);
+				State.OnEnter(closeButtonAnimation, leftArrowButtonAnimation, rightArrowButtonAnimation);
 				StateMachineData.CursorManager.OnEnter();
 				var musicType = State.GetMusicType();
 				if (musicType != MusicType.None) {
