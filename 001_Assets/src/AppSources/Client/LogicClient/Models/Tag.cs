@@ -27,8 +27,8 @@ namespace GameLogic {
 
 			foreach (var item in xmlNodeResult.GetList("Item")) {
 				string atlasName = item.Get("atlasName").ValueString;
-				int cellIndex = item.Get("itemIndex").GetValueInt();
-				ItemPairList.Add(new ItemPair() {AtlasName = atlasName, ItemIndex = cellIndex});
+				int itemIndex = item.Get("itemIndex").GetValueInt();
+				ItemPairList.Add(new ItemPair() {AtlasName = atlasName, ItemIndex = itemIndex});
 			}
 		}
 	}
