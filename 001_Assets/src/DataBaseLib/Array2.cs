@@ -18,9 +18,9 @@ namespace GameLogic {
 		}
 
 		[JetBrains.Annotations.Pure]
-		public TValue Get(Index2<TSetInfo> index1) { return Array[SetInfo.Info1.GetInternalIndex(index1.Value1), SetInfo.Info2.GetInternalIndex(index1.Value2)]; }
+		public TValue Get(Index2<TSetInfo> index) { return Array[SetInfo.Info1.GetInternalIndex(index.Value1), SetInfo.Info2.GetInternalIndex(index.Value2)]; }
 
-		public void Set(Index2<TSetInfo> index1, TValue value) { Array[SetInfo.Info1.GetInternalIndex(index1.Value1), SetInfo.Info2.GetInternalIndex(index1.Value2)] = value; }
+		public void Set(Index2<TSetInfo> index, TValue value) { Array[SetInfo.Info1.GetInternalIndex(index.Value1), SetInfo.Info2.GetInternalIndex(index.Value2)] = value; }
 
 		[JetBrains.Annotations.Pure]
 		public IEnumerable<Index2<TSetInfo>> TraverseIndex() { return SetInfo; }
