@@ -181,7 +181,7 @@ namespace GameLogic
 
         public Maybe<ItemProgressRender> GetItemProgressRender(XVector2<RealScreenSpace> mousePosition)
         {
-            RaycastHit[] hits = LinearSpaceHelper.RaycastAll(SceneHierarchy.CameraLinearSpace3.ToRay3(mousePosition), float.MaxValue, 512);
+            RaycastHit[] hits = LinearSpaceHelper.RaycastAll(SceneHierarchy.CameraLinearSpace3.ToRay3(mousePosition), float.MaxValue, HogHelper.HogItemMask);
             
             foreach (RaycastHit hit in hits.OrderBy(p => p.distance))
             {
@@ -482,19 +482,19 @@ namespace GameLogic
                         position.X = HogHelper.GetHogRight(RestrictionHogMode);
                     }
 
-                    if (position.X < -1150)
+                    if (position.X < HogHelper.HogLeft)
                     {
-                        position.X = -1150;
+                        position.X = HogHelper.HogLeft;
                     }
 
-                    if (position.Y > 550)
+                    if (position.Y > HogHelper.HogTop)
                     {
-                        position.Y = 550;
+                        position.Y = HogHelper.HogTop;
                     }
 
-                    if (position.Y < -500)
+                    if (position.Y < HogHelper.HogBottom)
                     {
-                        position.Y = -500;
+                        position.Y = HogHelper.HogBottom;
                     }
 
                     Listener.OnDragProcess(ItemProgressRender, position);
