@@ -100,7 +100,7 @@ namespace GameLogic
 
             if (Progress.CheckBubbleTimer())
             {
-                MoveResult moveResult = Progress.SpawnBubble(HogDragController.ItemProgressRender == null ? (ItemProgress)null : HogDragController.ItemProgressRender.ItemProgress);
+                MoveResult moveResult = Progress.SpawnBubble(HogDragController.ItemProgressRender == null ? null : HogDragController.ItemProgressRender.ItemProgress);
                 FxManager.Execute(moveResult);
             }
 
