@@ -1,5 +1,4 @@
 using DataBaseLib;
-using UnityEngine.Events;
 using Utils;
 
 namespace GameLogic
@@ -169,8 +168,8 @@ namespace GameLogic
 		public void SetListener(IListener listener)
 		{
 			Listener = listener;
-			LanguageButton.SetClickAction((UnityAction) listener.OnLanguageButtonClick, SoundType.Click1);
-			OkButton.SetClickAction((UnityAction) listener.OnSettingsOkButtonClick, SoundType.Click1);
+			LanguageButton.SetClickAction(listener.OnLanguageButtonClick, SoundType.Click1);
+			OkButton.SetClickAction(listener.OnSettingsOkButtonClick, SoundType.Click1);
 
 			SoundSliderGui.SetDragAction(OnSoundStart, OnSoundProcess, OnSoundEnd);
 			MusicSliderGui.SetDragAction(OnMusicStart, OnMusicProcess, OnMusicEnd);
@@ -178,12 +177,12 @@ namespace GameLogic
 			FullscreenCheckbox.SetListener(listener.OnChangeFullscreen);
 			CustomCursorCheckbox.SetListener(listener.OnChangeCustomCursor);
 
-			LevelMenuButton.SetClickAction((UnityAction) listener.OnSettingsLevelMenuButtonClick, SoundType.Click1);
-			BackButton.SetClickAction((UnityAction) listener.OnSettingsBackButtonClick, SoundType.Click1);
-			RestartButton.SetClickAction((UnityAction) listener.OnSettingsRestartButtonClick, SoundType.Click1);
-			SkipButton.SetClickAction((UnityAction) listener.OnSettingsSkipButtonClick, SoundType.Click1);
+			LevelMenuButton.SetClickAction(listener.OnSettingsLevelMenuButtonClick, SoundType.Click1);
+			BackButton.SetClickAction(listener.OnSettingsBackButtonClick, SoundType.Click1);
+			RestartButton.SetClickAction(listener.OnSettingsRestartButtonClick, SoundType.Click1);
+			SkipButton.SetClickAction(listener.OnSettingsSkipButtonClick, SoundType.Click1);
 
-			DifficultyButton.SetClickAction((UnityAction) listener.OnSettingsDifficultyButtonClick, SoundType.Click1);
+			DifficultyButton.SetClickAction(listener.OnSettingsDifficultyButtonClick, SoundType.Click1);
 		}
 
 		private void OnMusicStart(float volume)
