@@ -64,7 +64,7 @@ namespace GameLogic
                     return new Puzzle3PuzzleStartSettings(puzzleTable.Row, puzzleTable.Column, levelIndex);
                 
                 case PuzzleType.Puzzle4Fiftteen:
-                    return new Puzzle4PuzzleStartSettings(holeCount: puzzleTable.Puzzle4HoleCount, speed: 100, puzzleTable.Row, puzzleTable.Column, levelIndex); 
+                    return new Puzzle4PuzzleStartSettings(holeCount: puzzleTable.Puzzle4HoleCount, iteration: 100, puzzleTable.Row, puzzleTable.Column, levelIndex); 
                 
                 case PuzzleType.Puzzle5Shift:
                     return new Puzzle5PuzzleStartSettings(5, puzzleTable.Row, puzzleTable.Column, levelIndex); 

@@ -8,11 +8,11 @@ namespace GameLogic
         public readonly int Hole;
         public readonly int Iteration;
 
-        public Puzzle4PuzzleStartSettings(int holeCount, int speed, int row, int column, Index2<LevelSet> levelIndex) : base(row, column,
+        public Puzzle4PuzzleStartSettings(int holeCount, int iteration, int row, int column, Index2<LevelSet> levelIndex) : base(row, column,
             PuzzleType.Puzzle4Fiftteen, levelIndex)
         {
             Hole = holeCount;
-            Iteration = speed;
+            Iteration = iteration;
         }
     }
 }
