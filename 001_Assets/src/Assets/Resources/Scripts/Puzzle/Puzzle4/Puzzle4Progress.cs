@@ -56,7 +56,7 @@ namespace GameLogic
                     }
                     Index2<RightCoord> rightPosition1;
                     Index2<RightCoord> rightPosition2;
-                    Move2(newHolePosition, holePosition, out rightPosition1, out rightPosition2);
+                    SwapWithHole(newHolePosition, holePosition, out rightPosition1, out rightPosition2);
                     HoleArray[holeIndex] = newHolePosition;
                 }
             }
@@ -107,7 +107,7 @@ namespace GameLogic
             }
             Index2<RightCoord> rightPosition1;
             Index2<RightCoord> rightPosition2;
-            Move2(realPosition1, realPosition2, out rightPosition1, out rightPosition2);
+            SwapWithHole(realPosition1, realPosition2, out rightPosition1, out rightPosition2);
             CheckComplete();
             var moveResult = new MoveResult();
             var moveFxProcess = moveResult.Add(new FifteenMovePuzzleFxProcess(rightPosition1, realPosition2));
@@ -140,7 +140,7 @@ namespace GameLogic
             }
         }
 
-        private void Move2(Index2<RealCoord> realPosition1, Index2<RealCoord> realPosition2,
+        private void SwapWithHole(Index2<RealCoord> realPosition1, Index2<RealCoord> realPosition2,
             out Index2<RightCoord> rightPosition1, out Index2<RightCoord> rightPosition2)
         {
             var holeIndex = ArrayHelper.FindIndex(HoleArray, i => CompareHelper.IsEqual(i, realPosition2));
