@@ -34,13 +34,13 @@ namespace GameLogic
             }
             else if (fxProcess is ShiftFxProcess)
             {
-                var fx1 = fxProcess as ShiftFxProcess;
-                foreach (var kvp in fx1.Dictionary)
+                var shiftFxProcess = fxProcess as ShiftFxProcess;
+                foreach (var kvp in shiftFxProcess.Dictionary)
                 {
                     GridManager.Move(kvp.Key, kvp.Value);
                 }
-                GridManager.AdditionalPuzzleSetPosition(fx1.PositionDelta, fx1.AdditionalRealCoord, fx1.AdditionalRightCoord);
-                GridManager.AdditionalPuzzleMoveTo(fx1.AdditionalRealCoord);
+                GridManager.AdditionalPuzzleSetPosition(shiftFxProcess.PositionDelta, shiftFxProcess.AdditionalRealCoord, shiftFxProcess.AdditionalRightCoord);
+                GridManager.AdditionalPuzzleMoveTo(shiftFxProcess.AdditionalRealCoord);
                 SoundManager.Instance.Play(DataBaseLib.SoundType.Puzzle5Drop);
             }
             else
