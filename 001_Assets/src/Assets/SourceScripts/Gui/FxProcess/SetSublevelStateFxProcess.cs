@@ -33,12 +33,12 @@ namespace GameLogic
 		{
 			var episodeIndex = SetInfoHelper.GetEpisodeIndex(SetSublevelStateStateFxProcess.LevelIndex);
 			var sublevelIndex = SetInfoHelper.GetSublevelIndex(SetSublevelStateStateFxProcess.LevelIndex);
-			var n = this.LevelMenuFxController.LevelBoxContainerGui.ContainerList[episodeIndex].LevelBoxGuiArray[sublevelIndex];
-			n.SetStateType(SetSublevelStateStateFxProcess.LevelIndex, SetSublevelStateStateFxProcess.StateType, MoveableProcessType.Process);
+			var levelBoxGui = this.LevelMenuFxController.LevelBoxContainerGui.ContainerList[episodeIndex].LevelBoxGuiArray[sublevelIndex];
+			levelBoxGui.SetStateType(SetSublevelStateStateFxProcess.LevelIndex, SetSublevelStateStateFxProcess.StateType, MoveableProcessType.Process);
 
 			if (SetSublevelStateStateFxProcess.StateType == LevelStateType.Unlocked)
 			{
-				var position = n.GetWorldPosition().Vector3;
+				var position = levelBoxGui.GetWorldPosition().Vector3;
 				position.z -= 1f;
 				this.FxObject = F3DHelper.CreateStarScatter(0, transform: null, position: position);
 				SoundManager.Instance.Play(SoundType.UnlockLevel);

@@ -33,11 +33,11 @@ namespace GameLogic
 		{
 			var episodeIndex = SetInfoHelper.GetEpisodeIndex(this.ShowScoreFxProcess.LevelIndex);
 			var sublevelIndex = SetInfoHelper.GetSublevelIndex(this.ShowScoreFxProcess.LevelIndex);
-			var n = this.LevelMenuFxController.LevelBoxContainerGui.ContainerList[episodeIndex].LevelBoxGuiArray[sublevelIndex];
-			n.SetScore(this.ShowScoreFxProcess.Score);
+			var levelBoxGui = this.LevelMenuFxController.LevelBoxContainerGui.ContainerList[episodeIndex].LevelBoxGuiArray[sublevelIndex];
+			levelBoxGui.SetScore(this.ShowScoreFxProcess.Score);
 
 			{
-				var position = n.GetScorePanelWorldPosition();
+				var position = levelBoxGui.GetScorePanelWorldPosition();
 				position.z -= 1f;
 				this.FxObject = F3DHelper.CreateStarScatter(1, transform: null, position: position);
 				SoundManager.Instance.Play(SoundType.ShowScore);
