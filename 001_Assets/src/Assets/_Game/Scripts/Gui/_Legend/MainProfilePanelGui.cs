@@ -71,15 +71,15 @@ namespace GameLogic
                 p.OnUpdate(elapse);
         }
 
-        public void SetListener(ProfilePanelGui.IListener listener1, IListener listener2)
+        public void SetListener(ProfilePanelGui.IListener profilePanelListener, IListener mainProfilePanelListener)
         {
-            this.OkButton.SetClickAction(listener1.OnProfileOkButtonClick, DataBaseLib.SoundType.Click1);
-            this.CreateButton.SetClickAction(listener2.OnProfileCreateButtonClick, DataBaseLib.SoundType.Click1);
-            this.RemoveButton.SetClickAction(listener1.OnProfileRemoveButtonClick, DataBaseLib.SoundType.Click1);
+            this.OkButton.SetClickAction(profilePanelListener.OnProfileOkButtonClick, DataBaseLib.SoundType.Click1);
+            this.CreateButton.SetClickAction(mainProfilePanelListener.OnProfileCreateButtonClick, DataBaseLib.SoundType.Click1);
+            this.RemoveButton.SetClickAction(profilePanelListener.OnProfileRemoveButtonClick, DataBaseLib.SoundType.Click1);
             foreach (var i in this.ProfileButton.TraverseIndex())
             {
                 var indexLocal = i;
-                this.ProfileButton[indexLocal].SetClickAction(() => listener1.OnProfileProfileButtonClick(indexLocal), DataBaseLib.SoundType.Click1);
+                this.ProfileButton[indexLocal].SetClickAction(() => profilePanelListener.OnProfileProfileButtonClick(indexLocal), DataBaseLib.SoundType.Click1);
             }
         }
 

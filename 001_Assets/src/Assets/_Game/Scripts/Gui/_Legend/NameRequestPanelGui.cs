@@ -44,12 +44,12 @@ namespace GameLogic
             this.ErrorText = new TextGui(this.ErrorFrame.GetChild("ErrorText"));
         }
 
-        public void SetListener(ProfilePanelGui.IListener listener1, IListener listener2)
+        public void SetListener(ProfilePanelGui.IListener profilePanelListener, IListener nameRequestPanelListener)
         {
-            Listener = listener1;
+            Listener = profilePanelListener;
 
-            this.NameOkButton.SetClickAction(() => listener2.OnProfileNameOkButtonClick(NameInputField.Text), DataBaseLib.SoundType.Click1);
-            this.NameCloseButton.SetClickAction(listener2.OnProfileNameCloseButtonClick, DataBaseLib.SoundType.Click1);
+            this.NameOkButton.SetClickAction(() => nameRequestPanelListener.OnProfileNameOkButtonClick(NameInputField.Text), DataBaseLib.SoundType.Click1);
+            this.NameCloseButton.SetClickAction(nameRequestPanelListener.OnProfileNameCloseButtonClick, DataBaseLib.SoundType.Click1);
         }
 
         public void RefreshLocalization()
