@@ -61,10 +61,10 @@ namespace GameLogic
 
         public string Generate(Random random, int lenght)
         {
-            var quality = random.Next(2, 4);
+            var syllableCount = random.Next(2, 4);
 
             var name = string.Empty;
-            foreach (var i in Enumerable.Range(0, quality))
+            foreach (var i in Enumerable.Range(0, syllableCount))
             {
                 var consonant = Helper.GetRandom(ConsonantList, random);
                 if (i == 0) consonant = consonant.Substring(0, 1).ToUpper() + consonant.Substring(1, consonant.Length - 1);
@@ -72,11 +72,11 @@ namespace GameLogic
                 var vowel = Helper.GetRandom(VowelList, random);
 
                 var end = random.Next(0, 5);
-                var end2 = string.Empty;
+                var ending = string.Empty;
                 if (end == 0)
-                    end2 = Helper.GetRandom(ConsonantList, random);
+                    ending = Helper.GetRandom(ConsonantList, random);
 
-                name = name + consonant + vowel + end2;
+                name = name + consonant + vowel + ending;
             }
 
             var suffix = random.Next(0, 5);
