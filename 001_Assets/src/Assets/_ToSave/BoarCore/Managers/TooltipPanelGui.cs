@@ -81,24 +81,24 @@ namespace GameLogic
 			var virtualPosition = LinearSpaceHelper.RealToVirtualMap.Map(Position);
 			var pos = new XVector2<VirtualScreenSpace>(LinearSpaceHelper.VirtualScreenSpace.Width / 2,
 				virtualPosition.Y + Height / 2);
-			var rightBottom = pos - size / 2;
-			var leftUp = pos + size / 2;
+			var leftBottom = pos - size / 2;
+			var rightTop = pos + size / 2;
 
-			if (rightBottom.X > virtualPosition.X)
+			if (leftBottom.X > virtualPosition.X)
 			{
-				var delta = rightBottom.X - virtualPosition.X;
+				var delta = leftBottom.X - virtualPosition.X;
 				pos += new XVectorDelta2<VirtualScreenSpace>(-delta, 0);
 			}
 
-			if (leftUp.X < virtualPosition.X)
+			if (rightTop.X < virtualPosition.X)
 			{
-				var delta = leftUp.X - virtualPosition.X;
+				var delta = rightTop.X - virtualPosition.X;
 				pos += new XVectorDelta2<VirtualScreenSpace>(-delta, 0);
 			}
 
-			if (leftUp.Y > LinearSpaceHelper.VirtualScreenSpace.Height - OffsetY)
+			if (rightTop.Y > LinearSpaceHelper.VirtualScreenSpace.Height - OffsetY)
 			{
-				var delta = leftUp.Y - (LinearSpaceHelper.VirtualScreenSpace.Height - OffsetY);
+				var delta = rightTop.Y - (LinearSpaceHelper.VirtualScreenSpace.Height - OffsetY);
 				pos += new XVectorDelta2<VirtualScreenSpace>(0, -delta);
 			}
 
