@@ -31,8 +31,8 @@ namespace GameLogic
         
         public static StoreTopRightPanelGui Find(IStateMachineShowTooltipPanel stateMachine)
         {
-            GameObject prefab = RenderHelper.Find("StoreTopRightPanelGui");
-            return new StoreTopRightPanelGui(stateMachine, prefab);
+            GameObject gameObject = RenderHelper.Find("StoreTopRightPanelGui");
+            return new StoreTopRightPanelGui(stateMachine, gameObject);
         }
 
         public void SetListener(IListener listener)
