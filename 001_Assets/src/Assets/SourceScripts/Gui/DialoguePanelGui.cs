@@ -61,9 +61,9 @@ namespace GameLogic
 		public static DialoguePanelGui Create(IStateMachineShowTooltipPanel stateMachine, GameObject canvas)
 		{
 			var gameObject = RenderHelper.CreateGameObject(Packages.DialoguePanelPref.Path);
-			var legendPanel = new DialoguePanelGui(stateMachine, gameObject);
-			legendPanel.SetParent(canvas);
-			return legendPanel;
+			var dialoguePanelGui = new DialoguePanelGui(stateMachine, gameObject);
+			dialoguePanelGui.SetParent(canvas);
+			return dialoguePanelGui;
 		}
 
 		public override void OnUpdate(float elpase)
