@@ -32,7 +32,7 @@ namespace GameLogic
                 Array.Set(rightCoord, rightCoord.ToOtherIndex<RealCoord>());
             }
 
-            var holeCount = PuzzleStartSettings.Hole;
+            var holeCount = PuzzleStartSettings.HoleCount;
             HoleArray = new Array1<HoleSetInfo, Index2<RealCoord>>(new HoleSetInfo(holeCount));
             foreach (var holeIndex in HoleArray.TraverseIndex())
             {

@@ -5,13 +5,13 @@ namespace GameLogic
 {
     public class Puzzle4PuzzleStartSettings : PuzzleStartSettings
     {
-        public readonly int Hole;
+        public readonly int HoleCount;
         public readonly int Iteration;
 
         public Puzzle4PuzzleStartSettings(int holeCount, int iteration, int row, int column, Index2<LevelSet> levelIndex) : base(row, column,
             PuzzleType.Puzzle4Fiftteen, levelIndex)
         {
-            Hole = holeCount;
+            HoleCount = holeCount;
             Iteration = iteration;
         }
     }
