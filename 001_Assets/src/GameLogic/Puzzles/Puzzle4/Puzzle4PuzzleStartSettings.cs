@@ -5,14 +5,14 @@ namespace GameLogic
 {
     public class Puzzle4PuzzleStartSettings : PuzzleStartSettings
     {
-        public readonly int Hole;
+        public readonly int HoleCount;
         public readonly int Iteration;
 
-        public Puzzle4PuzzleStartSettings(int holeCount, int speed, int row, int column, Index2<LevelSet> levelIndex) : base(row, column,
+        public Puzzle4PuzzleStartSettings(int holeCount, int iteration, int row, int column, Index2<LevelSet> levelIndex) : base(row, column,
             PuzzleType.Puzzle4Fiftteen, levelIndex)
         {
-            Hole = holeCount;
-            Iteration = speed;
+            HoleCount = holeCount;
+            Iteration = iteration;
         }
     }
 }
