@@ -102,7 +102,7 @@ namespace GameLogic
                                                         Index2<LevelSet> levelIndex) where T : SetInfo2<T>
         {
             var puzzleTileRender = new PuzzleTileRender(PuzzleGameObject, default(Index2<RightCoord>), levelIndex, PuzzleTileRender.PrefabType.Simple, materialType, AssetBundleManager);
-            puzzleTileRender.SetCurrentPosition(setInfo.GetCenterBackgrounPositionLocal(0));
+            puzzleTileRender.SetCurrentPosition(setInfo.GetCenterBackgroundPositionLocal(0));
             puzzleTileRender.SetCurrentScale(setInfo.GetCenterBackgroundScaleLocal());
             puzzleTileRender.SetMaterialScale(RenderHelper.FloatToScale(1), Vector2.zero);
             return puzzleTileRender;

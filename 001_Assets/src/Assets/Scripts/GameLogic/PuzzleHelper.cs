@@ -35,7 +35,7 @@ namespace GameLogic
             return new Index2<T>(row, column);
         }
 
-        public static Vector3 GetCenterBackgrounPositionLocal<T>(this SetInfo2<T> setInfo, float z) where T : SetInfo2<T>
+        public static Vector3 GetCenterBackgroundPositionLocal<T>(this SetInfo2<T> setInfo, float z) where T : SetInfo2<T>
         {
             return new Vector3(GetXLocal((setInfo.ColumnCount - 1) / 2f), GetYLocal((setInfo.RowCount - 1) / 2f));
         }
