@@ -41,14 +41,14 @@ namespace GameLogic
         {
             if (PlatformHelper.IsAndroid())
             {
-                LoadAllSplashScreenFormResources();
+                LoadAllSplashScreenFromResources();
                 return;
             }
 
             LoadAllSplashScreenFromStreamingAssets();
         }
 
-        private void LoadAllSplashScreenFormResources()
+        private void LoadAllSplashScreenFromResources()
         {
             SplashScreenList.Add(
                 RenderHelper.LoadTexture(
@@ -67,7 +67,7 @@ namespace GameLogic
 
                 if (StateMachineData.StreamingAssetsLoader.Exists(name))
                 {
-                    var texture = LoadTextreFromFile(
+                    var texture = LoadTextureFromFile(
                         StateMachineData.StreamingAssetsLoader,
                         name);
 
@@ -76,7 +76,7 @@ namespace GameLogic
             }
         }
 
-        public static Texture2D LoadTextreFromFile(
+        public static Texture2D LoadTextureFromFile(
             IResourceLoader resourceLoader, string path)
         {
             byte[] data = resourceLoader.ReadAllBytes(path);
@@ -88,7 +88,7 @@ namespace GameLogic
         public static Sprite LoadSpriteFromFile(
             IResourceLoader resourceLoader, string path)
         {
-            var texture = LoadTextreFromFile(resourceLoader, path);
+            var texture = LoadTextureFromFile(resourceLoader, path);
             var sprite = Sprite.Create(
                 texture, 
                 new Rect(0, 0, texture.width, texture.height), 
