@@ -114,7 +114,7 @@ namespace GameLogic
 			Execute(LoadAssets());
 		}
 
-		private string AssetBandlesPath(string file)
+		private string AssetBundlesPath(string file)
 		{
 			return string.Format("{0}/{1}{2}", Application.streamingAssetsPath, "bundles/", file);
 		}
@@ -127,73 +127,73 @@ namespace GameLogic
 				string languageId = pair.Key;
 				string bundleName = pair.Value;
 
-				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBandlesPath(bundleName));
+				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBundlesPath(bundleName));
 				yield return abmOperation;
 				AssetBundleLocalizedDictionary[AssetType.LocalizationFlag].Add(languageId, abmOperation.GetResult());
 			}
 
 			{
-				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBandlesPath(ApplicationConfig.AssetParam[AssetType.Atlas]));
+				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBundlesPath(ApplicationConfig.AssetParam[AssetType.Atlas]));
 				yield return abmOperation;
 				AssetBundleDictionary.Add(AssetType.Atlas, abmOperation.GetResult());
 			}
 
 			{
-				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBandlesPath(ApplicationConfig.AssetParam[AssetType.BlueBackground]));
+				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBundlesPath(ApplicationConfig.AssetParam[AssetType.BlueBackground]));
 				yield return abmOperation;
 				AssetBundleDictionary.Add(AssetType.BlueBackground, abmOperation.GetResult());
 			}
 
 			{
-				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBandlesPath(ApplicationConfig.AssetParam[AssetType.StoreItem]));
+				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBundlesPath(ApplicationConfig.AssetParam[AssetType.StoreItem]));
 				yield return abmOperation;
 				AssetBundleDictionary.Add(AssetType.StoreItem, abmOperation.GetResult());
 			}
 
 			{
-				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBandlesPath(ApplicationConfig.AssetParam[AssetType.PuzzleTextures]));
+				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBundlesPath(ApplicationConfig.AssetParam[AssetType.PuzzleTextures]));
 				yield return abmOperation;
 				AssetBundleDictionary.Add(AssetType.PuzzleTextures, abmOperation.GetResult());
 			}
 
 			{
-				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBandlesPath(ApplicationConfig.AssetParam[AssetType.PuzzleBackgroundsSmall]));
+				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBundlesPath(ApplicationConfig.AssetParam[AssetType.PuzzleBackgroundsSmall]));
 				yield return abmOperation;
 				AssetBundleDictionary.Add(AssetType.PuzzleBackgroundsSmall, abmOperation.GetResult());
 			}
 
 			{
-				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBandlesPath(ApplicationConfig.AssetParam[AssetType.PuzzleBackgroundsOrig]));
+				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBundlesPath(ApplicationConfig.AssetParam[AssetType.PuzzleBackgroundsOrig]));
 				yield return abmOperation;
 				AssetBundleDictionary.Add(AssetType.PuzzleBackgroundsOrig, abmOperation.GetResult());
 			}
 
 			{
-				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBandlesPath(ApplicationConfig.AssetParam[AssetType.Logo]));
+				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBundlesPath(ApplicationConfig.AssetParam[AssetType.Logo]));
 				yield return abmOperation;
 				AssetBundleDictionary.Add(AssetType.Logo, abmOperation.GetResult());
 			}
 
 			{
-				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBandlesPath(ApplicationConfig.AssetParam[AssetType.Music]));
+				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBundlesPath(ApplicationConfig.AssetParam[AssetType.Music]));
 				yield return abmOperation;
 				AssetBundleDictionary.Add(AssetType.Music, abmOperation.GetResult());
 			}
 
 			{
-				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBandlesPath(ApplicationConfig.AssetParam[AssetType.BackgroundsAssets]));
+				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBundlesPath(ApplicationConfig.AssetParam[AssetType.BackgroundsAssets]));
 				yield return abmOperation;
 				AssetBundleDictionary.Add(AssetType.BackgroundsAssets, abmOperation.GetResult());
 			}
 
 			{
-				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBandlesPath(ApplicationConfig.AssetParam[AssetType.BackgroundsScene]));
+				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBundlesPath(ApplicationConfig.AssetParam[AssetType.BackgroundsScene]));
 				yield return abmOperation;
 				AssetBundleDictionary.Add(AssetType.BackgroundsScene, abmOperation.GetResult());
 			}
 
 			{
-				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBandlesPath(ApplicationConfig.AssetParam[AssetType.Database]));
+				LoadAsyncFromFileAbmOperation abmOperation = new LoadAsyncFromFileAbmOperation(AssetBundlesPath(ApplicationConfig.AssetParam[AssetType.Database]));
 				yield return abmOperation;
 				AssetBundleDictionary.Add(AssetType.Database, abmOperation.GetResult());
 			}
