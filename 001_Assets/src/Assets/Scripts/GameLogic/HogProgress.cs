@@ -404,7 +404,7 @@ namespace GameLogic {
 
         private bool AddItem(ItemTemplateCollection itemTemplateCollection, Dictionary<ItemTemplate, List<ItemProgress>> dict, ItemColorInfoGenerator itemColorInfoGenerator, bool bananaMode, bool splitCrossMode, ItemDatabase itemDatabase)
         {
-            var itemProgreeList = new List<ItemProgress>();
+            var itemProgressList = new List<ItemProgress>();
 
             var maybeItemTemplate = GetNextMainItem(bananaMode, splitCrossMode, itemTemplateCollection, itemDatabase);
             if (maybeItemTemplate.IsNothing) {
@@ -412,9 +412,9 @@ namespace GameLogic {
             }
             var itemTemplate = maybeItemTemplate.Value;
 
-            dict[itemTemplate] = itemProgreeList;
+            dict[itemTemplate] = itemProgressList;
 
-            this.GenerateMainObject(itemTemplate, itemProgreeList, itemColorInfoGenerator);
+            this.GenerateMainObject(itemTemplate, itemProgressList, itemColorInfoGenerator);
             if (this.StartSettings.ActionHogMode == ActionHogMode.AddWaste || this.StartSettings.ActionHogMode == ActionHogMode.RemoveWaste) {
 
                 var visible = false;
@@ -430,7 +430,7 @@ namespace GameLogic {
                 if (this.StartSettings.ActionHogMode == ActionHogMode.RemoveWaste) {
                     visible = true;
                     showAfterPick = false;
-                    hideAfterItemPicked = itemProgreeList;
+                    hideAfterItemPicked = itemProgressList;
                 }
 
                 this.GenerateWasteObject(itemTemplateCollection, itemColorInfoGenerator, hideAfterItemPicked, visible, showAfterPick, this.StartSettings.ActionHogModeWasteCount);
@@ -595,7 +595,7 @@ namespace GameLogic {
 
             this.RestrictionTimer = 0;
 
-            var index = this.GetRestictionToChange().GetRandom(Random);
+            var index = this.GetRestrictionToChange().GetRandom(Random);
             var oldItemId = this.RestrictionArray[index].ItemTemplate;
 
             var newItemId = this.GetNewRestrictionItemId();
@@ -624,16 +624,16 @@ namespace GameLogic {
             return moveResult;
         }
 
-        private List<Index1<RestrictionSet>> GetRestictionToChange() {
+        private List<Index1<RestrictionSet>> GetRestrictionToChange() {
             return this.RestrictionArray.TraverseIndex().Where(i => !SelectedItemList.Any(o => o.ItemInfo.ItemTemplate == this.RestrictionArray[i].ItemTemplate)).ToList();
         }
 
         private Maybe<ItemTemplate> GetNewRestrictionItemId() {
-            var imposibleItemIdList = Helper.ToHashSet(this.RestrictionArray.Select(r => r.ItemTemplate));
+            var impossibleItemIdList = Helper.ToHashSet(this.RestrictionArray.Select(r => r.ItemTemplate));
             var itemIdList = ItemProgressList
                 .TraverceBack()
                 .Select(itemProgress => new {itemProgress, itemId = itemProgress.ItemInfo.ItemTemplate})
-                .Where(a => this.IsPickableMain(a.itemProgress) && !imposibleItemIdList.Contains(a.itemId))
+                .Where(a => this.IsPickableMain(a.itemProgress) && !impossibleItemIdList.Contains(a.itemId))
                 .Select(a => a.itemId)
                 .GetUnique()
                 .GetFirst(10).ToList();
@@ -804,7 +804,7 @@ namespace GameLogic {
                 this.SelectRestricted(moveResult, itemProgress);
             } else {
                 if (this.IsStackable(SelectedItemList, itemProgress)) {
-                    this.SelectAlse(moveResult, itemProgress);
+                    this.SelectAlso(moveResult, itemProgress);
                 } else {
                     this.Select(moveResult, itemProgress);
                 }
@@ -840,7 +840,7 @@ namespace GameLogic {
             Debug.Log("Select same");
         }
 
-        private void SelectAlse(MoveResult moveResult, ItemProgress itemProgress) {
+        private void SelectAlso(MoveResult moveResult, ItemProgress itemProgress) {
             this.SelectedItemList.Add(itemProgress);
             moveResult.Add(new SelectHogFxProcess(itemProgress, true));
             Debug.Log("Select also");
@@ -1042,12 +1042,12 @@ namespace GameLogic {
                     }
 
                     var angle = (float)(2 * Mathf.PI * this.Random.NextDouble());
-                    var normilized = new Vector3(Mathf.Cos(angle), Mathf.Sin(angle));
+                    var normalized = new Vector3(Mathf.Cos(angle), Mathf.Sin(angle));
                     if (length > 0.01f) {
-                        normilized = vec / length;
+                        normalized = vec / length;
                     }
 
-                    var newPosition = pickedItem.Position + normilized * 250;
+                    var newPosition = pickedItem.Position + normalized * 250;
                     shift += (newPosition - position);
                     attracted = true;
                 }
