@@ -373,7 +373,7 @@ namespace GameLogic {
             var itemInfo = new ItemInfo(starItemTemplate, paramValueVariant,
                 ParamValueVariant.SinglePosition1, ParamValueVariant.SinglePosition1, ParamValueVariant.SinglePosition1,
                 ParamValueVariant.SinglePosition1, itemColorInfoGenerator.Get(ParamValueVariant.SinglePosition1), false);
-            var result = new ItemProgress(itemInfo, ItemType.Star, snakePosition, this) {
+            return new ItemProgress(itemInfo, ItemType.Star, snakePosition, this) {
                 Position = HogHelper.GetRandomPosition(Random, StartSettings.PositionHogMode, StartSettings.RestrictionHogMode, paramValueVariant, snakePosition, CurrentFigure),
                 Scale = (GetItemScale() * 2f / 3).FloatToScale(),
                 Rotation = GetRandomRotation(Random, StartSettings.RotationHogMode),
@@ -382,7 +382,6 @@ namespace GameLogic {
                 Snake = StartSettings.DragHogMode == DragHogMode.Snake,
                 SnakeIndex = snakeIndex,
             };
-            return result;
         }
 
         private Maybe<ItemTemplate> GetNextMainItem(bool bananaMode, bool splitCrossMode, ItemTemplateCollection itemTemplateCollection, ItemDatabase itemDatabase)
@@ -1111,8 +1110,7 @@ namespace GameLogic {
 
         public bool IsLose() {
             var timeLeft = GetTimeLeft();
-            var ret = timeLeft < 0 && this.GameplayMode == GameplayMode.Expert;
-            return ret;
+            return timeLeft < 0 && this.GameplayMode == GameplayMode.Expert;
         }
 
         public bool IsGameplayCompleted() {

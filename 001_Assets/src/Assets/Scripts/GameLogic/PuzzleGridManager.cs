@@ -71,9 +71,8 @@ namespace GameLogic
             Vector3 origin = new Vector3(ray.origin.x, ray.origin.y, 0);
             
             var backVector4 = new Vector4(origin.x, origin.y, origin.z, 1);
-            var origin2 = WorldToLocalMatrix * backVector4;
 
-            return origin2;
+            return WorldToLocalMatrix * backVector4;
         }
 
         public Vector3 GetMousePosition2(Camera camera, float z)

@@ -89,13 +89,11 @@ namespace GameLogic
             IResourceLoader resourceLoader, string path)
         {
             var texture = LoadTextureFromFile(resourceLoader, path);
-            var sprite = Sprite.Create(
+            return Sprite.Create(
                 texture, 
                 new Rect(0, 0, texture.width, texture.height), 
                 new Vector2(0.5f, 0.5f), 
                 100.0f);
-
-            return sprite;
         }
 
         private string SplashScreenName(int index)

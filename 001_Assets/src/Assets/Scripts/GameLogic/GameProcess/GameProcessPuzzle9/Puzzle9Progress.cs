@@ -67,8 +67,8 @@ namespace GameLogic
             Array.Swap(coord1, coord2);
             CheckComplete();
             MoveResult moveResult = new MoveResult();
-            var swap = moveResult.Add(new SwapPuzzleFxProcess(coord1, coord2, Array[coord1], Array[coord2]));
-            var delay = moveResult.Add(new TimeoutFxProcess(0.333f, FxProcess.GroupType.PuzzleSimple));
+            moveResult.Add(new SwapPuzzleFxProcess(coord1, coord2, Array[coord1], Array[coord2]));
+            moveResult.Add(new TimeoutFxProcess(0.333f, FxProcess.GroupType.PuzzleSimple));
             return moveResult;
         }
 
