@@ -357,7 +357,7 @@ namespace GameLogic {
 
         private void GenerateStar(ItemTemplate starItemTemplate, ItemColorInfoGenerator itemColorInfoGenerator) {
             var oldCount = ItemProgressList.Count;
-            foreach (var i in Helper.Traverse(30)) {
+            foreach (var i in Helper.Traverse(GameplayHelper.StarCount)) {
                 var itemProgress = GetStarItemProgress(starItemTemplate, itemColorInfoGenerator);
 
                 var position = oldCount - i * 3 - 1;
@@ -553,7 +553,7 @@ namespace GameLogic {
 
         public bool CheckBubbleTimer() {
             return BubbleTimerEnable &&
-                this.BubbleTimer >= 8f &&
+                this.BubbleTimer >= GameplayHelper.BubbleTimer &&
                 this.State == StateType.Gameplay;
         }
 
@@ -865,7 +865,7 @@ namespace GameLogic {
             var bonus = GetScoreOnPick(bonusLevel);
 
             this.Score += bonus;
-            int timeBonus = this.StartSettings.BonusHogMode == BonusHogMode.TimeBonus && this.GameplayMode == GameplayMode.Expert ? 5 : 0;
+            int timeBonus = this.StartSettings.BonusHogMode == BonusHogMode.TimeBonus && this.GameplayMode == GameplayMode.Expert ? GameplayHelper.BonusTimer : 0;
             this.MatchTimeLeft += timeBonus;
 
             foreach (var selectedItem in this.SelectedItemList) {
@@ -918,7 +918,7 @@ namespace GameLogic {
         }
 
         private int GetScoreOnPick(int bonusLevel) {
-            return bonusLevel * 100;
+            return bonusLevel * GameplayHelper.ScoreByItem;
         }
 
         private void CheckWasteItem(MoveResult moveResult) {
@@ -1036,7 +1036,7 @@ namespace GameLogic {
                     vec.z = 0;
 
                     var length = vec.magnitude;
-                    if (!(length < 250)) {
+                    if (!(length < GameplayHelper.HintShiftDistance)) {
                         continue;
                     }
 
@@ -1046,15 +1046,15 @@ namespace GameLogic {
                         normalized = vec / length;
                     }
 
-                    var newPosition = pickedItem.Position + normalized * 250;
+                    var newPosition = pickedItem.Position + normalized * GameplayHelper.HintShiftDistance;
                     shift += (newPosition - position);
                     attracted = true;
                 }
 
                 if (attracted) {
                     var xVector3 = HogHelper.GetItemPosition(position + shift, item.Layer);
-                    xVector3.X = Mathf.Clamp(xVector3.X, -1150f, HogHelper.GetHogRight(this.StartSettings.RestrictionHogMode));
-                    xVector3.Y = Mathf.Clamp(xVector3.Y, -500f, 550);
+                    xVector3.X = Mathf.Clamp(xVector3.X, HogHelper.HogLeft, HogHelper.GetHogRight(this.StartSettings.RestrictionHogMode));
+                    xVector3.Y = Mathf.Clamp(xVector3.Y, HogHelper.HogBottom, HogHelper.HogTop);
                     xVector3.Z = position.z;
                     pairs.Add(item, xVector3.Vector3);
                     item.Position = xVector3.Vector3;
@@ -1123,8 +1123,8 @@ namespace GameLogic {
             if (this.IsWin()) {
                 ScoreInfo scoreInfo = new ScoreInfo {
                     ItemBonus = Score,
-                    HintBonus = HintProgress.Count * 500,
-                    TimeBonus = GameplayMode == GameplayMode.Expert ? (int)MatchTimeLeft * 10 : 0,
+                    HintBonus = HintProgress.Count * GameplayHelper.ScoreByHint,
+                    TimeBonus = GameplayMode == GameplayMode.Expert ? (int)MatchTimeLeft * GameplayHelper.ScoreByTime : 0,
                 };
                 this.Score = scoreInfo.Total;
                 this.AnalyticsLevelHintUsed();
@@ -1193,7 +1193,7 @@ namespace GameLogic {
         }
 
         public MoveResult SpawnBubble(ItemProgress dragableItem) {
-            if (this.BubbleTimer < 8f) {
+            if (this.BubbleTimer < GameplayHelper.BubbleTimer) {
                 throw new System.Exception("BubbleTimer < GameplayHelper.BubbleTimer");
             }
 
@@ -1202,9 +1202,9 @@ namespace GameLogic {
             var bubbleSpawnMoveResult = new MoveResult();
             var bubbleCount = this.ItemProgressList.Count(i => i.Bubble && !i.Picked);
 
-            if (5 > bubbleCount) {
+            if (GameplayHelper.BubbleCount > bubbleCount) {
                 var list = this.ItemProgressList.TraverceBack().Where(this.CanBeBubbled).Where(i => i != dragableItem).Take(10).ToList();
-                foreach (var _ in Helper.Zip(Helper.Traverse(5 - bubbleCount), Helper.Traverse(2))) {
+                foreach (var _ in Helper.Zip(Helper.Traverse(GameplayHelper.BubbleCount - bubbleCount), Helper.Traverse(GameplayHelper.MaxBubbleSpawn))) {
                     if (list.Any()) {
                         var itemProgress = list.PeekRandom(this.Random);
                         itemProgress.Bubble = true;
@@ -1248,8 +1248,8 @@ namespace GameLogic {
 
         public void BurstBubble(MoveResult moveResult, ItemProgress itemProgress, Vector3 position) {
             itemProgress.Bubble = false;
-            Helper.LimitDownUp(ref position.x, -1150f, HogHelper.GetHogRight(this.StartSettings.RestrictionHogMode));
-            Helper.LimitDownUp(ref position.y, -500f, 550f);
+            Helper.LimitDownUp(ref position.x, HogHelper.HogLeft, HogHelper.GetHogRight(this.StartSettings.RestrictionHogMode));
+            Helper.LimitDownUp(ref position.y, HogHelper.HogBottom, HogHelper.HogTop);
             itemProgress.Position = position;
             moveResult.Add(new BurstBubbleFxProcess(itemProgress, HogHelper.GetItemPosition(position, itemProgress.Layer)));
         }
