@@ -3,7 +3,7 @@ namespace GameLogic
     public class EpisodeSet: SetInfo1<EpisodeSet>
     {
         public EpisodeSet()
-            : base(20, 1)
+            : base(GameplayHelper.EpisodeCount, 1)
         {
         }
     }

@@ -3,7 +3,7 @@ namespace GameLogic
     public class SublevelSet: SetInfo1<SublevelSet>
     {
         public SublevelSet()
-            : base(8, 1)
+            : base(GameplayHelper.SublevelCount, 1)
         {
         }
     }

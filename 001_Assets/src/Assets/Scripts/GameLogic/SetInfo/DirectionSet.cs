@@ -5,7 +5,7 @@ namespace GameLogic
     public class DirectionSet: SetInfo1<DirectionSet>
     {
         public DirectionSet()
-            : base(4, 0)
+            : base(GameplayHelper.DirectionCount, 0)
         {
         }
     }

@@ -3,7 +3,7 @@ namespace GameLogic
     public class FakeProfileSet: SetInfo1<FakeProfileSet>
     {
         public FakeProfileSet()
-            : base(5, 0)
+            : base(GameplayHelper.FakeProfileCount, 0)
         {
         }
     }

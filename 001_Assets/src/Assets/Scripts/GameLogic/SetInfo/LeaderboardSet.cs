@@ -3,7 +3,7 @@ namespace GameLogic
     public class LeaderboardSet: SetInfo1<LeaderboardSet>
     {
         public LeaderboardSet()
-            : base(6, 1)
+            : base(GameplayHelper.LeaderboardSlotCount, 1)
         {
         }
     }

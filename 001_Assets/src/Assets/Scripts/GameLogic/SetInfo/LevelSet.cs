@@ -3,7 +3,7 @@ namespace GameLogic
     public class LevelSet: SetInfo2<LevelSet>, IProjectorSetInfo2<LevelSet, EpisodeSet, SublevelSet>
     {
         public LevelSet()
-            : base(20, 8, 1, 1)
+            : base(GameplayHelper.EpisodeCount, GameplayHelper.SublevelCount, 1, 1)
         {
             Projector1 = new Projector1<LevelSet, EpisodeSet>(new EpisodeSet());
             Projector2 = new Projector2<LevelSet, SublevelSet>(new SublevelSet());

@@ -3,7 +3,7 @@ namespace GameLogic
     public class RestrictionSet: SetInfo1<RestrictionSet>
     {
         public RestrictionSet()
-            : base(5, 1)
+            : base(GameplayHelper.RestrictionCount, 1)
         {
         }
     }

@@ -3,7 +3,7 @@ namespace GameLogic
     public class StoreSlotSet: SetInfo1<StoreSlotSet>
     {
         public StoreSlotSet()
-            : base(5, 1)
+            : base(GameplayHelper.StoreSlotCount, 1)
         {
         }
     }
