@@ -186,7 +186,7 @@ namespace GameLogic
 
             if (puzzle6TileRender != null)
             {
-                GridManager.ShowSelection(puzzle6TileRender, 1);
+                GridManager.ShowSelection(puzzle6TileRender, PuzzleHelper.LayerTileSelection);
 
                 if (Input.GetMouseButtonDown(0))
                 {

@@ -22,7 +22,7 @@ namespace GameLogic
         public void Init(Index2<RealCoord> currentCoord)
         {
             CurrentCoord = currentCoord;
-            SetCurrentPosition(currentCoord.GetPositionLocal(0.5f));
+            SetCurrentPosition(currentCoord.GetPositionLocal(PuzzleHelper.LayerTile));
         }
 
         public void MoveTo(Index2<RealCoord> fromTileCoord, Index2<RealCoord> toTileCoord, float moveZ)
@@ -47,7 +47,7 @@ namespace GameLogic
 
             if (MoveAnimator.Finished)
             {
-                SetCurrentPosition(CurrentCoord.GetPositionLocal(0.5f));
+                SetCurrentPosition(CurrentCoord.GetPositionLocal(PuzzleHelper.LayerTile));
             }
         }
     }

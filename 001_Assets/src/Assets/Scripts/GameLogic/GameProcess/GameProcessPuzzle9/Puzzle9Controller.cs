@@ -57,7 +57,7 @@ namespace GameLogic
                 {
                     Drag = true;
                     SelectedRealCoord = puzzleTileUnderCursor.RealCoord;
-                    GridManager.ShowSelection(GridManager.PuzzleTile.Get(maybeIndex.Value), 1f);
+                    GridManager.ShowSelection(GridManager.PuzzleTile.Get(maybeIndex.Value), PuzzleHelper.LayerTileSelection);
                 }
 
                 if (Drag && Input.GetMouseButton(0))

@@ -21,7 +21,7 @@ namespace GameLogic
         {
             SetInfoRealCoord = setInfoRealCoord;
             RealCoord = realCoord;
-            Position.Set(realCoord.GetPositionLocal(3f));
+            Position.Set(realCoord.GetPositionLocal(PuzzleHelper.LayerTileMirror));
         }
 
         public void MoveTo(Index2<RealCoord> realCoord, bool first)
@@ -36,7 +36,7 @@ namespace GameLogic
                 Position.Set(Position.Current + new Vector3(0f, 0f, -1f));
             }
 
-            Position.MoveWithConstTime(realCoord.GetPositionLocal(3f),
+            Position.MoveWithConstTime(realCoord.GetPositionLocal(PuzzleHelper.LayerTileMirror),
                 3f, Utils.Helper.Slow, MoveableProcessType.Process);
         }
 
