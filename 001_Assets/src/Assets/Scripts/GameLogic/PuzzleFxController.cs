@@ -99,9 +99,9 @@ namespace GameLogic
 
         public IFxObject Fireworks(int type)
         {
-            var up = new Vector3((float)Random.NextDouble().Interpolate(-3, 3),
+            var position = new Vector3((float)Random.NextDouble().Interpolate(-3, 3),
                                  (float)Random.NextDouble().Interpolate(-2, 2), -2);
-            return F3DHelper.CreateFireworks(type, GridManager.GetCenterGameObject(), up);
+            return F3DHelper.CreateFireworks(type, GridManager.GetCenterGameObject(), position);
         }
 
         public void Init()

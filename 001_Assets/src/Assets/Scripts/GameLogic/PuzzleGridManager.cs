@@ -14,7 +14,7 @@ namespace GameLogic
         private Matrix4x4 WorldToLocalMatrix;
 
         public abstract IEnumerable<TPuzzleTileRender> TraversePuzzleTile();
-        public abstract void OnUpdate(float a);
+        public abstract void OnUpdate(float elapse);
         public abstract void Init();
 
         protected PuzzleGridManager(TPuzzleProgress puzzleProgress, AssetBundleManager assetBundleManager)

@@ -39,11 +39,11 @@ namespace GameLogic
         {
             RightCoord = rightCoord;
 
-            var rowCount = SetInfoRealCoord.ColumnCount;
-            var columnCount = SetInfoRealCoord.RowCount;
+            var columnCount = SetInfoRealCoord.ColumnCount;
+            var rowCount = SetInfoRealCoord.RowCount;
 
-            SetMaterialScale(new Vector2(1.0f / rowCount, 1.0f / columnCount)
-                , new Vector2(1.0f / rowCount * RightCoord.Value2, 1.0f / columnCount * (columnCount - 1 - RightCoord.Value1)));
+            SetMaterialScale(new Vector2(1.0f / columnCount, 1.0f / rowCount)
+                , new Vector2(1.0f / columnCount * RightCoord.Value2, 1.0f / rowCount * (rowCount - 1 - RightCoord.Value1)));
         }
 
         public void SetPosition(Index2<RealCoord> realCoord, Vector3 positionDelta)

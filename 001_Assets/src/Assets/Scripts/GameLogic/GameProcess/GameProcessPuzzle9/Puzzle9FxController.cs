@@ -36,9 +36,9 @@ namespace GameLogic
             }
             else if (fxProcess is SkipMovePuzzleFxProcess)
             {
-                var swap = fxProcess as SkipMovePuzzleFxProcess;
-                var puzzleTile = GridManager.GetPuzzleTile(swap.RightTileCoord);
-                puzzleTile.MoveTo(swap.RealTileCoord, true);
+                var skipMove = fxProcess as SkipMovePuzzleFxProcess;
+                var puzzleTile = GridManager.GetPuzzleTile(skipMove.RightTileCoord);
+                puzzleTile.MoveTo(skipMove.RealTileCoord, true);
             }
             else
             {

@@ -200,10 +200,10 @@ namespace GameLogic
             newRealCoord = newRealCoord.Plus(shift);
             newRealCoord = SetInfoReal.Mod(newRealCoord);
 
-            var Var = projectorVar.GetProj(newRealCoord);
-            Var = Var.Plus(period);
+            var projVar = projectorVar.GetProj(newRealCoord);
+            projVar = projVar.Plus(period);
 
-            projectorVar.SetProj(ref newRealCoord, Var);
+            projectorVar.SetProj(ref newRealCoord, projVar);
             realCoord = newRealCoord;
         }
 
