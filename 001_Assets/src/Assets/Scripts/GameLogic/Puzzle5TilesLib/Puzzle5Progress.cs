@@ -14,14 +14,14 @@ namespace GameLogic
         public readonly Array2<RightCoord, Puzzle5TileRender> PuzzleTile;
         public readonly Puzzle5TileRender AdditionalPuzzleTile;
         private readonly PuzzleTileSelection PuzzleTileSelection;
-        private readonly PuzzleTileRender PuzzleBackgrounRender;
+        private readonly PuzzleTileRender PuzzleBackgroundRender;
 
         public Puzzle5GridManager(Puzzle5Progress puzzle5Progress, AssetBundleManager assetBundleManager)
             : base(puzzle5Progress, assetBundleManager)
         {
             PuzzleTile = new Array2<RightCoord, Puzzle5TileRender>(PuzzleProgress.SetInfoRight);
-            PuzzleBackgrounRender = CreateBackground(PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Blue, puzzle5Progress.PuzzleStartSettings.LevelIndex);
-            PuzzleBackgrounRender.SetColliderEnabled(false);
+            PuzzleBackgroundRender = CreateBackground(PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Blue, puzzle5Progress.PuzzleStartSettings.LevelIndex);
+            PuzzleBackgroundRender.SetColliderEnabled(false);
 
             PuzzleTileSelection = new PuzzleTileSelection(PuzzleGameObject);
             PuzzleTileSelection.Color = GameLogic.PuzzleTileSelection.GreedColor;

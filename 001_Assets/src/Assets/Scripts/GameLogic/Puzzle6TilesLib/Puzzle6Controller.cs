@@ -9,7 +9,7 @@ namespace GameLogic
         private Puzzle6Progress.DragDirectionType DragDirection;
 
         private bool Drag;
-        private Puzzle6TileRender DragedTile;
+        private Puzzle6TileRender DraggedTile;
         private Vector3 TileDelta;
         private Vector3 TileStart;
 
@@ -17,7 +17,7 @@ namespace GameLogic
         private IndexDelta2<RealCoord> Shift;
         private VersionValue<int> ShiftVersion = new VersionValue<int>(0);
 
-        private readonly List<Puzzle6TileRender> DragedTileList = new List<Puzzle6TileRender>();
+        private readonly List<Puzzle6TileRender> DraggedTileList = new List<Puzzle6TileRender>();
         private readonly List<Index1<RightColumn>> DraggedRightColumnList = new List<Index1<RightColumn>>();
         private readonly List<Index1<RightRow>> DraggedRightRowList = new List<Index1<RightRow>>();
 
@@ -50,7 +50,7 @@ namespace GameLogic
             var mousePosition = GridManager.GetMousePosition(Camera, 0.5f);
             var tilePosition = mousePosition + TileDelta;
 
-            var position = tilePosition - PuzzleHelper.GetPositionLocal(DragedTile.RealCoord);
+            var position = tilePosition - PuzzleHelper.GetPositionLocal(DraggedTile.RealCoord);
 
             switch (DragDirection)
             {
@@ -73,7 +73,7 @@ namespace GameLogic
                     position.y = 0;
                     position.z = -1;
 
-                    foreach (var item in DragedTileList)
+                    foreach (var item in DraggedTileList)
                     {
                         item.SetPosition(item.RealCoord, position);
                     }
@@ -94,7 +94,7 @@ namespace GameLogic
                     position.x = 0;
                     position.z = -1;
 
-                    foreach (var item in DragedTileList)
+                    foreach (var item in DraggedTileList)
                     {
                         item.SetPosition(item.RealCoord, position);
                     }
@@ -137,15 +137,15 @@ namespace GameLogic
                     }
             }
 
-            DragedTileList.Clear();
+            DraggedTileList.Clear();
 
             Drag = false;
-            DragedTile = null;
+            DraggedTile = null;
         }
 
         private void SelectDirection(Puzzle6Progress.DragDirectionType directionType)
         {
-            DragedTileList.Clear();
+            DraggedTileList.Clear();
             DraggedRightColumnList.Clear();
             DraggedRightRowList.Clear();
 
@@ -153,27 +153,27 @@ namespace GameLogic
 
             if (directionType == Puzzle6Progress.DragDirectionType.Horisontal)
             {
-                DraggedRightColumnList.AddRange(Progress.GetColumnList(DragedTile.RightCoord));
+                DraggedRightColumnList.AddRange(Progress.GetColumnList(DraggedTile.RightCoord));
 
                 foreach (var column in DraggedRightColumnList)
                 {
                     foreach (var row in Progress.SetInfoRight.Projector1.SetInfo)
                     {
                         var rightCoord = Progress.SetInfoRight.GetIndex(row, column);
-                        DragedTileList.Add(GridManager.GetPuzzleTile(rightCoord));
+                        DraggedTileList.Add(GridManager.GetPuzzleTile(rightCoord));
                     }
                 }
             }
             else
             {
-                DraggedRightRowList.AddRange(Progress.GetRowList(DragedTile.RightCoord));
+                DraggedRightRowList.AddRange(Progress.GetRowList(DraggedTile.RightCoord));
 
                 foreach (var row in DraggedRightRowList)
                 {
                     foreach (var column in Progress.SetInfoRight.Projector2.SetInfo)
                     {
                         var rightCoord = Progress.SetInfoRight.GetIndex(row, column);
-                        DragedTileList.Add(GridManager.GetPuzzleTile(rightCoord));
+                        DraggedTileList.Add(GridManager.GetPuzzleTile(rightCoord));
                     }
                 }
             }
@@ -195,7 +195,7 @@ namespace GameLogic
                         DragDirection = Puzzle6Progress.DragDirectionType.None;
 
                         Drag = true;
-                        DragedTile = puzzle6TileRender;
+                        DraggedTile = puzzle6TileRender;
                         TileStart = puzzle6TileRender.CurrentPosition;
 
                         var mousePosition = GridManager.GetMousePosition(Camera, 0.5f);

@@ -11,16 +11,16 @@ namespace GameLogic
         public readonly Array2<RightCoord, Puzzle9TileRender> PuzzleTile;
         private readonly PuzzleTileSelection PuzzleTileSelection;
         private readonly Puzzle9Progress Progress;
-        private readonly PuzzleTileRender PuzzleBackgrounRender;
+        private readonly PuzzleTileRender PuzzleBackgroundRender;
 
         public Puzzle9GridManager(Puzzle9Progress puzzle9Progress, AssetBundleManager assetBundleManager)
             : base(puzzle9Progress, assetBundleManager)
         {
             Progress = puzzle9Progress;
             PuzzleTile = new Array2<RightCoord, Puzzle9TileRender>(PuzzleProgress.SetInfoRight);
-            PuzzleBackgrounRender = CreateBackground(PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Blue,
+            PuzzleBackgroundRender = CreateBackground(PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Blue,
                 puzzle9Progress.PuzzleStartSettings.LevelIndex);
-            PuzzleBackgrounRender.SetColliderEnabled(false);
+            PuzzleBackgroundRender.SetColliderEnabled(false);
 
             PuzzleTileSelection = new PuzzleTileSelection(PuzzleGameObject);
             PuzzleTileSelection.Color = GameLogic.PuzzleTileSelection.GreedColor;
