@@ -3,8 +3,6 @@ using DataBaseLib;
 using UnityEngine;
 using Utils;
 
-#pragma warning disable CS0078 // The "l" suffix is easily confused with the digit "1"
-
 namespace GameLogic
 {
     public class PuzzleGuiPack<TPuzzleGridManager> where TPuzzleGridManager : IPuzzleGridManager
