@@ -298,8 +298,8 @@ namespace GameLogic {
             foreach (var _ in Helper.Traverse(100)) {
                 var blockerSet = GetRandom(StartSettings.SetHogMode, different: true);
                 var blockerPosition = HogHelper.GetRandomPosition(Random, StartSettings.PositionHogMode, StartSettings.RestrictionHogMode, blockerSet, Random.Next(10000), CurrentFigure);
-                var isBlocker = blockerList.All(b => !IsBlocking(b, blockerPosition));
-                if (isBlocker) {
+                var clearOfBlockers = blockerList.All(b => !IsBlocking(b, blockerPosition));
+                if (clearOfBlockers) {
                     var filteredUnblockedList = this.FilterBlocked(unblockedList, blockerPosition);
                     if (filteredUnblockedList.Any()) {
                         return blockerPosition.ToJust();
