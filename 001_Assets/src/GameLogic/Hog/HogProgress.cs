@@ -298,8 +298,8 @@ namespace GameLogic {
             foreach (var _ in Helper.Traverse(100)) {
                 var blockerSet = GetRandom(StartSettings.SetHogMode, different: true);
                 var blockerPosition = HogHelper.GetRandomPosition(Random, StartSettings.PositionHogMode, StartSettings.RestrictionHogMode, blockerSet, Random.Next(10000), CurrentFigure);
-                var isBlocker = blockerList.All(b => !IsBlocking(b, blockerPosition));
-                if (isBlocker) {
+                var clearOfBlockers = blockerList.All(b => !IsBlocking(b, blockerPosition));
+                if (clearOfBlockers) {
                     var filteredUnblockedList = this.FilterBlocked(unblockedList, blockerPosition);
                     if (filteredUnblockedList.Any()) {
                         return blockerPosition.ToJust();
@@ -357,7 +357,7 @@ namespace GameLogic {
 
         private void GenerateStar(ItemTemplate starItemTemplate, ItemColorInfoGenerator itemColorInfoGenerator) {
             var oldCount = ItemProgressList.Count;
-            foreach (var i in Helper.Traverse(30)) {
+            foreach (var i in Helper.Traverse(GameplayHelper.StarCount)) {
                 var itemProgress = GetStarItemProgress(starItemTemplate, itemColorInfoGenerator);
 
                 var position = oldCount - i * 3 - 1;
@@ -373,7 +373,7 @@ namespace GameLogic {
             var itemInfo = new ItemInfo(starItemTemplate, paramValueVariant,
                 ParamValueVariant.SinglePosition1, ParamValueVariant.SinglePosition1, ParamValueVariant.SinglePosition1,
                 ParamValueVariant.SinglePosition1, itemColorInfoGenerator.Get(ParamValueVariant.SinglePosition1), false);
-            var result = new ItemProgress(itemInfo, ItemType.Star, snakePosition, this) {
+            return new ItemProgress(itemInfo, ItemType.Star, snakePosition, this) {
                 Position = HogHelper.GetRandomPosition(Random, StartSettings.PositionHogMode, StartSettings.RestrictionHogMode, paramValueVariant, snakePosition, CurrentFigure),
                 Scale = (GetItemScale() * 2f / 3).FloatToScale(),
                 Rotation = GetRandomRotation(Random, StartSettings.RotationHogMode),
@@ -382,7 +382,6 @@ namespace GameLogic {
                 Snake = StartSettings.DragHogMode == DragHogMode.Snake,
                 SnakeIndex = snakeIndex,
             };
-            return result;
         }
 
         private Maybe<ItemTemplate> GetNextMainItem(bool bananaMode, bool splitCrossMode, ItemTemplateCollection itemTemplateCollection, ItemDatabase itemDatabase)
@@ -404,7 +403,7 @@ namespace GameLogic {
 
         private bool AddItem(ItemTemplateCollection itemTemplateCollection, Dictionary<ItemTemplate, List<ItemProgress>> dict, ItemColorInfoGenerator itemColorInfoGenerator, bool bananaMode, bool splitCrossMode, ItemDatabase itemDatabase)
         {
-            var itemProgreeList = new List<ItemProgress>();
+            var itemProgressList = new List<ItemProgress>();
 
             var maybeItemTemplate = GetNextMainItem(bananaMode, splitCrossMode, itemTemplateCollection, itemDatabase);
             if (maybeItemTemplate.IsNothing) {
@@ -412,9 +411,9 @@ namespace GameLogic {
             }
             var itemTemplate = maybeItemTemplate.Value;
 
-            dict[itemTemplate] = itemProgreeList;
+            dict[itemTemplate] = itemProgressList;
 
-            this.GenerateMainObject(itemTemplate, itemProgreeList, itemColorInfoGenerator);
+            this.GenerateMainObject(itemTemplate, itemProgressList, itemColorInfoGenerator);
             if (this.StartSettings.ActionHogMode == ActionHogMode.AddWaste || this.StartSettings.ActionHogMode == ActionHogMode.RemoveWaste) {
 
                 var visible = false;
@@ -430,7 +429,7 @@ namespace GameLogic {
                 if (this.StartSettings.ActionHogMode == ActionHogMode.RemoveWaste) {
                     visible = true;
                     showAfterPick = false;
-                    hideAfterItemPicked = itemProgreeList;
+                    hideAfterItemPicked = itemProgressList;
                 }
 
                 this.GenerateWasteObject(itemTemplateCollection, itemColorInfoGenerator, hideAfterItemPicked, visible, showAfterPick, this.StartSettings.ActionHogModeWasteCount);
@@ -554,7 +553,7 @@ namespace GameLogic {
 
         public bool CheckBubbleTimer() {
             return BubbleTimerEnable &&
-                this.BubbleTimer >= 8f &&
+                this.BubbleTimer >= GameplayHelper.BubbleTimer &&
                 this.State == StateType.Gameplay;
         }
 
@@ -595,7 +594,7 @@ namespace GameLogic {
 
             this.RestrictionTimer = 0;
 
-            var index = this.GetRestictionToChange().GetRandom(Random);
+            var index = this.GetRestrictionToChange().GetRandom(Random);
             var oldItemId = this.RestrictionArray[index].ItemTemplate;
 
             var newItemId = this.GetNewRestrictionItemId();
@@ -624,16 +623,16 @@ namespace GameLogic {
             return moveResult;
         }
 
-        private List<Index1<RestrictionSet>> GetRestictionToChange() {
+        private List<Index1<RestrictionSet>> GetRestrictionToChange() {
             return this.RestrictionArray.TraverseIndex().Where(i => !SelectedItemList.Any(o => o.ItemInfo.ItemTemplate == this.RestrictionArray[i].ItemTemplate)).ToList();
         }
 
         private Maybe<ItemTemplate> GetNewRestrictionItemId() {
-            var imposibleItemIdList = Helper.ToHashSet(this.RestrictionArray.Select(r => r.ItemTemplate));
+            var impossibleItemIdList = Helper.ToHashSet(this.RestrictionArray.Select(r => r.ItemTemplate));
             var itemIdList = ItemProgressList
                 .TraverceBack()
                 .Select(itemProgress => new {itemProgress, itemId = itemProgress.ItemInfo.ItemTemplate})
-                .Where(a => this.IsPickableMain(a.itemProgress) && !imposibleItemIdList.Contains(a.itemId))
+                .Where(a => this.IsPickableMain(a.itemProgress) && !impossibleItemIdList.Contains(a.itemId))
                 .Select(a => a.itemId)
                 .GetUnique()
                 .GetFirst(10).ToList();
@@ -804,7 +803,7 @@ namespace GameLogic {
                 this.SelectRestricted(moveResult, itemProgress);
             } else {
                 if (this.IsStackable(SelectedItemList, itemProgress)) {
-                    this.SelectAlse(moveResult, itemProgress);
+                    this.SelectAlso(moveResult, itemProgress);
                 } else {
                     this.Select(moveResult, itemProgress);
                 }
@@ -840,7 +839,7 @@ namespace GameLogic {
             Debug.Log("Select same");
         }
 
-        private void SelectAlse(MoveResult moveResult, ItemProgress itemProgress) {
+        private void SelectAlso(MoveResult moveResult, ItemProgress itemProgress) {
             this.SelectedItemList.Add(itemProgress);
             moveResult.Add(new SelectHogFxProcess(itemProgress, true));
             Debug.Log("Select also");
@@ -866,7 +865,7 @@ namespace GameLogic {
             var bonus = GetScoreOnPick(bonusLevel);
 
             this.Score += bonus;
-            int timeBonus = this.StartSettings.BonusHogMode == BonusHogMode.TimeBonus && this.GameplayMode == GameplayMode.Expert ? 5 : 0;
+            int timeBonus = this.StartSettings.BonusHogMode == BonusHogMode.TimeBonus && this.GameplayMode == GameplayMode.Expert ? GameplayHelper.BonusTimer : 0;
             this.MatchTimeLeft += timeBonus;
 
             foreach (var selectedItem in this.SelectedItemList) {
@@ -919,7 +918,7 @@ namespace GameLogic {
         }
 
         private int GetScoreOnPick(int bonusLevel) {
-            return bonusLevel * 100;
+            return bonusLevel * GameplayHelper.ScoreByItem;
         }
 
         private void CheckWasteItem(MoveResult moveResult) {
@@ -1037,25 +1036,25 @@ namespace GameLogic {
                     vec.z = 0;
 
                     var length = vec.magnitude;
-                    if (!(length < 250)) {
+                    if (!(length < GameplayHelper.HintShiftDistance)) {
                         continue;
                     }
 
                     var angle = (float)(2 * Mathf.PI * this.Random.NextDouble());
-                    var normilized = new Vector3(Mathf.Cos(angle), Mathf.Sin(angle));
+                    var normalized = new Vector3(Mathf.Cos(angle), Mathf.Sin(angle));
                     if (length > 0.01f) {
-                        normilized = vec / length;
+                        normalized = vec / length;
                     }
 
-                    var newPosition = pickedItem.Position + normilized * 250;
+                    var newPosition = pickedItem.Position + normalized * GameplayHelper.HintShiftDistance;
                     shift += (newPosition - position);
                     attracted = true;
                 }
 
                 if (attracted) {
                     var xVector3 = HogHelper.GetItemPosition(position + shift, item.Layer);
-                    xVector3.X = Mathf.Clamp(xVector3.X, -1150f, HogHelper.GetHogRight(this.StartSettings.RestrictionHogMode));
-                    xVector3.Y = Mathf.Clamp(xVector3.Y, -500f, 550);
+                    xVector3.X = Mathf.Clamp(xVector3.X, HogHelper.HogLeft, HogHelper.GetHogRight(this.StartSettings.RestrictionHogMode));
+                    xVector3.Y = Mathf.Clamp(xVector3.Y, HogHelper.HogBottom, HogHelper.HogTop);
                     xVector3.Z = position.z;
                     pairs.Add(item, xVector3.Vector3);
                     item.Position = xVector3.Vector3;
@@ -1111,8 +1110,7 @@ namespace GameLogic {
 
         public bool IsLose() {
             var timeLeft = GetTimeLeft();
-            var ret = timeLeft < 0 && this.GameplayMode == GameplayMode.Expert;
-            return ret;
+            return timeLeft < 0 && this.GameplayMode == GameplayMode.Expert;
         }
 
         public bool IsGameplayCompleted() {
@@ -1125,8 +1123,8 @@ namespace GameLogic {
             if (this.IsWin()) {
                 ScoreInfo scoreInfo = new ScoreInfo {
                     ItemBonus = Score,
-                    HintBonus = HintProgress.Count * 500,
-                    TimeBonus = GameplayMode == GameplayMode.Expert ? (int)MatchTimeLeft * 10 : 0,
+                    HintBonus = HintProgress.Count * GameplayHelper.ScoreByHint,
+                    TimeBonus = GameplayMode == GameplayMode.Expert ? (int)MatchTimeLeft * GameplayHelper.ScoreByTime : 0,
                 };
                 this.Score = scoreInfo.Total;
                 this.AnalyticsLevelHintUsed();
@@ -1195,7 +1193,7 @@ namespace GameLogic {
         }
 
         public MoveResult SpawnBubble(ItemProgress dragableItem) {
-            if (this.BubbleTimer < 8f) {
+            if (this.BubbleTimer < GameplayHelper.BubbleTimer) {
                 throw new System.Exception("BubbleTimer < GameplayHelper.BubbleTimer");
             }
 
@@ -1204,9 +1202,9 @@ namespace GameLogic {
             var bubbleSpawnMoveResult = new MoveResult();
             var bubbleCount = this.ItemProgressList.Count(i => i.Bubble && !i.Picked);
 
-            if (5 > bubbleCount) {
+            if (GameplayHelper.BubbleCount > bubbleCount) {
                 var list = this.ItemProgressList.TraverceBack().Where(this.CanBeBubbled).Where(i => i != dragableItem).Take(10).ToList();
-                foreach (var _ in Helper.Zip(Helper.Traverse(5 - bubbleCount), Helper.Traverse(2))) {
+                foreach (var _ in Helper.Zip(Helper.Traverse(GameplayHelper.BubbleCount - bubbleCount), Helper.Traverse(GameplayHelper.MaxBubbleSpawn))) {
                     if (list.Any()) {
                         var itemProgress = list.PeekRandom(this.Random);
                         itemProgress.Bubble = true;
@@ -1250,8 +1248,8 @@ namespace GameLogic {
 
         public void BurstBubble(MoveResult moveResult, ItemProgress itemProgress, Vector3 position) {
             itemProgress.Bubble = false;
-            Helper.LimitDownUp(ref position.x, -1150f, HogHelper.GetHogRight(this.StartSettings.RestrictionHogMode));
-            Helper.LimitDownUp(ref position.y, -500f, 550f);
+            Helper.LimitDownUp(ref position.x, HogHelper.HogLeft, HogHelper.GetHogRight(this.StartSettings.RestrictionHogMode));
+            Helper.LimitDownUp(ref position.y, HogHelper.HogBottom, HogHelper.HogTop);
             itemProgress.Position = position;
             moveResult.Add(new BurstBubbleFxProcess(itemProgress, HogHelper.GetItemPosition(position, itemProgress.Layer)));
         }

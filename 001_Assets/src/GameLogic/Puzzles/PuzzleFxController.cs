@@ -3,8 +3,6 @@ using DataBaseLib;
 using UnityEngine;
 using Utils;
 
-#pragma warning disable CS0078 // The "l" suffix is easily confused with the digit "1"
-
 namespace GameLogic
 {
     public class PuzzleGuiPack<TPuzzleGridManager> where TPuzzleGridManager : IPuzzleGridManager
@@ -99,9 +97,9 @@ namespace GameLogic
 
         public IFxObject Fireworks(int type)
         {
-            var up = new Vector3((float)Random.NextDouble().Interpolate(-3, 3),
+            var position = new Vector3((float)Random.NextDouble().Interpolate(-3, 3),
                                  (float)Random.NextDouble().Interpolate(-2, 2), -2);
-            return F3DHelper.CreateFireworks(type, GridManager.GetCenterGameObject(), up);
+            return F3DHelper.CreateFireworks(type, GridManager.GetCenterGameObject(), position);
         }
 
         public void Init()

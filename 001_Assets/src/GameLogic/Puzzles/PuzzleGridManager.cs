@@ -14,7 +14,7 @@ namespace GameLogic
         private Matrix4x4 WorldToLocalMatrix;
 
         public abstract IEnumerable<TPuzzleTileRender> TraversePuzzleTile();
-        public abstract void OnUpdate(float a);
+        public abstract void OnUpdate(float elapse);
         public abstract void Init();
 
         protected PuzzleGridManager(TPuzzleProgress puzzleProgress, AssetBundleManager assetBundleManager)
@@ -71,9 +71,8 @@ namespace GameLogic
             Vector3 origin = new Vector3(ray.origin.x, ray.origin.y, 0);
             
             var backVector4 = new Vector4(origin.x, origin.y, origin.z, 1);
-            var origin2 = WorldToLocalMatrix * backVector4;
 
-            return origin2;
+            return WorldToLocalMatrix * backVector4;
         }
 
         public Vector3 GetMousePosition2(Camera camera, float z)
@@ -102,7 +101,7 @@ namespace GameLogic
                                                         Index2<LevelSet> levelIndex) where T : SetInfo2<T>
         {
             var puzzleTileRender = new PuzzleTileRender(PuzzleGameObject, default(Index2<RightCoord>), levelIndex, PuzzleTileRender.PrefabType.Simple, materialType, AssetBundleManager);
-            puzzleTileRender.SetCurrentPosition(setInfo.GetCenterBackgrounPositionLocal(0));
+            puzzleTileRender.SetCurrentPosition(setInfo.GetCenterBackgroundPositionLocal(0));
             puzzleTileRender.SetCurrentScale(setInfo.GetCenterBackgroundScaleLocal());
             puzzleTileRender.SetMaterialScale(RenderHelper.FloatToScale(1), Vector2.zero);
             return puzzleTileRender;
