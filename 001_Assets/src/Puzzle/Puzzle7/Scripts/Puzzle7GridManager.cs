@@ -85,17 +85,8 @@ namespace GameLogic
 
         public void Move(Index2<RightCoord> rightCoord1, Index2<RightCoord> rightCoord2)
         {
-            Puzzle7TileRender tile1;
-            {
-                var array = PuzzleTile;
-                tile1 = array.Get(rightCoord1);
-            }
-
-            Puzzle7TileRender tile2;
-            {
-                var array = PuzzleTile;
-                tile2 = array.Get(rightCoord2);
-            }
+            var tile1 = PuzzleTile.Get(rightCoord1);
+            var tile2 = PuzzleTile.Get(rightCoord2);
 
             var realCoord1 = tile1.RealCoord;
             var realCoord2 = tile2.RealCoord;

@@ -63,8 +63,8 @@ namespace GameLogic
             CheckComplete();
 
             var result = new MoveResult();
-            var fx1 = result.Add(new MirrorMovePuzzleFxProcess(rightIndex1, rightIndex2));
-            var fx2 = result.Add(new TimeoutFxProcess(0.333f, FxProcess.GroupType.PuzzleSimple));
+            result.Add(new MirrorMovePuzzleFxProcess(rightIndex1, rightIndex2));
+            result.Add(new TimeoutFxProcess(0.333f, FxProcess.GroupType.PuzzleSimple));
 
             return result;
         }

@@ -39,7 +39,6 @@ namespace GameLogic
             }
             else if (fxProcess is DeselectPuzzleFxProcess)
             {
-                var fx = (fxProcess as DeselectPuzzleFxProcess);
                 GridManager.HideSelection2();                
             }
             else if (fxProcess is SwapPuzzleFxProcess)

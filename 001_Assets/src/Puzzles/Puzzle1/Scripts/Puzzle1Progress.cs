@@ -46,7 +46,7 @@ namespace GameLogic
                 var rightCoord = coord.ToOtherIndex<RealCoord>();
                 if (CompareHelper.NotEqual(Array[coord], rightCoord))
                 {
-                    var process = result.Add(new SkipMovePuzzleFxProcess(coord, rightCoord));
+                    result.Add(new SkipMovePuzzleFxProcess(coord, rightCoord));
                     Array[coord] = rightCoord;
                 }
             }
@@ -56,15 +56,13 @@ namespace GameLogic
         public FxProcess Select(Index2<RightCoord> coord)
         {
             SelectedTileCoord = coord.ToJust();
-            var process = new SelectPuzzleFxProcess(coord);
-            return process;
+            return new SelectPuzzleFxProcess(coord);
         }
 
         public FxProcess Deselect()
         {
             SelectedTileCoord.SetToNull();
-            var process = new DeselectPuzzleFxProcess();
-            return process;
+            return new DeselectPuzzleFxProcess();
         }
 
         public MoveResult Move(Index2<RightCoord> coord)

@@ -34,7 +34,6 @@ namespace GameLogic
             }
             else if (fxProcess is DeselectPuzzleFxProcess)
             {
-                var process = fxProcess as DeselectPuzzleFxProcess;
                 GridManager.HideSelection2();
             }
             else if (fxProcess is SwapPuzzleFxProcess)
