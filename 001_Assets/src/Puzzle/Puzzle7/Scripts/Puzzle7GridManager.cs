@@ -31,10 +31,10 @@ namespace GameLogic
 
             foreach (var index in PuzzleTile.SetInfo)
             {
-                var puzzle1TileRender = new Puzzle7TileRender(puzzle7Progress.SetInfoReal, PuzzleGameObject, index,
+                var tileRender = new Puzzle7TileRender(puzzle7Progress.SetInfoReal, PuzzleGameObject, index,
                     puzzle7Progress.PuzzleStartSettings.LevelIndex, assetBundleManager);
-                PuzzleTile.Set(index, puzzle1TileRender);
-                base.SetScaleOffset(puzzle1TileRender);
+                PuzzleTile.Set(index, tileRender);
+                base.SetScaleOffset(tileRender);
             }
         }
 

@@ -36,11 +36,11 @@ namespace GameLogic
 
             foreach (var coord in PuzzleTile.TraverseIndex())
             {
-                var puzzle1TileRender = new Puzzle8TileRender(PuzzleGameObject, coord, 
+                var tileRender = new Puzzle8TileRender(PuzzleGameObject, coord, 
                     puzzle8Progress.PuzzleStartSettings.LevelIndex, assetBundleManager);
-                PuzzleTile.Set(coord, puzzle1TileRender);
+                PuzzleTile.Set(coord, tileRender);
 
-                base.SetScaleOffset(puzzle1TileRender);
+                base.SetScaleOffset(tileRender);
             }
         }
 
@@ -77,9 +77,9 @@ namespace GameLogic
             throw new ImpossibleHappenException();
         }
         
-        public void ShowSelection1(Puzzle8TileRender puzzle1TileRender, float z)
+        public void ShowSelection1(Puzzle8TileRender puzzleTile, float z)
         {
-            PuzzleTileSelection1.Show(puzzle1TileRender, z);
+            PuzzleTileSelection1.Show(puzzleTile, z);
         }
 
         public void HideSelection1()
