@@ -28,7 +28,7 @@ namespace GameLogic
 
 		public void SetListener(IListener listener)
 		{
-			MoreGamesButton.SetClickAction((UnityAction) listener.OnMoreGamesClick, SoundType.Click1);
+			MoreGamesButton.SetClickAction(listener.OnMoreGamesClick, SoundType.Click1);
 		}
 
 		

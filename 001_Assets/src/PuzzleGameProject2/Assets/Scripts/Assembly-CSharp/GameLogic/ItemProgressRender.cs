@@ -354,7 +354,7 @@ namespace GameLogic
 
 		public IProcessStatus MoveTo(XVector3<HogCenterLinearSpace3> position, float speed, MoveableVector3Shifter shifter)
 		{
-			var res = (AllProcessStatus) PositionMoveable.MoveWithConstTime(position.Vector3, speed, Helper.Trivial);
+			var res = PositionMoveable.MoveWithConstTime(position.Vector3, speed, Helper.Trivial);
 			PositionMoveable.SetShifter(shifter);
 			return res;
 		}
