@@ -49,7 +49,7 @@ namespace GameLogic
 
 			Material material = materialStorage.GetSharedMaterial(itemProgress.ItemInfo.ItemTemplate.TextureName, this.ItemProgress.ItemInfo.ItemColorInfo.IsMonochrome);
 			Item = new Item(this.ItemProgress.ItemInfo.ItemTemplate, this.ItemProgress.ItemInfo.ItemColorInfo.IsMonochrome, sceneHierarchy.HogCenter.transform, string.Format("HogItem_{0}_{1}", itemProgress.Layer, itemProgress.Index), material);
-			Item.SetLayer(9);
+			Item.SetLayer(HogHelper.HogItemLayer);
 			this.Bubble = RenderHelper.GetChild(Item.Transform.gameObject, "Bubble");
 			BubbleAnimator.SetEnable(true);
 			this.Bubble.SetActive(false);
@@ -200,17 +200,17 @@ namespace GameLogic
 					BubbleSpeed.x *= -1;
 				}
 
-				if (pos.x < -1150 && BubbleSpeed.x < 0)
+				if (pos.x < HogHelper.HogLeft && BubbleSpeed.x < 0)
 				{
 					BubbleSpeed.x *= -1;
 				}
 
-				if (pos.y < -500 && BubbleSpeed.y < 0)
+				if (pos.y < HogHelper.HogBottom && BubbleSpeed.y < 0)
 				{
 					BubbleSpeed.y *= -1;
 				}
 
-				if (pos.y > 550 && BubbleSpeed.y > 0)
+				if (pos.y > HogHelper.HogTop && BubbleSpeed.y > 0)
 				{
 					BubbleSpeed.y *= -1;
 				}
