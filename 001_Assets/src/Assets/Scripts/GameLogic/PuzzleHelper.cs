@@ -55,7 +55,7 @@ namespace GameLogic
             switch (puzzleTable.PuzzleType)
             {
                 case PuzzleType.Puzzle1Swap:
-                    return new Puzzle1PuzzleStartSettings(speed: 100, puzzleTable.Row, puzzleTable.Column, levelIndex);
+                    return new Puzzle1PuzzleStartSettings(iteration: 100, puzzleTable.Row, puzzleTable.Column, levelIndex);
                 
                 case PuzzleType.Puzzle2Memory:
                 return new Puzzle2PuzzleStartSettings(puzzleTable.Puzzle2ImageCount, puzzleTable.Puzzle2MatchCount, puzzleTable.Row, puzzleTable.Column, levelIndex);

@@ -7,9 +7,9 @@ namespace GameLogic
     {
         public readonly int Iteration;
 
-        public Puzzle1PuzzleStartSettings(int speed ,int row, int column, Index2<LevelSet> levelIndex) : base(row, column, PuzzleType.Puzzle1Swap, levelIndex)
+        public Puzzle1PuzzleStartSettings(int iteration ,int row, int column, Index2<LevelSet> levelIndex) : base(row, column, PuzzleType.Puzzle1Swap, levelIndex)
         {
-            Iteration = speed;
+            Iteration = iteration;
         }
     }
 }
