@@ -51,12 +51,12 @@ namespace GameLogic
 			SetActive(Visible.NoZero());
 		}
 
-		public void SetVisible(bool visible, MoveableProcessType skip = MoveableProcessType.Process)
+		public void SetVisible(bool visible, MoveableProcessType processType = MoveableProcessType.Process)
 		{
 			if (visible && PromoService.Instance.IsReady)
-				Visible.Set(true, skip);
+				Visible.Set(true, processType);
 			else
-				Visible.Set(false, skip);
+				Visible.Set(false, processType);
 		}
 	}
 }
