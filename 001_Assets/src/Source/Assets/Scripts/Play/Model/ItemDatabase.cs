@@ -65,8 +65,8 @@ namespace GameLogic
         {
             foreach (KeyValuePair<int, BananaModeKit> pair in this.BananaModeKitList)
             {
-                BananaModeKit tag = pair.Value;
-                if (tag.TotalCount > 0)
+                BananaModeKit kit = pair.Value;
+                if (kit.TotalCount > 0)
                 {
                     Debug.Log(string.Format("{0}.  {1}/{2}      ({3}%)   {4}", pair.Key, pair.Value.UsedItemCount, pair.Value.TotalCount, pair.Value.UsedItemRate, pair.Value.Tag));
                 }
