@@ -45,7 +45,7 @@ namespace GameLogic
             RealCoord = realCoord;
             CalcFlip(RealCoord, out FlipHorizontal, out FlipVertical);
 
-            Position.Set(realCoord.GetPositionLocal(3f)); 
+            Position.Set(realCoord.GetPositionLocal(PuzzleHelper.LayerTileMirror)); 
             Rotation.Set(RotationFromFlip(FlipHorizontal, FlipVertical));
             
             SetCurrentPosition(Position.Current);
@@ -57,15 +57,15 @@ namespace GameLogic
             var realCoordPrev = RealCoord;
             RealCoord = realCoord;
 
-            AxisPosition  = (realCoord.GetPositionLocal(3f) + realCoordPrev.GetPositionLocal(3f)) / 2;
-            AxisShift = AxisPosition - realCoordPrev.GetPositionLocal(3f);
+            AxisPosition  = (realCoord.GetPositionLocal(PuzzleHelper.LayerTileMirror) + realCoordPrev.GetPositionLocal(PuzzleHelper.LayerTileMirror)) / 2;
+            AxisShift = AxisPosition - realCoordPrev.GetPositionLocal(PuzzleHelper.LayerTileMirror);
             FlipHorizontalPrev = FlipHorizontal;
             FlipVerticalPrev = FlipVertical;
             
             MoveAnimator.Start();
             AxisDirection = new Vector3(AxisShift.y, -AxisShift.x, 0).normalized * (first ? -1 : 1);
 
-            Position.Set(realCoord.GetPositionLocal(3f));
+            Position.Set(realCoord.GetPositionLocal(PuzzleHelper.LayerTileMirror));
             CalcFlip(realCoord, out FlipHorizontal, out FlipVertical);
         }
         
@@ -74,7 +74,7 @@ namespace GameLogic
             RealCoord = realCoord;
             CalcFlip(realCoord, out FlipHorizontal, out FlipVertical);
             
-            Position.MoveWithConstTime(RealCoord.GetPositionLocal(3f), 1, Helper.Slow, MoveableProcessType.Process);
+            Position.MoveWithConstTime(RealCoord.GetPositionLocal(PuzzleHelper.LayerTileMirror), 1, Helper.Slow, MoveableProcessType.Process);
             Rotation.MoveToWithConstTime(RotationFromFlip(FlipHorizontal, FlipVertical), 1, Helper.Slow, MoveableProcessType.Process);            
         }
 
@@ -100,7 +100,7 @@ namespace GameLogic
 
                 if (MoveAnimator.Finished)
                 {
-                    Position.Set(RealCoord.GetPositionLocal(3f));
+                    Position.Set(RealCoord.GetPositionLocal(PuzzleHelper.LayerTileMirror));
                     Rotation.Set(RotationFromFlip(FlipHorizontal, FlipVertical));
                 }
             }

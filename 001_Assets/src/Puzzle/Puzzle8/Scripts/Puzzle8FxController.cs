@@ -35,7 +35,7 @@ namespace GameLogic
             {
                 var fx = (fxProcess as SkipMovePuzzleFxProcess);
                 var tile = GridManager.GetPuzzleTile(fx.RightTileCoord);
-                tile.MoveTo(tile.CurrentCoord, fx.RealTileCoord, 2);
+                tile.MoveTo(tile.CurrentCoord, fx.RealTileCoord, PuzzleHelper.LayerTileMove1);
             }
             else if (fxProcess is DeselectPuzzleFxProcess)
             {
@@ -45,10 +45,10 @@ namespace GameLogic
             {
                 var fx = (fxProcess as SwapPuzzleFxProcess);
                 var tile1 = GridManager.GetPuzzleTile(fx.RightTileCoord1);
-                tile1.MoveTo(fx.RealTileCoord2, fx.RealTileCoord1, 2);
+                tile1.MoveTo(fx.RealTileCoord2, fx.RealTileCoord1, PuzzleHelper.LayerTileMove1);
                 
                 var tile2 = GridManager.GetPuzzleTile(fx.RightTileCoord2);
-                tile2.MoveTo(fx.RealTileCoord1, fx.RealTileCoord2, 2.2f);
+                tile2.MoveTo(fx.RealTileCoord1, fx.RealTileCoord2, PuzzleHelper.LayerTileMove2);
 
                 GridManager.HideSelection1();
                 GridManager.HideSelection2();

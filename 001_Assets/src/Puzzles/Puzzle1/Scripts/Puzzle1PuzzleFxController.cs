@@ -30,7 +30,7 @@ namespace GameLogic
             {
                 var process = fxProcess as SkipMovePuzzleFxProcess;
                 var t = GridManager.GetPuzzleTile(process.RightTileCoord);
-                t.MoveTo(t.CurrentCoord, process.RealTileCoord, 2);
+                t.MoveTo(t.CurrentCoord, process.RealTileCoord, PuzzleHelper.LayerTileMove1);
             }
             else if (fxProcess is DeselectPuzzleFxProcess)
             {
@@ -41,11 +41,11 @@ namespace GameLogic
                 var process = fxProcess as SwapPuzzleFxProcess;
                 {
                     var t = GridManager.GetPuzzleTile(process.RightTileCoord1);
-                    t.MoveTo(process.RealTileCoord2, process.RealTileCoord1, 2);
+                    t.MoveTo(process.RealTileCoord2, process.RealTileCoord1, PuzzleHelper.LayerTileMove1);
                 }
                 {
                     var t = GridManager.GetPuzzleTile(process.RightTileCoord2);
-                    t.MoveTo(process.RealTileCoord1, process.RealTileCoord2, 2.2f);
+                    t.MoveTo(process.RealTileCoord1, process.RealTileCoord2, PuzzleHelper.LayerTileMove2);
                 }
                 GridManager.HideSelection1();
                 GridManager.HideSelection2();

@@ -19,7 +19,7 @@ namespace GameLogic
         public void Init(Index2<RealCoord> currentCoord)
         {
             CurrentCoord = currentCoord;
-            SetCurrentPosition(PuzzleHelper.GetPositionLocal(CurrentCoord, 0.5f));
+            SetCurrentPosition(PuzzleHelper.GetPositionLocal(CurrentCoord, PuzzleHelper.LayerTile));
         }
 
         public void MoveTo(Index2<RealCoord> fromTileCoord, Index2<RealCoord> toTileCoord, float moveZ)
@@ -44,7 +44,7 @@ namespace GameLogic
             }
             if (MoveAnimator.Finished)
             {
-                SetCurrentPosition(PuzzleHelper.GetPositionLocal(CurrentCoord, 0.5f));
+                SetCurrentPosition(PuzzleHelper.GetPositionLocal(CurrentCoord, PuzzleHelper.LayerTile));
             }
         }
     }
