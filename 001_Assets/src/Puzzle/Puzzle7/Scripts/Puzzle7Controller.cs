@@ -81,7 +81,7 @@ namespace GameLogic
                         Drag = true;
                         SelectedRealCoord = selectedTile.RealCoord;
                         var render = GridManager.PuzzleTile.Get(index.Value);
-                        GridManager.ShowSelection(render, 1);
+                        GridManager.ShowSelection(render, PuzzleHelper.LayerTileSelection);
                     }
                 }
 

@@ -67,7 +67,7 @@ namespace GameLogic
                 {
                     if (Progress.CanMove(puzzleTile.RightCoord))
                     {
-                        GridManager.ShowSelection1(puzzleTile, 1);
+                        GridManager.ShowSelection1(puzzleTile, PuzzleHelper.LayerTileSelection);
                     }
                     else
                     {
@@ -76,7 +76,7 @@ namespace GameLogic
                 }
                 else
                 {
-                    GridManager.ShowSelection1(puzzleTile, 1);
+                    GridManager.ShowSelection1(puzzleTile, PuzzleHelper.LayerTileSelection);
                 }
             }
 

@@ -28,7 +28,7 @@ namespace GameLogic
             if (fxProcess is SelectPuzzleFxProcess)
             {
                 var fx = (fxProcess as SelectPuzzleFxProcess);
-                GridManager.ShowSelection2(fx.TileCoord, 1);                
+                GridManager.ShowSelection2(fx.TileCoord, PuzzleHelper.LayerTileSelection);                
                 SoundManager.Instance.Play(SoundType.Click2);
             }
             else if (fxProcess is SkipMovePuzzleFxProcess)

@@ -45,7 +45,7 @@ namespace GameLogic
 
             var puzzle1TileRender = GridManager.GetSelectedPuzzleTile(Camera);
             if (puzzle1TileRender != null)
-                GridManager.ShowSelection1(puzzle1TileRender, 1);
+                GridManager.ShowSelection1(puzzle1TileRender, PuzzleHelper.LayerTileSelection);
             else
                 GridManager.HideSelection1();
             

@@ -23,7 +23,7 @@ namespace GameLogic
             if (fxProcess is SelectPuzzleFxProcess)
             {
                 var process = fxProcess as SelectPuzzleFxProcess;
-                GridManager.ShowSelection2(process.TileCoord, 1);
+                GridManager.ShowSelection2(process.TileCoord, PuzzleHelper.LayerTileSelection);
                 SoundManager.Instance.Play(SoundType.Puzzle1Select);
             }
             else if (fxProcess is SkipMovePuzzleFxProcess)

@@ -51,7 +51,7 @@ namespace GameLogic
 
             var puzzle10TileRender = GridManager.GetSelectedPuzzleTile(Camera);
             if (puzzle10TileRender != null)
-                GridManager.ShowSelection(puzzle10TileRender, 1);
+                GridManager.ShowSelection(puzzle10TileRender, PuzzleHelper.LayerTileSelection);
             else
                 GridManager.HideSelection();
             if (puzzle10TileRender != null)

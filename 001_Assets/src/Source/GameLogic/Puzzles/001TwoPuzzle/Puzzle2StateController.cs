@@ -48,7 +48,7 @@ namespace GameLogic
           tile = null;
       }
       if (tile != null)
-        this.GridManager.ShowSelection(tile, 1);
+        this.GridManager.ShowSelection(tile, PuzzleHelper.LayerTileSelection);
       else
         this.GridManager.HideSelection();
 
