@@ -1,6 +1,5 @@
 using DataBaseLib;
 using UnityEngine;
-using UnityEngine.Events;
 using Utils;
 
 namespace GameLogic
