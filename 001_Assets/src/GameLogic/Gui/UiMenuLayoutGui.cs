@@ -1,6 +1,5 @@
 using DataBaseLib;
 using UnityEngine;
-using UnityEngine.Events;
 using Utils;
 
 namespace GameLogic
@@ -28,7 +27,7 @@ namespace GameLogic
 
 		public void SetListener(IListener listener)
 		{
-			MoreGamesButton.SetClickAction((UnityAction) listener.OnMoreGamesClick, SoundType.Click1);
+			MoreGamesButton.SetClickAction(listener.OnMoreGamesClick, SoundType.Click1);
 		}
 
 		
@@ -51,12 +50,12 @@ namespace GameLogic
 			SetActive(Visible.NoZero());
 		}
 
-		public void SetVisible(bool visible, MoveableProcessType skip = MoveableProcessType.Process)
+		public void SetVisible(bool visible, MoveableProcessType processType = MoveableProcessType.Process)
 		{
 			if (visible && PromoService.Instance.IsReady)
-				Visible.Set(true, skip);
+				Visible.Set(true, processType);
 			else
-				Visible.Set(false, skip);
+				Visible.Set(false, processType);
 		}
 	}
 }

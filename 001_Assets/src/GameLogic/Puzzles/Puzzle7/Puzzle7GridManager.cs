@@ -31,10 +31,10 @@ namespace GameLogic
 
             foreach (var index in PuzzleTile.SetInfo)
             {
-                var puzzle1TileRender = new Puzzle7TileRender(puzzle7Progress.SetInfoReal, PuzzleGameObject, index,
+                var tileRender = new Puzzle7TileRender(puzzle7Progress.SetInfoReal, PuzzleGameObject, index,
                     puzzle7Progress.PuzzleStartSettings.LevelIndex, assetBundleManager);
-                PuzzleTile.Set(index, puzzle1TileRender);
-                base.SetScaleOffset(puzzle1TileRender);
+                PuzzleTile.Set(index, tileRender);
+                base.SetScaleOffset(tileRender);
             }
         }
 
@@ -85,17 +85,8 @@ namespace GameLogic
 
         public void Move(Index2<RightCoord> rightCoord1, Index2<RightCoord> rightCoord2)
         {
-            Puzzle7TileRender tile1;
-            {
-                var array = PuzzleTile;
-                tile1 = array.Get(rightCoord1);
-            }
-
-            Puzzle7TileRender tile2;
-            {
-                var array = PuzzleTile;
-                tile2 = array.Get(rightCoord2);
-            }
+            var tile1 = PuzzleTile.Get(rightCoord1);
+            var tile2 = PuzzleTile.Get(rightCoord2);
 
             var realCoord1 = tile1.RealCoord;
             var realCoord2 = tile2.RealCoord;
