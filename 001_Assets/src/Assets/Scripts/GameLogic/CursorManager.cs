@@ -63,8 +63,8 @@ namespace GameLogic
 			if (UseCustomCursor)
 			{
 				CursorCanvas.SetActive(true);
-				State1.SetActive(Over.CurrnetValue == false);
-				State2.SetActive(Over.CurrnetValue == true);
+				State1.SetActive(Over.CurrentValue == false);
+				State2.SetActive(Over.CurrentValue == true);
 				Cursor.visible = false;
 			}
 			else

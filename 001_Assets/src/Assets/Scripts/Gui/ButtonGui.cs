@@ -41,13 +41,13 @@ namespace GameLogic
             InteractableVersion.Set(interactable);
             if (InteractableVersion.Changed)
             {
-                ButtonComponent.interactable = InteractableVersion.CurrnetValue;
+                ButtonComponent.interactable = InteractableVersion.CurrentValue;
             }
         }
 
         public override bool GetInteractable()
         {
-            return this.InteractableVersion.CurrnetValue;
+            return this.InteractableVersion.CurrentValue;
         }
 
         public override bool GetOver()

@@ -135,10 +135,10 @@ namespace Utils
             get
             {
                 return new Color(
-                        this.RVersion.CurrnetValue,
-                        this.GVersion.CurrnetValue,
-                        this.BVersion.CurrnetValue,
-                        this.AVersion.CurrnetValue);
+                        this.RVersion.CurrentValue,
+                        this.GVersion.CurrentValue,
+                        this.BVersion.CurrentValue,
+                        this.AVersion.CurrentValue);
             }
         }
 

@@ -127,7 +127,7 @@ namespace GameLogic
             ScoreVersion.Set((int)ScoreMoveable.Current);
             if (ScoreVersion.Changed)
             {
-                ScoreText.SetText(Localizer.GetLocalizedNumber(ScoreVersion.CurrnetValue));
+                ScoreText.SetText(Localizer.GetLocalizedNumber(ScoreVersion.CurrentValue));
             }
 
             Lock.SetColor(RenderHelper.WhiteColor(LockVisible.ValueFloat));

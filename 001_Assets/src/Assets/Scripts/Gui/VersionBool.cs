@@ -15,12 +15,12 @@ namespace GameLogic
 
 		public bool BecomeTrue()
 		{
-			return Changed && CurrnetValue;
+			return Changed && CurrentValue;
 		}
 
 		public bool BecomeFalse()
 		{
-			return Changed && !CurrnetValue;
+			return Changed && !CurrentValue;
 		}
 	}
 }

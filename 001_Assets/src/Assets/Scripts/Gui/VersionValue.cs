@@ -12,18 +12,18 @@ namespace Utils
 
 		public VersionValue(T value)
 		{
-			CurrnetValue = value;
+			CurrentValue = value;
 			HasValue = true;
 		}
 
-		public T CurrnetValue { get; private set; }
+		public T CurrentValue { get; private set; }
 
 		public bool Changed { get; private set; }
 
 		public void Set(T value)
 		{
-			Changed = !HasValue || !EqualityComparer<T>.Default.Equals(CurrnetValue, value);
-			CurrnetValue = value;
+			Changed = !HasValue || !EqualityComparer<T>.Default.Equals(CurrentValue, value);
+			CurrentValue = value;
 			HasValue = true;
 		}
 

@@ -68,16 +68,16 @@ namespace GameLogic {
 			VisibleBadVersion.Set(VisibleBad.ValueFloat);
 
 			if (VisibleVersion.Changed) {
-				SpriteRenderer.color = RenderHelper.WhiteColor(VisibleVersion.CurrnetValue);
+				SpriteRenderer.color = RenderHelper.WhiteColor(VisibleVersion.CurrentValue);
 				SpriteRenderer.gameObject.SetActive(Visible.NoZero());
 			}
 
 			if (VisibleBadVersion.Changed && BadSpriteRendererList != null) {
 				foreach (var spriteRenderer in BadSpriteRendererList) {
-					spriteRenderer.color = RenderHelper.WhiteColor(VisibleBadVersion.CurrnetValue);
+					spriteRenderer.color = RenderHelper.WhiteColor(VisibleBadVersion.CurrentValue);
 				}
 				foreach (var meshRenderer in BadMeshRendererList) {
-					meshRenderer.material.SetColor("_TintColor", RenderHelper.GreyColor(0.5f, VisibleBadVersion.CurrnetValue));
+					meshRenderer.material.SetColor("_TintColor", RenderHelper.GreyColor(0.5f, VisibleBadVersion.CurrentValue));
 				}
 			}
 

@@ -38,7 +38,7 @@ namespace GameLogic
                 AnimatorHelper.SetBool(
                     this.Animator,
                     AnimationTriggerType.Selected,
-                    this.SelectedVersion.CurrnetValue);
+                    this.SelectedVersion.CurrentValue);
             }
         }
 

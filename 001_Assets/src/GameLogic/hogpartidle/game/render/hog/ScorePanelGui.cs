@@ -33,7 +33,7 @@ namespace GameLogic
 			ScoreVersion.Set((int)Score.Current);
 			if(ScoreVersion.Changed)
 			{
-				RenderHelper.SetTextFit(Text, Localizer.GetLocalizedNumber(ScoreVersion.CurrnetValue), 90);
+				RenderHelper.SetTextFit(Text, Localizer.GetLocalizedNumber(ScoreVersion.CurrentValue), 90);
 			}
 		}
 

@@ -42,7 +42,7 @@ namespace GameLogic
                 Conveer.Set(HogProgress.State == HogProgress.StateType.Gameplay);
                 if(Conveer.Changed)
                 {
-                    var speedRate = Conveer.CurrnetValue ? 1 : 0;
+                    var speedRate = Conveer.CurrentValue ? 1 : 0;
 
                     foreach (var gameObject in ConveyerGameObject)
                     {

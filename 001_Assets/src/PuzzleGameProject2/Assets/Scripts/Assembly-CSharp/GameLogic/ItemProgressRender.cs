@@ -236,7 +236,7 @@ namespace GameLogic
 
 			if (AdditiveColorVersion.Changed)
 			{
-				Item.SetAdditiveColor(AdditiveColorVersion.CurrnetValue);
+				Item.SetAdditiveColor(AdditiveColorVersion.CurrentValue);
 			}
 		}
 

@@ -33,7 +33,7 @@ namespace GameLogic
             var over = mousePosition.x > Coner1ScreenPosition.x && mousePosition.x < Coner2ScreenPosition.x &&
                 mousePosition.y > Coner1ScreenPosition.y && mousePosition.y < Coner2ScreenPosition.y;
 
-            if (over && ActiveVersion.CurrnetValue)
+            if (over && ActiveVersion.CurrentValue)
             {
                 FocusManager.SetFocused(this);
             }

@@ -62,7 +62,7 @@ namespace GameLogic
                 TooltipShowed = true;
             }
 
-            if (TooltipShowed && !OverVersion.CurrnetValue)
+            if (TooltipShowed && !OverVersion.CurrentValue)
             {
                 StateMachine.HideTooltipPanel();
                 TooltipShowed = false;
