@@ -19,7 +19,7 @@ namespace GameLogic
 
 		public override void OnUpdateProcess(float elapse)
 		{
-			if (eu > 0.5f)
+			if (Elapsed > 0.5f)
 			{
 				SetNeedDestroy();
 			}

@@ -21,7 +21,7 @@ namespace GameLogic
 
 		public override void OnUpdateProcess(float elapse)
 		{
-			if (eu > 1f)
+			if (Elapsed > 1f)
 			{
 				SetNeedDestroy();
 			}

@@ -10,9 +10,9 @@ namespace GameLogic
         protected bool Finished;
         public StateType State;
 
-        protected float eu;
+        protected float Elapsed;
 
-        protected float ElapsedTotal => this.eu;
+        protected float ElapsedTotal => this.Elapsed;
 
         protected FxProcessRender(FxProcess stateFxProcess)
         {
@@ -28,7 +28,7 @@ namespace GameLogic
 
         public void OnUpdate(float elapse)
         {
-            this.eu += elapse;
+            this.Elapsed += elapse;
         }
 
         public bool IsDestroyed()

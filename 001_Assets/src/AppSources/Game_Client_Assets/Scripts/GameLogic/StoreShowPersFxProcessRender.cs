@@ -18,7 +18,7 @@ namespace GameLogic {
 		}
 
 		public override void OnUpdateProcess(float elapse) {
-			if (eu > 1.0f) {
+			if (Elapsed > 1.0f) {
 				SetNeedDestroy();
 			}
 		}

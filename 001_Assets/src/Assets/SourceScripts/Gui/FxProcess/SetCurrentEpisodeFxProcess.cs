@@ -33,7 +33,7 @@ namespace GameLogic
 
 		public override void OnUpdateProcess(float elapse)
 		{
-			if (this.eu > 1f)
+			if (this.Elapsed > 1f)
 			{
 				this.Finish();
 				this.SetNeedDestroy();

@@ -46,11 +46,11 @@ namespace GameLogic
 
 		public override void OnUpdateProcess(float elapse)
 		{
-			if (this.eu > 1f)
+			if (this.Elapsed > 1f)
 			{
 				this.Finish();
 			}
-			if (this.eu > 2f)
+			if (this.Elapsed > 2f)
 			{
 				this.SetNeedDestroy();
 			}

@@ -37,12 +37,12 @@ namespace GameLogic
 
 		public override void OnUpdateProcess(float elapse)
 		{
-			this.eu += elapse;
-			if (this.eu > 1f)
+			this.Elapsed += elapse;
+			if (this.Elapsed > 1f)
 			{
 				this.Finish();
 			}
-			if (this.eu > 2f)
+			if (this.Elapsed > 2f)
 			{
 				this.SetNeedDestroy();
 			}
