@@ -78,13 +78,13 @@ namespace GameLogic
             return new XVector3<GlobalLinearSpace3>(this.RectTransformComponent.position);
         }
 
-        public Vector3 GetWorldConer1()
+        public Vector3 GetWorldCorner1()
         {
             var shift = this.RectTransformComponent.TransformVector(this.RectTransformComponent.sizeDelta / 2);
             return this.RectTransformComponent.position - shift;
         }
 
-        public Vector3 GetWorldConer2()
+        public Vector3 GetWorldCorner2()
         {
             var shift = this.RectTransformComponent.TransformVector(this.RectTransformComponent.sizeDelta / 2);
             return this.RectTransformComponent.position + shift;

@@ -11,8 +11,8 @@ namespace GameLogic
 
         private bool Interactable = true;
 
-        private Vector2 Coner1ScreenPosition;
-        private Vector2 Coner2ScreenPosition;
+        private Vector2 Corner1ScreenPosition;
+        private Vector2 Corner2ScreenPosition;
 
         protected bool MouseOver;
 
@@ -30,8 +30,8 @@ namespace GameLogic
             RefreshData();
 
             var mousePosition = Input.mousePosition;
-            var over = mousePosition.x > Coner1ScreenPosition.x && mousePosition.x < Coner2ScreenPosition.x &&
-                mousePosition.y > Coner1ScreenPosition.y && mousePosition.y < Coner2ScreenPosition.y;
+            var over = mousePosition.x > Corner1ScreenPosition.x && mousePosition.x < Corner2ScreenPosition.x &&
+                mousePosition.y > Corner1ScreenPosition.y && mousePosition.y < Corner2ScreenPosition.y;
 
             if (over && ActiveVersion.CurrentValue)
             {
@@ -43,10 +43,10 @@ namespace GameLogic
 
         private void RefreshData()
         {
-            var world1 = GetWorldConer1();
-            var world2 = GetWorldConer2();
-            Coner1ScreenPosition = Camera.main.WorldToScreenPoint(world1);
-            Coner2ScreenPosition = Camera.main.WorldToScreenPoint(world2);
+            var world1 = GetWorldCorner1();
+            var world2 = GetWorldCorner2();
+            Corner1ScreenPosition = Camera.main.WorldToScreenPoint(world1);
+            Corner2ScreenPosition = Camera.main.WorldToScreenPoint(world2);
         }
 
         protected override void AddListener(UnityAction action)
