@@ -329,7 +329,7 @@ namespace GameLogic
             textGui.SetSize(new XVectorDelta2<VirtualScreenSpace>(size.X, height * 2));
             foreach (var fontSize in TraversePosibleFontSize(startSize))
             {
-                textGui.SetFondSize(fontSize);
+                textGui.SetFontSize(fontSize);
                 textGui.SetText(text);
                 var preferredHeight = textGui.GetPreferredHeight();
                 

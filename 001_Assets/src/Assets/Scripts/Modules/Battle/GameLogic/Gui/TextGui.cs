@@ -29,12 +29,12 @@ namespace GameLogic
             }
         }
 
-        public void SetFondStyle(FontStyle fontStyle)
+        public void SetFontStyle(FontStyle fontStyle)
         {
             TextComponent.fontStyle = fontStyle;
         }
 
-        public void SetFondSize(int size)
+        public void SetFontSize(int size)
         {
             var fontController = GameObject.GetComponent<FontControllerMono>();
             fontController.SetSize(size);
