@@ -155,7 +155,7 @@ namespace Game.Tests
 				foreach (var r in p6.RowArray.TraverseIndex())
 					p6.RowArray[r] = r.ToOtherIndex<RealRow>();
 				List<Index1<RightColumn>> ColumnAt(int x) => new List<Index1<RightColumn>> { p6.ColumnArray.FindIndex(c => c.Value == x).Value };
-				can = (x, y) => p6.CanShiftColunm(ColumnAt(x), y - x);
+				can = (x, y) => p6.CanShiftColumn(ColumnAt(x), y - x);
 				move = (x, y) => { var column = ColumnAt(x); p6.ShiftColumn(column, y - x); p6.DetachColumn(column); };
 			}
 			else

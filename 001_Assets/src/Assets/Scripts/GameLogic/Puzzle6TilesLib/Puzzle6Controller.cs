@@ -82,7 +82,7 @@ namespace GameLogic
                     {
                         var shiftX = position.x > 0 ? 1 : -1;
 
-                        if (Progress.CanShiftColunm(DraggedRightColumnList, shiftX))
+                        if (Progress.CanShiftColumn(DraggedRightColumnList, shiftX))
                         {
                             var moveResult = Progress.ShiftColumn(DraggedRightColumnList, shiftX);
                             FxController.Execute(moveResult);

@@ -120,7 +120,7 @@ namespace GameLogic
             }
         }
 
-        public bool CanShiftColunm(List<Index1<RightColumn>> rightColumnList, int shift)
+        public bool CanShiftColumn(List<Index1<RightColumn>> rightColumnList, int shift)
         {
             return CanShiftGeneric(rightColumnList, shift, ColumnArray, SetInfoReal.Projector2.SetInfo);
         }
