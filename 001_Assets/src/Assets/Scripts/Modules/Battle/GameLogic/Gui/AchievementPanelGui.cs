@@ -87,7 +87,7 @@ namespace GameLogic
             Visible.Set(false);
         }
 
-        public bool IsVisble()
+        public bool IsVisible()
         {
             return Visible.NoZero();
         }
