@@ -80,7 +80,7 @@ public class GuiScaler : MonoBehaviour
         return (float) Screen.width/Screen.height;
     }
 
-    public static float GetAspectStreatch()
+    public static float GetAspectStretch()
     {
         return GetAspect()/4*3;
     }
