@@ -105,7 +105,7 @@ namespace GameLogic
 			}
 
 			DataBaseLib.XmlHelper.SaveToXml<DataBaseLib.LevelTable>(dict, "LevelTable", "LevelTable", new DataBaseLib.SystemResourceLoader("./"), "level_table.xml");
-			dict.SavelevelsToCsv(new DataBaseLib.SystemResourceLoader("./"), "level_table.csv");
+			dict.SaveLevelsToCsv(new DataBaseLib.SystemResourceLoader("./"), "level_table.csv");
 		}
 
 		static void SaveAllLevels(Data data)
@@ -132,9 +132,9 @@ namespace GameLogic
 			}
 
 			DataBaseLib.XmlHelper.SaveToXml<DataBaseLib.LevelTable>(dict, "LevelTable", "LevelTable", new DataBaseLib.SystemResourceLoader("./"), "level_table.xml");
-			dict.SavelevelsToCsv(new DataBaseLib.SystemResourceLoader("./"), "level_table.csv");
+			dict.SaveLevelsToCsv(new DataBaseLib.SystemResourceLoader("./"), "level_table.csv");
 		}
-		static void SavelevelsToCsv(this Dictionary<int, DataBaseLib.LevelTable> dict, DataBaseLib.IResourceLoader resourceLoader, string fileName)
+		static void SaveLevelsToCsv(this Dictionary<int, DataBaseLib.LevelTable> dict, DataBaseLib.IResourceLoader resourceLoader, string fileName)
 		{
 			var stringBuilder = new StringBuilder();
 			stringBuilder.Append(string.Format("Lot;Dificulty;id;name;{0};{1};{2};{3};{4};{5};{6};{7};{8};{9};{10};{11};{12};{13};{14};{15};{16};{17};{18};{19};{20};{21};{22};{23};{24};{25};{26};{27};{28};{29};{30};{31}\n",
