@@ -9,15 +9,15 @@ namespace GameLogic
         public readonly Array2<RightCoord, Puzzle6TileRender> PuzzleTile;
         private readonly PuzzleTileSelection PuzzleTileSelection;
         private readonly Puzzle6Progress Progress;
-        private readonly PuzzleTileRender PuzzleBackgrounRender;
+        private readonly PuzzleTileRender PuzzleBackgroundRender;
 
         public Puzzle6GridManager(Puzzle6Progress puzzle6Progress, AssetBundleManager assetBundleManager) : base(puzzle6Progress, assetBundleManager)
         {
             Progress = puzzle6Progress;
 
             PuzzleTile = new Array2<RightCoord, Puzzle6TileRender>(PuzzleProgress.SetInfoRight);
-            PuzzleBackgrounRender = CreateBackground(PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Blue, puzzle6Progress.PuzzleStartSettings.LevelIndex);
-            PuzzleBackgrounRender.SetColliderEnabled(false);
+            PuzzleBackgroundRender = CreateBackground(PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Blue, puzzle6Progress.PuzzleStartSettings.LevelIndex);
+            PuzzleBackgroundRender.SetColliderEnabled(false);
 
             PuzzleTileSelection = new PuzzleTileSelection(PuzzleGameObject);
             PuzzleTileSelection.Color = PuzzleTileSelection.GreedColor;
