@@ -18,7 +18,7 @@ namespace GameLogic
             this.Animator = AnimatorHelper.GetAnimator(this.ClickableGui);
         }
 
-        public void OnUpdate(float elpase)
+        public void OnUpdate(float elapse)
         {
             AnimatorHelper.SetBool(
                 this.Animator,

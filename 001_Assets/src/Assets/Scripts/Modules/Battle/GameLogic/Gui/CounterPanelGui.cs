@@ -20,7 +20,7 @@ namespace GameLogic
             return new CounterPanelGui(gameObject);
         }
 
-        public void OnUpdate(float elpapse)
+        public void OnUpdate(float elapse)
         {
         }
 

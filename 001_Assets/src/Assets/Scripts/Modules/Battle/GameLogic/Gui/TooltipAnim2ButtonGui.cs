@@ -14,11 +14,11 @@ namespace GameLogic
             TooltipMixin = new TooltipMixin(tooltipText, stateMachine, this);
         }
 
-        public override void OnUpdate(float elpase)
+        public override void OnUpdate(float elapse)
         {
-            base.OnUpdate(elpase);
-            AnimMixin.OnUpdate(elpase);
-            TooltipMixin.OnUpdate(elpase);
+            base.OnUpdate(elapse);
+            AnimMixin.OnUpdate(elapse);
+            TooltipMixin.OnUpdate(elapse);
         }
 
         public void ShowAnimation()

@@ -14,12 +14,12 @@ namespace GameLogic
             TooltipMixin = new TooltipMixin(tooltipText, stateMachine, this);
         }
 
-        public override void OnUpdate(float elpase)
+        public override void OnUpdate(float elapse)
         {
-            base.OnUpdate(elpase);
+            base.OnUpdate(elapse);
 
-            AnimMixin.OnUpdate(elpase);
-            TooltipMixin.OnUpdate(elpase);
+            AnimMixin.OnUpdate(elapse);
+            TooltipMixin.OnUpdate(elapse);
         }
 
         public void ShowAnimation()

@@ -12,10 +12,10 @@ namespace GameLogic
             TooltipMixin = new TooltipMixin(text, stateMachine, this);
         }
 
-        public override void OnUpdate(float elpase)
+        public override void OnUpdate(float elapse)
         {
-            base.OnUpdate(elpase);
-            TooltipMixin.OnUpdate(elpase);
+            base.OnUpdate(elapse);
+            TooltipMixin.OnUpdate(elapse);
         }
 
         public void SetTooltipText(string text)
