@@ -75,12 +75,12 @@ namespace GameLogic
                 // get all states
                 var levelState = StateMachineData.ProfileManager.GetSublevelStateType(levelIndex).Logic;
                 var levelVisual = StateMachineData.ProfileManager.GetSublevelStateType(levelIndex).Visual;
-                bool completedPuzzle = i == GameplayHelper.PuzzleIndex;
+                bool isPuzzle = i == GameplayHelper.PuzzleIndex;
 
                 // show unlocked level
                 if (levelVisual != levelState)
                 {
-                    if (levelState == LevelStateType.Unlocked || (levelState == LevelStateType.Completed && completedPuzzle))
+                    if (levelState == LevelStateType.Unlocked || (levelState == LevelStateType.Completed && isPuzzle))
                     {
                         moveResult.AddAfterLast(new SetSublevelStateFxProcess(levelIndex, levelState));
                     }
@@ -88,7 +88,7 @@ namespace GameLogic
                     StateMachineData.ProfileManager.SyncSublevelStateType(levelIndex);
                 }
                 {
-                    if (!completedPuzzle)
+                    if (!isPuzzle)
                     {
                         // show score box on level
                         var score = StateMachineData.ProfileManager.GetSublevelScore(levelIndex).Logic;
