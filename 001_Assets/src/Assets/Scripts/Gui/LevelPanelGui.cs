@@ -52,9 +52,9 @@ namespace GameLogic
         {
             foreach (var i in PageDotGui.TraverseWithIndex())
             {
-                var levelIndex = i.Index;
+                var episodeIndex = i.Index;
                 i.Object.SetClickAction(
-                    () => listener.OnDotClick(levelIndex),
+                    () => listener.OnDotClick(episodeIndex),
                     SoundType.Click1);
             }
         }
