@@ -52,23 +52,23 @@ namespace GameLogic
         private string GetText()
         {
             var value = InputField.text;
-            var b = -1;
+            var trailingSpaceStart = -1;
 
             foreach (var i in Enumerable.Range(0, value.Length))
             {
                 var index = value.Length - i - 1;
                 if (char.IsWhiteSpace(value[index]))
                 {
-                    b = index;
+                    trailingSpaceStart = index;
                 }
                 else
                 {
                     break;
                 }
             }
-            if (b >= 0)
+            if (trailingSpaceStart >= 0)
             {
-                value = value.Remove(b, value.Length - b);
+                value = value.Remove(trailingSpaceStart, value.Length - trailingSpaceStart);
             }
             return value;
         }
@@ -80,7 +80,7 @@ namespace GameLogic
 
         public void SetSubmitAction(System.Action onEnterAction)
         {
-            InputField.onEndEdit.AddListener(dd =>
+            InputField.onEndEdit.AddListener(text =>
             {
                 if (Input.GetKeyDown(KeyCode.Return))
                 {
