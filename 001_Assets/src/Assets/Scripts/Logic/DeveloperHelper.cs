@@ -82,9 +82,9 @@ namespace GameLogic
 			{
 				if (SetInfoHelper.GetSublevelIndex(levelIndex) != GameplayHelper.PuzzleIndex)
 				{
-					var landscapeSettings = data.GetLevelStartSettings(levelIndex);
+					var levelStartSettings = data.GetLevelStartSettings(levelIndex);
 				
-					var correction = StartSettingsCorrectionHelper.GetCorrection(landscapeSettings);
+					var correction = StartSettingsCorrectionHelper.GetCorrection(levelStartSettings);
 					correctionList.Add(correction);
 				}
 			}
