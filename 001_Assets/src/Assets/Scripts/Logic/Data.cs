@@ -79,15 +79,13 @@ namespace GameLogic
 
 			foreach (var i in Helper.Traverse((int)AssetBundleManager.AssetType.LocalizationAddon4 - (int)AssetBundleManager.AssetType.LocalizationAddon1 + 1))
 			{
-				DataBaseLib.XmlHelper.LoadFromXml<DataBaseLib.LocalizedTextTable>(DataBase.LocalizedTextTable, AssetBundleManager.LoadFromFile((AssetBundleManager.AssetType)AssetBundleManager.AssetType.LocalizationAddon1 + i, languageId));
+				DataBaseLib.XmlHelper.LoadFromXml<DataBaseLib.LocalizedTextTable>(DataBase.LocalizedTextTable, AssetBundleManager.LoadFromFile(AssetBundleManager.AssetType.LocalizationAddon1 + i, languageId));
 			}
 		}
 		
 		public HogStartSettings GetLevelStartSettings(Index2<LevelSet> levelIndex)
 		{
-			var levelStartSettings = DataBaseHelper.GetLevelStartSettings(DataBase, GlobalSettings, levelIndex);
-
-			return levelStartSettings;
+			return DataBaseHelper.GetLevelStartSettings(DataBase, GlobalSettings, levelIndex);
 		}
 	}
 
