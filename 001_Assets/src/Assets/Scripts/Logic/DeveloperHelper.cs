@@ -264,9 +264,7 @@ namespace GameLogic
 			var min = int.Parse(cell[4]);
 			var max = int.Parse(cell[6]);
 
-			var value = (int)Helper.Interpolate(profileIndex.Value, 5, min, max) / 10 * 10;
-
-			return value;
+			return (int)Helper.Interpolate(profileIndex.Value, SetInfoHelper.ProfileSet.Count, min, max) / 10 * 10;
 		}
 	}
 }
