@@ -106,8 +106,7 @@ namespace GameLogic
 			var max = levelStartSettings.ItemGroupCount * 100 * 2.5f + 1000;
 
 			var value = (int)(Helper.Interpolate(fakeProfileIndex.Value, SetInfoHelper.FakeProfileSet.Count, min, max) + random.Next(0, 500));
-			var quantizedValue = FakeProfileGeneratorHelper.Quantize(value, 10);
-			return quantizedValue;
+			return FakeProfileGeneratorHelper.Quantize(value, 10);
 		}
 
 		static int Quantize(int value, int step)
