@@ -5,13 +5,13 @@ namespace GameLogic
 {
     public abstract class SettingsValue<T>
     {
-        T Value2;
+        T CachedValue;
         public T Value
         {
-            get => Value2;
+            get => CachedValue;
             set
             {
-                Value2 = value;
+                CachedValue = value;
                 Set(value);
             }
         }
@@ -25,11 +25,11 @@ namespace GameLogic
         {
             if (Exist())
             {
-                Value2 = Get();
+                CachedValue = Get();
             }
             else
             {
-                Value2 = defaultValue;
+                CachedValue = defaultValue;
                 Set(defaultValue);
             }
         }
