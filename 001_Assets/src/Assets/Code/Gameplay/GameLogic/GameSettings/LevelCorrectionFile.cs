@@ -51,9 +51,9 @@ namespace GameLogic
 
         private static Index2<LevelSet> GetIndex(int number)
         {
-            var puzzleIndex = (number - 1) / 7;
-            var indexInGroup = (number - 1) % 7;
-            return SetInfoHelper.LevelSet.GetIndex(SetInfoHelper.EpisodeSet.FromInternalIndex(puzzleIndex),
+            var episodeIndex = (number - 1) / GameplayHelper.HogSublevelCount;
+            var indexInGroup = (number - 1) % GameplayHelper.HogSublevelCount;
+            return SetInfoHelper.LevelSet.GetIndex(SetInfoHelper.EpisodeSet.FromInternalIndex(episodeIndex),
                 SetInfoHelper.SublevelSet.FromInternalIndex(indexInGroup));
         }
 
