@@ -175,7 +175,7 @@ namespace GameLogic
                 array[pair.Key] = pair.Value;
 
             var moveResult = new MoveResult();
-            var fxProcess = moveResult.Add(fxProcessConstructor(resultingShift));
+            moveResult.Add(fxProcessConstructor(resultingShift));
 
             return moveResult;
         }
