@@ -82,9 +82,9 @@ namespace GameLogic
 			{
 				if (SetInfoHelper.GetSublevelIndex(levelIndex) != GameplayHelper.PuzzleIndex)
 				{
-					var landscapeSettings = data.GetLevelStartSettings(levelIndex);
+					var levelStartSettings = data.GetLevelStartSettings(levelIndex);
 				
-					var correction = StartSettingsCorrectionHelper.GetCorrection(landscapeSettings);
+					var correction = StartSettingsCorrectionHelper.GetCorrection(levelStartSettings);
 					correctionList.Add(correction);
 				}
 			}
@@ -105,7 +105,7 @@ namespace GameLogic
 			}
 
 			DataBaseLib.XmlHelper.SaveToXml<DataBaseLib.LevelTable>(dict, "LevelTable", "LevelTable", new DataBaseLib.SystemResourceLoader("./"), "level_table.xml");
-			dict.SavelevelsToCsv(new DataBaseLib.SystemResourceLoader("./"), "level_table.csv");
+			dict.SaveLevelsToCsv(new DataBaseLib.SystemResourceLoader("./"), "level_table.csv");
 		}
 
 		static void SaveAllLevels(Data data)
@@ -132,9 +132,9 @@ namespace GameLogic
 			}
 
 			DataBaseLib.XmlHelper.SaveToXml<DataBaseLib.LevelTable>(dict, "LevelTable", "LevelTable", new DataBaseLib.SystemResourceLoader("./"), "level_table.xml");
-			dict.SavelevelsToCsv(new DataBaseLib.SystemResourceLoader("./"), "level_table.csv");
+			dict.SaveLevelsToCsv(new DataBaseLib.SystemResourceLoader("./"), "level_table.csv");
 		}
-		static void SavelevelsToCsv(this Dictionary<int, DataBaseLib.LevelTable> dict, DataBaseLib.IResourceLoader resourceLoader, string fileName)
+		static void SaveLevelsToCsv(this Dictionary<int, DataBaseLib.LevelTable> dict, DataBaseLib.IResourceLoader resourceLoader, string fileName)
 		{
 			var stringBuilder = new StringBuilder();
 			stringBuilder.Append(string.Format("Lot;Dificulty;id;name;{0};{1};{2};{3};{4};{5};{6};{7};{8};{9};{10};{11};{12};{13};{14};{15};{16};{17};{18};{19};{20};{21};{22};{23};{24};{25};{26};{27};{28};{29};{30};{31}\n",
@@ -264,9 +264,7 @@ namespace GameLogic
 			var min = int.Parse(cell[4]);
 			var max = int.Parse(cell[6]);
 
-			var value = (int)Helper.Interpolate(profileIndex.Value, 5, min, max) / 10 * 10;
-
-			return value;
+			return (int)Helper.Interpolate(profileIndex.Value, SetInfoHelper.ProfileSet.Count, min, max) / 10 * 10;
 		}
 	}
 }

@@ -19,7 +19,7 @@ namespace GameLogic
             this.Animator = AnimatorHelper.GetAnimator(this.ClickableGui);
         }
 
-        public void OnUpdate(float elpase)
+        public void OnUpdate(float elapse)
         {
             AnimatorHelper.SetBool(
                 this.Animator,
@@ -38,7 +38,7 @@ namespace GameLogic
                 AnimatorHelper.SetBool(
                     this.Animator,
                     AnimationTriggerType.Selected,
-                    this.SelectedVersion.CurrnetValue);
+                    this.SelectedVersion.CurrentValue);
             }
         }
 

@@ -120,7 +120,7 @@ namespace GameLogic
             }
         }
 
-        public bool CanShiftColunm(List<Index1<RightColumn>> rightColumnList, int shift)
+        public bool CanShiftColumn(List<Index1<RightColumn>> rightColumnList, int shift)
         {
             return CanShiftGeneric(rightColumnList, shift, ColumnArray, SetInfoReal.Projector2.SetInfo);
         }
@@ -175,7 +175,7 @@ namespace GameLogic
                 array[pair.Key] = pair.Value;
 
             var moveResult = new MoveResult();
-            var fxProcess = moveResult.Add(fxProcessConstructor(resultingShift));
+            moveResult.Add(fxProcessConstructor(resultingShift));
 
             return moveResult;
         }
