@@ -66,11 +66,11 @@ namespace GameLogic
 			return dialoguePanelGui;
 		}
 
-		public override void OnUpdate(float elpase)
+		public override void OnUpdate(float elapse)
 		{
-			base.OnUpdate(elpase);
-			this.OkButton.OnUpdate(elpase);
-			this.CancelButton.OnUpdate(elpase);
+			base.OnUpdate(elapse);
+			this.OkButton.OnUpdate(elapse);
+			this.CancelButton.OnUpdate(elapse);
 		}
 	}
 }

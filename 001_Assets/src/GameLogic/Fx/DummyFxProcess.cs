@@ -7,7 +7,7 @@ namespace GameLogic
 		{
 		}
 
-		public override bool IsStakable(FxProcess other)
+		public override bool IsStackable(FxProcess other)
 		{
 			return false;
 		}

@@ -32,7 +32,7 @@ namespace GameLogic
 
 		protected void Add(FxProcessRender fxProcessRender)
 		{
-			var oldProcess = FxProcessRenderList.FirstOrDefault(f => f.StateFxProcess.IsStakable(fxProcessRender.StateFxProcess));
+			var oldProcess = FxProcessRenderList.FirstOrDefault(f => f.StateFxProcess.IsStackable(fxProcessRender.StateFxProcess));
 			var subProcess = fxProcessRender.StateFxProcess.TraverseFxProcess();
 
 			foreach (var process in subProcess)

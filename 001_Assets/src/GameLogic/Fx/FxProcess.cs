@@ -12,7 +12,7 @@ namespace GameLogic
 			Group = group;
 		}
 
-		public virtual bool IsStakable(FxProcess other)
+		public virtual bool IsStackable(FxProcess other)
 		{
 			return false;
 		}

@@ -11,10 +11,10 @@ namespace GameLogic
             this.AnimMixin = new AnimMixin(this);
         }
 
-        public override void OnUpdate(float elpase)
+        public override void OnUpdate(float elapse)
         {
-            base.OnUpdate(elpase);
-            this.AnimMixin.OnUpdate(elpase);
+            base.OnUpdate(elapse);
+            this.AnimMixin.OnUpdate(elapse);
         }
 
         public void ShowAnimation()

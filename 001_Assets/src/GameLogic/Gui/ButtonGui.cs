@@ -14,7 +14,7 @@ namespace GameLogic
 
         public ButtonGui(GameObject gameObject) : base(gameObject)
         {
-            ButtonComponent = RenderHelper.GetComponentRelyable<Button>(GameObject);
+            ButtonComponent = RenderHelper.GetComponentReliable<Button>(GameObject);
             this.SetOverListener(this);
         }
 

@@ -20,7 +20,7 @@ namespace GameLogic
 		{
 			if (!Inited)
 			{
-				Text = RenderHelper.GetComponentRelyable<UnityEngine.UI.Text>(gameObject);
+				Text = RenderHelper.GetComponentReliable<UnityEngine.UI.Text>(gameObject);
 				Text.font = LoadFont();
 				Text.fontSize = Size;
 				Inited = true;

@@ -66,11 +66,11 @@ namespace GameLogic
             return gui;
         }
 
-        public override void OnUpdate(float elpase)
+        public override void OnUpdate(float elapse)
         {
-            base.OnUpdate(elpase);
+            base.OnUpdate(elapse);
 
-            OkButton.OnUpdate(elpase);
+            OkButton.OnUpdate(elapse);
         }
 
         public void SetOnCloseAction(Action onClose)

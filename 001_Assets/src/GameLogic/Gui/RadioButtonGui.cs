@@ -46,11 +46,11 @@ namespace GameLogic
             Text.SetText(Localizer.GetLocalizedText(LocalizedTextType));
         }
 
-        public override void OnUpdate(float elpase)
+        public override void OnUpdate(float elapse)
         {
-            base.OnUpdate(elpase);
+            base.OnUpdate(elapse);
 
-            DotVisible.OnUpdate(elpase);
+            DotVisible.OnUpdate(elapse);
 
             DotIcon.SetCanvasGroupAlpha(GetAlpha());
         }

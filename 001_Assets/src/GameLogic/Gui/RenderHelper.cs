@@ -220,7 +220,7 @@ namespace GameLogic
             gameObject.transform.SetSiblingIndex(10000);
         }
 
-        public static AudioClip LoadAucioClip(string name)
+        public static AudioClip LoadAudioClip(string name)
         {
             var audioClip = Resources.Load<AudioClip>(name);
 
@@ -232,7 +232,7 @@ namespace GameLogic
             return audioClip;
         }
 
-        public static T GetComponentRelyable<T>(this GameObject gameObject)
+        public static T GetComponentReliable<T>(this GameObject gameObject)
         {
             var t = gameObject.GetComponent<T>();
             if (t == null)
@@ -266,8 +266,8 @@ namespace GameLogic
             }
         }
 
-        private readonly static RationalNumber MinAspectRation = new RationalNumber(4, 3);
-        private readonly static RationalNumber MaxAspectRation = new RationalNumber(16, 9);
+        private readonly static RationalNumber MinAspectRatio = new RationalNumber(4, 3);
+        private readonly static RationalNumber MaxAspectRatio = new RationalNumber(16, 9);
 
         private static Maybe<Resolution> GetFullScreenResolution()
         {
@@ -314,7 +314,7 @@ namespace GameLogic
         private static bool GoodResolution(Resolution resolution)
         {
             var aspectRatio = new RationalNumber(resolution.width, resolution.height);
-            return CompareHelper.GreaterOrEqual(aspectRatio, MinAspectRation) && CompareHelper.LessOrEqual(aspectRatio, MaxAspectRation);
+            return CompareHelper.GreaterOrEqual(aspectRatio, MinAspectRatio) && CompareHelper.LessOrEqual(aspectRatio, MaxAspectRatio);
         }
 
         public static Vector4 ToVector4(this Vector3 vector)
@@ -327,7 +327,7 @@ namespace GameLogic
             var size = textGui.GetVirtualSize();
             var height = size.Y;
             textGui.SetSize(new XVectorDelta2<VirtualScreenSpace>(size.X, height * 2));
-            foreach (var fontSize in TraversePosibleFontSize(startSize))
+            foreach (var fontSize in TraversePossibleFontSize(startSize))
             {
                 textGui.SetFontSize(fontSize);
                 textGui.SetText(text);
@@ -341,7 +341,7 @@ namespace GameLogic
             textGui.SetSize(size);
         }
 
-        private static IEnumerable<int> TraversePosibleFontSize(int startSize)
+        private static IEnumerable<int> TraversePossibleFontSize(int startSize)
         {
             while (true)
             {
@@ -350,7 +350,7 @@ namespace GameLogic
 
                 if (startSize < 10)
                 {
-                    throw new Exception("TraversePosibleFontSize()");
+                    throw new Exception("TraversePossibleFontSize()");
                 }
             }
         }

@@ -19,9 +19,9 @@ namespace GameLogic
 		private XVector2<RealScreenSpace> StartRealPosition;
 		private XVectorDelta2<RealScreenSpace> MouseRealDelta;
 
-		private Action<float> OnDradStartAction;
-		private Action<float> OnDradProcessAction;
-		private Action<float> OnDradEndAction;
+		private Action<float> OnDragStartAction;
+		private Action<float> OnDragProcessAction;
+		private Action<float> OnDragEndAction;
 
 		private readonly LinearBijectionSimple Bijection;
 
@@ -49,15 +49,15 @@ namespace GameLogic
 			var mouse = LinearSpaceHelper.GetMouseRealPosition();
 			MouseRealDelta = StartRealPosition - mouse;
 
-			if (OnDradStartAction != null)
-				OnDradStartAction(SlidePosition);
+			if (OnDragStartAction != null)
+				OnDragStartAction(SlidePosition);
 		}
 
 		public void OnEndDrag()
 		{
 			Drag = false;
-			if (OnDradEndAction != null)
-				OnDradEndAction(SlidePosition);
+			if (OnDragEndAction != null)
+				OnDragEndAction(SlidePosition);
 		}
 
 		#endregion
@@ -84,17 +84,17 @@ namespace GameLogic
 
 				SetSlidePosition(slidePosition);
 
-				if (OnDradProcessAction != null)
-					OnDradProcessAction(SlidePosition);
+				if (OnDragProcessAction != null)
+					OnDragProcessAction(SlidePosition);
 			}
 		}
 
-		public void SetDragAction(Action<float> onDradStartAction, Action<float> onDradProcessAction,
-			Action<float> onDradEndAction)
+		public void SetDragAction(Action<float> onDragStartAction, Action<float> onDragProcessAction,
+			Action<float> onDragEndAction)
 		{
-			OnDradStartAction = onDradStartAction;
-			OnDradProcessAction = onDradProcessAction;
-			OnDradEndAction = onDradEndAction;
+			OnDragStartAction = onDragStartAction;
+			OnDragProcessAction = onDragProcessAction;
+			OnDragEndAction = onDragEndAction;
 		}
 
 		private void SetSlidePosition(float slidePosition)

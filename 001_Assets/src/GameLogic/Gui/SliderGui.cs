@@ -27,11 +27,11 @@ namespace GameLogic
    this.SliderController.OnUpdate(elapse);
   }
 
-  public void SetDragAction(Action<float> onDradStartAction,
-   Action<float> onDradProcessAction,
-   Action<float> onDradEndAction)
+  public void SetDragAction(Action<float> onDragStartAction,
+   Action<float> onDragProcessAction,
+   Action<float> onDragEndAction)
   {
-   this.SliderController.SetDragAction(onDradStartAction, onDradProcessAction, onDradEndAction);
+   this.SliderController.SetDragAction(onDragStartAction, onDragProcessAction, onDragEndAction);
   }
  }
 }

@@ -108,7 +108,7 @@ namespace GameLogic
             return levelIndex;
         }
 
-        public static Index2<LevelSet> Decriment(this Index2<LevelSet> levelIndex)
+        public static Index2<LevelSet> Decrement(this Index2<LevelSet> levelIndex)
         {
             var episodeIndex = SetInfoHelper.GetEpisodeIndex(levelIndex);
             var sublevelIndex = SetInfoHelper.GetSublevelIndex(levelIndex);

@@ -5,34 +5,34 @@ namespace GameLogic
 {
 	public static partial class HogHelper
 	{
-		private static void GetMaterialTextureCoordSingle(ParamValueVariant mirrorValue, out Vector2 coner1, out Vector2 coner2)
+		private static void GetMaterialTextureCoordSingle(ParamValueVariant mirrorValue, out Vector2 corner1, out Vector2 corner2)
 		{
 			GetPart(mirrorValue, out var index, out _);
 			var mirrorX = index % 2 == 1;
 			var mirrorY = index / 2 == 1;
-			coner1 = new Vector2(mirrorX ? 1f : 0f, mirrorY ? 1f : 0f);
-			coner2 = new Vector2(mirrorX ? 0f : 1f, mirrorY ? 0f : 1f);
+			corner1 = new Vector2(mirrorX ? 1f : 0f, mirrorY ? 1f : 0f);
+			corner2 = new Vector2(mirrorX ? 0f : 1f, mirrorY ? 0f : 1f);
 		}
 
-		private static void GetMaterialTextureCoordSplit(ParamValueVariant value, SplitHogMode splitHogMode, out Vector2 coner1, out Vector2 coner2)
+		private static void GetMaterialTextureCoordSplit(ParamValueVariant value, SplitHogMode splitHogMode, out Vector2 corner1, out Vector2 corner2)
 		{
 			GetPart(value, out var index, out var count);
-			coner1 = GetCoord(splitHogMode, 0f, (float)index / count);
-			coner2 = GetCoord(splitHogMode, 1f, (float)(index + 1) / count);
+			corner1 = GetCoord(splitHogMode, 0f, (float)index / count);
+			corner2 = GetCoord(splitHogMode, 1f, (float)(index + 1) / count);
 		}
 
-		private static void GetMaterialTextureCoordSplitCross(ParamValueVariant value, out Vector2 coner1, out Vector2 coner2)
+		private static void GetMaterialTextureCoordSplitCross(ParamValueVariant value, out Vector2 corner1, out Vector2 corner2)
 		{
 			GetPart(value, out var index, out var count);
 			if (count == 1)
 			{
-				coner1 = new Vector2(0f, 0f);
-				coner2 = new Vector2(1f, 1f);
+				corner1 = new Vector2(0f, 0f);
+				corner2 = new Vector2(1f, 1f);
 				return;
 			}
 
-			coner1 = new Vector2(index % 2 * 0.5f, index / 2 * 0.5f);
-			coner2 = coner1 + new Vector2(0.5f, 0.5f);
+			corner1 = new Vector2(index % 2 * 0.5f, index / 2 * 0.5f);
+			corner2 = corner1 + new Vector2(0.5f, 0.5f);
 		}
 
 		private static void GetPart(ParamValueVariant value, out int index, out int count)

@@ -49,21 +49,21 @@ namespace GameLogic
             return new Maybe<T>(obj);
         }
 
-        public static void GetMaterialTextureCoord(ParamValueVariant paramValueVariant, SplitHogMode splitHogMode, ParamValueVariant mirrorValue, out Vector2 coner1, out Vector2 coner2)
+        public static void GetMaterialTextureCoord(ParamValueVariant paramValueVariant, SplitHogMode splitHogMode, ParamValueVariant mirrorValue, out Vector2 corner1, out Vector2 corner2)
         {
             switch (splitHogMode)
             {
                 case SplitHogMode.Single:
-                    GetMaterialTextureCoordSingle(mirrorValue, out coner1, out coner2);
+                    GetMaterialTextureCoordSingle(mirrorValue, out corner1, out corner2);
                     break;
                 case SplitHogMode.SplitHorizontalPickDifferent:
-                    GetMaterialTextureCoordSplit(paramValueVariant, splitHogMode, out coner1, out coner2);
+                    GetMaterialTextureCoordSplit(paramValueVariant, splitHogMode, out corner1, out corner2);
                     break;
                 case SplitHogMode.SplitVerticalPickDifferent:
-                    GetMaterialTextureCoordSplit(paramValueVariant, splitHogMode, out coner1, out coner2);
+                    GetMaterialTextureCoordSplit(paramValueVariant, splitHogMode, out corner1, out corner2);
                     break;
                 case SplitHogMode.SplitCrossPickDifferent:
-                    GetMaterialTextureCoordSplitCross(paramValueVariant, out coner1, out coner2);
+                    GetMaterialTextureCoordSplitCross(paramValueVariant, out corner1, out corner2);
                     break;
                 default:
                     throw new ImpossibleCaseException();
@@ -248,7 +248,7 @@ namespace GameLogic
                 1f);
         }
 
-        public static IEnumerable<T> TraverceBack<T>(this List<T> list)
+        public static IEnumerable<T> TraverseBack<T>(this List<T> list)
         {
             foreach (var i in list.Count.Traverse())
             {

@@ -251,7 +251,7 @@ namespace GameLogic {
             if (StartSettings.BubbleHogMode != BubbleHogMode.Exist) {
                 return;
             }
-            var pairList = Helper.Zip(Helper.Traverse(5), ItemProgressList.TraverceBack().Where(CanBeBubbled));
+            var pairList = Helper.Zip(Helper.Traverse(5), ItemProgressList.TraverseBack().Where(CanBeBubbled));
             foreach (var pair in pairList) {
                 pair.Second.Bubble = true;
             }
@@ -315,7 +315,7 @@ namespace GameLogic {
                 restriction.ItemTemplate = null;
             }
 
-            var pairList = Helper.Zip(this.RestrictionArray, HogHelper.GetUnique(ItemProgressList.TraverceBack().Where(this.IsPickableMain), i => i.ItemInfo.ItemTemplate));
+            var pairList = Helper.Zip(this.RestrictionArray, HogHelper.GetUnique(ItemProgressList.TraverseBack().Where(this.IsPickableMain), i => i.ItemInfo.ItemTemplate));
             foreach (var pair in pairList) {
                 pair.First.ItemTemplate = pair.Second.ItemInfo.ItemTemplate;
             }
@@ -630,7 +630,7 @@ namespace GameLogic {
         private Maybe<ItemTemplate> GetNewRestrictionItemId() {
             var impossibleItemIdList = Helper.ToHashSet(this.RestrictionArray.Select(r => r.ItemTemplate));
             var itemIdList = ItemProgressList
-                .TraverceBack()
+                .TraverseBack()
                 .Select(itemProgress => new {itemProgress, itemId = itemProgress.ItemInfo.ItemTemplate})
                 .Where(a => this.IsPickableMain(a.itemProgress) && !impossibleItemIdList.Contains(a.itemId))
                 .Select(a => a.itemId)
@@ -1203,7 +1203,7 @@ namespace GameLogic {
             var bubbleCount = this.ItemProgressList.Count(i => i.Bubble && !i.Picked);
 
             if (GameplayHelper.BubbleCount > bubbleCount) {
-                var list = this.ItemProgressList.TraverceBack().Where(this.CanBeBubbled).Where(i => i != dragableItem).Take(10).ToList();
+                var list = this.ItemProgressList.TraverseBack().Where(this.CanBeBubbled).Where(i => i != dragableItem).Take(10).ToList();
                 foreach (var _ in Helper.Zip(Helper.Traverse(GameplayHelper.BubbleCount - bubbleCount), Helper.Traverse(GameplayHelper.MaxBubbleSpawn))) {
                     if (list.Any()) {
                         var itemProgress = list.PeekRandom(this.Random);

@@ -37,9 +37,9 @@ namespace GameLogic
 
         private Texture2D Texture;
 
-        private Vector2 Coner1;
+        private Vector2 Corner1;
 
-        private Vector2 Coner2;
+        private Vector2 Corner2;
 
         private Color ModulateColor;
 
@@ -74,7 +74,7 @@ namespace GameLogic
             this.ItemTemplate = itemTemplate;
 
             this.Texture = (Texture2D)material.mainTexture;
-            this.SetTextureConer(new Vector2(0, 0), new Vector2(1, 1));
+            this.SetTextureCorner(new Vector2(0, 0), new Vector2(1, 1));
         }
 
         public void SetModulateColor(Color color)
@@ -154,34 +154,34 @@ namespace GameLogic
             return this.GameObject == go;
         }
 
-        public void SetTextureConer(Vector2 rConer1, Vector2 rConer2)
+        public void SetTextureCorner(Vector2 rCorner1, Vector2 rCorner2)
         {
-            var conner1X = Helper.Interpolate(rConer1.x, this.ItemTemplate.Coner1.x, this.ItemTemplate.Coner2.x);
-            var conner1Y = Helper.Interpolate(rConer1.y, this.ItemTemplate.Coner1.y, this.ItemTemplate.Coner2.y);
-            var conner2X = Helper.Interpolate(rConer2.x, this.ItemTemplate.Coner1.x, this.ItemTemplate.Coner2.x);
-            var conner2Y = Helper.Interpolate(rConer2.y, this.ItemTemplate.Coner1.y, this.ItemTemplate.Coner2.y);
+            var corner1X = Helper.Interpolate(rCorner1.x, this.ItemTemplate.Corner1.x, this.ItemTemplate.Corner2.x);
+            var corner1Y = Helper.Interpolate(rCorner1.y, this.ItemTemplate.Corner1.y, this.ItemTemplate.Corner2.y);
+            var corner2X = Helper.Interpolate(rCorner2.x, this.ItemTemplate.Corner1.x, this.ItemTemplate.Corner2.x);
+            var corner2Y = Helper.Interpolate(rCorner2.y, this.ItemTemplate.Corner1.y, this.ItemTemplate.Corner2.y);
 
-            this.Coner1 = new Vector2(conner1X, conner1Y);
-            this.Coner2 = new Vector2(conner2X, conner2Y);
+            this.Corner1 = new Vector2(corner1X, corner1Y);
+            this.Corner2 = new Vector2(corner2X, corner2Y);
 
-            var coner3 = new Vector2(conner1X, conner2Y);
-            var coner4 = new Vector2(conner2X, conner1Y);
+            var corner3 = new Vector2(corner1X, corner2Y);
+            var corner4 = new Vector2(corner2X, corner1Y);
 
-            this.UvArray[0] = coner4;
-            this.UvArray[1] = coner3;
-            this.UvArray[2] = this.Coner1;
-            this.UvArray[3] = this.Coner2;
+            this.UvArray[0] = corner4;
+            this.UvArray[1] = corner3;
+            this.UvArray[2] = this.Corner1;
+            this.UvArray[3] = this.Corner2;
 
             this.Mesh.uv = this.UvArray;
         }
 
         public Color GetTexturePixel(Vector2 clickTexCoord)
         {
-            var conner = new Vector2(
-                Helper.Interpolate(clickTexCoord.x, this.Coner2.x, this.Coner1.x),
-                Helper.Interpolate(clickTexCoord.y, this.Coner1.y, this.Coner2.y));
+            var corner = new Vector2(
+                Helper.Interpolate(clickTexCoord.x, this.Corner2.x, this.Corner1.x),
+                Helper.Interpolate(clickTexCoord.y, this.Corner1.y, this.Corner2.y));
 
-            return this.Texture.GetPixel((int)(this.Texture.width * conner.x), (int)(this.Texture.height * conner.y));
+            return this.Texture.GetPixel((int)(this.Texture.width * corner.x), (int)(this.Texture.height * corner.y));
         }
 
         public void Destroy()

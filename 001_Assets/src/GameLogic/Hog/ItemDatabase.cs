@@ -105,14 +105,14 @@ namespace GameLogic
             public readonly string Tag;
             public readonly int TotalCount;
             public readonly List<ItemTemplate> UsedItemTemplateList;
-            public readonly List<ItemTemplate> ExcludedtemTemplateList;
+            public readonly List<ItemTemplate> ExcludedItemTemplateList;
 
             public BananaModeKit(string tag, int totalCount, List<ItemTemplate> usedItemTemplateList, List<ItemTemplate> excludedtemTemplateList)
             {
                 this.Tag = tag;
                 this.TotalCount = totalCount;
                 this.UsedItemTemplateList = usedItemTemplateList;
-                this.ExcludedtemTemplateList = excludedtemTemplateList;
+                this.ExcludedItemTemplateList = excludedtemTemplateList;
             }
 
             public int UsedItemCount
@@ -170,7 +170,7 @@ namespace GameLogic
                 sequelItemTemplateList,
                 blockerItemTemplateList,
                 this.BananaModeKitList[startSettings.BananaModeIndex].UsedItemTemplateList,
-                this.BananaModeKitList[startSettings.BananaModeIndex].ExcludedtemTemplateList,
+                this.BananaModeKitList[startSettings.BananaModeIndex].ExcludedItemTemplateList,
                 this.SplitCrossExcludeList,
                 LoopedMode(startSettings));
         }

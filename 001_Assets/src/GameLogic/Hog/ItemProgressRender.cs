@@ -33,13 +33,13 @@ namespace GameLogic
 		private readonly SimpleAnimator HighlightBlockerAnimator = new SimpleAnimator(0.15f);
 		private readonly LoopSimpleAnimator SelectionAnimator = new LoopSimpleAnimator(1f);
 		private readonly LoopSimpleAnimator BubbleAnimator = new LoopSimpleAnimator(1f);
-		private Vector2 Coner1;
-		private Vector2 Coner2;
+		private Vector2 Corner1;
+		private Vector2 Corner2;
 		private Vector2 Size;
 		private Vector3 BubbleScale;
 		private readonly float GlobalSettingsBubbleScale;
 
-		public ItemProgressRender(HogSceneHierarchy sceneHierarchy, ItemProgress itemProgress, IMaterialStorage materialStorage, HogStartSettings hogStartSettings, Maybe<Texture> bubbleTextureMabe, float globalSettingsBubbleScale)
+		public ItemProgressRender(HogSceneHierarchy sceneHierarchy, ItemProgress itemProgress, IMaterialStorage materialStorage, HogStartSettings hogStartSettings, Maybe<Texture> bubbleTextureMaybe, float globalSettingsBubbleScale)
 		{
 			this.HogStartSettings = hogStartSettings;
 			this.MaterialStorage = materialStorage;
@@ -53,9 +53,9 @@ namespace GameLogic
 			this.Bubble = RenderHelper.GetChild(Item.Transform.gameObject, "Bubble");
 			BubbleAnimator.SetEnable(true);
 			this.Bubble.SetActive(false);
-			if (bubbleTextureMabe.IsJust)
+			if (bubbleTextureMaybe.IsJust)
 			{
-				this.Bubble.GetComponent<MeshRenderer>().material.SetTexture("_MainTex", bubbleTextureMabe.Value);
+				this.Bubble.GetComponent<MeshRenderer>().material.SetTexture("_MainTex", bubbleTextureMaybe.Value);
 			}
 
 			RefreshMaterialSettings();
@@ -78,7 +78,7 @@ namespace GameLogic
 
 		private void RefreshMaterialSettings()
 		{
-			HogHelper.GetMaterialTextureCoord(this.ItemProgress.ItemInfo.SplitValue, this.ItemProgress.HogProgress.StartSettings.SplitHogMode, this.ItemProgress.ItemInfo.MirrorValue, out Coner1, out Coner2);
+			HogHelper.GetMaterialTextureCoord(this.ItemProgress.ItemInfo.SplitValue, this.ItemProgress.HogProgress.StartSettings.SplitHogMode, this.ItemProgress.ItemInfo.MirrorValue, out Corner1, out Corner2);
 			ScaleFactor.Set(this.ItemProgress.HogProgress.StartSettings.ItemScale * HogHelper.GetScaleFactor(this.ItemProgress.ItemInfo.SizeValue, this.HogStartSettings.SizeHogModeVariant, this.HogStartSettings.SplitHogMode, this.ItemProgress.ItemInfo.Pickable));
 			Alpha.Set(HogHelper.GetAlpha(this.ItemProgress.HogProgress.StartSettings.AlphaHogMode));
 			Color.Set(this.ItemProgress.ItemInfo.ItemColorInfo.HueColor);
@@ -87,11 +87,11 @@ namespace GameLogic
 
 		private void Refresh()
 		{
-			Vector2 shiftSplit = (Coner2 + Coner1) / 2 - new Vector2(0.5f, 0.5f);
-			Size = new Vector2(Mathf.Abs(Coner2.x - Coner1.x), Mathf.Abs(Coner2.y - Coner1.y));
+			Vector2 shiftSplit = (Corner2 + Corner1) / 2 - new Vector2(0.5f, 0.5f);
+			Size = new Vector2(Mathf.Abs(Corner2.x - Corner1.x), Mathf.Abs(Corner2.y - Corner1.y));
 			BubbleScale = new Vector3(1 / Size.x, 1 / Size.y, 1f);
 			Shift = new Vector3(-shiftSplit.x * this.ItemProgress.Scale.x, shiftSplit.y * this.ItemProgress.Scale.y, 0);
-			this.Item.SetTextureConer(Coner1, Coner2);
+			this.Item.SetTextureCorner(Corner1, Corner2);
 		}
 
 		static AnimationPoint<Vector3>[] _selectionScaleAnimationPoint = new AnimationPoint<Vector3>[]
@@ -332,8 +332,8 @@ namespace GameLogic
 		public void RescaleToMaxSize()
 		{
 			PositionMoveable.Set(PositionMoveable.Current - Shift);
-			Coner1 = new Vector2(0f, 0f);
-			Coner2 = new Vector2(1f, 1f);
+			Corner1 = new Vector2(0f, 0f);
+			Corner2 = new Vector2(1f, 1f);
 			Refresh();
 		}
 

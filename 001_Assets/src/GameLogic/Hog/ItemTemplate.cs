@@ -8,15 +8,15 @@ namespace GameLogic
 
 		public readonly string TextureName;
 
-		public readonly Vector2 Coner1;
+		public readonly Vector2 Corner1;
 
-		public readonly Vector2 Coner2;
+		public readonly Vector2 Corner2;
 
-		public ItemTemplate(string textureName, Vector2 coner1, Vector2 coner2)
+		public ItemTemplate(string textureName, Vector2 corner1, Vector2 corner2)
 		{
 			this.TextureName = textureName;
-			this.Coner1 = coner1;
-			this.Coner2 = coner2;
+			this.Corner1 = corner1;
+			this.Corner2 = corner2;
 		}
 
 		public ItemTemplate(string textureName) : this(textureName, Vector2.zero, new Vector2(1, 1))

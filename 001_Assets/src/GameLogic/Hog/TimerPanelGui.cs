@@ -24,7 +24,7 @@ namespace GameLogic
 			return new TimerPanelGui(hogProgress, item);
 		}
 
-		public void OnUpdate(float elpapse)
+		public void OnUpdate(float elapse)
 		{
 			if (HogProgress.IsWin())
 			{

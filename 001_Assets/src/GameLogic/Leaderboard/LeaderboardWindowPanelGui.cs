@@ -123,7 +123,7 @@ namespace GameLogic
 
         public void OnLeftClick()
         {
-            ProfileManager.SetLeaderboardLevelIndex(GameplayHelper.Decriment(ProfileManager.CurrentProfile.LeaderboardLevelIndex));
+            ProfileManager.SetLeaderboardLevelIndex(GameplayHelper.Decrement(ProfileManager.CurrentProfile.LeaderboardLevelIndex));
             Refresh();
         }
 

@@ -19,7 +19,7 @@ namespace GameLogic
             RightArrowDisabled = new GameObjectGui(RightArrowButton.GetChild("Disabled"));
             RightArrowFramePart = new GameObjectGui(RightArrowButton.GetChild("FramePart"));
 
-            LockAnimator = RenderHelper.GetComponentRelyable<Animator>(RightArrowLock.GameObject);
+            LockAnimator = RenderHelper.GetComponentReliable<Animator>(RightArrowLock.GameObject);
 
             LockVisible.SetSpeed(6);
             LockVisible.Set(_lockVisible, MoveableProcessType.Skip);

@@ -9,7 +9,7 @@ namespace GameLogic
 {
 	public class MainMono : MonoBehaviour
 	{
-		private bool Interupted = false;
+		private bool Interrupted = false;
 		private bool ShowGui = true;
 
 		public bool RescaleGui;
@@ -52,7 +52,7 @@ namespace GameLogic
 
 			try
 			{
-				if (!Interupted)
+				if (!Interrupted)
 					StateMachine.OnUpdate(elapse);
 			}
 			catch (Exception ex)
@@ -65,7 +65,7 @@ namespace GameLogic
 
 		void OnGUI()
 		{
-			if (Interupted)
+			if (Interrupted)
 				return;
 
 			if (!ShowGui)

@@ -26,14 +26,14 @@ namespace GameLogic
 
             PersPanel = new ImageGui(RenderHelper.CreateGameObject(assetBundleManager, AssetBundleManager.AssetType.Logo, "perspanel"));
             PersPanel.SetParent(this);
-            PersPanelAnimator = RenderHelper.GetComponentRelyable<Animator>(PersPanel.GameObject);
+            PersPanelAnimator = RenderHelper.GetComponentReliable<Animator>(PersPanel.GameObject);
             PersPanel.GameObject.transform.SetSiblingIndex(1);
 
             LogoPanel = new ImageGui(GetChild("LogoPanel"));
-            LogoPanelAnimator = RenderHelper.GetComponentRelyable<Animator>(LogoPanel.GameObject);
+            LogoPanelAnimator = RenderHelper.GetComponentReliable<Animator>(LogoPanel.GameObject);
 
             LogoText = new ImageGui(GetChild("LogoText"));
-            LogoTextAnimator = RenderHelper.GetComponentRelyable<Animator>(LogoText.GameObject);
+            LogoTextAnimator = RenderHelper.GetComponentReliable<Animator>(LogoText.GameObject);
 
             PersPanel.SetActive(true);
             LogoPanel.SetActive(true);

@@ -59,7 +59,7 @@ namespace GameLogic
             VowelList.Add("uee");
         }
 
-        public string Generate(Random random, int lenght)
+        public string Generate(Random random, int length)
         {
             var syllableCount = random.Next(2, 4);
 
@@ -86,8 +86,8 @@ namespace GameLogic
                 name = name + number;
             }
 
-            if (name.Length > lenght)
-                name = name.Substring(0, lenght);
+            if (name.Length > length)
+                name = name.Substring(0, length);
 
             return name;
         }

@@ -70,7 +70,7 @@ namespace GameLogic
             {
                 if (NameInputField.Changed)
                 {
-                    RefrshNameOkButton();
+                    RefreshNameOkButton();
                     NameInputField.ResetChanged();
                 }
             }
@@ -81,7 +81,7 @@ namespace GameLogic
             SetVisible(true);
             NameInputField.SetFocus(name);
             NameCloseButton.SetInteractable(enableClose);
-            RefrshNameOkButton();
+            RefreshNameOkButton();
         }
 
         public void Hide()
@@ -89,7 +89,7 @@ namespace GameLogic
             SetVisible(false);
         }
 
-        private void RefrshNameOkButton()
+        private void RefreshNameOkButton()
         {
             var createProfileResult = Listener.CheckPlayerName(NameInputField.Text);
             switch (createProfileResult)

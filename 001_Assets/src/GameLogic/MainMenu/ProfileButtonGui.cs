@@ -10,7 +10,7 @@ namespace GameLogic
         public ProfileButtonGui(UnityEngine.GameObject gameObject)
             : base(gameObject)
         {
-            this.ProfileButtonMono = RenderHelper.GetComponentRelyable<ProfileButtonMono>(this.GameObject);
+            this.ProfileButtonMono = RenderHelper.GetComponentReliable<ProfileButtonMono>(this.GameObject);
         }
 
         public void Set(string name, bool selected)

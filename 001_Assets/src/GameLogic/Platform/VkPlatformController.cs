@@ -22,7 +22,7 @@ namespace GameLogic
             ApplicationConfig = applicationConfig;
             LogMessager = logMessager;
             var gO = RenderHelper.CreateGameObject("VK/VKSDK");
-            VKSDK = RenderHelper.GetComponentRelyable<VKSDK>(gO);
+            VKSDK = RenderHelper.GetComponentReliable<VKSDK>(gO);
             VKSDK.Init(Logger, ApplicationConfig.VkAppId);
             UnityEngine.Object.DontDestroyOnLoad(gO);
 

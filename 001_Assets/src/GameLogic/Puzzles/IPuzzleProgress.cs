@@ -27,7 +27,7 @@ namespace GameLogic
 
         MoveResult ShowNextDialog();
 
-        string GetPuzzleDesription(ILocalizer localizer);
+        string GetPuzzleDescription(ILocalizer localizer);
 
         void CheatComplete();
 

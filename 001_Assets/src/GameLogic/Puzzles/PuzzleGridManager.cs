@@ -75,7 +75,7 @@ namespace GameLogic
             return WorldToLocalMatrix * backVector4;
         }
 
-        public Vector3 GetMousePosition2(Camera camera, float z)
+        public Vector3 GetMousePositionAtDepth(Camera camera, float z)
         {
             Ray ray = camera.ScreenPointToRay(Input.mousePosition);
             Vector4 origin = new Vector4(ray.origin.x, ray.origin.y, 0, 1);

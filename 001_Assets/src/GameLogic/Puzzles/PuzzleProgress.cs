@@ -61,7 +61,7 @@ namespace GameLogic
         {
             State = PuzzleStateType.ShowInfo;
             var moveResult = new MoveResult();
-            moveResult.Add(new PuzzleShowInfoFxProcess(GetPuzzleDesription(localizer)));
+            moveResult.Add(new PuzzleShowInfoFxProcess(GetPuzzleDescription(localizer)));
             return moveResult;
         }
 
@@ -225,7 +225,7 @@ namespace GameLogic
                 return moveResult;
         }
 
-        public abstract string GetPuzzleDesription(ILocalizer localizer);
+        public abstract string GetPuzzleDescription(ILocalizer localizer);
 
         public MoveResult Skip()
         {

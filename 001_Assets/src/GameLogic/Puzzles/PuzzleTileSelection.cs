@@ -36,9 +36,9 @@ namespace GameLogic
             Visible.Set(false);
         }
 
-        public void OnUpdate(float elpse)
+        public void OnUpdate(float elapse)
         {
-            Visible.OnUpdate(elpse);
+            Visible.OnUpdate(elapse);
             Material.SetColor("_TintColor", new Color(Color.r, Color.g, Color.b, Visible.ValueFloat));
             if (SelectedPuzzle != null)
             {

@@ -266,7 +266,7 @@ namespace GameLogic
       bool loop,
       bool oneInstance)
     {
-      SoundDictionary[soundType] = new SoundInfo(soundType, volume, loop, oneInstance, new[] { RenderHelper.LoadAucioClip("Sound/" + path) });
+      SoundDictionary[soundType] = new SoundInfo(soundType, volume, loop, oneInstance, new[] { RenderHelper.LoadAudioClip("Sound/" + path) });
     }
 
     private void CreateGameObject()

@@ -29,11 +29,11 @@ namespace GameLogic
             }
         }
 
-        public void OnUpdate(float elpase)
+        public void OnUpdate(float elapse)
         {
             foreach (var itemRender in this.ItemRenderList)
             {
-                itemRender.OnUpdate(elpase);
+                itemRender.OnUpdate(elapse);
             }
         }
     }

@@ -8,7 +8,7 @@ namespace GameLogic
 
         public CameraLinearSpace3(GameObject gameObject) : base(gameObject)
         {
-            Camera = RenderHelper.GetComponentRelyable<Camera>(gameObject); 
+            Camera = RenderHelper.GetComponentReliable<Camera>(gameObject); 
         }
 
         public Ray3<GlobalLinearSpace3> ToRay3(XVector2<RealScreenSpace> value)

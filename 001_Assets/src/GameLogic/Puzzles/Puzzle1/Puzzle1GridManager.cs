@@ -9,13 +9,13 @@ namespace GameLogic
         readonly Array2<RightCoord, Puzzle1TileRender> PuzzleTile;
         readonly PuzzleTileSelection PuzzleTileSelection1;
         readonly PuzzleTileSelection PuzzleTileSelection2;
-        readonly PuzzleTileRender PuzzleBackgrounRender;
+        readonly PuzzleTileRender PuzzleBackgroundRender;
 
         public Puzzle1GridManager(Puzzle1Progress puzzle1Progress, AssetBundleManager assetBundleManager) : base(puzzle1Progress, assetBundleManager)
         {
             PuzzleTile = new Array2<RightCoord, Puzzle1TileRender>(PuzzleProgress.SetInfo);
-            PuzzleBackgrounRender = CreateBackground(PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Blue, puzzle1Progress.PuzzleStartSettings.LevelIndex);
-            PuzzleBackgrounRender.SetColliderEnabled(false);
+            PuzzleBackgroundRender = CreateBackground(PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Blue, puzzle1Progress.PuzzleStartSettings.LevelIndex);
+            PuzzleBackgroundRender.SetColliderEnabled(false);
             PuzzleTileSelection1 = new PuzzleTileSelection(PuzzleGameObject);
             PuzzleTileSelection2 = new PuzzleTileSelection(PuzzleGameObject);
             PuzzleTileSelection1.Color = PuzzleTileSelection.GreenColor;

@@ -100,7 +100,7 @@ namespace GameLogic
             });
         }
 
-        public override string GetPuzzleDesription(ILocalizer localizer)
+        public override string GetPuzzleDescription(ILocalizer localizer)
         {
             return localizer.GetLocalizedText(LocalizedTextType.Puzzle1Description);
         }

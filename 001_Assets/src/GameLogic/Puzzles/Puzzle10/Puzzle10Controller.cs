@@ -66,12 +66,12 @@ namespace GameLogic
             }
             if (Progress.IsDrag() && Input.GetMouseButton(0))
             {
-                var position = GridManager.GetMousePosition2(SceneHierarchy.Camera, 2);
+                var position = GridManager.GetMousePositionAtDepth(SceneHierarchy.Camera, 2);
                 GridManager.GetPuzzleTile(Progress.SelectedTileCoord.Value).SetPosition(position);
             }
             if (Progress.IsDrag() && !Input.GetMouseButton(0))
             {
-                var position = GridManager.GetMousePosition2(SceneHierarchy.Camera, 2);
+                var position = GridManager.GetMousePositionAtDepth(SceneHierarchy.Camera, 2);
                 var coord = PuzzleHelper.GetCoord<RealCoord>(position);
                 var result = Progress.EndDrag(Progress.SetInfoReal.Projector2.GetProj(coord));
                 FxController.Execute(result);

@@ -11,15 +11,15 @@ namespace GameLogic
     public readonly Array2<RightCoord, Puzzle10TileRender> PuzzleTile;
     readonly PuzzleTileSelection PuzzleTileSelection;
     readonly Puzzle10Progress Progress;
-    readonly PuzzleTileRender PuzzleBackgrounRender;
+    readonly PuzzleTileRender PuzzleBackgroundRender;
 
     public Puzzle10GridManager(Puzzle10Progress puzzle10Progress, AssetBundleManager assetBundleManager) : base(puzzle10Progress, assetBundleManager)
     {
       this.Progress = puzzle10Progress;
       this.PuzzleTile = new Array2<RightCoord, Puzzle10TileRender>(this.PuzzleProgress.SetInfoRight);
 
-      this.PuzzleBackgrounRender = this.CreateBackground(this.PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Blue, puzzle10Progress.PuzzleStartSettings.LevelIndex);
-      this.PuzzleBackgrounRender.SetColliderEnabled(false);
+      this.PuzzleBackgroundRender = this.CreateBackground(this.PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Blue, puzzle10Progress.PuzzleStartSettings.LevelIndex);
+      this.PuzzleBackgroundRender.SetColliderEnabled(false);
 
       this.PuzzleTileSelection = new PuzzleTileSelection(this.PuzzleGameObject);
       this.PuzzleTileSelection.Color = PuzzleTileSelection.GreenColor;

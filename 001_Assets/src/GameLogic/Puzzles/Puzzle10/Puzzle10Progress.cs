@@ -180,7 +180,7 @@ namespace GameLogic
       return fxResult;
     }
 
-    public override string GetPuzzleDesription(ILocalizer localizer)
+    public override string GetPuzzleDescription(ILocalizer localizer)
     {
       return localizer.GetLocalizedText(LocalizedTextType.Puzzle10Description);
     }

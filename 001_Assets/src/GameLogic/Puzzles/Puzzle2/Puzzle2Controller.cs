@@ -44,7 +44,7 @@ namespace GameLogic
       var tile = this.GridManager.GetSelectedPuzzleTile(this.Camera);
       if (tile != null)
       {
-        if (this.Progress.Solved[tile.RightCoord] || tile.CanbeSelected() == false)
+        if (this.Progress.Solved[tile.RightCoord] || tile.CanBeSelected() == false)
           tile = null;
       }
       if (tile != null)

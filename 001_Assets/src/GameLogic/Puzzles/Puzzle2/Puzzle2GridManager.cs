@@ -6,13 +6,13 @@ namespace GameLogic
   {
     readonly Array2<RightCoord, Puzzle2TileRender> PuzzleTile;
     readonly PuzzleTileSelection PuzzleTileSelection;
-    readonly PuzzleTileRender PuzzleBackgrounRender;
+    readonly PuzzleTileRender PuzzleBackgroundRender;
 
     public Puzzle2GridManager(Puzzle2Progress puzzle2Progress, AssetBundleManager assetBundleManager) : base(puzzle2Progress, assetBundleManager)
     {
       this.PuzzleTile = new Array2<RightCoord, Puzzle2TileRender>(this.PuzzleProgress.SetInfo);
 
-      this.PuzzleBackgrounRender = this.CreateBackground(this.PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Unlit, puzzle2Progress.PuzzleStartSettings.LevelIndex);
+      this.PuzzleBackgroundRender = this.CreateBackground(this.PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Unlit, puzzle2Progress.PuzzleStartSettings.LevelIndex);
 
       this.PuzzleTileSelection = new PuzzleTileSelection(this.PuzzleGameObject);
       this.PuzzleTileSelection.Color = PuzzleTileSelection.GreenColor;

@@ -118,7 +118,7 @@ namespace GameLogic
             return Solved.All(a => a);
         }
 
-        public override string GetPuzzleDesription(ILocalizer localizer)
+        public override string GetPuzzleDescription(ILocalizer localizer)
         {
             var res = localizer.GetLocalizedText(LocalizedTextType.Puzzle2Description);
             res = res.Replace("{count}", PuzzleStartSettings.MatchCount.ToString());

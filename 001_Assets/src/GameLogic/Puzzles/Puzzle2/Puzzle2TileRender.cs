@@ -67,7 +67,7 @@ namespace GameLogic
             Material.SetColor("_Color", RenderHelper.WhiteColor(Visible.ValueFloat));
         }
 
-        public bool CanbeSelected()
+        public bool CanBeSelected()
         {
             return !Opened;
         }

@@ -32,7 +32,7 @@ namespace GameLogic
             var tile = GridManager.GetSelectedPuzzleTile(Camera);
             if (tile != null)
             {
-                GridManager.ShowSelection(tile, 1);
+                GridManager.ShowSelection(tile, PuzzleHelper.LayerTileSelection);
             }
             else
             {

@@ -8,13 +8,13 @@ namespace GameLogic
     {
         private readonly Array2<RightCoord, Puzzle3TileRender> PuzzleTile;
         private readonly PuzzleTileSelection PuzzleTileSelection;
-        private readonly PuzzleTileRender PuzzleBackgrounRender;
+        private readonly PuzzleTileRender PuzzleBackgroundRender;
 
         public Puzzle3GridManager(Puzzle3Progress puzzle3Progress, AssetBundleManager assetBundleManager) :base(puzzle3Progress, assetBundleManager)
         {
             PuzzleTile = new Array2<RightCoord, Puzzle3TileRender>(PuzzleProgress.SetInfo);
-            PuzzleBackgrounRender = CreateBackground(PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Blue, puzzle3Progress.PuzzleStartSettings.LevelIndex);
-            PuzzleBackgrounRender.SetColliderEnabled(false);
+            PuzzleBackgroundRender = CreateBackground(PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Blue, puzzle3Progress.PuzzleStartSettings.LevelIndex);
+            PuzzleBackgroundRender.SetColliderEnabled(false);
             PuzzleTileSelection = new PuzzleTileSelection(PuzzleGameObject);
             PuzzleTileSelection.Color = PuzzleTileSelection.GreenColor;
             foreach (var tile in PuzzleTile.TraverseIndex())

@@ -57,7 +57,7 @@ namespace GameLogic
             return Array.All(direction => direction == 0);
         }
 
-        public override string GetPuzzleDesription(ILocalizer localizer)
+        public override string GetPuzzleDescription(ILocalizer localizer)
         {
             return localizer.GetLocalizedText(LocalizedTextType.Puzzle3Description);
         }

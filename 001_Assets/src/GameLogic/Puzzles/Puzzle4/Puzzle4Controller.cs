@@ -45,7 +45,7 @@ namespace GameLogic
                     {
                         Drag = true;
                         SelectedRealPosition = tile.RealPosition;
-                        GridManager.ShowSelection(GridManager.PuzzleTile.Get(index.Value), 1);
+                        GridManager.ShowSelection(GridManager.PuzzleTile.Get(index.Value), PuzzleHelper.LayerTileSelection);
                     }
                 }
 

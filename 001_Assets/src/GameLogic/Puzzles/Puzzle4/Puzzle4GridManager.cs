@@ -9,7 +9,7 @@ namespace GameLogic
         public readonly Array2<RightCoord, Puzzle4TileRender> PuzzleTile;
         private readonly Array2<RealCoord, Puzzle4TileColliderRender> PuzzleTileCollider;
         private readonly PuzzleTileSelection PuzzleTileSelection;
-        private readonly PuzzleTileRender PuzzleBackgrounRender;
+        private readonly PuzzleTileRender PuzzleBackgroundRender;
 
         public Puzzle4GridManager(Puzzle4Progress puzzle4Progress, AssetBundleManager assetBundleManager) : base(puzzle4Progress, assetBundleManager)
         {
@@ -21,8 +21,8 @@ namespace GameLogic
             tileSelection.Color = GameLogic.PuzzleTileSelection.GreenColor;
             PuzzleTileSelection = tileSelection;
 
-            PuzzleBackgrounRender = CreateBackground<RightCoord>(PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Blue, puzzle4Progress.PuzzleStartSettings.LevelIndex);
-            PuzzleBackgrounRender.SetColliderEnabled(false);
+            PuzzleBackgroundRender = CreateBackground<RightCoord>(PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Blue, puzzle4Progress.PuzzleStartSettings.LevelIndex);
+            PuzzleBackgroundRender.SetColliderEnabled(false);
 
             foreach (var realCoord in PuzzleTileCollider.TraverseIndex())
             {

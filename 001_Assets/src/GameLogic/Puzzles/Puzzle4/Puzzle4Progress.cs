@@ -115,7 +115,7 @@ namespace GameLogic
             timeoutFxProcess.StartAfter(moveFxProcess);
             if (IsCompleteRight())
             {
-                ShifteAllLeft(moveResult, timeoutFxProcess);
+                ShiftAllLeft(moveResult, timeoutFxProcess);
             }
             if (IsComplete())
             {
@@ -129,7 +129,7 @@ namespace GameLogic
             return moveResult;
         }
 
-        private void ShifteAllLeft(MoveResult moveResult, FxProcess fxProcess)
+        private void ShiftAllLeft(MoveResult moveResult, FxProcess fxProcess)
         {
             foreach (var pair in ArrayHelper.TraverseWithIndex(Array))
             {
@@ -177,7 +177,7 @@ namespace GameLogic
             return ArrayHelper.FindIndex(HoleArray, p => CompareHelper.IsEqual(p, realCoord)).IsJust;
         }
 
-        public override string GetPuzzleDesription(ILocalizer localizer)
+        public override string GetPuzzleDescription(ILocalizer localizer)
         {
             return localizer.GetLocalizedText(LocalizedTextType.Puzzle4Description);
         }

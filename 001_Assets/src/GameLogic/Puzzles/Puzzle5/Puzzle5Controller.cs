@@ -11,13 +11,13 @@ namespace GameLogic
     {
         private Puzzle5Progress.DragDirectionType DragDirection;
         private bool Drag;
-        private Puzzle5TileRender DragedTile;
+        private Puzzle5TileRender DraggedTile;
         private Vector3 TileDelta;
         private Vector3 TileStart;
         private Vector3 PositionDelta;
         private IndexDelta2<RealCoord> Shift;
         private VersionValue<int> ShiftVersion = new VersionValue<int>(0);
-        readonly List<Puzzle5TileRender> DragedTileList = new List<Puzzle5TileRender>();
+        readonly List<Puzzle5TileRender> DraggedTileList = new List<Puzzle5TileRender>();
         public Puzzle5Controller(Puzzle5PuzzleStartSettings puzzle5PuzzleStartSettings,
             PuzzlePanelGui puzzlePanelGui, PuzzleTopRightPanelGui puzzleTopRightPanelGui,
             PuzzleTopLeftPanelGui puzzleTopLeftPanelGui, PuzzleHelpPanelGui puzzleHelpPanelGui,
@@ -75,7 +75,7 @@ namespace GameLogic
                     var tilePositionHorisontal = DragUpdateDirection(tilePosition,
                         Progress.SetInfoReal.Projector2, Progress.SetInfoReal.Projector1,
                          out bool isLeftHorisontal, out bool isRightHorisontal);
-                    var tilePositionLocalHorisontal = PuzzleHelper.GetPositionLocal(tilePositionHorisontal, 0.5f);
+                    var tilePositionLocalHorisontal = PuzzleHelper.GetPositionLocal(tilePositionHorisontal, PuzzleHelper.LayerTile);
                     PositionDelta = tilePosition - tilePositionLocalHorisontal;
                     PositionDelta.y = 0;
                     if (isLeftHorisontal && PositionDelta.x < 0)
@@ -86,13 +86,13 @@ namespace GameLogic
                     {
                         PositionDelta.x = 0;
                     }
-                    Shift = tilePositionHorisontal.Minus(DragedTile.RealCoord);
-                    DragedTile.SetPosition(tilePositionHorisontal, PositionDelta);
+                    Shift = tilePositionHorisontal.Minus(DraggedTile.RealCoord);
+                    DraggedTile.SetPosition(tilePositionHorisontal, PositionDelta);
                     SetDragShift(PositionDelta);
 
                     Index2<RightCoord> additionalRightCoordHorisontal;
                     Index2<RealCoord> additionalRealCoordHorisontal;
-                    Progress.GetAdditionalPuzzleTile(DragedTile.RealCoord, DragDirection, PositionDelta, Shift, out additionalRightCoordHorisontal, out additionalRealCoordHorisontal);
+                    Progress.GetAdditionalPuzzleTile(DraggedTile.RealCoord, DragDirection, PositionDelta, Shift, out additionalRightCoordHorisontal, out additionalRealCoordHorisontal);
                     GridManager.AdditionalPuzzleSetPosition(PositionDelta, additionalRealCoordHorisontal, additionalRightCoordHorisontal);
                     ShiftVersion.Set(Shift.Column);
                     if (ShiftVersion.Changed)
@@ -104,7 +104,7 @@ namespace GameLogic
                     var tilePositionVertical = DragUpdateDirection(tilePosition,
                         Progress.SetInfoReal.Projector1, Progress.SetInfoReal.Projector2,
                         out bool isBelowVertical, out bool isAboveVertical);
-                    var tilePositionLocalVertical = PuzzleHelper.GetPositionLocal(tilePositionVertical, 0.5f);
+                    var tilePositionLocalVertical = PuzzleHelper.GetPositionLocal(tilePositionVertical, PuzzleHelper.LayerTile);
                     PositionDelta = tilePosition - tilePositionLocalVertical;
                     PositionDelta.x = 0;
                     if (isBelowVertical && PositionDelta.y > 0)
@@ -115,13 +115,13 @@ namespace GameLogic
                     {
                         PositionDelta.y = 0;
                     }
-                    Shift = tilePositionVertical.Minus(DragedTile.RealCoord);
-                    DragedTile.SetPosition(tilePositionVertical, PositionDelta);
+                    Shift = tilePositionVertical.Minus(DraggedTile.RealCoord);
+                    DraggedTile.SetPosition(tilePositionVertical, PositionDelta);
                     SetDragShift(PositionDelta);
 
                     Index2<RightCoord> additionalRightCoordVertical;
                     Index2<RealCoord> additionalRealCoordVertical;
-                    Progress.GetAdditionalPuzzleTile(DragedTile.RealCoord, DragDirection, PositionDelta, Shift, out additionalRightCoordVertical, out additionalRealCoordVertical);
+                    Progress.GetAdditionalPuzzleTile(DraggedTile.RealCoord, DragDirection, PositionDelta, Shift, out additionalRightCoordVertical, out additionalRealCoordVertical);
                     GridManager.AdditionalPuzzleSetPosition(PositionDelta, additionalRealCoordVertical, additionalRightCoordVertical);
                     ShiftVersion.Set(Shift.Row);
                     if (ShiftVersion.Changed)
@@ -141,17 +141,17 @@ namespace GameLogic
         {
             if (DragDirection != Puzzle5Progress.DragDirectionType.None)
             {
-                var moveResult = Progress.Move(DragedTile.RealCoord, DragDirection, Shift, PositionDelta);
+                var moveResult = Progress.Move(DraggedTile.RealCoord, DragDirection, Shift, PositionDelta);
                 FxController.Execute(moveResult);
             }
-            DragedTileList.Clear();
+            DraggedTileList.Clear();
             Drag = false;
-            DragedTile = null;
+            DraggedTile = null;
         }
 
         private void SetDragShift(Vector3 positionDelta)
         {
-            foreach (var puzzleTile in DragedTileList)
+            foreach (var puzzleTile in DraggedTileList)
             {
                 var realPosition = puzzleTile.RealCoord.Plus(Shift);
                 realPosition = Progress.SetInfoReal.Mod(realPosition);
@@ -162,11 +162,11 @@ namespace GameLogic
         private void SelectDirection(Puzzle5Progress.DragDirectionType directionType)
         {
             DragDirection = directionType;
-            foreach (var rightCoord in Progress.GetList(DragedTile.RealCoord, directionType))
+            foreach (var rightCoord in Progress.GetList(DraggedTile.RealCoord, directionType))
             {
-                if (DragedTile.RightCoord != rightCoord)
+                if (DraggedTile.RightCoord != rightCoord)
                 {
-                    DragedTileList.Add(GridManager.GetPuzzleTile(rightCoord));
+                    DraggedTileList.Add(GridManager.GetPuzzleTile(rightCoord));
                 }
             }
         }
@@ -187,7 +187,7 @@ namespace GameLogic
             {
                 projectorVar.SetProj(ref tile_position, max_var_index);
             }
-            projectorConst.CopyProj(ref tile_position, DragedTile.RealCoord);
+            projectorConst.CopyProj(ref tile_position, DraggedTile.RealCoord);
             isMin = projectorVar.GetProj(tile_position) == min_var_index;
             isMax = projectorVar.GetProj(tile_position) == max_var_index;
             return tile_position;
@@ -200,14 +200,14 @@ namespace GameLogic
             {
                 if (ArrayHelper.FindIndex(Progress.Array, i => puzzleTile.RealCoord == i).IsJust)
                 {
-                    GridManager.ShowSelection(puzzleTile, 1f);
+                    GridManager.ShowSelection(puzzleTile, PuzzleHelper.LayerTileSelection);
                     if (Input.GetMouseButtonDown(0))
                     {
                         if (!Drag)
                         {
                             DragDirection = Puzzle5Progress.DragDirectionType.None;
                             Drag = true;
-                            DragedTile = puzzleTile;
+                            DraggedTile = puzzleTile;
                             TileStart = puzzleTile.CurrentPosition;
                             var mousePosition = GridManager.GetMousePosition(Camera, 0.5f);
                             var tilePosition = puzzleTile.CurrentPosition;

@@ -212,7 +212,7 @@ namespace GameLogic
             return Array.TraverseWithIndex().All(pair => pair.Object.ToOtherIndex<RightCoord>() == pair.Index);
         }
 
-        public override string GetPuzzleDesription(ILocalizer localizer)
+        public override string GetPuzzleDescription(ILocalizer localizer)
         {
             return localizer.GetLocalizedText(LocalizedTextType.Puzzle5Description);
         }

@@ -213,7 +213,7 @@ namespace GameLogic
                 && ColumnArray.TraverseWithIndex().All(pair => pair.Object.ToOtherIndex<RightColumn>() == pair.Index);
         }
 
-        public override string GetPuzzleDesription(DataBaseLib.ILocalizer localizer)
+        public override string GetPuzzleDescription(DataBaseLib.ILocalizer localizer)
         {
             return localizer.GetLocalizedText(DataBaseLib.LocalizedTextType.Puzzle6Description);
         }

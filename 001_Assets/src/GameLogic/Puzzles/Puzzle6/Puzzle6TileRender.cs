@@ -21,13 +21,13 @@ namespace GameLogic
         public void Init(Index2<RealCoord> realCoord)
         {
             RealCoord = realCoord;
-            Position.Set(PuzzleHelper.GetPositionLocal(realCoord, 0.5f));
+            Position.Set(PuzzleHelper.GetPositionLocal(realCoord, PuzzleHelper.LayerTile));
         }
 
         public void MoveTo(Index2<RealCoord> realCoord)
         {
             RealCoord = realCoord;
-            var position = PuzzleHelper.GetPositionLocal(realCoord, 0.5f);
+            var position = PuzzleHelper.GetPositionLocal(realCoord, PuzzleHelper.LayerTile);
             Position.MoveWithConstTime(position, 3, Helper.Slow, Utils.MoveableProcessType.Process);
         }
 
@@ -43,7 +43,7 @@ namespace GameLogic
 
         public void SetPosition(Index2<RealCoord> realCoord, Vector3 positionDelta)
         {
-            Position.Set(PuzzleHelper.GetPositionLocal(realCoord, 0.5f) + positionDelta);
+            Position.Set(PuzzleHelper.GetPositionLocal(realCoord, PuzzleHelper.LayerTile) + positionDelta);
             Visible = true;
         }
 

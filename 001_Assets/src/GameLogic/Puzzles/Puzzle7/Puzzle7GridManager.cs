@@ -12,7 +12,7 @@ namespace GameLogic
 
         private readonly PuzzleTileSelection PuzzleTileSelection;
         private readonly Puzzle7Progress Progress;
-        private readonly PuzzleTileRender PuzzleBackgrounRender;
+        private readonly PuzzleTileRender PuzzleBackgroundRender;
 
         public Puzzle7GridManager(
             Puzzle7Progress puzzle7Progress,
@@ -22,9 +22,9 @@ namespace GameLogic
             Progress = puzzle7Progress;
             PuzzleTile = new Array2<RightCoord, Puzzle7TileRender>(PuzzleProgress.SetInfoRight);
 
-            PuzzleBackgrounRender = CreateBackground(PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Blue,
+            PuzzleBackgroundRender = CreateBackground(PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Blue,
                 puzzle7Progress.PuzzleStartSettings.LevelIndex);
-            PuzzleBackgrounRender.SetColliderEnabled(false);
+            PuzzleBackgroundRender.SetColliderEnabled(false);
 
             PuzzleTileSelection = new PuzzleTileSelection(PuzzleGameObject);
             PuzzleTileSelection.Color = GameLogic.PuzzleTileSelection.GreenColor;

@@ -94,7 +94,7 @@ namespace GameLogic
             return result;
         }
 
-        public override string GetPuzzleDesription(ILocalizer localizer)
+        public override string GetPuzzleDescription(ILocalizer localizer)
         {
             return localizer.GetLocalizedText(LocalizedTextType.Puzzle7Description);
         }

@@ -13,7 +13,7 @@ namespace GameLogic
         private readonly PuzzleTileSelection PuzzleTileSelection1;
         private readonly PuzzleTileSelection PuzzleTileSelection2;
         
-        private readonly PuzzleTileRender PuzzleBackgrounRender;       
+        private readonly PuzzleTileRender PuzzleBackgroundRender;       
 
         public Puzzle8GridManager(
             Puzzle8Progress puzzle8Progress,
@@ -22,9 +22,9 @@ namespace GameLogic
         {
             PuzzleTile = new Array2<RightCoord, Puzzle8TileRender>(PuzzleProgress.SetInfo);
 
-            PuzzleBackgrounRender = CreateBackground(PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Blue,
+            PuzzleBackgroundRender = CreateBackground(PuzzleTile.SetInfo, PuzzleTileRender.MaterialType.Blue,
                 puzzle8Progress.PuzzleStartSettings.LevelIndex);
-            PuzzleBackgrounRender.SetColliderEnabled(false);
+            PuzzleBackgroundRender.SetColliderEnabled(false);
 
 
             PuzzleTileSelection1 = new PuzzleTileSelection(PuzzleGameObject);

@@ -108,7 +108,7 @@ namespace GameLogic
             return moveResult;
         }
 
-        public override string GetPuzzleDesription(ILocalizer localizer)
+        public override string GetPuzzleDescription(ILocalizer localizer)
         {
             return localizer.GetLocalizedText(LocalizedTextType.Puzzle8Description);
         }

@@ -97,7 +97,7 @@ namespace GameLogic
             return moveResult;
         }
 
-        public override string GetPuzzleDesription(ILocalizer localizer)
+        public override string GetPuzzleDescription(ILocalizer localizer)
         {
             return localizer.GetLocalizedText(LocalizedTextType.Puzzle9Description);
         }
