@@ -20,7 +20,6 @@ namespace DataBaseLib
 		{
 			Deserialize(dict, ref LocalizedTextType, "LocalizedTextType", MiniJsonHelper.ConvertEnum<LocalizedTextType>(i => (LocalizedTextType)i));
 			Deserialize(dict, ref Text, "Text", MiniJsonHelper.ConvertDictionary(MiniJsonHelper.ConvertEnum<Language>(i => (Language)i), MiniJsonHelper.ConvertString));
-            Deserialize(dict, ref LocalizedTextType, "LocalizedTextType", MiniJsonHelper.ConvertEnum<LocalizedTextType>(i => (LocalizedTextType)i));
 			Deserialize(dict, ref RuText, RuTextParam, MiniJsonHelper.ConvertString);
 			Deserialize(dict, ref TranslateText, TranslateTextParam, MiniJsonHelper.ConvertString);
 		}
