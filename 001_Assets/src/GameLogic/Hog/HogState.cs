@@ -4,7 +4,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using DataBaseLib;
-using GameLogic.Cheat;
 using Utils;
 
 namespace GameLogic {

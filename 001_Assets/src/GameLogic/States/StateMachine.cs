@@ -1,4 +1,3 @@
-using Metrics;
 using System;
 using Utils;
 using Object = UnityEngine.Object;

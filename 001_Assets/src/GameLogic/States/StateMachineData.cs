@@ -1,5 +1,4 @@
 using DataBaseLib;
-using Metrics;
 using System;
 using UnityEngine;
 
